@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// エディタとのパイプ渡し用
+public static class AcEditorBridge
+{
+    public static bool IsOpenTimelineWindow { get; set; }
+}

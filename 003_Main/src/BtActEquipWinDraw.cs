@@ -1,0 +1,67 @@
+using UnityEngine;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+
+/// <summary>
+/// Same first choice as BtActEquipWin. When that attribute isn't held, it falls back to matching
+/// the opponent's attribute.
+/// </summary>
+[TaskDescription("ターゲットに対して有利な属性に変更する"), TaskCategory("Cps"), TaskName("属性変更(不利以外)")]
+public class BtActEquipWinDraw : BtActHasAiParam {
+	public override TaskStatus OnUpdate () {
+		if( !_isValid() ) {
+			return TaskStatus.Failure;
+		}
+
+		// Fails unless CheckTarget yields a player for the current target.
+		AcBattleObject player = AcBattleUtility.CheckTarget(_targetObj, battle.TARGET_TYPE.PLAYER, _groupId, true);
+
+		if(player == null) {
+			return TaskStatus.Failure;
+		}
+
+		AcBattlePlayer battlePlayer = AcBattlePlayerManager.GetBattlePlayerByUserId(player.Id);
+
+		if( battlePlayer == null ) {
+			return TaskStatus.Failure;
+		}
+
+		// The names are swapped: targetAtype is this AI's own attribute and playerAtype is the
+		// opponent's.
+		EAttributeType targetAtype	= _battlePlayer.GetCurrentEquipAttribute();
+		EAttributeType playerAtype	= battlePlayer.GetCurrentEquipAttribute();
+
+		// 不利属性を算出
+		EAttributeType disAtype = AcGameUtility.GetDisadvantageAttributeType(playerAtype);
+
+		// 現在所持している属性が不利属性と同じなら何もしない
+		if(targetAtype == disAtype) {
+			return TaskStatus.Success;
+		}
+
+		// 不利属性を持っているならその属性に変更
+		int slotNo = _battlePlayer.GetAttributeSlotNo(disAtype);
+
+		if(AcGameDefine.IsRangeSlotNo(slotNo)) {
+			_equipCard(slotNo);
+			return TaskStatus.Success;
+		}
+
+		// 同属性でも可
+		if(targetAtype == playerAtype) {
+			return TaskStatus.Success;
+		}
+
+		// プレイヤーと同属性
+		slotNo = _battlePlayer.GetAttributeSlotNo(playerAtype);
+
+		if(AcGameDefine.IsRangeSlotNo(slotNo)) {
+			_equipCard(slotNo);
+			return TaskStatus.Success;
+		}
+
+		// Fails only when neither the preferred attribute nor the opponent's attribute sits in a
+		// usable slot.
+		return TaskStatus.Failure;
+	}
+}

@@ -1,0 +1,39 @@
+using BehaviorDesigner.Runtime.Tasks;
+using UnityEngine;
+
+[TaskName("空白拠点4")]
+[TaskDescription ("空白拠点④をターゲットする")]
+[TaskCategory ("Cps/TargetBaseFree")]
+[TaskIcon ("Assets/Behavior Designer/Editor/Icons/{SkinColor}_TargetBaseFree_4th.png")]
+public class BtActTargetBase4thFree : BtActHasAiParam
+{
+	/// <summary>
+	/// Point 4 is id 14 for Blue and 12 for Red. The point is targeted only while unowned.
+	/// </summary>
+	override public TaskStatus OnUpdate ()
+	{
+		if (_isValid () == false)
+		{
+			return TaskStatus.Failure;
+		}
+		AcStageLand key = null;
+		if (_groupId == EGroupId.Blue)
+		{
+			key = AcBattleController.GetLandPoint (14);
+		}
+		else if (_groupId == EGroupId.Red)
+		{
+			key = AcBattleController.GetLandPoint (12);
+		}
+		// Any group other than Blue or Red leaves key null and fails here.
+		if (key == null) {
+			return TaskStatus.Failure;
+		}
+		if (key.GroupId != (int)EGroupId.Free)
+		{
+			return TaskStatus.Failure;
+		}
+		_setTarget (key);
+		return TaskStatus.Success;
+	}
+}

@@ -1,0 +1,35 @@
+using BehaviorDesigner.Runtime.Tasks;
+using System.Collections.Generic;
+using UnityEngine;
+[TaskName("空白拠点(ランダム)")]
+[TaskDescription ("空白拠点をランダムでターゲットする。")]
+[TaskCategory ("Cps/TargetBaseFree")]
+public class BtActTargetBaseFreeRandom : BtActHasAiParam
+{
+	/// <summary>
+	/// Created once in OnAwake and refilled by GetLandsByGroupId on each update.
+	/// </summary>
+	List<AcStageLand> lands;
+
+	override public void OnAwake ()
+	{
+		lands = new List<AcStageLand> ();
+	}
+
+	override public TaskStatus OnUpdate ()
+	{
+		if (_isValid () == false)
+		{
+			return TaskStatus.Failure;
+		}
+		AcAIUtility.GetLandsByGroupId (EGroupId.Free, lands);
+		// The Count check keeps an empty list from being indexed.
+		if (lands.Count > 0) {
+			// Integer Random.Range excludes its max, so the index stays in 0..Count-1.
+			var land = lands [Random.Range (0, lands.Count)];
+			_setTarget (land);
+			return TaskStatus.Success;
+		}
+		return TaskStatus.Failure;
+	}
+}

@@ -1,0 +1,31 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+
+/// <summary>
+/// 負けている場合
+/// </summary>
+[TaskDescription("負けている場合")]
+[TaskCategory("Cps/Game")]
+[TaskName("負けている?")]
+public class BtCndScoreLose : Conditional
+{
+	public SharedInt GroupId;
+
+	/// <summary>
+	/// Compares captured-base counts; a tie is not a loss, and a group other than Blue or Red
+	/// always fails.
+	/// </summary>
+	public override TaskStatus OnUpdate()
+	{
+		// 青なら 青 - 赤 < 0
+		if (GroupId.Value == (int)EGroupId.Blue)
+		{
+			return (AcBattleAiBtCommonParam.CaptureBaseCountBlue < AcBattleAiBtCommonParam.CaptureBaseCountRed) ? TaskStatus.Success : TaskStatus.Failure;
+		}
+		else if(GroupId.Value == (int)EGroupId.Red)
+		{
+			return (AcBattleAiBtCommonParam.CaptureBaseCountRed < AcBattleAiBtCommonParam.CaptureBaseCountBlue) ? TaskStatus.Success : TaskStatus.Failure;
+		}
+		return TaskStatus.Failure;
+	}
+}

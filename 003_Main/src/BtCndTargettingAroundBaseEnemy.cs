@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.AI;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+
+[TaskName("対象からXXmに相手拠点?")]
+[TaskDescription("ターゲットの周囲XXm以内に相手拠点がある場合")]
+[TaskCategory("Cps/Target")]
+public class BtCndTargettingAroundBaseEnemy : BtCndHasAiParamLink
+{
+	public SharedFloat Range;
+
+	List<AcStageLand> lands;
+	NavMeshPath path;
+
+	public override void OnAwake()
+	{
+		lands = new List<AcStageLand>();
+		path  = new NavMeshPath();
+	}
+
+	public override TaskStatus OnUpdate()
+	{
+		if(!_isValid())
+		{
+			return TaskStatus.Failure;
+		}
+
+		// The range is measured from the target's position, so a target is required.
+		if(_targetObj == null)
+		{
+			return TaskStatus.Failure;
+		}
+
+		AcAIUtility.GetLandsInRangeNavMesh(_targetObj.trans.position, Range.Value, path, lands);
+		for(int i = 0;i < lands.Count;++i)
+		{
+			var land = lands[i];
+
+			// Only lands of the group opposite to the hero's _groupId count; the first one found
+			// succeeds.
+			if(land.GroupId != (int)AcBattleUtility.GetGroupIdInverse(_groupId))
+			{
+				continue;
+			}
+			return TaskStatus.Success;
+		}
+
+		return TaskStatus.Failure;
+	}
+}
