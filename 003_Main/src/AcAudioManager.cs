@@ -442,7 +442,7 @@ public class AcAudioManager : Singleton<AcAudioManager>
 	/// 共通音声をロードするObservableを取得する。
 	/// </summary>
 	/// <returns>Observableを返します。</returns>
-	public static IObservable<UniRx.Unit> LoadCommonAsObservable()
+	public static UniRx.IObservable<UniRx.Unit> LoadCommonAsObservable()
 	{
 		// WhenAll completes after both pack coroutines end, including the early-exit cases.
 		if (!IsValid) return Observable.Throw<UniRx.Unit>(new Exception("not instanced."));
@@ -498,7 +498,7 @@ public class AcAudioManager : Singleton<AcAudioManager>
 	/// </summary>
 	/// <param name="aPath">指定のファイルへのパス。</param>
 	/// <returns>読み込み要求が通ったら true。</returns>
-	public static IObservable<UniRx.Unit> LoadSEAsObservable(string aShortName)
+	public static UniRx.IObservable<UniRx.Unit> LoadSEAsObservable(string aShortName)
 	{
 		if (!IsValid) return Observable.Throw<UniRx.Unit>(new Exception("not instanced."));
 		return Observable.FromCoroutine(() => Instance._crtnLoadClips("SE/se_" + aShortName + "_pack"));
@@ -546,7 +546,7 @@ public class AcAudioManager : Singleton<AcAudioManager>
 	/// </summary>
 	/// <param name="aPath">指定のファイルへのパス。</param>
 	/// <returns>読み込み要求が通ったら true。</returns>
-	public static IObservable<UniRx.Unit> LoadVoiceAsObservable(string aShortName)
+	public static UniRx.IObservable<UniRx.Unit> LoadVoiceAsObservable(string aShortName)
 	{
 		if (!IsValid) return Observable.Throw<UniRx.Unit>(new Exception("not instanced."));
 		return Observable.FromCoroutine(() => Instance._crtnLoadClips("Voice/vo_" + aShortName + "_pack"));
@@ -574,7 +574,7 @@ public class AcAudioManager : Singleton<AcAudioManager>
 		Instance._releaseClips("Voice/vo_" + aShortName + "_pack");
 	}
 
-	public static IObservable<UniRx.Unit> ReleaseVoiceAsObservable(string aShortName)
+	public static UniRx.IObservable<UniRx.Unit> ReleaseVoiceAsObservable(string aShortName)
 	{
 		if (!IsValid) return Observable.Throw<UniRx.Unit>(new Exception("not instanced."));
 		// Completes after the count is lowered and, when it reaches zero, after any pending load

@@ -11,7 +11,7 @@ public class AcBattle3dRoot : Singleton<AcBattle3dRoot>
 		if(aTrans == null) return;
 		aTrans.SetParent(TransformLink, aIsWorldPositionStays);
 	}
-	public static void Regist(GameObject aGo, bool aIsWorldPositionStays)
+	public static void Regist(GameObject aGo, bool aIsWorldPositionStays = true)
 	{//リンク
 		if(IsValid == false) return;
 		if(aGo == null) return;

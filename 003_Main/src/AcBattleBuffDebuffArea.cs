@@ -10,7 +10,7 @@ public class AcBattleBuffDebuffArea : MonoBehaviour
 {
     private AcBattleHeroControl m_owner = null;
     private AcSkillParamGrowth m_skillParamGrowth = null;
-    private AcSkillParamGrowth.Parameter m_SkillParam = null;
+    private AcSkillParamGrowth.Parameter m_SkillParam;
 
     private Collider m_collider = null;
 

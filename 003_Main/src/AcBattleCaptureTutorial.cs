@@ -63,7 +63,7 @@ public class AcBattleCaptureTutorial : AcBattleTutorialBase {
 	/// <summary>
 	/// セットアップ.
 	/// </summary>
-	public IObservable<Unit> SetupTutorial()
+	public UniRx.IObservable<Unit> SetupTutorial()
 	{
 		StartCoroutine(StateSetup());
 		return this.onSetupCompleteSubject;
@@ -72,7 +72,7 @@ public class AcBattleCaptureTutorial : AcBattleTutorialBase {
 	/// <summary>
 	/// 敵が拠点を占領しているところを見せる.
 	/// </summary>
-	public IObservable<Unit> LookEnemyCapture()
+	public UniRx.IObservable<Unit> LookEnemyCapture()
 	{
 		StartCoroutine(StateLookEnemyCapture());
 		return this.onLookEnemyCaptureSubject;
@@ -81,7 +81,7 @@ public class AcBattleCaptureTutorial : AcBattleTutorialBase {
 	/// <summary>
 	/// ダッシュ入力.
 	/// </summary>
-	public IObservable<Unit> InputDash(AcTutorialProgressBar aProgress)
+	public UniRx.IObservable<Unit> InputDash(AcTutorialProgressBar aProgress)
 	{
 		StartCoroutine(StateInputDash(aProgress));
 		return this.onInputDashSubject;
@@ -90,7 +90,7 @@ public class AcBattleCaptureTutorial : AcBattleTutorialBase {
 	/// <summary>
 	/// 占領待ち開始.
 	/// </summary>
-	public IObservable<Unit> WaitCaptureBegin(AcTutorialProgressBar aProgress)
+	public UniRx.IObservable<Unit> WaitCaptureBegin(AcTutorialProgressBar aProgress)
 	{
 		StartCoroutine(StateWaitCaptureBegin(aProgress));
 		return this.onWaitCaptureBeginSubject;
@@ -99,7 +99,7 @@ public class AcBattleCaptureTutorial : AcBattleTutorialBase {
 	/// <summary>
 	/// 占領待ち完了.
 	/// </summary>
-	public IObservable<Unit> WaitCaptureComplete(AcTutorialProgressBar aProgress)
+	public UniRx.IObservable<Unit> WaitCaptureComplete(AcTutorialProgressBar aProgress)
 	{
 		StartCoroutine(StateWaitCaptureComplete(aProgress));
 		return this.onWaitCaptureCompleteSubject;

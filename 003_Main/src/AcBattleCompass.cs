@@ -843,7 +843,7 @@ public class AcBattleCompass : MonoBehaviour, IBattleCompassIconCallback
             // アイコンを汎用的な位置に移動させる
             icon = m_sortedList[i];
             icon.BaseScale = AcGameUtility.CalcInterpolation(icon.BaseScale, minimapScaleInfo.icon_scale, m_minimapScaleInter, dt);
-            icon.UpdateCompassPosition(m_baseCircleRadius, ref pivot, dt);
+            icon.UpdateCompassPosition(m_baseCircleRadius, ref pivot, dt, false);
         }
 
         // Sized n*(n-1), twice the number of unordered pairs; zero or one icon gives an empty

@@ -2,10 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using AcTurnBaseBattle;
-using AcTurnBaseBattle.TurnBaseBattleDefine;
-using AcNetwork;
-using AcUtil;
 
 /// <summary>
 /// Drives the deck card slots. Ready only after SetDeck has run and both the card and hero images

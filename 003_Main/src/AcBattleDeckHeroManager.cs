@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AcTurnBaseBattle;
-using AcTurnBaseBattle.TurnBaseBattleDefine;
-using AcUtil;
 
 /// <summary>
 /// Shows the hero. Ready only after both the hero's and the deck cards' resources have loaded.

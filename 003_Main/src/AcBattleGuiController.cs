@@ -3,6 +3,8 @@ using System;
 using message;
 using structure;
 using common;
+using BattleResult = common.BattleResult;
+using BattleScore = common.BattleScore;
 using Network.WebSocket;
 using UniRx;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using AcTurnBaseBattle.TurnBaseBattleDefine;
 
 /// <summary>
 /// Badge showing the new element's sprite over a background tinted in that element's color.

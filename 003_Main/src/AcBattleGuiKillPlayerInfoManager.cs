@@ -63,10 +63,9 @@ public class AcBattleGuiKillPlayerInfoManager : Singleton<AcBattleGuiKillPlayerI
 	private LcStateTableTask<EState,EEvent> m_stblWindow = null;
 
 	/// <summary>
-	/// Set by Open just before the transition. The Open state's task dereferences it and its owner,
-	/// so it must be non-null when Open fires.
+	/// Set by Open just before the transition; the Open state's task reads it.
 	/// </summary>
-	private AttackParam m_attackParamLink = null;
+	private AttackParam m_attackParamLink;
 	/// <summary>
 	/// Affects only the fallback text: chosen over the normal-attack text when no earlier attribute
 	/// or skill name matched.

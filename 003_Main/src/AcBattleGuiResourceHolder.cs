@@ -148,7 +148,7 @@ public class AcBattleGuiResourceHolder : Singleton<AcBattleGuiResourceHolder>
     public static void UnloadHeroPhoto(string aShortcutName)
     {
         // Must match the path built in GetHeroPhoto to address the same cache entry.
-        StringBufferTemporary.Sbt sbt = StringBufferTemporary.Sbt.i + "HeroHome/ui_Main_MenuAccountRoot_HERO_" + aShortcutName;
+        string sbt = StringBufferTemporary.Sbt.i + "HeroHome/ui_Main_MenuAccountRoot_HERO_" + aShortcutName;
         Instance.m_heroCard.Unload(sbt);
     }
 

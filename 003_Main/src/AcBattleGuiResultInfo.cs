@@ -9,6 +9,8 @@ using uTools;
 using structure;
 using message;
 using common;
+using BattleRank = structure.BattleRank;
+using BattleResult = common.BattleResult;
 using UniRx;
 
 #region CLASS

@@ -488,7 +488,7 @@ public class AcBattleGuiStageLandName
 		if( isOverheadMode == true )
 		{
 			var posOHGui	= AcBattleUtility.ConvertWorldToGuiPosition(this.m_stageLandLink.trans.position,ref isVisible,ref this.m_sortPosZ,this.m_parentRectTrans,null,this.m_currentCameraLink );
-			this.m_containtsRootTransLink.localPosition	= posOHGui + this.m_posOffsetOverhead;
+			this.m_containtsRootTransLink.localPosition	= (Vector3)posOHGui + this.m_posOffsetOverhead;
 		}
 		else
 		{

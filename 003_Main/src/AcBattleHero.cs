@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using log = ShowDebugLog;
 
 [RequireComponent(typeof(Rigidbody))]
 [RequireComponent(typeof(LcLinkModel))]
@@ -55,7 +54,7 @@ public class AcBattleHero : AcBattleHeroBase, LiIsReady,IAnimatorHolder
 	private float m_StashGroundSpeedTimer = 0f;
 
 	//animator
-	MoveParam	m_moveParam = null;
+	MoveParam	m_moveParam;
 
 	public bool IsReady()
 	{

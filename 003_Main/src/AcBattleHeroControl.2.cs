@@ -10,15 +10,8 @@ using battle.hero_ai.execution;
 using battle.structure;
 using cpsnet;
 using structure;
-using system.card;
 using RootMotion.FinalIK;
 using cpsnet.packet;
-using file;
-using network;
-using timeline;
-using timeline.action.handler;
-using timeline.action.handler.condition;
-using Timeline;
 using UnityEngine.Serialization;
 
 public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationEventReceiver, AiBattleHeroCustomEventReceiver
@@ -310,12 +303,12 @@ public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationE
         m_remoteRotY = m_hero.trans.eulerAngles.y;
     }
 
-    public void Push(Vector3 aPush, float aPushTime, bool aIsGuarded, bool aIsIgnoreState)
+    public void Push(Vector3 aPush, float aPushTime = 0f, bool aIsGuarded = false, bool aIsIgnoreState = false)
     {
         m_pushList.Add(new PushWork() {push_vec = aPush, timer = aPushTime, isIgnoreState = aIsIgnoreState, isGuarded = aIsGuarded});
     }
 
-    public void PushFromDamage(Vector3 aPush, float aPushTime, bool aIsGuarded, bool aIsIgnoreState)
+    public void PushFromDamage(Vector3 aPush, float aPushTime, bool aIsGuarded, bool aIsIgnoreState = false)
     {
         if(m_ignorePullAndPushOneFrameOnWarp)
         {
@@ -1051,12 +1044,12 @@ public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationE
         {
             m_specialSkillEndSubscription = 
                 Observable.Timer(System.TimeSpan.FromSeconds(m_specialSkillRestoreMeshTime)).Subscribe(_ => {
-                    SendCustom(m_specialSkillMeshChangeCustomEventName, m_specialSkillRestoreMeshName);
+                    SendCustom(m_specialSkillMeshChangeCustomEventName, m_specialSkillRestoreMeshName, null, null);
                 });
         }
         else
         {
-            SendCustom(m_specialSkillMeshChangeCustomEventName, m_specialSkillRestoreMeshName);
+            SendCustom(m_specialSkillMeshChangeCustomEventName, m_specialSkillRestoreMeshName, null, null);
         }
 
         m_prepareCardSlot = -1;
@@ -1139,7 +1132,7 @@ public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationE
         {
             // 扇
 
-            case battle.structure.ATTACK_SHAPE.SECTOR:
+            case (int)battle.structure.ATTACK_SHAPE.SECTOR:
                 {
                     var pos    = m_hero.trans.position;
                     var dir    = forward;
@@ -1168,8 +1161,8 @@ public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationE
 
             // 全員攻撃, 指定範囲攻撃
 
-            case battle.structure.ATTACK_SHAPE.ALL_PLAYERS:
-            case battle.structure.ATTACK_SHAPE.SPECIFY:
+            case (int)battle.structure.ATTACK_SHAPE.ALL_PLAYERS:
+            case (int)battle.structure.ATTACK_SHAPE.SPECIFY:
                 {
                     for (var i = target_list.Count - 1; 0 <= i; --i)
                     {

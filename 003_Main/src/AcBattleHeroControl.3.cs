@@ -522,7 +522,7 @@ public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationE
 	/// <summary>
 	/// Start this instance.
 	/// </summary>
-	private void Start()
+	private IEnumerator Start()
 	{
 		m_hero.Init( this, this );
 
@@ -600,6 +600,24 @@ public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationE
 		LAYER_MASK_BG			= 1 << LAYER_ID_DEFAULT | 1 << LAYER_ID_BG;
 
 		StartCoroutine( StateStart() );
+
+		// Waits until the hero is ready, then one more frame, before reading dash state and
+		// positions.
+		while (!m_hero.IsReady())
+		{
+			yield return null;
+		}
+		yield return null;
+		m_hasDash = m_hero.HasDash();
+		// Every safe position starts at the spawn position.
+		for (int i = 0; i < m_safePositionList.Length; i++)
+		{
+			m_safePositionList[i] = m_hero.trans.position;
+		}
+		bool isManualPlayer = AcBattleController.IsManualPlayer(this);
+		// The manually controlled hero always renders and animates.
+		m_hero.SetRenderUpdateAlways(isManualPlayer);
+		m_hero.SetAnimationUpdateAlways(isManualPlayer);
 	}
 
 	/// <summary>

@@ -6,7 +6,7 @@ using UnityEngine.Profiling;
 using UnityEngine.UI;
 using UnityEngine.AI;
 using System;
-using CpsProtocol.battle;
+using battle;
 using CpsProtocol.message;
 using CpsProtocol;
 

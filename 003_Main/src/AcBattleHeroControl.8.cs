@@ -529,25 +529,4 @@ public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationE
 	{
 		Hero.EndSkillTurretMoveMySelf(HeroId);
 	}
-
-	private IEnumerator Start()
-	{
-		// Waits until the hero is ready, then one more frame, before reading dash state and
-		// positions.
-		while (!m_hero.IsReady())
-		{
-			yield return null;
-		}
-		yield return null;
-		m_hasDash = m_hero.HasDash();
-		// Every safe position starts at the spawn position.
-		for (int i = 0; i < m_safePositionList.Length; i++)
-		{
-			m_safePositionList[i] = m_hero.trans.position;
-		}
-		bool isManualPlayer = AcBattleController.IsManualPlayer(this);
-		// The manually controlled hero always renders and animates.
-		m_hero.SetRenderUpdateAlways(isManualPlayer);
-		m_hero.SetAnimationUpdateAlways(isManualPlayer);
-	}
 }

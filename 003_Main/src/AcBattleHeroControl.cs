@@ -11,7 +11,6 @@ using UnityEngine.EventSystems;
 using PulseMeter;
 using UnityEngine.UI;
 using UniRx;
-using ES2;
 using fbsEnum;
 
 [RequireComponent(typeof(AcBattleHero))]
@@ -148,14 +147,6 @@ public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationE
 	[SerializeField] private float m_stopDistanceAtFriendLand = 3.0f;
 	[SerializeField] private AcBattleHeroTargetUI m_targetUi;
 
-	/// <summary>
-	/// Bit flags, so both reasons can hide the target UI at once.
-	/// </summary>
-	private enum HideTargetUIFlag
-	{
-		CanJump = 1 << 0,//ジャンプできるかどうか
-		PlayerCamera = 1 << 1//プレイヤー目線かどうか
-	}
 
 	private Transform m_agentTrans;
 	private Transform m_attackAreaTrans;
@@ -275,21 +266,10 @@ public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationE
 	private Vector3 m_PrevPosition = Vector3.zero;
 	private Vector3 m_Velocity = Vector3.zero;
 
-	private class PushWork {
-		public AcBattleObject obj = null;
-		public Vector3 backVec = new Vector3();
-		public Vector3 dischVec = new Vector3();
-		public int type = -1;
-		public int parentId = -1;
-	}
 	private List<PushWork> m_pushList = new List<PushWork>();
 	private Vector3 m_dischargeVec = Vector3.zero;
 	private List<AcBeltConveyor> m_beltConveyorList = new List<AcBeltConveyor>();
 	private Vector3 m_preBeltConveyorSpeed = Vector3.zero;
-	public class MoveSlideInfo {
-		public Vector3 collisionNormal = new Vector3();
-		public RaycastHit hitInfo;
-	}
 	public List<MoveSlideInfo> m_MoveSlideInfos = new List<MoveSlideInfo>();
 
 	private bool m_isOnBeltConveyor = false;

@@ -106,18 +106,18 @@ public class AcBattleHeroCustom : MonoBehaviour
 		// A missing or zero id does nothing. Only a matching passive id is enabled.
 		if (num != 0 && aBattleHeroControl.PassiveSkillId == num)
 		{
-			aBattleHeroControl.SetEnablePassiveSkill(enable: true);
+			aBattleHeroControl.SetEnablePassiveSkill(flag: true);
 		}
 	}
 
 	private void _enableUniqueBuffEffect(AcBattleHeroControl aBattleHeroControl, string[] aStringParams, int[] aIntParams, float[] aFloatParams)
 	{
-		AcBattleBuffDebuffEffectManager.EnableUniqueEffect(aBattleHeroControl.BattlePlayer, aStringParams[0], aEnable: true);
+		AcBattleBuffDebuffEffectManager.EnableUniqueEffect(aBattleHeroControl.BattlePlayer, aStringParams[0], aIsEnable: true);
 	}
 
 	private void _disableUniqueBuffEffect(AcBattleHeroControl aBattleHeroControl, string[] aStringParams, int[] aIntParams, float[] aFloatParams)
 	{
-		AcBattleBuffDebuffEffectManager.EnableUniqueEffect(aBattleHeroControl.BattlePlayer, aStringParams[0], aEnable: false);
+		AcBattleBuffDebuffEffectManager.EnableUniqueEffect(aBattleHeroControl.BattlePlayer, aStringParams[0], aIsEnable: false);
 	}
 
 	private void _hideSuperNeetBuffEffect(AcBattleHeroControl aBattleHeroControl, string[] aStringParams, int[] aIntParams, float[] aFloatParams)

@@ -274,7 +274,7 @@ public class AcBattleHeroEffect : MonoBehaviour
 		}
 	}
 
-	public void SendSkillEffect(Transform aBase, string aName, ref Vector3 aOffset, ref Vector3 aOffrot, ref Vector3 aOffscale, float aParticleScale, bool aIsAttach, HeroAttachType aAttachType, EAttributeType aAttributeType, AcSkillParamGrowth aSkillParam, int aCardSlotNo, bool aIsSpecial, int overrideId)
+	public void SendSkillEffect(Transform aBase, string aName, ref Vector3 aOffset, ref Vector3 aOffrot, ref Vector3 aOffscale, float aParticleScale, bool aIsAttach, HeroAttachType aAttachType, EAttributeType aAttributeType, AcSkillParamGrowth aSkillParam, int aCardSlotNo, bool aIsSpecial, int overrideId = 0)
 	{
 		Transform transform = null;
 		if (aBase != null && aBase.name == "Camera")

@@ -40,25 +40,25 @@ public class AcBattleLandTutorial : AcBattleTutorialBase
         }
     }
 
-    public IObservable<Unit> SetupTutorial()
+    public UniRx.IObservable<Unit> SetupTutorial()
     {
         this.StartCoroutine(this.StateSetup());
         return this.onSetupCompleteSubject;
     }
 
-    public IObservable<Unit> LookLand()
+    public UniRx.IObservable<Unit> LookLand()
     {
         this.StartCoroutine(this.StateLookLand());
         return this.onLookLandSubject;
     }
 
-    public IObservable<Unit> ShowLandGuideCursor()
+    public UniRx.IObservable<Unit> ShowLandGuideCursor()
     {
         this.StartCoroutine(this.StateShowLandGuideCursor());
         return this.onShowLandGuideCursor;
     }
 
-    public IObservable<Unit> CaptureLand(AcTutorialProgressBar aProgress)
+    public UniRx.IObservable<Unit> CaptureLand(AcTutorialProgressBar aProgress)
     {
         this.StartCoroutine(this.StateCaptureLand(aProgress));
         return this.onCaptureLandSubject;

@@ -11,14 +11,14 @@ public class AcBattleLvUpTutorial : AcBattleTeamTutorialBase
     private Subject<Unit> onWaitLvUpSubject = new Subject<Unit>();
 
     //! チュートリアル設定。
-    public IObservable<Unit> SetupTutorial()
+    public UniRx.IObservable<Unit> SetupTutorial()
     {
         this.StartCoroutine(this.StateSetup());
         return this.onSetupCompleteSubject;
     }
 
     //! レベルアップ待機。
-    public IObservable<Unit> WaitLvUp()
+    public UniRx.IObservable<Unit> WaitLvUp()
     {
         this.StartCoroutine(this.StateWaitLvUp());
         return this.onWaitLvUpSubject;

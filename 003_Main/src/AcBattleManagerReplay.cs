@@ -41,7 +41,7 @@ public class AcBattleManagerReplay : AcBattleManagerBase
     IEnumerator StateBattleReplay(AcGameStatus.ReplayGame aReplayGame)
     {
         m_BattleId = aReplayGame.replayInfo.battleId;
-        m_playMode = PlayMode.REPLAY;
+        m_playMode = structure.PlayMode.REPLAY;
 
         // Object ids are reset before any hero or skill object is created.
         AcBattleSkillRange.initializeObjId();
@@ -184,7 +184,7 @@ public class AcBattleManagerReplay : AcBattleManagerBase
     {
         m_BattleId = aRoom.battleId;
         m_RoomHostId = aRoom.hostId;
-        m_playMode = PlayMode.REPLAY;
+        m_playMode = structure.PlayMode.REPLAY;
 
         AcBattleSkillRange.initializeObjId();
 
@@ -676,7 +676,7 @@ public class AcBattleManagerReplay : AcBattleManagerBase
     }
 
     // CDNからリプレイデータを取得
-    private IObservable<bool> LoadReplayDataFromCdn(string aBattleId, common.BattleType aBattleType, int registerDate)
+    private UniRx.IObservable<bool> LoadReplayDataFromCdn(string aBattleId, common.BattleType aBattleType, int registerDate)
     {
         // リセットしてからリプレイデータの取得
         AcNetworkController.clearReplayData();

@@ -269,7 +269,7 @@ public class AcBattlePlayerScore : LcDisposable
         isDirty = true;
     }
 
-    public void AddHeroActionCount(int aAdd)
+    public void AddHeroActionCount(int aAdd = 1)
     {
         m_heroActionCount.Add(aAdd);
 

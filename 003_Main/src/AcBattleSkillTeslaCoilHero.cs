@@ -651,14 +651,14 @@ public class AcBattleSkillTeslaCoilHero : MonoBehaviour, ISynchronizableHeroComp
 	private void SetTeamColorToEffect( GameObject effectObject )
 	{
 		// Only Blue and Red set a colour. Any other group keeps the prefab's own colours.
-		if ( heroControl.Hero.GroupId == EGroupId.Blue )
+		if ( heroControl.Hero.GroupId == (int)EGroupId.Blue )
 		{
 			ExecuteEvents.Execute<ITeamColorEffectHandler>( effectObject, null,( target, args ) =>
 			{
 				target.SetTeamColor( EGroupId.Blue );
 			} );
 		}
-		else if ( heroControl.Hero.GroupId == EGroupId.Red )
+		else if ( heroControl.Hero.GroupId == (int)EGroupId.Red )
 		{
 			ExecuteEvents.Execute<ITeamColorEffectHandler>( effectObject, null,( target, args ) =>
 			{

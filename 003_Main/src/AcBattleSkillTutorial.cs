@@ -20,28 +20,28 @@ public class AcBattleSkillTutorial : AcBattleTeamTutorialBase
     private Subject<Unit> onWaitExecSkill = new Subject<Unit>();
 
     //! チュートリアル設定。
-    public IObservable<Unit> SetupTutorial()
+    public UniRx.IObservable<Unit> SetupTutorial()
     {
         this.StartCoroutine(this.StateSetup());
         return this.onSetupCompleteSubject;
     }
 
     //! 敵が近い位置に移動するのを待つ
-    public IObservable<Unit> WaitMoveCloseEnemy()
+    public UniRx.IObservable<Unit> WaitMoveCloseEnemy()
     {
         this.StartCoroutine(this.StateWaitMoveCloseEnemy());
         return this.onWaitMoveCloseEnemy;
     }
 
     //! スキル入力するのを待つ
-    public IObservable<Unit> WaitInputSkill()
+    public UniRx.IObservable<Unit> WaitInputSkill()
     {
         this.StartCoroutine(this.StateWaitInputSkill());
         return this.onWaitInputSkill;
     }
 
     //! スキル実行するのを待つ。
-    public IObservable<Unit> WaitExecSkill()
+    public UniRx.IObservable<Unit> WaitExecSkill()
     {
         this.StartCoroutine(this.StateWaitExecSkill());
         return this.onWaitExecSkill;

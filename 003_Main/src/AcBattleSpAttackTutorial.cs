@@ -36,34 +36,34 @@ public class AcBattleSpAttackTutorial : AcBattleTeamTutorialBase
     private Subject<Unit> onWaitExecSkill = new Subject<Unit>();
 
     //! チュートリアル設定。
-    public IObservable<Unit> SetupTutorial()
+    public UniRx.IObservable<Unit> SetupTutorial()
     {
         this.StartCoroutine(this.StateSetup());
         return this.onSetupCompleteSubject;
     }
 
     //! 待機
-    public IObservable<Unit> WaitBattle()
+    public UniRx.IObservable<Unit> WaitBattle()
     {
         this.StartCoroutine(this.StateWaitBattle());
         return this.onWaitBattle;
     }
 
-    public IObservable<Unit> FillSkillGaugeMax()
+    public UniRx.IObservable<Unit> FillSkillGaugeMax()
     {
         this.StartCoroutine(this.StateFillSkillGaugeMax());
         return this.onFillSkillGaugeMax;
     }
 
     //! スキル入力するのを待つ
-    public IObservable<Unit> WaitInputSkill()
+    public UniRx.IObservable<Unit> WaitInputSkill()
     {
         this.StartCoroutine(this.StateWaitInputSkill());
         return this.onWaitInputSkill;
     }
 
     //! スキル実行するのを待つ。
-    public IObservable<Unit> WaitExecSkill()
+    public UniRx.IObservable<Unit> WaitExecSkill()
     {
         this.StartCoroutine(this.StateWaitExecSkill());
         return this.onWaitExecSkill;

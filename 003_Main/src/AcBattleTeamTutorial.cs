@@ -13,13 +13,13 @@ public class AcBattleTeamTutorial : AcBattleTeamTutorialBase
     private Subject<Unit> onStartBattleSubject = new Subject<Unit>();
 
     // チュートリアル設定。
-    public IObservable<Unit> SetupTutorial()
+    public UniRx.IObservable<Unit> SetupTutorial()
     {
         this.StartCoroutine(this.StateSetup());
         return this.onSetupCompleteSubject;
     }
 
-    public IObservable<Unit> StartBattle()
+    public UniRx.IObservable<Unit> StartBattle()
     {
         this.StartCoroutine(this.StateStartBattle());
         return this.onStartBattleSubject;

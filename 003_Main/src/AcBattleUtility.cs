@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using AcGameDefine;
+using static AcGameDefine;
 using UnityEngine;
 using battle;
 
@@ -299,7 +299,7 @@ public static class AcBattleUtility
         AcSkillParamGrowth skParamGrowth,
         float aAttackRate,
         ref List<float> aParamList,
-        int aAtkAttr)
+        int aAtkAttr = 0)
     {
         if (aBattlePlayer == null)
         {
@@ -1373,7 +1373,7 @@ public static class AcBattleUtility
         float aSrcParam, 
         List<AcBattleObjectBuffDebuff> aList, 
         EBuffDebuffPotencyType aPotencyType,
-        int aAtkAttr,
+        int aAtkAttr = 0,
         AcMasterDataCardSkillRecord aRecord = null,
         int[] ignoreSkills = null)
     {
@@ -1905,7 +1905,7 @@ public static class AcBattleUtility
 
     //自身をチェックする場合は、引数にaGroupId.Noneを入れてこい
     public static AcBattleObject CheckTarget(AcBattleObject aTarget,
-            TARGET_TYPE aTargetType, EGroupId aGroupId, bool aIsGroupIdReverse)
+            TARGET_TYPE aTargetType, EGroupId aGroupId = EGroupId.None, bool aIsGroupIdReverse = false)
     {
         if (aTarget == null)
         {
@@ -2148,7 +2148,7 @@ public static class AcBattleUtility
     /// <summary>
     /// ポイントから「最短のポイント」を取得する
     /// </summary>
-    public static AcStageLand GetStageLandNearest(AcBattleObject aBattleObject, EGroupId aGroupId, bool aIsGroupIdReverse)
+    public static AcStageLand GetStageLandNearest(AcBattleObject aBattleObject, EGroupId aGroupId, bool aIsGroupIdReverse = false)
     {
         if (aBattleObject == null)
         {

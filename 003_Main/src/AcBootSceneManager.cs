@@ -461,7 +461,46 @@ public class AcBootSceneManager : MonoBehaviour
 	// デバッグ戦闘用情報の書き込み
 	private void _setupDebugBattle()
 	{
+		// The chosen hero and deck, with the trial's defaults for what was not chosen.
+		if (m_heroIdx == 0)
+		{
+			m_heroIdx = 40;
+		}
+		structure.CardInfo[] cards = { m_deck.card1, m_deck.card2, m_deck.card3, m_deck.card4 };
+		int[] defaultCardIds = { 100001, 100002, 120001, 120002 };
+		for (int i = 0; i < cards.Length; i++)
+		{
+			if (cards[i].cardId == 0)
+			{
+				cards[i].cardId = defaultCardIds[i];
+			}
+		}
+		structure.User user = Main.CacheData.ObservableUserData.User;
+		structure.HeroInfo heroInfo = new structure.HeroInfo();
+		heroInfo.heroId = m_heroIdx;
+		heroInfo.costumeNo = m_costumeIdx;
+		// The single battle reads the hero from the user's cache.
+		Main.CacheData.ObservableUserData.Hero.Put(heroInfo);
 
+		// Single: challenge 1 of the hero, no friends.
+		Singleton<AcGameStatus>.Instance.singleGame = new AcGameStatus.SingleGame(m_heroIdx, m_costumeIdx, 1, m_deck, new List<structure.FriendDeckInfo>());
+
+		// Multi: a room of one, hosted by this user on stage 1 (a ranking battle, the default type).
+		structure.Player player = new structure.Player();
+		player.user = user;
+		player.heroInfo = heroInfo;
+		player.battleDeckInfo = m_deck;
+		player.playerIndex = 1;
+		player.groupId = 1;
+		player.groupIndex = 1;
+		Singleton<AcGameStatus>.Instance.battleRoom = new AcGameStatus.BattleRoom("debug_" + user.userId, 1, 0, user.userId,
+			new List<structure.Player> { player }, new List<structure.Player>(), new List<structure.Profile>(), default(common.BattleType), 0);
+
+		// Replay: the first replay known, if any.
+		if (Singleton<AcGameStatus>.Instance.replayInfoList.Count > 0)
+		{
+			Singleton<AcGameStatus>.Instance.replayGame = new AcGameStatus.ReplayGame(Singleton<AcGameStatus>.Instance.replayInfoList[0]);
+		}
 	}
 
 	// ゲームシーンへ非同期遷移開始

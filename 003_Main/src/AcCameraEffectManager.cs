@@ -19,10 +19,10 @@ public class AcCameraEffectManager : Singleton<AcCameraEffectManager>, AcConfigP
 		/// <summary>
 		/// Range only limits the inspector sliders. The constructor accepts any values.
 		/// </summary>
-		[Range(0.0f, 1.5f)] public float Threshold    = 0.75f;
-		[Range(0.0f, 2.5f)] public float Intensity    = 1.0f;
-		[Range(0.25f, 5.5f)] public float BlurSize     = 3.0f;
-		[Range(1, 4)]    public int BlurIterations = 2;
+		[UnityEngine.Range(0.0f, 1.5f)] public float Threshold    = 0.75f;
+		[UnityEngine.Range(0.0f, 2.5f)] public float Intensity    = 1.0f;
+		[UnityEngine.Range(0.25f, 5.5f)] public float BlurSize     = 3.0f;
+		[UnityEngine.Range(1, 4)]    public int BlurIterations = 2;
 
 		public BloomParameter()
 		{}

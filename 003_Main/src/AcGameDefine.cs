@@ -12,6 +12,7 @@ public static class AcGameDefine
 
     /// デッキのスロット数
     public const int CARD_DECK_SLOT_NUM  = 4;
+    public const int CARD_SLOT_MAX       = CARD_DECK_SLOT_NUM;
 
 	////////////////////////////////////////////////////////////
     // レベル・レア度関連.

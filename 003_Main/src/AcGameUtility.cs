@@ -124,7 +124,7 @@ public static class AcGameUtility
     /// <summary>
     /// TW再生
     /// </summary>
-    public static void PlayTweenBegining(uTweener aTw, bool aIsPlayForward)
+    public static void PlayTweenBegining(uTweener aTw, bool aIsPlayForward = true)
     {
         if (aTw == null)
         {

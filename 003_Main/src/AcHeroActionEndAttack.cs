@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using battle;
-using ArithmeticExpression;
 
 /// <summary>
 /// ヒーロアクション終了に合わせて攻撃
@@ -91,7 +90,7 @@ public class AcHeroActionEndAttack : AcHeroAction
         {
             isCharged = true;
             //範囲表示
-            ShowActionRangeByOverride(rangeForUi);
+            ShowActionRangeByOverride(rangeForUi, -1f, -1f);
         }
     }
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using battle;
-using ArithmeticExpression;
 /// <summary>
 /// アクション時にヒーローを一回後ろに下げてから突進して攻撃するが、
 /// 下げた先で攻撃を突進先に当たった瞬間相手の真後ろにくっつく

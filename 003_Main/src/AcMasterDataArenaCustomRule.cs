@@ -74,6 +74,106 @@ public partial class AcMasterDataArenaCustomRuleRecord
     public int option48;
     public int option49;
     public int option50;
+
+    /// <summary>
+    /// Private and not marked SerializeField, so Unity's serializer leaves it out and XmlSerializer
+    /// ignores it. option01..option50 are never copied into it here; AddOption is the only way
+    /// entries get in.
+    /// </summary>
+    private List<int> options = new List<int>();    // オプションをリストに纏めた保存先
+    
+    /// <summary>
+    /// XmlSerializer and Unity's serializer need a public parameterless constructor to create
+    /// records.
+    /// </summary>
+    public AcMasterDataArenaCustomRuleRecord()
+    {
+    }
+
+
+    // オプションをリストに格納する処理
+    public void AddOption(int option)
+    {
+        options.Add(option);
+    }
+
+    // オプションをリストから取得する処理
+    public List<int> GetOptions()
+    {
+        // Returns the live list, so changes made by a caller alter this record.
+        return options;
+    }
+
+    /// <summary>
+    /// データのクリア
+    /// </summary>
+    public void Clear()
+    {
+    }
+
+    // CSV に書き出し用.
+    public string Plot()
+    {
+        // Writes 53 values: id, type, param, then option01..option50 in order, joined by " : ".
+        // Both the field order and the separator must match whatever reads this output back.
+        // float.ToString follows the current culture, so the decimal mark in param can vary by
+        // machine.
+        return LcUtility.AppendStringList(new string[] {
+                                          id.ToString(),
+                                          type.ToString(),
+                                          param.ToString(),
+                                          option01.ToString(),
+                                          option02.ToString(),
+                                          option03.ToString(),
+                                          option04.ToString(),
+                                          option05.ToString(),
+                                          option06.ToString(),
+                                          option07.ToString(),
+                                          option08.ToString(),
+                                          option09.ToString(),
+                                          option10.ToString(),
+                                          option11.ToString(),
+                                          option12.ToString(),
+                                          option13.ToString(),
+                                          option14.ToString(),
+                                          option15.ToString(),
+                                          option16.ToString(),
+                                          option17.ToString(),
+                                          option18.ToString(),
+                                          option19.ToString(),
+                                          option20.ToString(),
+                                          option21.ToString(),
+                                          option22.ToString(),
+                                          option23.ToString(),
+                                          option24.ToString(),
+                                          option25.ToString(),
+                                          option26.ToString(),
+                                          option27.ToString(),
+                                          option28.ToString(),
+                                          option29.ToString(),
+                                          option30.ToString(),
+                                          option31.ToString(),
+                                          option32.ToString(),
+                                          option33.ToString(),
+                                          option34.ToString(),
+                                          option35.ToString(),
+                                          option36.ToString(),
+                                          option37.ToString(),
+                                          option38.ToString(),
+                                          option39.ToString(),
+                                          option40.ToString(),
+                                          option41.ToString(),
+                                          option42.ToString(),
+                                          option43.ToString(),
+                                          option44.ToString(),
+                                          option45.ToString(),
+                                          option46.ToString(),
+                                          option47.ToString(),
+                                          option48.ToString(),
+                                          option49.ToString(),
+                                          option50.ToString() },
+                                          " : ");
+    }
 }
 
 /// <summary>
@@ -709,7 +809,7 @@ public	class AcMasterDataArenaCustomRule : AcMasterDataBase< AcMasterDataArenaCu
         }
     }
 	
-	protected override IObservable< Unit >	_parseFromJson( string aJsonTxt )
+	protected override UniRx.IObservable< Unit >	_parseFromJson( string aJsonTxt )
 	{
 		// The list object is created here on the calling thread, because Unity objects must be
 		// created on the main thread. The thread-pool work below only fills its recordList.
@@ -717,7 +817,7 @@ public	class AcMasterDataArenaCustomRule : AcMasterDataBase< AcMasterDataArenaCu
 		// Parsing runs on a thread-pool thread, and ObserveOnMainThread brings the notifications
 		// back to the main thread.
 		return( Observable.Create< Unit >(
-			(IObserver< Unit > obs) =>
+			(UniRx.IObserver< Unit > obs) =>
 			{
 				try
 				{

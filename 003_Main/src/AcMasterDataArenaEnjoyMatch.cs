@@ -264,11 +264,11 @@ public	class AcMasterDataArenaEnjoyMatch : AcMasterDataBase< AcMasterDataArenaEn
 	}
 
 	
-	protected override IObservable< Unit >	_parseFromJson( string aJsonTxt )
+	protected override UniRx.IObservable< Unit >	_parseFromJson( string aJsonTxt )
 	{
 		m_masterData = ScriptableObject.CreateInstance<AcMasterDataArenaEnjoyMatchList>();
 		return( Observable.Create< Unit >(
-			(IObserver< Unit > obs) =>
+			(UniRx.IObserver< Unit > obs) =>
 			{
 				try
 				{

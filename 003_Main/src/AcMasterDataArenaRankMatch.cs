@@ -212,13 +212,13 @@ public	class AcMasterDataArenaRankMatch : AcMasterDataBase< AcMasterDataArenaRan
 	}
 
 	
-	protected override IObservable< Unit >	_parseFromJson( string aJsonTxt )
+	protected override UniRx.IObservable< Unit >	_parseFromJson( string aJsonTxt )
 	{
 		// Created on the calling thread before parsing moves to the thread pool. Results come back
 		// on the main thread.
 		m_masterData = ScriptableObject.CreateInstance<AcMasterDataArenaRankMatchList>();
 		return( Observable.Create< Unit >(
-			(IObserver< Unit > obs) =>
+			(UniRx.IObserver< Unit > obs) =>
 			{
 				try
 				{

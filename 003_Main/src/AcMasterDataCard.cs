@@ -414,7 +414,7 @@ public class AcMasterDataCard : AcMasterDataBase<AcMasterDataCard>
     /// </summary>
     /// <returns>The from json.</returns>
     /// <param name="aJsonTxt">A json text.</param>
-    protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+    protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
     {
         // The list is created here on the calling thread, because ScriptableObject.CreateInstance
         // has to run on Unity's main thread. Only LoadFromJson runs on the thread pool.
@@ -422,7 +422,7 @@ public class AcMasterDataCard : AcMasterDataBase<AcMasterDataCard>
         
         // The body runs on the thread pool once subscribed. Its notifications are moved back to
         // the main thread so subscribers can use Unity objects.
-        return Observable.Create<Unit>((IObserver<Unit> obs) =>
+        return Observable.Create<Unit>((UniRx.IObserver<Unit> obs) =>
         {
             try
             {

@@ -459,13 +459,13 @@ public class AcMasterDataCardExp : AcMasterDataBase<AcMasterDataCardExp>
     /// </summary>
     /// <returns>The from json.</returns>
     /// <param name="aJsonTxt">A json text.</param>
-    protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+    protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
     {
         // Created on the calling thread because ScriptableObject.CreateInstance has to run on
         // Unity's main thread. Only LoadFromJson runs on the thread pool.
         m_masterData = ScriptableObject.CreateInstance<AcMasterDataCardExpList>();
 
-        return Observable.Create<Unit>((IObserver<Unit> obs) =>
+        return Observable.Create<Unit>((UniRx.IObserver<Unit> obs) =>
         {
             try
             {

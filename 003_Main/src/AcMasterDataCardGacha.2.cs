@@ -49,7 +49,7 @@ public class AcMasterDataCardGacha : AcMasterDataBase<AcMasterDataCardGacha>
 	/// <summary>
 	/// データパース 
 	/// </summary>
-	protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+	protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 	{
 		// The list is created here on the calling thread because Unity objects cannot be created
 		// from the thread-pool thread the parse runs on.

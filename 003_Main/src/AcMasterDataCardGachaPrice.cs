@@ -285,7 +285,7 @@ public class AcMasterDataCardGachaPrice : AcMasterDataBase<AcMasterDataCardGacha
 	/// <summary>
 	/// データパース 
 	/// </summary>
-	protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+	protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 	{
 		// Created on the calling thread before the background parse, as Unity objects cannot be
 		// created from a thread-pool thread.

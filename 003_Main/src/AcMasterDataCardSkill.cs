@@ -582,7 +582,7 @@ public class AcMasterDataCardSkill : AcMasterDataBase<AcMasterDataCardSkill>
     /// must run on the main thread. Only LoadFromJson runs on the thread pool, and subscribers are
     /// notified on the main thread. Nothing is parsed until the observable is subscribed.
     /// </summary>
-    protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+    protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
     {
         // From here m_masterData points at this list while it is still being filled.
         m_masterData = ScriptableObject.CreateInstance<AcMasterDataCardSkillList>();

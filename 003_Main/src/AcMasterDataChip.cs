@@ -129,7 +129,7 @@ public class AcMasterDataChip : AcMasterDataBase<AcMasterDataChip>
         }
     }
 
-    protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+    protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
     {
         m_masterData = ScriptableObject.CreateInstance<AcMasterDataChipList>();
         return Observable.Create<Unit>(obs =>

@@ -312,7 +312,7 @@ public class AcMasterDataExItemGuildIcon : AcMasterDataBase<AcMasterDataExItemGu
         }
     }
     
-    protected override IObservable<UniRx.Unit> _parseFromJson( string aJsonTxt )
+    protected override UniRx.IObservable<UniRx.Unit> _parseFromJson( string aJsonTxt )
     {
         // Created outside the thread-pool work because Unity allows
         // ScriptableObject.CreateInstance only on the main thread.

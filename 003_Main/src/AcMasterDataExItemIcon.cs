@@ -220,7 +220,7 @@ public class AcMasterDataExItemIcon : AcMasterDataBase<AcMasterDataExItemIcon>
         }
     }
     
-    protected override IObservable<UniRx.Unit> _parseFromJson( string aJsonTxt )
+    protected override UniRx.IObservable<UniRx.Unit> _parseFromJson( string aJsonTxt )
     {
         // Kept outside the thread-pool work, since ScriptableObject.CreateInstance must run on the
         // main thread.

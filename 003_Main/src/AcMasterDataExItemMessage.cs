@@ -226,7 +226,7 @@ public class AcMasterDataExItemMessage : AcMasterDataBase<AcMasterDataExItemMess
         }
     }
     
-    protected override IObservable<UniRx.Unit> _parseFromJson( string aJsonTxt )
+    protected override UniRx.IObservable<UniRx.Unit> _parseFromJson( string aJsonTxt )
     {
         // Created outside the thread-pool work, since ScriptableObject.CreateInstance must run on
         // the main thread.

@@ -194,7 +194,7 @@ public class AcMasterDataExItemTweetTag : AcMasterDataBase<AcMasterDataExItemTwe
         return null;
     }
 
-	protected override IObservable<UniRx.Unit> _parseFromJson( string aJsonTxt )
+	protected override UniRx.IObservable<UniRx.Unit> _parseFromJson( string aJsonTxt )
 	{
 		// Created outside the thread-pool work, since ScriptableObject.CreateInstance must run on
 		// the main thread.

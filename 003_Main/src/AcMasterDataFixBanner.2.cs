@@ -65,7 +65,7 @@ public class AcMasterDataFixBanner : AcMasterDataBase<AcMasterDataFixBanner>
 	/// _parseFromJson 仮想関数.
 	/// </summary>
 	/// <param name="aJsonTxt">JSONの生成元になるテキスト.</param>
-	protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+	protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 	{
 		// マスタデータ用のクラスを生成する.
 		this.m_masterData = ScriptableObject.CreateInstance<AcMasterDataFixBannerList>();

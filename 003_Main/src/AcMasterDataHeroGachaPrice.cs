@@ -198,14 +198,14 @@ using UniRx;
 			}
 		}
 		
-		protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+		protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 		{
 			// CreateInstance is a Unity API call, so it runs here on the calling thread. Only
 			// LoadFromJson runs on the thread pool, and results come back on the main thread.
 			m_masterData = ScriptableObject.CreateInstance<AcMasterDataHeroGachaPriceList>();
 			
 			return Observable
-				.Create<Unit>( (IObserver<Unit> obs) => 
+				.Create<Unit>( (UniRx.IObserver<Unit> obs) => 
 							   {
 								   try
 								   {

@@ -222,14 +222,14 @@ using UniRx;
 			}
 		}
 		
-		protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+		protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 		{
 			// CreateInstance is a Unity API call and stays on the calling thread. Parsing runs on
 			// the thread pool and completes on the main thread.
 			m_masterData = ScriptableObject.CreateInstance<AcMasterDataHeroGachaTableList>();
 			
 			return Observable
-				.Create<Unit>( (IObserver<Unit> obs) => 
+				.Create<Unit>( (UniRx.IObserver<Unit> obs) => 
 							   {
 								   try
 								   {

@@ -80,7 +80,7 @@ public class AcMasterDataHeroLevel : AcMasterDataBase<AcMasterDataHeroLevel>
 		_.m_masterDataLoadState = EMasterDataLoadState.COMPLETE;
 		_._onCompleteLoad(true);
 	}
-	protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+	protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 	{
 		// CreateInstance must run on the main thread, so the list is made here and only the parse
 		// goes to the thread pool.

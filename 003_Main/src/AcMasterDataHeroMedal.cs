@@ -317,7 +317,7 @@ public class AcMasterDataHeroMedal : AcMasterDataBase<AcMasterDataHeroMedal>
 		return m_masterData.recordList.Where((i) => ids.Contains(i.id)).ToList();
 	}
 	
-	protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+	protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 	{
 		// CreateInstance must run on the main thread, so only LoadFromJson is moved to the thread
 		// pool.

@@ -251,7 +251,7 @@ public class AcMasterDataHeroMove : AcMasterDataBase<AcMasterDataHeroMove>
 		}
 	}
 
-	protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+	protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 	{
 		// The list is created here because CreateInstance must run on the main thread; only the
 		// parse goes to the thread pool.

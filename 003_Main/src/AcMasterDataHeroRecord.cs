@@ -458,7 +458,7 @@ public class AcMasterDataHeroRecord
 		// The text id is the hash code of text_variation joined with the variation number, so the
 		// text table must be keyed by the same hash.
 		string aKey = (string)(StringBufferTemporary.Sbt.i + text_variation + StringBufferTemporary.Sbt.ToStringBuilder(variationNo, 2));
-		return AcMasterDataText.GetText(TEXT_GROUP_INDEX.HERO, aKey.GetHashCode());
+		return AcMasterDataText.GetText(TEXT_GROUP_INDEX.HERO, AcMasterDataTextKey.Hash(aKey));
 	}
 	public string Plot()
 	{

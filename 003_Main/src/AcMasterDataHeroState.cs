@@ -404,7 +404,7 @@ public class AcMasterDataHeroState : AcMasterDataBase<AcMasterDataHeroState>
 		m_masterDataLoadState = EMasterDataLoadState.COMPLETE;
 	}
 
-	protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+	protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 	{
 		// CreateInstance is a Unity API and must run on the main thread, so only LoadFromJson
 		// moves to the thread pool.

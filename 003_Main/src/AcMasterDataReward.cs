@@ -48,7 +48,7 @@ public class AcMasterDataReward : AcMasterDataBase<AcMasterDataReward> {
 	/// JSONのパースなど.
 	/// </summary>
 	/// <param name="aJsonTxt"></param>
-	protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+	protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 	{
         // A fresh list is created for every parse, so rows from an earlier load are not reused.
         m_masterData = ScriptableObject.CreateInstance<AcMasterDataRewardList>();

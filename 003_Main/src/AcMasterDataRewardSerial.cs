@@ -57,7 +57,7 @@ public class AcMasterDataRewardSerial : AcMasterDataBase<AcMasterDataRewardSeria
 	/// JSONのパースなど.
 	/// </summary>
 	/// <param name="aJsonTxt"></param>
-	protected override IObservable<Unit> _parseFromJson(string aJsonTxt)
+	protected override UniRx.IObservable<Unit> _parseFromJson(string aJsonTxt)
 	{
         // A fresh list for every parse. Loading runs on the thread pool, and the result is
         // observed on the main thread.

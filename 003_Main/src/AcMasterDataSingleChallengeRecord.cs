@@ -57,6 +57,13 @@ public class AcMasterDataSingleChallengeRecord
 	/// </summary>
 	public int support_type;
 	/// <summary>
+	/// support_type values (BOT: the challenge's own bots support the player; the value is chosen here).
+	/// </summary>
+	public enum SUPPORT_TYPE
+	{
+		BOT = 1,
+	}
+	/// <summary>
 	/// support_bot_id_1
 	/// </summary>
 	public int support_bot_id_1;

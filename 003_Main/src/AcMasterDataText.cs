@@ -200,6 +200,10 @@ public class AcMasterDataText : AcMasterDataBase<AcMasterDataText>
 	{
 		return GetText( TEXT_GROUP_INDEX.NETWORK, (int)aTextId );
 	}
+	public static string GetText( TEXT_GROUP_INDEX aGroupId, TEXT_ID_NETWORK aTextId )
+	{
+		return GetText( aGroupId, (int)aTextId );
+	}
 	public static string GetText( TEXT_ID_CHALLENGE aTextId )
 	{
 		return GetText( TEXT_GROUP_INDEX.CHALLENGE, (int)aTextId );

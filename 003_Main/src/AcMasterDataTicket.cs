@@ -64,7 +64,7 @@ public class AcMasterDataTicket : AcMasterDataBase<AcMasterDataTicket>
 	/// <summary>
 	/// JSON 文字列からパース.
 	/// </summary>
-	protected override IObservable<Unit> _parseFromJson( string aJsonTxt )
+	protected override UniRx.IObservable<Unit> _parseFromJson( string aJsonTxt )
 	{
 		// The instance is created here, before the parse moves off the main thread.
 		this.m_masterData = UnityEngine.ScriptableObject.CreateInstance<AcMasterDataTicketList>();

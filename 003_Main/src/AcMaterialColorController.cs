@@ -35,7 +35,7 @@ public class AcMaterialColorController : LcDisposable
     /// With copy, Renderer.material gives a per-renderer instance that this object owns and
     /// destroys. Without copy, the shared material is edited and every renderer using it changes.
     /// </summary>
-    public bool SetMaterial(Renderer aRenderer, bool aIsCopyMaterial, string aTargetPropertyName)
+    public bool SetMaterial(Renderer aRenderer, bool aIsCopyMaterial, string aTargetPropertyName = "_Color")
     {
         this.RendererLink = aRenderer;
 
@@ -61,7 +61,7 @@ public class AcMaterialColorController : LcDisposable
         return this.SetMaterial(aRenderer.sharedMaterial, aIsCopyMaterial: false, aTargetPropertyName: aTargetPropertyName);
     }
 
-    public bool SetMaterial(Material aMat, bool aIsCopyMaterial, string aTargetPropertyName)
+    public bool SetMaterial(Material aMat, bool aIsCopyMaterial = false, string aTargetPropertyName = "_Color")
     {
         if (aMat == null)
         {
@@ -136,7 +136,7 @@ public class AcMaterialColorController : LcDisposable
         this.IsDefaultColor = true;
     }
 
-    public void SetLerpColor(float aRatio, Color aColor, bool aIsForward)
+    public void SetLerpColor(float aRatio, Color aColor, bool aIsForward = true)
     {
         // Forward goes from the default colour to aColor, and reverse from aColor back to the
         // default. IsDefaultColor becomes false even at ratio 0.

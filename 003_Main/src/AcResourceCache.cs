@@ -84,7 +84,7 @@ public class AcResourceCache : LcDisposable
                 this.m_requestList.Add(req);
             }
 
-            IObservable<UnityEngine.Object> observable = null;
+            UniRx.IObservable<UnityEngine.Object> observable = null;
 
             // ローカルリソース
             if (aIsLocalResource)

@@ -185,7 +185,7 @@ public class AcSceneManager : Singleton<AcSceneManager>
         }
     }
 
-    public IObservable<Unit> PlayOpenTransitionAsObservable()
+    public UniRx.IObservable<Unit> PlayOpenTransitionAsObservable()
     {
         this.PlayOpenTransition();
         return Observable.FromCoroutine( obs => WaitOpen(obs) );
@@ -194,7 +194,7 @@ public class AcSceneManager : Singleton<AcSceneManager>
     /// <summary>
     /// Polls once per frame until the state reaches OPEN, then emits a single Unit and completes.
     /// </summary>
-    private IEnumerator WaitOpen(IObserver<Unit> observer)
+    private IEnumerator WaitOpen(UniRx.IObserver<Unit> observer)
     {
         while ( this.IsOpened() == false )
         {
@@ -228,27 +228,27 @@ public class AcSceneManager : Singleton<AcSceneManager>
         }
     }
 
-    public IObservable<Unit> PlayCloseTransitionAsObservable()
+    public UniRx.IObservable<Unit> PlayCloseTransitionAsObservable()
     {
         this.PlayCloseTransition();
         return Observable.FromCoroutine( obs => WaitClose(obs) );
     }
 
-    public IObservable<Unit> PlayCloseTransitionBlackAsObservable()
+    public UniRx.IObservable<Unit> PlayCloseTransitionBlackAsObservable()
     {
         transition.SetColor(Color.black);
         this.PlayCloseTransition();
         return Observable.FromCoroutine( obs => WaitClose(obs) );
     }
 
-    public IObservable<Unit> PlayCloseTransitionWhiteAsObservable()
+    public UniRx.IObservable<Unit> PlayCloseTransitionWhiteAsObservable()
     {
         transition.SetColor(Color.white);
         this.PlayCloseTransition();
         return Observable.FromCoroutine( obs => WaitClose(obs) );
     }
 
-    private IEnumerator WaitClose(IObserver<Unit> observer)
+    private IEnumerator WaitClose(UniRx.IObserver<Unit> observer)
     {
         while ( this.IsClosed() == false )
         {

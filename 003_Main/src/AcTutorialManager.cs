@@ -5,7 +5,7 @@ using UnityEngine;
 
 public partial class AcTutorialManager : MonoBehaviour
 {
-	private IObservable<Unit> PlayBattleSkillTutorial()
+	private UniRx.IObservable<Unit> PlayBattleSkillTutorial()
 	{
 		string headerString = "スキルのチュートリアル";
 		AcBattleSkillTutorial tutorial = null;
@@ -62,7 +62,7 @@ public partial class AcTutorialManager : MonoBehaviour
 			// Zip emits only after both inputs have emitted. So the chain waits until the skill
 			// has run and the held window has finished closing, in either order. Time is resumed
 			// first so the skill can play out.
-			return Observable.Zip<Unit>(new IObservable<Unit>[]
+			return Observable.Zip<Unit>(new UniRx.IObservable<Unit>[]
 			{
 				tutorial.WaitExecSkill(),
 				cachedWindow.CloseAsObservable()
@@ -99,7 +99,7 @@ public partial class AcTutorialManager : MonoBehaviour
 	/// The order matches the skill tutorial, except the skill gauge is filled to maximum after the
 	/// fourth window and before the window that prompts the special attack.
 	/// </summary>
-	private IObservable<Unit> PlayBattleSpAttackTutorial()
+	private UniRx.IObservable<Unit> PlayBattleSpAttackTutorial()
 	{
 		string headerString = "スペシャルスキルのチュートリアル";
 		AcBattleSpAttackTutorial tutorial = null;
@@ -146,7 +146,7 @@ public partial class AcTutorialManager : MonoBehaviour
 		from _10 in Observable.Defer(delegate
 		{
 			AcGameTimer.ResumeTime();
-			return Observable.Zip<Unit>(new IObservable<Unit>[]
+			return Observable.Zip<Unit>(new UniRx.IObservable<Unit>[]
 			{
 				tutorial.WaitExecSkill(),
 				cachedWindow.CloseAsObservable()
@@ -176,7 +176,7 @@ public partial class AcTutorialManager : MonoBehaviour
 	/// every window is awaited in turn. The last two windows load their image first and open only
 	/// after it arrives.
 	/// </summary>
-	private IObservable<Unit> PlayBattleDataChipTutorial()
+	private UniRx.IObservable<Unit> PlayBattleDataChipTutorial()
 	{
 		string headerString = "初チップ獲得";
 		AcBattleDataChipTutorial tutorial = null;
@@ -230,7 +230,7 @@ public partial class AcTutorialManager : MonoBehaviour
 		select _13;
 	}
 
-	private IObservable<Unit> PlayDashAttackTutorial()
+	private UniRx.IObservable<Unit> PlayDashAttackTutorial()
 	{
 		// This pause runs when the method is called, not when the returned sequence is subscribed.
 		AcTimer.StopTime();

@@ -144,6 +144,20 @@ public enum EAudioVoice
 	vo_sys_replay_red_base00,
 	vo_sys_replay_red_kill00,
 	vo_sys_replay_red_win00,
+	vo_sys_battle_9,
+	vo_sys_battle_12,
+	vo_sys_battle_watch_blue00,
+	vo_sys_battle_watch_red00,
+	vo_sys_guide_base00,
+	vo_sys_guide_base01,
+	vo_sys_guide_base02,
+	vo_sys_guide_base03,
+	vo_sys_guide_base04,
+	vo_sys_guide_base10,
+	vo_sys_guide_base11,
+	vo_sys_guide_base12,
+	vo_sys_guide_base13,
+	vo_sys_guide_base14,
 }
 
 public enum ERole
@@ -164,6 +178,10 @@ public enum EStageLandId
 	C	= 13,		//!< C領地.
 	D	= 14,		//!< D領地.
 	E	= 15,		//!< E領地.
+	SUPPORT_SP_BL	= 21,	// AI support spot of Blue
+	SUPPORT_SP_RD	= 22,	// AI support spot of Red
+	E_STAGE_LAND_ID_Null = None,
+	NONE = None,
 }
 
 /// <summary>
@@ -181,6 +199,12 @@ public enum EGroupId
 	/// 単独で動作する事を示すIDとして使用する想定.
 	/// </summary>
 	Free = 11,
+	// Lands nobody holds carry Free.
+	Other = Free,
+	NEUTRAL = Free,
+	Neutral = Free,
+	NONE = None,
+	Num = 3,
 }
 
 /// <summary>

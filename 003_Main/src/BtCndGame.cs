@@ -36,7 +36,7 @@ public class BtCndGameTimeGEqual : Conditional
 	/// <summary>
 	/// ゲーム終了まで、残りこの値以上の場合<see cref="TaskStatus.Success"/>、未満の場合<see cref="TaskStatus.Failure"/>になる。
 	/// </summary>
-	[Tooltip("m_lastGameTime <= GameTime")]
+	[UnityEngine.Tooltip("m_lastGameTime <= GameTime")]
 	public SharedFloat m_lastGameTime = 60.0f;
 
 	public BtCndGameTimeGEqual()
@@ -65,7 +65,7 @@ public class BtCndGameTimeLess : Conditional
 	/// <summary>
 	/// ゲーム終了まで、残りこの値未満の場合<see cref="TaskStatus.Success"/>、以上の場合<see cref="TaskStatus.Failure"/>になる。
 	/// </summary>
-	[Tooltip("GameTime < m_lastGameTime")]
+	[UnityEngine.Tooltip("GameTime < m_lastGameTime")]
 	public SharedFloat m_lastGameTime = 60.0f;
 
 	public BtCndGameTimeLess()

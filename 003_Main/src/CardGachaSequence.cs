@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UniRx;
 using Main;
+using CacheData = Main.CacheData;
 using Main.World;
 using Main.Zalvaza.HeroGacha;
 using System.Collections.Generic;
@@ -184,8 +185,8 @@ public class CardGachaSequence : GachaSequence
 			// first. An error also clears isLoading, so the coroutine continues.
 			if (Singleton<HeroManager>.Instance.GetLinkModel() == null)
 			{
-				int heroId = CacheData.ObservableUserData.User.mainHeroId;
-				var info = CacheData.ObservableUserData.Hero.Get(heroId);
+				int heroId = Main.CacheData.ObservableUserData.User.mainHeroId;
+				var info = Main.CacheData.ObservableUserData.Hero.Get(heroId);
 
 				bool isLoading = true;
 				MainControl.Instance.HeroManager.ChangeModel(heroId, info.costumeNo).Subscribe(_ =>
@@ -432,8 +433,8 @@ public class CardGachaSequence : GachaSequence
 
 		// Both master tables must be loaded before GetRecordById and GetById are read.
 		Observable.WhenAll(
-			CacheData.ObservableMasterData.Load<AcMasterDataAll>(),
-			CacheData.ObservableMasterData.Load<AcMasterDataCard>()
+			Main.CacheData.ObservableMasterData.Load<AcMasterDataAll>(),
+			Main.CacheData.ObservableMasterData.Load<AcMasterDataCard>()
 		).Subscribe(_ =>
 		{
 			// Starting at 1 means an empty forEffect list gives level 1.

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Collections.Generic;
 
 using common;
+using BattleRegulation = common.BattleRegulation;
 using structure;
 using message;
 

@@ -2,9 +2,10 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Field-only attribute that carries an enum type for a property drawer to read.
+/// Attribute that carries an enum type for a property drawer to read; it also marks the int
+/// methods that scene events call with an enum value (e.g. RegulationView.Show(int)).
 /// </summary>
-[AttributeUsage(AttributeTargets.Field)]
+[AttributeUsage(AttributeTargets.Field | AttributeTargets.Method)]
 public class EnumActionAttribute : PropertyAttribute
 {
     public Type enumType;

@@ -107,7 +107,7 @@ public class HeroGachaSequence : GachaSequence {
 	/// ヒーローモデルの非同期作成
 	/// </summary>
 	protected override void CreateModelAsync() {
-		IObservable<Unit> loadObservable = Observable.WhenAll(
+		UniRx.IObservable<Unit> loadObservable = Observable.WhenAll(
 			Main.CacheData.ObservableMasterData.Load<AcMasterDataHero>(),
 			Main.CacheData.ObservableUserData.GetHeroGacha(true));
 		loadObservable.SelectMany(_ => {

@@ -13,7 +13,7 @@ public static class ObservableAssetBundleExtension
     /// <summary>
     /// Asynchronous loads asset.
     /// </summary>
-    public static IObservable<T> LoadAssetAsObservable<T>(this AssetBundle assetBundle, string name)
+    public static UniRx.IObservable<T> LoadAssetAsObservable<T>(this AssetBundle assetBundle, string name)
         where T : UnityEngine.Object
     {
         // The request starts inside the lambda, so nothing loads until subscription and each
@@ -24,7 +24,7 @@ public static class ObservableAssetBundleExtension
     /// <summary>
     /// Asynchronous loads all assets.
     /// </summary>
-    public static IObservable<T[]> LoadAllAssetsAsObservable<T>(this AssetBundle assetBundle)
+    public static UniRx.IObservable<T[]> LoadAllAssetsAsObservable<T>(this AssetBundle assetBundle)
         where T : UnityEngine.Object
     {
         return Observable.FromCoroutine<T[]>((observer, cancellationToken) => LoadAllAssetsCoroutine(observer, cancellationToken, assetBundle.LoadAllAssetsAsync<T>()));
@@ -32,7 +32,7 @@ public static class ObservableAssetBundleExtension
 
     #region implemtation
 
-    static IEnumerator LoadAssetCoroutine<T>(IObserver<T> observer, CancellationToken cancellationToken, AssetBundleRequest request) where T : UnityEngine.Object
+    static IEnumerator LoadAssetCoroutine<T>(UniRx.IObserver<T> observer, CancellationToken cancellationToken, AssetBundleRequest request) where T : UnityEngine.Object
     {
         while (!request.isDone)
         {
@@ -59,7 +59,7 @@ public static class ObservableAssetBundleExtension
         }
     }
 
-    static IEnumerator LoadAllAssetsCoroutine<T>(IObserver<T[]> observer, CancellationToken cancellationToken, AssetBundleRequest request) where T : UnityEngine.Object
+    static IEnumerator LoadAllAssetsCoroutine<T>(UniRx.IObserver<T[]> observer, CancellationToken cancellationToken, AssetBundleRequest request) where T : UnityEngine.Object
     {
         while (!request.isDone)
         {

@@ -12,7 +12,7 @@ public static class ObservableAssetDatabase
     /// <summary>
     /// Asynchronous loads asset.
     /// </summary>
-    public static IObservable<T> LoadAsset<T>(string path) where T : UnityEngine.Object
+    public static UniRx.IObservable<T> LoadAsset<T>(string path) where T : UnityEngine.Object
     {
         return Observable.FromMicroCoroutine<T>((observer, token) => LoadAssetCoroutine(observer, token, path));
     }
@@ -20,7 +20,7 @@ public static class ObservableAssetDatabase
     /// <summary>
     /// Asynchronous loads all assets in a folder.
     /// </summary>
-    public static IObservable<T[]> LoadAllAssets<T>(string path) where T : UnityEngine.Object
+    public static UniRx.IObservable<T[]> LoadAllAssets<T>(string path) where T : UnityEngine.Object
     {
         return Observable.FromMicroCoroutine<T[]>((observer, token) => LoadAllAssetCoroutine(observer, token, path));
     }
@@ -30,7 +30,7 @@ public static class ObservableAssetDatabase
     /// <summary>
     /// Always fails with NotSupportedException; the path is never read.
     /// </summary>
-    static IEnumerator LoadAssetCoroutine<T>(IObserver<T> observer, CancellationToken token, string path) where T : UnityEngine.Object
+    static IEnumerator LoadAssetCoroutine<T>(UniRx.IObserver<T> observer, CancellationToken token, string path) where T : UnityEngine.Object
     {
         // Waits one step so the error arrives after Subscribe returns rather than inside it.
         yield return null;
@@ -40,7 +40,7 @@ public static class ObservableAssetDatabase
     /// <summary>
     /// Same as LoadAssetCoroutine: one step, then NotSupportedException.
     /// </summary>
-    static IEnumerator LoadAllAssetCoroutine<T>(IObserver<T[]> observer, CancellationToken token, string path) where T : UnityEngine.Object
+    static IEnumerator LoadAllAssetCoroutine<T>(UniRx.IObserver<T[]> observer, CancellationToken token, string path) where T : UnityEngine.Object
     {
         yield return null;
         observer.OnError(new NotSupportedException("Only available on Editor."));

@@ -22,7 +22,7 @@ public static class ObservableDeviceInfo
     /// asset metadata hash), then the device master data, whose score is written back. Any value
     /// below 0 means "not cached".
     /// </summary>
-    public static IObservable<float> GetDeviceScore()
+    public static UniRx.IObservable<float> GetDeviceScore()
     {
         return Observable.Create<float>(observer =>
         {

@@ -15,7 +15,7 @@ public static class ObservableExtension
     /// When is fault, notificationHandler generate retry-signal.
     /// Succeeded retry(notificationHandler returns OnNext), retry subscribe. If failed(returns OnError or OnCompleted) retry signal, this signal notify OnCompleted to subscriber.
     /// </summary>
-    public static IObservable<T> RetryWhen<T>(this IObservable<T> source, Func<Exception, IObservable<Unit>> notificationHandler)
+    public static UniRx.IObservable<T> RetryWhen<T>(this UniRx.IObservable<T> source, Func<Exception, UniRx.IObservable<Unit>> notificationHandler)
     {
         // Values and handler errors travel as (ok, value, error) tuples. Each OnNext from the
         // handler becomes a throw of a bare Exception, which Retry() catches before resubscribing
@@ -23,19 +23,19 @@ public static class ObservableExtension
         // handler completes, the result completes; if it errors, FromResultTuple rethrows that
         // error downstream.
         return source.Select(x => ToResultTuple<T>(x))
-                     .Catch((Exception e) => notificationHandler(e).Select(_ => Tuple.Create(true, default(T), (Exception)null))
-                                                                   .Catch((Exception e2) => Observable.Return(Tuple.Create(false, default(T), e2)))
-                                                                   .SelectMany(value => !value.Item1 ? Observable.Return(value) : Observable.Throw<Tuple<bool, T, Exception>>(new Exception())))
+                     .Catch((Exception e) => notificationHandler(e).Select(_ => UniRx.Tuple.Create(true, default(T), (Exception)null))
+                                                                   .Catch((Exception e2) => Observable.Return(UniRx.Tuple.Create(false, default(T), e2)))
+                                                                   .SelectMany(value => !value.Item1 ? Observable.Return(value) : Observable.Throw<UniRx.Tuple<bool, T, Exception>>(new Exception())))
                      .Retry()
                      .SelectMany(t => FromResultTuple<T>(t));
     }
 
-    static Tuple<bool, T, Exception> ToResultTuple<T>(T value)
+    static UniRx.Tuple<bool, T, Exception> ToResultTuple<T>(T value)
     {
-        return Tuple.Create(true, value, (Exception)null);
+        return UniRx.Tuple.Create(true, value, (Exception)null);
     }
 
-    static IObservable<T> FromResultTuple<T>(Tuple<bool, T, Exception> t)
+    static UniRx.IObservable<T> FromResultTuple<T>(UniRx.Tuple<bool, T, Exception> t)
     {
         return !t.Item1 ? Observable.Throw<T>(t.Item3) : Observable.Return(t.Item2);
     }
@@ -43,7 +43,7 @@ public static class ObservableExtension
     /// <summary>
     /// Delta counting the value of the previous value.
     /// </summary>
-    public static IObservable<long> Delta(this IObservable<long> source, long initial)
+    public static UniRx.IObservable<long> Delta(this UniRx.IObservable<long> source, long initial)
     {
         // previous lives inside Create, so each subscription starts again from initial. Example:
         // initial 10 and values 12, 15, 11 give 2, 3, -4.
@@ -66,7 +66,7 @@ public static class ObservableExtension
     /// <summary>
     /// Display debug information in the Log to the stream.
     /// </summary>
-    public static IDisposable Dump<T>(this IObservable<T> source, string name = "Observable")
+    public static IDisposable Dump<T>(this UniRx.IObservable<T> source, string name = "Observable")
     {
         // DoOnCancel logs only when the returned subscription is disposed before completion or
         // error.
@@ -79,7 +79,7 @@ public static class ObservableExtension
     /// <summary>
     /// Display debug information in the Log to the stream. The methods without subscribe, it returns the IObservable type.
     /// </summary>
-    public static IObservable<T> DumpWith<T>(this IObservable<T> source, string name = "Observable")
+    public static UniRx.IObservable<T> DumpWith<T>(this UniRx.IObservable<T> source, string name = "Observable")
     {
         return source.DoOnCancel(() => Debug.LogFormat("{0} is cancelled.", name))
             .Do(value => Debug.LogFormat("{0} -> {1}", name, value))
@@ -91,7 +91,7 @@ public static class ObservableExtension
 
     #region GetComponentUntil, GetChildTransformUntil
 
-    public static IObservable<T> GetComponentUntilAsObservable<T>(this GameObject source)
+    public static UniRx.IObservable<T> GetComponentUntilAsObservable<T>(this GameObject source)
         where T : MonoBehaviour
     {
         return Observable.FromMicroCoroutine<T>(
@@ -102,7 +102,7 @@ public static class ObservableExtension
     /// Polls once per frame with no limit; if the component never appears, the stream never
     /// terminates.
     /// </summary>
-    static IEnumerator GetComponentUntilCoroutine<T>(IObserver<T> observer, GameObject source) where T : MonoBehaviour
+    static IEnumerator GetComponentUntilCoroutine<T>(UniRx.IObserver<T> observer, GameObject source) where T : MonoBehaviour
     {
         while (true)
         {
@@ -117,13 +117,13 @@ public static class ObservableExtension
         }
     }
 
-    public static IObservable<Transform> GetChildTransformUntil(this GameObject source, string name, int maxWaitFrame = 0)
+    public static UniRx.IObservable<Transform> GetChildTransformUntil(this GameObject source, string name, int maxWaitFrame = 0)
     {
         return Observable.FromMicroCoroutine<Transform>(
             observer => GetChildTransformUntilCoroutine(observer, source, name, maxWaitFrame));
     }
 
-    static IEnumerator GetChildTransformUntilCoroutine(IObserver<Transform> observer, GameObject source, string name, int maxWaitFrame)
+    static IEnumerator GetChildTransformUntilCoroutine(UniRx.IObserver<Transform> observer, GameObject source, string name, int maxWaitFrame)
     {
         // Unity's null comparison also treats a destroyed GameObject as null here.
         if (source == null) { observer.OnError(new NullReferenceException("GameObject")); yield break; }

@@ -12,7 +12,7 @@ public static class ObservableResources
     /// <summary>
     /// Asynchronous loads asset.
     /// </summary>
-    public static IObservable<T> LoadAsset<T>(string path) where T : UnityEngine.Object
+    public static UniRx.IObservable<T> LoadAsset<T>(string path) where T : UnityEngine.Object
     {
         return Observable.FromMicroCoroutine<T>((observer, token) => LoadAssetCoroutine(observer, token, path));
     }
@@ -20,7 +20,7 @@ public static class ObservableResources
     /// <summary>
     /// Asynchronous loads all assets of the folder.
     /// </summary>
-    public static IObservable<T[]> LoadAllAssets<T>(string path) where T : UnityEngine.Object
+    public static UniRx.IObservable<T[]> LoadAllAssets<T>(string path) where T : UnityEngine.Object
     {
         // Resources.LoadAll runs synchronously during Subscribe and finishes before it returns,
         // hence Disposable.Empty. A path with no matches yields an empty array.
@@ -41,7 +41,7 @@ public static class ObservableResources
     /// The load starts on subscription, and cancellation is polled only while the request is
     /// pending.
     /// </summary>
-    static IEnumerator LoadAssetCoroutine<T>(IObserver<T> observer, CancellationToken token, string path) where T : UnityEngine.Object
+    static IEnumerator LoadAssetCoroutine<T>(UniRx.IObserver<T> observer, CancellationToken token, string path) where T : UnityEngine.Object
     {
         var request = Resources.LoadAsync<T>(path);
         while (!request.isDone)

@@ -15,12 +15,12 @@ public static class ObservableSceneManager
     /// <param name="sceneName">Scene name. </param>
     /// <param name="mode">Single or Additive. If Single, all SceneObjects are Destroyed.</param>
     /// <returns>Patterns of nothing. (Represented by the unique type Unit).</returns>
-    public static IObservable<Unit> LoadScene(string sceneName, LoadSceneMode mode)
+    public static UniRx.IObservable<Unit> LoadScene(string sceneName, LoadSceneMode mode)
     {
         return Observable.FromMicroCoroutine<Unit>(observer => LoadSceneCoroutine(observer, sceneName, mode));
     }
 
-    static IEnumerator LoadSceneCoroutine(IObserver<Unit> observer, string sceneName, LoadSceneMode mode)
+    static IEnumerator LoadSceneCoroutine(UniRx.IObserver<Unit> observer, string sceneName, LoadSceneMode mode)
     {
         // The load starts on subscription, so each subscriber triggers its own LoadSceneAsync.
         var operation = SceneManager.LoadSceneAsync(sceneName, mode);

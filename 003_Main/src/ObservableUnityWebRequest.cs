@@ -12,7 +12,7 @@ public static class ObservableUnityWebRequest
     /// <summary>
     /// Asynchronous getting data from server.
     /// </summary>
-    public static IObservable<string> GetText(string uri)
+    public static UniRx.IObservable<string> GetText(string uri)
     {
         return Observable.FromMicroCoroutine<string>(
             (observer, token) => GetTextCoroutine(observer, token, uri));
@@ -21,15 +21,15 @@ public static class ObservableUnityWebRequest
     /// <summary>
     /// Asynchronous getting data from server.
     /// </summary>
-    public static IObservable<byte[]> GetBytes(string uri)
+    public static UniRx.IObservable<byte[]> GetBytes(string uri)
     {
         return Observable.FromMicroCoroutine<byte[]>(
             (observer, token) => GetBytesCoroutine(observer, token, uri));
     }
 
-    public static IObservable<AssetBundle> GetAssetBundle(
+    public static UniRx.IObservable<AssetBundle> GetAssetBundle(
         string uri, uint version, uint crc,
-        IProgress<float> progressHandler = null)
+        UniRx.IProgress<float> progressHandler = null)
     {
         return Observable.FromMicroCoroutine<AssetBundle>(
             (observer, token) => GetAssetBundleCoroutine(observer, token, uri, version, crc, progressHandler));
@@ -41,7 +41,7 @@ public static class ObservableUnityWebRequest
     /// Transport errors and status 404 or 500 go to OnError; any other status code reaches OnNext
     /// with the body text.
     /// </summary>
-    static IEnumerator GetTextCoroutine(IObserver<string> observer, CancellationToken token, string uri)
+    static IEnumerator GetTextCoroutine(UniRx.IObserver<string> observer, CancellationToken token, string uri)
     {
         using (var www = UnityWebRequest.Get(uri))
         {
@@ -77,7 +77,7 @@ public static class ObservableUnityWebRequest
     /// Same flow as GetTextCoroutine but emits the raw body bytes. The 404/500 message carries only
     /// the status code, not the URL.
     /// </summary>
-    static IEnumerator GetBytesCoroutine(IObserver<byte[]> observer, CancellationToken token, string uri)
+    static IEnumerator GetBytesCoroutine(UniRx.IObserver<byte[]> observer, CancellationToken token, string uri)
     {
         using (var www = UnityWebRequest.Get(uri))
         {
@@ -112,7 +112,7 @@ public static class ObservableUnityWebRequest
     /// three extra attempts per cause (write failure, no data, null bundle), so there are at most
     /// ten requests in total.
     /// </summary>
-    static IEnumerator GetAssetBundleCoroutine(IObserver<AssetBundle> observer, CancellationToken token, string uri, uint version, uint crc, IProgress<float> progressHandler)
+    static IEnumerator GetAssetBundleCoroutine(UniRx.IObserver<AssetBundle> observer, CancellationToken token, string uri, uint version, uint crc, UniRx.IProgress<float> progressHandler)
     {
         var retryCountForCRCChanged = 0;
         var retryCountForNullAssetBundle = 0;

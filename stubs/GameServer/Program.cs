@@ -1,10 +1,27 @@
+// Stand-in game server (console program): the WebSocket lobby on ws://127.0.0.1:<port>/Laputa and
+// the UDP battle relay on 127.0.0.1:<udp port>. It answers each request the client sends with its
+// response type, computed from the request and its in-memory players; it is not the real server.
 using System;
+using System.Threading;
 
 public static class Program
 {
     public static int Main(string[] args)
     {
-        Console.WriteLine("GameServer");
+        int wsPort = 1443, udpPort = 10011;
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            if (args[i] == "--ws-port") wsPort = int.Parse(args[i + 1]);
+            else if (args[i] == "--udp-port") udpPort = int.Parse(args[i + 1]);
+        }
+        using (var server = GameServer.Server.Start(wsPort, udpPort))
+        {
+            Console.WriteLine("GameServer: lobby ws://127.0.0.1:" + wsPort + "/Laputa, battle relay udp 127.0.0.1:" + udpPort);
+            var stop = new ManualResetEvent(false);
+            Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();
+            stop.WaitOne();
+        }
         return 0;
     }
 }

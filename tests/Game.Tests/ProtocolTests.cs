@@ -14,4 +14,91 @@ public class ProtocolTests
         Assert.Equal(1234, back.battleScore);
         Assert.Equal(3, back.killCount);
     }
+
+    static packet.GamePacket RoundTrip(packet.GamePacket gp)
+    {
+        var serializer = new CpsSerializer();
+        var ms = new MemoryStream();
+        serializer.Serialize(ms, gp);
+        ms.Position = 0;
+        return (packet.GamePacket)serializer.Deserialize(ms, null, typeof(packet.GamePacket));
+    }
+
+    [Fact]
+    public void GamePacketWithReqAuthRoundTripsThroughCpsSerializer()
+    {
+        var req = new message.ReqAuth { sno = "ABCDEFG1234", protoVer = 2, onetiemPass = "" };
+        req.version.AddRange(new[] { 1, 2, 3 });
+        var gp = new packet.GamePacket { session = new packet.Session { seq = 7 }, rpc = new packet.Rpc { reqAuth = req } };
+
+        var back = RoundTrip(gp);
+
+        Assert.Equal(7, back.session.seq);
+        Assert.Equal(packet.Result.SUCCESS, back.session.result);
+        Assert.Null(back.rpc.resAuth);
+        Assert.Equal("ABCDEFG1234", back.rpc.reqAuth.sno);
+        Assert.Equal(2, back.rpc.reqAuth.protoVer);
+        Assert.Equal(new[] { 1, 2, 3 }, back.rpc.reqAuth.version);
+    }
+
+    [Fact]
+    public void GamePacketWithResLoginAndNestedUserRoundTripsThroughCpsSerializer()
+    {
+        var user = new structure.User { userId = 42, sno = "ABCDEFG1234", name = "tester", mainHeroId = 5, mainDeckNo = 1, battleRank = structure.BattleRank.THIRD };
+        user.guildList.Add(new structure.Guild { guildId = 9, name = "guild" });
+        user.phrase.Add(11);
+        var res = new message.ResLogin { isMaintenance = false, user = user, assetBundleServerUrl = "http://127.0.0.1/ab/" };
+        var gp = new packet.GamePacket
+        {
+            session = new packet.Session { seq = 8, result = packet.Result.ERROR_TRANSFER_NOT_FOUND, serverUnixTime = 1700000000, serverAddr = "127.0.0.1" },
+            rpc = new packet.Rpc { resLogin = res },
+        };
+
+        var back = RoundTrip(gp);
+
+        Assert.Equal(packet.Result.ERROR_TRANSFER_NOT_FOUND, back.session.result);
+        Assert.Equal(1700000000, back.session.serverUnixTime);
+        Assert.Equal("127.0.0.1", back.session.serverAddr);
+        var u = back.rpc.resLogin.user;
+        Assert.Equal(42, u.userId);
+        Assert.Equal("tester", u.name);
+        Assert.Equal(structure.BattleRank.THIRD, u.battleRank);
+        Assert.Equal(9, Assert.Single(u.guildList).guildId);
+        Assert.Equal(new[] { 11 }, u.phrase);
+        Assert.Equal("http://127.0.0.1/ab/", back.rpc.resLogin.assetBundleServerUrl);
+
+        var clone = (structure.User)new CpsProtocol.CpsSerializer().DeepClone(user);
+        Assert.NotSame(user, clone);
+        Assert.Equal("guild", clone.guildList[0].name);
+    }
+
+    [Fact]
+    public void GameDataRoundTripsThroughRendarenSerializerAndLcAes()
+    {
+        var data = new datagram.Data { protocolId = 50101, mltAction = new message.MltAction { subId = 3 } };
+        var gd = new datagram.GameData
+        {
+            header = new datagram.Header { battleId = "room-1", userId = 4, packetId = 17, toId = 0, isGuarantee = true, senderId = 4 },
+            data = data,
+        };
+        var serializer = new RendarenSerializer();
+        byte[] plain;
+        using (var ms = new MemoryStream()) { serializer.Serialize(ms, gd); plain = ms.ToArray(); }
+
+        byte[] sent = LcAes.EncryptWithIV(plain);
+        Assert.NotEqual(plain, sent);
+        Assert.NotEqual(sent, LcAes.EncryptWithIV(plain));   // a fresh IV each time
+
+        datagram.GameData back;
+        using (var ms = new MemoryStream(LcAes.DecryptWithIV(sent)))
+            back = serializer.Deserialize(ms, null, typeof(datagram.GameData)) as datagram.GameData;
+
+        Assert.Equal("room-1", back.header.battleId);
+        Assert.Equal(17, back.header.packetId);
+        Assert.True(back.header.isGuarantee);
+        Assert.Equal(common.BattleType.BATTLE_TYPE_RANKING, back.header.battleType);
+        Assert.Equal(50101, back.data.protocolId);
+        Assert.Equal(3, back.data.mltAction.subId);
+        Assert.Null(back.data.mltDead);
+    }
 }

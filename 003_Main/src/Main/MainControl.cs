@@ -13,7 +13,6 @@ using common;
 
 using Main.Windows;
 using Main.SignUp;
-using Main.Profile;
 using Main.Sns;
 using Main.Battle.Single;
 using Main.Common;
@@ -203,7 +202,7 @@ namespace Main
 			init();
 		}
 
-		private IObservable<Unit> LoadMinimum()
+		private UniRx.IObservable<Unit> LoadMinimum()
 		{
 			return Observable.WhenAll(
 				AcAudioManager.LoadCommonAsObservable(),
@@ -749,8 +748,28 @@ namespace Main
 			});
 		}
 
+		/// <summary>
+		/// The result screen asked for the same battle again (the flag is used once). A single,
+		/// trial or tutorial battle keeps its data in AcGameStatus and starts again at once; a
+		/// multi battle needs a new match, so Main opens on the battle menu.
+		/// </summary>
 		public void ShowRematch()
 		{
+			Singleton<AcGameStatus>.Instance.SetIsRequestRematch(false);
+			AcGameStatus.EBattleMode mode = Singleton<AcGameStatus>.Instance.battleMode;
+			if (mode == AcGameStatus.EBattleMode.Single || mode == AcGameStatus.EBattleMode.Trial || mode == AcGameStatus.EBattleMode.Tutorial)
+			{
+				Singleton<AcSceneManager>.Instance.ChangeSceneWithCloseTransitionBlack("Game");
+				return;
+			}
+			Singleton<SignalStatus>.Instance.SetActive(true);
+			heroManager.LoadInitAsObservable(ObservableUserData.User.mainHeroId).SelectMany(_ => Singleton<AcSceneManager>.Instance.PlayOpenTransitionAsObservable()).Subscribe(_ =>
+			{
+				Singleton<FooterMenu>.Instance.ShowInitViewAsObservable().Subscribe(v =>
+				{
+					Singleton<FooterMenu>.Instance.ShowBattleMenu(true);
+				});
+			});
 		}
 
 		public void ShowMain(bool b)
@@ -881,7 +900,7 @@ namespace Main
 				// stays blocked until all of them finish.
 				this.currentView.OnBackButton(null).Subscribe(b =>
 				{
-					List<IObservable<bool>> observables = new List<IObservable<bool>>();
+					List<UniRx.IObservable<bool>> observables = new List<UniRx.IObservable<bool>>();
 
 					while (viewStack.Count > 0)
 					{
@@ -1309,7 +1328,7 @@ namespace Main
 			{
 				// The text key is the hash code of Result().ToString(), so NETWORK text entries
 				// must be keyed the same way for a lookup to match.
-				string t = AcMasterDataText.GetText(TEXT_GROUP_INDEX.NETWORK, re.Result().ToString().GetHashCode());
+				string t = AcMasterDataText.GetText(TEXT_GROUP_INDEX.NETWORK, AcMasterDataTextKey.Hash(re.Result().ToString()));
 				ShowInfomationDialog(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_COMMON_INFO), t, onTapCallback);
 			});
 		}
@@ -1329,12 +1348,12 @@ namespace Main
 			}
 		}
 
-		public IObservable<Unit> OnViewChangedAsObservable()
+		public UniRx.IObservable<Unit> OnViewChangedAsObservable()
 		{
 			return viewChangedSubject;
 		}
 
-		public IObservable<MainContentView> OnViewChangedAsObservable2()
+		public UniRx.IObservable<MainContentView> OnViewChangedAsObservable2()
 		{
 			return viewChangedSubject2;
 		}

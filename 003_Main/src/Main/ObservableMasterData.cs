@@ -13,7 +13,7 @@ namespace Main
         public class ObservableMasterData
         {
             // Text以外のロード
-            public static IObservable<Unit> Load<T>() where T : AcMasterDataBase<T>
+            public static UniRx.IObservable<Unit> Load<T>() where T : AcMasterDataBase<T>
             {
                 // FromCoroutine starts the coroutine on each subscription, and it always targets
                 // the Singleton<T> instance.
@@ -21,7 +21,7 @@ namespace Main
             }
 
             // Text以外のロード
-            public static IEnumerator LoadAsObservable<T>(IObserver<Unit> observer, T master) where T : AcMasterDataBase<T>
+            public static IEnumerator LoadAsObservable<T>(UniRx.IObserver<Unit> observer, T master) where T : AcMasterDataBase<T>
             {
                 // 未ロードならロードする
                 if (master.IsReady() == false)
@@ -46,13 +46,13 @@ namespace Main
             }
 
             // Textのロード
-            public static IObservable<Unit> LoadText(TEXT_GROUP_INDEX index)
+            public static UniRx.IObservable<Unit> LoadText(TEXT_GROUP_INDEX index)
             {
                 return Observable.FromCoroutine<Unit>(obs => LoadTextAsObservable(obs, index));
             }
 
             // Textのロード
-            public static IEnumerator LoadTextAsObservable(IObserver<Unit> observer, TEXT_GROUP_INDEX index)
+            public static IEnumerator LoadTextAsObservable(UniRx.IObserver<Unit> observer, TEXT_GROUP_INDEX index)
             {
                 // 未ロードならロードする
                 if (AcMasterDataText.IsTextReady(index) == false)
@@ -76,7 +76,7 @@ namespace Main
             }
 
             // json指定でのロード
-            public static IObservable<Unit> LoadFromJson<T>(string jsonTxt, bool useCache) where T : AcMasterDataBase<T>
+            public static UniRx.IObservable<Unit> LoadFromJson<T>(string jsonTxt, bool useCache) where T : AcMasterDataBase<T>
             {
                 // With useCache true, an already-ready singleton completes at once without
                 // parsing. With false, jsonTxt is always parsed into the singleton.
@@ -112,7 +112,7 @@ namespace Main
             }
 
             // json指定でのロード
-            public static IObservable<Unit> LoadTextFromJson<T>(TEXT_GROUP_INDEX textGroup, string jsonTxt, bool useCache) where T : AcMasterDataBase<T>
+            public static UniRx.IObservable<Unit> LoadTextFromJson<T>(TEXT_GROUP_INDEX textGroup, string jsonTxt, bool useCache) where T : AcMasterDataBase<T>
             {
                 return Observable.Create<Unit>(obs =>
                 {
@@ -142,7 +142,7 @@ namespace Main
             /// <summary>
             /// お知らせをロードする
             /// </summary>
-            public static IObservable<Unit> LoadInformation()
+            public static UniRx.IObservable<Unit> LoadInformation()
             {
                 // Runs the four loads with useCache false, so every call re-parses the current
                 // highlight payload.

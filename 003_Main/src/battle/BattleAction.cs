@@ -76,6 +76,12 @@ namespace battle
         DAMAGE_LOWER        = 0x00004000,
 
         DAMAGE_SKILL        = 0x00008000,
+        DAMAGE              = 0x00000000,// a damaging hit (no flag of its own)
+        BULLET              = 0x00000020,// 弾
+        FIXED               = 0x00000040,// 確定ダメージ
+        INCREASE_MOMENTUM   = 0x00000400,
+        PASSIVE_SKILL       = 0x00000800,
+        UNDER_ATTACK        = 0x00001000,
 
         // アクションの種類
         NORMAL              = 0x00010000,// 通常攻撃

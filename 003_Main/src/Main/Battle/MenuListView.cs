@@ -5,6 +5,7 @@ using Main.Battle.Rank;
 using Main.Battle.Single;
 using Main.CacheData;
 using Main.Common;
+using MainContentView = Main.Common.MainContentView; // Main.Battle.Common has one too
 using Main.Competition;
 using Main.Windows;
 using structure;
@@ -478,7 +479,7 @@ namespace Main.Battle
                                 // The static image is hidden whenever the arena changes. Only the
                                 // web banner is used from then on.
                                 imgEnjoyMatch.gameObject.SetActive(false);
-                                string url = enjoyArena.banner_url;
+                                string url = enjoyArena.banner_url.ToString();
                                 url = MainUtility.GetInfomationBannerUrl(TEXT_GROUP_INDEX.ARENA, url);
                                 if (!string.IsNullOrEmpty(url))
                                 {

@@ -8,8 +8,11 @@ using Network;
 using Network.WebSocket;
 using message;
 using common;
+using BattleRank = structure.BattleRank;
+using BattleRegulationList = common.BattleRegulationList;
 using structure;
 using Main.Common;
+using MainContentView = Main.Common.MainContentView; // Main.Battle.Common has one too
 using Main.CacheData;
 using Main.Windows;
 using Main.Battle.Common;
@@ -130,7 +133,7 @@ namespace Main.Competition
                 });
         }
 
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             return Observable.Create<bool>(obs => 
             {

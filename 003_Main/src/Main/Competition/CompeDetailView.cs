@@ -193,7 +193,7 @@ namespace Main.Competition
                     _openContext.isCustom = true;
                     // Opens the custom-rule view for this room's regulations with an empty ngTypes
                     // list.
-                    _openContext.regulations = m_targetCompe.regulationList.ToStructure();
+                    _openContext.regulations = commonBattleRegulationList_Extensions.ToStructure(m_targetCompe.regulationList);
                     _openContext.ngTypes = new List<BattleRegulation.RegulationType>();
                     _openContext.type = Main.CacheData.ObservableUserData.EBattleRegulationEditType.Compe;
                 }

@@ -92,7 +92,7 @@ namespace Main.Competition
 		/// the download. A prefab counts as looping if any ParticleSystem in its hierarchy has loop
 		/// set.
 		/// </summary>
-		public IObservable<Unit> InitAndPreLoadEffect()
+		public UniRx.IObservable<Unit> InitAndPreLoadEffect()
 		{
 			return Observable.Create<Unit>(obs => {
 				if ( m_effectNameToPrefab.Count > 0 )
@@ -241,7 +241,7 @@ namespace Main.Competition
 		/// If the player is on blue, the your-team highlight stops two seconds after the lose
 		/// effect starts, not at once.
 		/// </summary>
-		public void PlayEffectKeyBlueLose(CompetitionTeam aMyTeam)
+		public void PlayEffectKeyBlueLose(CompetitionTeam aMyTeam = CompetitionTeam.NONE)
 		{
 			_hideEffect(EFFECT_NAME_KEY_BLUE_LOOP);
 			_showEffect(EFFECT_NAME_KEY_BLUE_LOSE, m_tfKeyBlue);
@@ -253,7 +253,7 @@ namespace Main.Competition
 				});
 			}
 		}
-		public void PlayEffectKeyRedLose(CompetitionTeam aMyTeam)
+		public void PlayEffectKeyRedLose(CompetitionTeam aMyTeam = CompetitionTeam.NONE)
 		{
 			_hideEffect(EFFECT_NAME_KEY_RED_LOOP);
 			_showEffect(EFFECT_NAME_KEY_RED_LOSE, m_tfKeyRed);

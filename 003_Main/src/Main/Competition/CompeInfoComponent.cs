@@ -139,7 +139,7 @@ namespace Main.Competition
             {
                 // Emits nothing for a started room the user is not in: the dialog removes the row
                 // and completes, so ShowTop is never reached. Otherwise the password flow decides.
-                Observable.Create<bool>((IObserver<bool> obs) =>
+                Observable.Create<bool>((UniRx.IObserver<bool> obs) =>
                 {
                     //交流ルームで開始しているにもかかわらず、オーナーや参加中以外が参加してくるケースがあるので、チェックをかける
                     if (Item.StartData < Network.WebSocket.ServerDateTime.Now() && !Item.CompeRoomInfo.IsOwnerOrJoined())

@@ -28,7 +28,7 @@ namespace Main.Competition
 		/// after the list, the cached joined rooms and the joinable count are all updated. On a
 		/// server error the info dialog is shown, and the error is passed on only after it closes.
 		/// </summary>
-		public override IObservable<bool> BeforeDisplay(MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
 		{
 			return Observable.Create<bool>(
 				obs => {
@@ -49,7 +49,7 @@ namespace Main.Competition
 							m_btnCreate.interactable = ( record != null && record.param3 <= 0 );
 
 							ReqGetCompetitionList req = new ReqGetCompetitionList();
-							WebSocket.ObservableSocket.Request(req).Subscribe(
+							Network.WebSocket.ObservableSocket.Request(req).Subscribe(
 								r => {
 									_updateCompeList(r.competitionRoomList);
 									// This runs before _updateNumJoinable so that the count reads

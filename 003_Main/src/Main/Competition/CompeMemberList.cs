@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using UniRx;
-using structure = structure;
 using UIWidgets;
 
 namespace Main.Competition {
@@ -18,10 +17,10 @@ namespace Main.Competition {
 		public int CompeJoinDate;
 		public common.CompetitionTeam Team;
 		public bool Follow;
-		public Func<IObservable<Unit>> OnMoveToGuildView;
-		public Func<IObservable<Unit>> OnReturnFromGuildView;
+		public Func<UniRx.IObservable<Unit>> OnMoveToGuildView;
+		public Func<UniRx.IObservable<Unit>> OnReturnFromGuildView;
 
-		public CompeMemberItem(common.CompeMemberProfile aCompeProfile, Func<IObservable<Unit>> aOnMoveToGuildView, Func<IObservable<Unit>> aOnReturnFromGuildView) {
+		public CompeMemberItem(common.CompeMemberProfile aCompeProfile, Func<UniRx.IObservable<Unit>> aOnMoveToGuildView, Func<UniRx.IObservable<Unit>> aOnReturnFromGuildView) {
 			Profile = aCompeProfile.ToProfile();
 			BestPlayerCount = aCompeProfile.bestPlayerCount;
 			CompeJoinDate = aCompeProfile.compeJoinDate;

@@ -9,7 +9,6 @@ using System.Linq;
 
 using UniRx;
 using UIWidgets;
-using common = common;
 
 namespace Main.Competition {
 	[Serializable]
@@ -61,6 +60,15 @@ namespace Main.Competition {
 			if (SelectedReward == null) {
 				SelectedReward = RewardInfoList.FirstOrDefault();
 			}
+		}
+
+		/// <summary>
+		/// The same row as CompeSelectPrize names its arguments: selectedRewardCost 0 selects the first reward,
+		/// and a hidden prize name leaves PrizeName empty.
+		/// </summary>
+		public CompePrizeItem(int compeRewardId, bool isSelectable, bool isPrizeNameVisible, bool isChangeableCheck, int selectedRewardCost, Action onChangePrize)
+			: this(isSelectable, isChangeableCheck, false, compeRewardId, selectedRewardCost, onChangePrize) {
+			if (!isPrizeNameVisible) PrizeName = string.Empty;
 		}
 
 		/// <summary>

@@ -33,7 +33,7 @@ namespace Main.Competition
         @return  初期化すると高い確率で実行が終了する非同期処理を流すObservable
         */ 
         //========================================
-        public override IObservable<bool> BeforeDisplay(Main.Common.MainContentView preview) {
+        public override UniRx.IObservable<bool> BeforeDisplay(Main.Common.MainContentView preview) {
 
             return Observable.Create<bool>(
                 obs => {

@@ -44,7 +44,7 @@ namespace Main.Competition
 
 		//	========================================
 
-		public IObservable<Unit> Init()
+		public UniRx.IObservable<Unit> Init()
 		{
 			// Emits once and completes only after all seven clips are present and the entry camera
 			// clip has played to its end. The returned disposable is empty, so unsubscribing does
@@ -87,7 +87,7 @@ namespace Main.Competition
                     MainControl.Instance.HomeUtil.MainCameraAnimationBlend( animName );
                     // Waits until the entry clip reaches normalizedTime 1, its end. With false,
                     // the observable emits only once, when the wait finishes.
-                    IObservable<Unit> waitCameraInAnimationObservable = Observable.FromCoroutine( () =>
+                    UniRx.IObservable<Unit> waitCameraInAnimationObservable = Observable.FromCoroutine( () =>
                     {
                         return new WaitUntil( () => m_mainCameraAnimation[animName].normalizedTime >= 1.0f );
                     }, false );
@@ -221,7 +221,7 @@ namespace Main.Competition
 		/// does not reload it. Otherwise it loads the clip from the Camera path and adds it under
 		/// the given name, and load errors are passed on.
 		/// </summary>
-		private IObservable<Unit> _loadCameraAnimationAsObservable( Animation aTargetAnim, string name )
+		private UniRx.IObservable<Unit> _loadCameraAnimationAsObservable( Animation aTargetAnim, string name )
 		{
 			return Observable.Create<Unit>( ( obs ) =>
 			{

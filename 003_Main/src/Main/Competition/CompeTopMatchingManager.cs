@@ -48,7 +48,7 @@ namespace Main.Competition
 		/// <summary>
 		/// 初期化
 		/// </summary>
-		public IObservable<Unit> Init(CompeTopState aState)
+		public UniRx.IObservable<Unit> Init(CompeTopState aState)
 		{
 			return Observable.Create<Unit>
 			(
@@ -93,7 +93,7 @@ namespace Main.Competition
 		/// <summary>
 		/// 内戦に参加する
 		/// </summary>
-		public IObservable<bool> Entry(int aRoomId, float aWaitSecond)
+		public UniRx.IObservable<bool> Entry(int aRoomId, float aWaitSecond = 0f)
 		{
 			return Observable.Create<bool>
 			(
@@ -235,7 +235,7 @@ namespace Main.Competition
 		/// </summary>
 		/// <param name="aRoomId">内戦ルームのID</param>
 		/// <param name="aIsSkipRequest">trueならリクエストを飛ばしてすぐに処理を行う</param>
-		public IObservable<Unit> Stop(int aRoomId, bool aIsSkipRequest)
+		public UniRx.IObservable<Unit> Stop(int aRoomId, bool aIsSkipRequest)
 		{
 			return Observable.Create<Unit>
 			(
@@ -326,7 +326,7 @@ namespace Main.Competition
 		/// <summary>
 		/// 一時退席
 		/// </summary>
-		public IObservable<Unit> Pause(int aRoomId)
+		public UniRx.IObservable<Unit> Pause(int aRoomId)
 		{
 			return Observable.Create<Unit>
 			(
@@ -405,7 +405,7 @@ namespace Main.Competition
 		/// <summary>
 		/// 内戦に再接続する
 		/// </summary>
-		public IObservable<bool> Reconnect(int aRoomId)
+		public UniRx.IObservable<bool> Reconnect(int aRoomId)
 		{
 			return Observable.Create<bool>
 			(

@@ -45,7 +45,7 @@ namespace Main.Competition
 		/// <summary>
 		/// 退席させる
 		/// </summary>
-		public IObservable<Unit> ReqPushStopAsObservable()
+		public UniRx.IObservable<Unit> ReqPushStopAsObservable()
 		{
 			return Observable.Create<Unit>
 			(

@@ -3,6 +3,7 @@ using common;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using uTools;
 
 namespace Main.Competition
 {

@@ -51,7 +51,7 @@ namespace Main.Competition
         private bool m_isOpenRemoveAndBackDialog;
 
 
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             return Observable.Create<bool>(obs =>
             {
@@ -139,7 +139,7 @@ namespace Main.Competition
         /// CONFLICT_COMPE_ROOM_USED_ITEM also leaves. Any other error emits false and the view
         /// stays.
         /// </summary>
-        public override IObservable<bool> OnBackButton(MainContentView preview)
+        public override UniRx.IObservable<bool> OnBackButton(MainContentView preview)
         {
             return Observable.Create<bool>(obs =>
             {
@@ -187,7 +187,7 @@ namespace Main.Competition
         /// Updates the competition list, then tears down effects, sounds, countdown and reconnect.
         /// The caller is notified only after the transition effect has covered the switch.
         /// </summary>
-        private void _onBackProc(MainContentView aPreView, IObserver<bool> aObserver)
+        private void _onBackProc(MainContentView aPreView, UniRx.IObserver<bool> aObserver)
         {
             // A finished room leaves the joined list. Otherwise only its member count is
             // refreshed.
@@ -405,7 +405,7 @@ namespace Main.Competition
             Singleton<MainControl>.Instance.ShowInfomationDialog(title, msg);
         }
 
-        public IObservable<UniRx.Unit> OnMoveToOtherView()
+        public UniRx.IObservable<UniRx.Unit> OnMoveToOtherView()
         {
             return Observable.ReturnUnit();
         }
@@ -414,7 +414,7 @@ namespace Main.Competition
         /// Completes only when the reconnect finishes, is skipped, or stops on an error that ends
         /// the retries.
         /// </summary>
-        public IObservable<UniRx.Unit> OnReturnFromOtherView()
+        public UniRx.IObservable<UniRx.Unit> OnReturnFromOtherView()
         {
             return Observable.Create<UniRx.Unit>(obs =>
             {
@@ -639,7 +639,7 @@ namespace Main.Competition
         /// shows a dialog first and errors only after it is tapped. On FINISHED, the result is
         /// fetched before the room response is emitted.
         /// </summary>
-        private IObservable<message.ResGetCompetitionInfo> _requestCompeInfoAsObservable(int aCompeId)
+        private UniRx.IObservable<message.ResGetCompetitionInfo> _requestCompeInfoAsObservable(int aCompeId)
         {
             return Observable.Create<message.ResGetCompetitionInfo>(obs =>
             {
@@ -739,7 +739,7 @@ namespace Main.Competition
         /// The result is cached in m_resCompeResult and is fetched again only after BeforeDisplay
         /// clears it.
         /// </summary>
-        private IObservable<UniRx.Unit> _requestCompeResultAsObservable(int aCompeId)
+        private UniRx.IObservable<UniRx.Unit> _requestCompeResultAsObservable(int aCompeId)
         {
             return Observable.Create<UniRx.Unit>(obs =>
             {

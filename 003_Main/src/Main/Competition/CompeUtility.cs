@@ -35,7 +35,7 @@ namespace Main.Competition
         /// without a prompt when no password is set or the user is owner or already joined. Empty
         /// input or cancel gives false. A rejected password arrives via OnError, not as false.
         /// </summary>
-        public static void InputPassword(CompetitionRoom aRoomInfo, IObserver<bool> aObserver)
+        public static void InputPassword(CompetitionRoom aRoomInfo, UniRx.IObserver<bool> aObserver)
         {
             //オーナーはパスワード入力しなくてOKとする。
             if (!aRoomInfo.isNeedPassword || aRoomInfo.IsOwnerOrJoined())
@@ -79,7 +79,7 @@ namespace Main.Competition
             }
         }
 
-        public static IObservable<bool> EntryCompeBattle(int aCompeRoomId)
+        public static UniRx.IObservable<bool> EntryCompeBattle(int aCompeRoomId)
         {
             // The device score is fetched before the entry request is sent. Because
             // Disposable.Empty is returned, disposing the subscription does not stop the request,
@@ -105,7 +105,7 @@ namespace Main.Competition
                         {
                             BattleRegulationConfirm.OpenContext context = new BattleRegulationConfirm.OpenContext();
                             context.isCustom = true;
-                            context.regulations = r.regulationList.ToStructure();
+                            context.regulations = commonBattleRegulationList_Extensions.ToStructure(r.regulationList);
                             context.ngTypes = new List<BattleRegulation.RegulationType>();
                             context.type = CacheData.ObservableUserData.EBattleRegulationEditType.Compe;
                             r.ngList.ForEach(x => { context.ngTypes.Add(x); });

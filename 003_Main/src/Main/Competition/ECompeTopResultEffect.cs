@@ -11,6 +11,7 @@ namespace Main.Competition
         /// Init.
         /// </summary>
         Init,
+        None = Init,
         /// <summary>
         /// Playing.
         /// </summary>

@@ -64,12 +64,12 @@ namespace Main.Shop
 			}
 		}
 		
-		public override IObservable<bool> BeforeDisplay(Main.Common.MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(Main.Common.MainContentView preview)
 		{
 			// Load failure is reported as false rather than as an error, so the caller always gets
 			// one value and completion.
 			return Observable.Create<bool>(
-				(IObserver<bool> obs) =>
+				(UniRx.IObserver<bool> obs) =>
 				{
 					var task = Observable.WhenAll(
 							CacheData.ObservableMasterData.Load<AcMasterDataPurchase>(),
@@ -452,16 +452,16 @@ namespace Main.Shop
 						// checkLocalPrime calls below judge against the server's date.
 						CacheData.ObservableUserData.User.primeEndDate = r.primeEndDate;
 
-						if (r.resultId == (int)Main.Network.WebSocket.ECommonResultCode.SUCCESS)
+						if (r.resultId == (int)Network.WebSocket.ECommonResultCode.SUCCESS)
 						{
 							result = true;
 							action(result);
 						}
-						else if (r.resultId == (int)Main.Network.WebSocket.ECommonResultCode.ERROR_NO_CANCEL)
+						else if (r.resultId == (int)Network.WebSocket.ECommonResultCode.ERROR_NO_CANCEL)
 						{
 							checkLocalPrime();
 						}
-						else if (r.resultId == (int)Main.Network.WebSocket.ECommonResultCode.ERROR_ALREADY_SUBSCRIPTION)
+						else if (r.resultId == (int)Network.WebSocket.ECommonResultCode.ERROR_ALREADY_SUBSCRIPTION)
 						{
 							// Setting the flag makes checkLocalPrime take its first branch and
 							// show the already-subscribed dialog with the end date.
@@ -559,13 +559,13 @@ namespace Main.Shop
 						{
 
 							AcAudioManager.PlaySe("se_common/pack/se_ui_pay_money00");
-							var message = string.Format(AcMasterDataText.GetText(Main.TEXT_ID_MAIN.TX_HOME_PURCHASE_FINISH_PRIME00), Network.WebSocket.ServerDateTime.FromUnixTime(r.user.primeEndDate).ToString("yyyy/MM/dd HH:mm:ss"));
-							Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(Main.TEXT_ID_MAIN.TX_HOME_COMMON_COMPLETION), message);
+							var message = string.Format(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_PURCHASE_FINISH_PRIME00), Network.WebSocket.ServerDateTime.FromUnixTime(r.user.primeEndDate).ToString("yyyy/MM/dd HH:mm:ss"));
+							Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_COMMON_COMPLETION), message);
 						}
 						else
 						{
 							AcAudioManager.PlaySe("se_common/pack/se_ui_pay_money00");
-							Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(Main.TEXT_ID_MAIN.TX_HOME_COMMON_COMPLETION), string.Format(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_PURCHASE_BM_FINISH00), r.user.moneyCharge, r.user.moneyFree));
+							Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_COMMON_COMPLETION), string.Format(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_PURCHASE_BM_FINISH00), r.user.moneyCharge, r.user.moneyFree));
 						}
 					}
 				}
@@ -615,7 +615,7 @@ namespace Main.Shop
 						if (isPurchasing)
 						{
 							string message = AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_PURCHASE_NA_PRIME00);
-							Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(Main.TEXT_ID_MAIN.TX_HOME_COMMON_INFO), message);
+							Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_COMMON_INFO), message);
 						}
 						else
 						{
@@ -680,7 +680,7 @@ namespace Main.Shop
 										Singleton<MainControl>.Instance.SNSViewControl.Home.UpdateTimeReward(false);
 										Singleton<FooterMenu>.Instance.SetRedrawFlgViewCard();
 										Singleton<MainControl>.Instance.PlayerInfo().UpdateView();
-										Singleton<MainControl>.Instance.ShowInfomationDialog(Main.AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_COMMON_COMPLETION), Main.AcMasterDataText.GetText(TEXT_ID_MAIN.TX_ERROR_SUBSCRIPTION_RESTORE_COMPLETE));
+										Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_COMMON_COMPLETION), AcMasterDataText.GetText(TEXT_ID_MAIN.TX_ERROR_SUBSCRIPTION_RESTORE_COMPLETE));
 									},
 									(Exception e) =>
 									{
@@ -701,13 +701,13 @@ namespace Main.Shop
 						else
 						{
 							string message = string.Format(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_ERROR_SUBSCRIPTION_RESTORE_NO_DATA));
-							Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(Main.TEXT_ID_MAIN.TX_HOME_COMMON_INFO), message);
+							Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_COMMON_INFO), message);
 						}
 					}
 					else
 					{
 						string message = string.Format(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_ERROR_SUBSCRIPTION_RESTORE_NO_DATA));
-						Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(Main.TEXT_ID_MAIN.TX_HOME_COMMON_INFO), message);
+						Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_COMMON_INFO), message);
 					}
 
 
@@ -747,15 +747,15 @@ namespace Main.Shop
 					// The logged price comes from the purchase field, not from the delivered item.
 					FoxUtility.foxRecord(FoxUtility.FoxFlg.PURCHASE, purchase.price.ToString());
 					FoxUtility.foxRecord(FoxUtility.FoxFlg.ACCESS_PURCHASE, purchase.price.ToString());
-					var message = string.Format(AcMasterDataText.GetText(Main.TEXT_ID_MAIN.TX_HOME_PURCHASE_FINISH_PRIME00), Network.WebSocket.ServerDateTime.FromUnixTime(r.user.primeEndDate).ToString("yyyy/MM/dd HH:mm:ss"));
-					Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(Main.TEXT_ID_MAIN.TX_HOME_COMMON_COMPLETION), message);
+					var message = string.Format(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_PURCHASE_FINISH_PRIME00), Network.WebSocket.ServerDateTime.FromUnixTime(r.user.primeEndDate).ToString("yyyy/MM/dd HH:mm:ss"));
+					Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_COMMON_COMPLETION), message);
 				}
 				else
 				{
 					AcAudioManager.PlaySe("se_common/pack/se_ui_pay_money00");
 					FoxUtility.foxRecord(FoxUtility.FoxFlg.PURCHASE, purchase.price.ToString());
 					FoxUtility.foxRecord(FoxUtility.FoxFlg.ACCESS_PURCHASE, purchase.price.ToString());
-					Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(Main.TEXT_ID_MAIN.TX_HOME_COMMON_COMPLETION), string.Format(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_PURCHASE_BM_FINISH00), r.user.moneyCharge, r.user.moneyFree));
+					Singleton<MainControl>.Instance.ShowInfomationDialog(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_COMMON_COMPLETION), string.Format(AcMasterDataText.GetText(TEXT_ID_MAIN.TX_HOME_PURCHASE_BM_FINISH00), r.user.moneyCharge, r.user.moneyFree));
 				}
 			}
 			if (r.failList != null)

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using Extensions;
 using Main.CacheData;
 using Main.Common;
+using Main.Common.UI;
 using System.Linq;
 using Main.View.MemberBelongings;
 using Main.Windows;
 using Network.WebSocket;
-using ObservableSocket;
 using UIWidgets;
 using UniRx;
 using UniRx.Triggers;
@@ -1658,7 +1658,7 @@ namespace Main.Sns
 			}
 		}
 
-		public override IObservable<bool> BeforeDisplay(MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
 		{
 			m_BatteryStatus.SetBatteryStatus();
 			// This emits exactly one bool and completes. Errors are turned into false and never

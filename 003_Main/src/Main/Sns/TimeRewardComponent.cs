@@ -296,7 +296,7 @@ namespace Main.Sns {
             }
         }
 
-        public IObservable<Unit> ForceAnalyzeAsObservable(float time)
+        public UniRx.IObservable<Unit> ForceAnalyzeAsObservable(float time)
 		{
 			// Runs the countdown to completion in about the given number of seconds.
 			return Observable.FromCoroutine(() => ForceAnlyzeCoroutine(time));

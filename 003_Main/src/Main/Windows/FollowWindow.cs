@@ -14,6 +14,7 @@ using Main.Community.UserGuild;
 using Main.Community.UserOther;
 using Main.Community.UserOwn;
 using Main.Util;
+using Network.WebSocket;
 
 namespace Main.Windows
 {
@@ -33,6 +34,9 @@ namespace Main.Windows
             {
                 Follow,         // フォロー可能
                 RemoveFollow,   // フォロー中
+                ADD = Follow,
+                REMOVE = RemoveFollow,
+                UnFollow = Follow,
             }
 
             public Type type;
@@ -40,9 +44,9 @@ namespace Main.Windows
             public List<CardInfo> cardInfoList;
             public bool dontRedisplayWhenReturn;    // ギルド詳細から戻る時に再表示しない
             public bool isShowBadReputationButton;  // 不信報告ボタン表示
-            public Func<IObservable<Unit>> onMoveToOtherView;     // 閉じる直前に実行するコールバック
+            public Func<UniRx.IObservable<Unit>> onMoveToOtherView;     // 閉じる直前に実行するコールバック
             public bool isRedisplay;    // 戻った時に再表示するかどうか
-            public Func<IObservable<Unit>> onReturnAndCloseWindow; // 戻った時に閉じる直前に実行するコールバック
+            public Func<UniRx.IObservable<Unit>> onReturnAndCloseWindow; // 戻った時に閉じる直前に実行するコールバック
         }
         
         //----------------------------------------------------------------------
@@ -98,7 +102,7 @@ namespace Main.Windows
         {
             // Master data and text groups must be loaded before SetUserData reads hero data and
             // AcTextSetter reads texts. For that reason all filling waits inside the subscription.
-            IObservable<Unit> load = Observable.WhenAll(
+            UniRx.IObservable<Unit> load = Observable.WhenAll(
                 ObservableMasterData.Load<AcMasterDataHero>(), // ユーザがキャッシュしているヒーローIDのマスタデータを取得
                 ObservableMasterData.Load<AcMasterDataCard>(),
                 ObservableMasterData.Load<AcMasterDataCardExp>(),

@@ -13,7 +13,7 @@ namespace Main.Windows
     /// Edits the guild comment. It is opened with the guild and the current comment, and submits
     /// the new text.
     /// </summary>
-    public class GuildCommentInput : BaseWindowCallback<Tuple<structure.Guild, string>, string>
+    public class GuildCommentInput : BaseWindowCallback<UniRx.Tuple<structure.Guild, string>, string>
     {
         [SerializeField] InputField m_inputComment;       // コメント入力欄
         [SerializeField] Text m_txtInputLimit;              // 入力文字数表示テキスト
@@ -76,7 +76,7 @@ namespace Main.Windows
             gameObject.SetActive(false);
         }
 
-        protected override void BeforeOpen(Tuple<structure.Guild, string> aGuildIdAndComment)
+        protected override void BeforeOpen(UniRx.Tuple<structure.Guild, string> aGuildIdAndComment)
         {
             m_guild = aGuildIdAndComment.Item1;
             m_prevComment = aGuildIdAndComment.Item2;

@@ -14,7 +14,7 @@ namespace Main.Windows
 	/// <summary>
 	/// ギルド強制脱退確認ウィンドウ
 	/// </summary>
-	public class GuildConfirmForceLeave : BaseWindow<Tuple<structure.Guild, structure.Profile>>
+	public class GuildConfirmForceLeave : BaseWindow<UniRx.Tuple<structure.Guild, structure.Profile>>
 	{
 		/// <summary>
 		/// ギルドの情報
@@ -118,7 +118,7 @@ namespace Main.Windows
 			gameObject.SetActive(false);
 		}
 
-		protected override void BeforeOpen(Tuple<structure.Guild, structure.Profile> aInfo)
+		protected override void BeforeOpen(UniRx.Tuple<structure.Guild, structure.Profile> aInfo)
 		{
 		    // Item1 is the guild and Item2 is the member to remove. OK and the countdown are reset
 		    // for each open.

@@ -18,7 +18,7 @@ namespace Main.Windows
 	/// <summary>
 	/// ギルドマスター委譲確認
 	/// </summary>
-	public class GuildConfirmMigration : BaseWindow<Tuple<Guild, Profile>>
+	public class GuildConfirmMigration : BaseWindow<UniRx.Tuple<Guild, Profile>>
 	{
 		[SerializeField] private GuildInfo m_guildInfo;
 
@@ -102,7 +102,7 @@ namespace Main.Windows
 		}
 
 		// 開く前の処理
-		protected override void BeforeOpen(Tuple<Guild, Profile> aInfo)
+		protected override void BeforeOpen(UniRx.Tuple<Guild, Profile> aInfo)
 		{
 			var guild = aInfo.Item1;
 			var profile = aInfo.Item2;

@@ -19,7 +19,7 @@ namespace Main.Windows
 	/// <summary>
 	/// ギルド投稿ウィンドウで一緒に共有するギルドを1つ選択
 	/// </summary>
-	public class GuildConfirmSelectPost : BaseWindow<Tuple<ETweetType, string, string>>
+	public class GuildConfirmSelectPost : BaseWindow<UniRx.Tuple<ETweetType, string, string>>
 	{
 		[SerializeField] private GuildList	m_guildList;
 		[SerializeField] private Button m_btnCancel;
@@ -44,14 +44,14 @@ namespace Main.Windows
 					// gets the same tweet type, room id and message that opened this one.
 					Singleton<MainControl>.Instance.SetBlocking(true);
 					CloseImmediate();
-					Singleton<WindowsManager>.Instance.Show<InviteBattleRoom, Tuple<ETweetType, string, string>>(item);
+					Singleton<WindowsManager>.Instance.Show<InviteBattleRoom, UniRx.Tuple<ETweetType, string, string>>(item);
 				});
 
 			gameObject.SetActive(false); 
 		}
 
 		// 開く前の処理
-		protected override void BeforeOpen(Tuple<ETweetType, string, string> aInviteInfo)
+		protected override void BeforeOpen(UniRx.Tuple<ETweetType, string, string> aInviteInfo)
 		{
 			// Invitations and plain posts get different notice texts.
 			if (aInviteInfo.Item1 == ETweetType.InviteArena || aInviteInfo.Item1 == ETweetType.InviteCustom)

@@ -13,7 +13,7 @@ namespace Main.Windows
 	/// <summary>
 	/// コメント入力用ウィンドウ基本形
 	/// </summary>
-	public class InputComment : BaseWindowCallback<Tuple<string, int>, string>
+	public class InputComment : BaseWindowCallback<UniRx.Tuple<string, int>, string>
 	{
 		/// <summary>
 		/// Opens with an initial comment and a length limit, and returns the entered text on
@@ -55,7 +55,7 @@ namespace Main.Windows
 
 		// ------------------------------------------------
 		// 開く前に呼ばれる
-		protected override void BeforeOpen(Tuple<string, int> aCommentAndLimit)
+		protected override void BeforeOpen(UniRx.Tuple<string, int> aCommentAndLimit)
 		{
 			m_prevComment = aCommentAndLimit.Item1;
 			m_commentLimit = aCommentAndLimit.Item2;

@@ -35,7 +35,7 @@ namespace Main.Windows
             btnNext.OnClickAsObservable().Subscribe(_ =>
             {
                 // Each Next press reruns OnOpen and then shows the next entry.
-                OnOpen();
+                OnOpen.Invoke();
                 SetBanner();
             });
 

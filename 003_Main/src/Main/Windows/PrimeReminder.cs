@@ -36,10 +36,10 @@ namespace Main.Windows
 		/// through the shop button, and false when no reminder is due. Disposing the subscription
 		/// does not close the window.
 		/// </summary>
-		public IObservable<bool> CheckAndOpenAsObservable()
+		public UniRx.IObservable<bool> CheckAndOpenAsObservable()
 		{
 			return Observable.Create<bool>(
-				(IObserver<bool> obs) =>
+				(UniRx.IObserver<bool> obs) =>
 				{
 					EType type;
 					if(_isNeedToOpen(out type))

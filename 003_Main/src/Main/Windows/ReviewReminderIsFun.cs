@@ -36,7 +36,7 @@ namespace Main.Windows
 		/// ダイアログを開く.
 		/// </summary>
 		/// <returns>でレゲートを渡す</returns>
-		public IObservable<bool> OpenAsObservable()
+		public UniRx.IObservable<bool> OpenAsObservable()
 		{
 			// 表示
 			Open(); 

@@ -26,12 +26,12 @@ namespace Main.Windows
 		/// ダイアログを開く.
 		/// </summary>
 		/// <returns>クローズ時のイベントを渡す</returns>
-		public IObservable<Unit> OpenAsObservable()
+		public UniRx.IObservable<Unit> OpenAsObservable()
 		{
 			// Nothing opens until subscription. Each subscription opens the dialog again and
 			// replaces closeDelegate, so only the latest subscriber is notified.
 			return Observable.Create<Unit>(
-				(IObserver<Unit> obs) =>
+				(UniRx.IObserver<Unit> obs) =>
 				{
 					// 表示
 					Open();

@@ -27,7 +27,7 @@ namespace Main.Windows
 		/// ダイアログを開く.
 		/// </summary>
 		/// <returns>クローズ時のイベントを渡す</returns>
-		public IObservable<Unit> OpenAsObservable()
+		public UniRx.IObservable<Unit> OpenAsObservable()
 		{
 			LcAssetBundleLoaderEx.LoadAssetAsObservable<Sprite>(IMG_MAIN_PATH, true).Subscribe(
 				obj =>
@@ -42,7 +42,7 @@ namespace Main.Windows
 				});
 			
 			return Observable.Create<Unit>(
-				(IObserver<Unit> obs) =>
+				(UniRx.IObserver<Unit> obs) =>
 				{
 					// 表示
 					Open();

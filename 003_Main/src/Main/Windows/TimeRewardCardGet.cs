@@ -135,20 +135,20 @@ namespace Main.Windows
             bool isMaxLimitBreak = addinfo.limitBreak >= level.maxLimitBreak;
 
             imgLimitBreakable.SetActive(isLimitBreakable);
-            txtLimitBreak.text = Sbt.ToString(addinfo.limitBreak);
+            txtLimitBreak.text = StringBufferTemporary.Sbt.ToString(addinfo.limitBreak);
             // The limit-break badge's parent is hidden when limitBreak is 0.
             txtLimitBreak.transform.parent.gameObject.SetActive(addinfo.limitBreak > 0);
-            txtCardLevel.text = Sbt.ToString(level.level);
+            txtCardLevel.text = StringBufferTemporary.Sbt.ToString(level.level);
             //SNS-295 変更
             if (isMaxLimitBreak)
             {
-              txtAquiredCount.text = Sbt.ToString(level.acquiredCount);
+              txtAquiredCount.text = StringBufferTemporary.Sbt.ToString(level.acquiredCount);
               txtRequireCount.text = "-";
             }
             else
             {
-              txtAquiredCount.text = Sbt.ToString(level.acquiredCount);
-              txtRequireCount.text = Sbt.ToString(level.requireCount);
+              txtAquiredCount.text = StringBufferTemporary.Sbt.ToString(level.acquiredCount);
+              txtRequireCount.text = StringBufferTemporary.Sbt.ToString(level.requireCount);
             }
             //上限突破不可能
             txtLimitBreakable.color = !isLimitBreakable ? AcMasterDataUtility.LIMIT_BREAK_COLOR01 : AcMasterDataUtility.LIMIT_BREAK_COLOR02;
@@ -364,7 +364,7 @@ namespace Main.Windows
           txtCountDown.text = string.Format("    {0,2}s", s);
         }
         currentCost = AcMasterDataAll.GetTimeRewardCost((int)diff.TotalSeconds);
-        txtCost.text = Sbt.i + currentCost + " BM";
+        txtCost.text = StringBufferTemporary.Sbt.i + currentCost + " BM";
       }
       else
       {

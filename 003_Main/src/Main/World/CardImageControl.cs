@@ -117,13 +117,13 @@ namespace Main.World {
 			});
 		}
 
-		public IObservable<Unit> ShowCardBackAsObservable(int cardId, int limitBreak){
+		public UniRx.IObservable<Unit> ShowCardBackAsObservable(int cardId, int limitBreak){
 			// Stored before loading so that Play receives the new count.
 			this.limitBreak = limitBreak;
 			return LoadImagesAsObservable(cardId, true);
 		}
 		
-		public IObservable<Unit> ShowCardFrontAsObservable(int cardId, int limitBreak, bool effect = false){
+		public UniRx.IObservable<Unit> ShowCardFrontAsObservable(int cardId, int limitBreak, bool effect = false){
 			this.limitBreak = limitBreak;
 			return LoadImagesAsObservable(cardId, false, effect);
 		}
@@ -134,7 +134,7 @@ namespace Main.World {
 		/// <param name="cardId">Card identifier.</param>
 		/// <param name="back">If set to <c>true</c> back.</param>
 		/// <param name="effect">If set to <c>true</c> effect.</param>
-		private IObservable<Unit> LoadImagesAsObservable (int cardId, bool back, bool effect = false){
+		private UniRx.IObservable<Unit> LoadImagesAsObservable (int cardId, bool back, bool effect = false){
 			// Nothing loads until subscription, and each subscription loads again.
 			return Observable.Create<Unit> (obs => {
 				var card = Singleton<AcMasterDataCard>.Instance.GetRecordById(cardId);

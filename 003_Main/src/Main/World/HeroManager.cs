@@ -61,9 +61,9 @@ namespace Main.World
 		/// Waits for hero and voice master data and the user's hero list before loading. A hero the
 		/// user does not own falls back to costume variation 0.
 		/// </summary>
-		public IObservable<Unit> LoadInitAsObservable(int heroId)
+		public UniRx.IObservable<Unit> LoadInitAsObservable(int heroId)
 		{
-			return Observable.WhenAll(new IObservable<Unit>[]
+			return Observable.WhenAll(new UniRx.IObservable<Unit>[]
 			{
 				ObservableMasterData.Load<AcMasterDataHero>(),
 				ObservableMasterData.Load<AcMasterDataSoundVoice>(),
@@ -80,7 +80,7 @@ namespace Main.World
 			});
 		}
 
-		public IObservable<Unit> ChangeModel(int heroId, int variationNo)
+		public UniRx.IObservable<Unit> ChangeModel(int heroId, int variationNo)
 		{
 			// While heroAnim is null, TouchHero ignores taps, so the outgoing model gets no
 			// reactions until the new one is wired up.
@@ -94,9 +94,9 @@ namespace Main.World
 		/// voice. Errors are swallowed, so subscribers always get one OnNext and OnCompleted. Only
 		/// loadedHeroId shows whether the load succeeded.
 		/// </summary>
-		private IObservable<Unit> LoadModel(int heroId, int variationNo)
+		private UniRx.IObservable<Unit> LoadModel(int heroId, int variationNo)
 		{
-			return Observable.Create<Unit>(delegate(IObserver<Unit> obs)
+			return Observable.Create<Unit>(delegate(UniRx.IObserver<Unit> obs)
 			{
 				GameObject heroGameObject = null;
 				string fileName = AcMasterDataHero.Instance.GetPrefabFile(heroId, variationNo);
@@ -110,7 +110,7 @@ namespace Main.World
 					this.heroModel = heroGameObject.GetComponent<LcLinkModel>();
 					AcMasterDataHeroRecord byId = AcMasterDataHero.GetById(heroId);
 					string assetBundleName = "Fx/fx_gacha_pack";
-					return Observable.Zip<GameObject[]>(new IObservable<GameObject[]>[]
+					return Observable.Zip<GameObject[]>(new UniRx.IObservable<GameObject[]>[]
 					{
 						LcAssetBundleLoaderEx.LoadAssetPackageAsObservable<GameObject>(assetBundleName, true),
 						LcAssetBundleLoaderEx.LoadAssetPackageAsObservable<GameObject>("Fx/fx_" + byId.NameShortcut + "_home_pack", true)

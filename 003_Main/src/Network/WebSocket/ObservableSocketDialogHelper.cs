@@ -142,7 +142,7 @@ namespace Network.WebSocket
 			errorCodeText.text = string.Format(AcMasterDataText.GetText(TEXT_ID_NETWORK.TX_NETWORK_DIALOG_LABEL01), codeStr);
 			// The message is found by the hash of the enum member name, so renaming a Result
 			// member changes its text key.
-			errorMsgText.text = AcMasterDataText.GetText(TEXT_GROUP_INDEX.NETWORK, result.ToString().GetHashCode());
+			errorMsgText.text = AcMasterDataText.GetText(TEXT_GROUP_INDEX.NETWORK, AcMasterDataTextKey.Hash(result.ToString()));
 
 			retryButton.interactable = true;
 			cancelButton.interactable = true;

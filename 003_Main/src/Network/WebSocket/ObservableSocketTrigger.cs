@@ -46,47 +46,47 @@ namespace Network.WebSocket {
 		/// Subjects are created only when first requested. Awake forwards only to subjects that
 		/// already exist, so a push arriving before anyone subscribes is dropped.
 		/// </summary>
-		public IObservable<message.PshAnnounce> OnAnnounceAsObservable()
+		public UniRx.IObservable<message.PshAnnounce> OnAnnounceAsObservable()
 		{
 			return onPshAnnounce ?? (onPshAnnounce = new Subject<message.PshAnnounce>());
 		}
-		public IObservable<message.PshArenaRoom> OnArenaRoomAsObservable()
+		public UniRx.IObservable<message.PshArenaRoom> OnArenaRoomAsObservable()
 		{
 			return onPshArenaRoom ?? (onPshArenaRoom = new Subject<message.PshArenaRoom>());
 		}
-		public IObservable<message.PshCompeBattle> OnCompeBattleAsObservable()
+		public UniRx.IObservable<message.PshCompeBattle> OnCompeBattleAsObservable()
 		{
 			return onPshCompeBattle ?? (onPshCompeBattle = new Subject<message.PshCompeBattle>());
 		}
-		public IObservable<message.PshCompeBattleLogUpdate> OnCompeBattleLogUpdateAsObservable()
+		public UniRx.IObservable<message.PshCompeBattleLogUpdate> OnCompeBattleLogUpdateAsObservable()
 		{
 			return onPshCompeBattleLogUpdate ?? (onPshCompeBattleLogUpdate = new Subject<message.PshCompeBattleLogUpdate>());
 		}
-		public IObservable<message.PshCompeCommentUpdate> OnCompeCommentUpdateAsObservable()
+		public UniRx.IObservable<message.PshCompeCommentUpdate> OnCompeCommentUpdateAsObservable()
 		{
 			return onPshCompeCommentUpdate ?? (onPshCompeCommentUpdate = new Subject<message.PshCompeCommentUpdate>());
 		}
-		public IObservable<message.PshCustomRoom> OnCustomRoomAsObservable()
+		public UniRx.IObservable<message.PshCustomRoom> OnCustomRoomAsObservable()
 		{
 			return onPshCustomRoom ?? (onPshCustomRoom = new Subject<message.PshCustomRoom>());
 		}
-		public IObservable<message.PshDbgCompeServerRestart> OnDbgCompeServerRestartAsObservable()
+		public UniRx.IObservable<message.PshDbgCompeServerRestart> OnDbgCompeServerRestartAsObservable()
 		{
 			return onPshDbgCompeServerRestart ?? (onPshDbgCompeServerRestart = new Subject<message.PshDbgCompeServerRestart>());
 		}
-		public IObservable<message.PshLobbyRoom> OnLobbyRoomAsObservable()
+		public UniRx.IObservable<message.PshLobbyRoom> OnLobbyRoomAsObservable()
 		{
 			return onPshLobbyRoom ?? (onPshLobbyRoom = new Subject<message.PshLobbyRoom>());
 		}
-		public IObservable<message.PshMemberListUpdate> OnMemberListUpdateAsObservable()
+		public UniRx.IObservable<message.PshMemberListUpdate> OnMemberListUpdateAsObservable()
 		{
 			return onPshMemberListUpdate ?? (onPshMemberListUpdate = new Subject<message.PshMemberListUpdate>());
 		}
-		public IObservable<message.PshRankMatch> OnRankMatchAsObservable()
+		public UniRx.IObservable<message.PshRankMatch> OnRankMatchAsObservable()
 		{
 			return onPshRankMatch ?? (onPshRankMatch = new Subject<message.PshRankMatch>());
 		}
-		public IObservable<message.PshSendChat> OnSendChatAsObservable()
+		public UniRx.IObservable<message.PshSendChat> OnSendChatAsObservable()
 		{
 			return onPshSendChat ?? (onPshSendChat = new Subject<message.PshSendChat>());
 		}

@@ -16,7 +16,7 @@ namespace Network.WebSocket
 		/// dropped, and events are moved onto Unity's main thread so subscribers can touch Unity
 		/// objects.
 		/// </summary>
-		public static IObservable<EventArgs> OnOpenAsObservable(this WebSocketSharp.WebSocket ws)
+		public static UniRx.IObservable<EventArgs> OnOpenAsObservable(this WebSocketSharp.WebSocket ws)
 		{
 			return Observable
 				.FromEvent<EventHandler, EventArgs> (
@@ -33,7 +33,7 @@ namespace Network.WebSocket
 		).ObserveOnMainThread();
 		}
 
-		public static IObservable<CloseEventArgs> OnCloseAsObservable(this WebSocketSharp.WebSocket ws)
+		public static UniRx.IObservable<CloseEventArgs> OnCloseAsObservable(this WebSocketSharp.WebSocket ws)
 		{
 			return Observable
 				.FromEvent<EventHandler<CloseEventArgs>, CloseEventArgs> (
@@ -49,7 +49,7 @@ namespace Network.WebSocket
 				).ObserveOnMainThread();
 		}
 
-		public static IObservable<ErrorEventArgs> OnErrorAsObservable(this WebSocketSharp.WebSocket ws)
+		public static UniRx.IObservable<ErrorEventArgs> OnErrorAsObservable(this WebSocketSharp.WebSocket ws)
 		{
 			return Observable
 				.FromEvent<EventHandler<ErrorEventArgs>, ErrorEventArgs> (
@@ -65,7 +65,7 @@ namespace Network.WebSocket
 				).ObserveOnMainThread();
 		}
 
-		public static IObservable<MessageEventArgs> OnMessageAsObservable(this WebSocketSharp.WebSocket ws)
+		public static UniRx.IObservable<MessageEventArgs> OnMessageAsObservable(this WebSocketSharp.WebSocket ws)
 		{
 			return Observable
 				.FromEvent<EventHandler<MessageEventArgs>, MessageEventArgs> (

@@ -15,12 +15,12 @@ namespace Main.Account.Account
 		[SerializeField]
 		private RightPanel panel;
 
-		public override IObservable<bool> BeforeDisplay(MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
 		{
-			return Observable.Create<bool>((IObserver<bool> obs) =>
+			return Observable.Create<bool>((UniRx.IObserver<bool> obs) =>
 			{
 				// Rows read all five tables, so the panel waits for every load to finish.
-				IObservable<Unit> observable = Observable.WhenAll(new IObservable<Unit>[]
+				UniRx.IObservable<Unit> observable = Observable.WhenAll(new UniRx.IObservable<Unit>[]
 				{
 					ObservableMasterData.LoadText(TEXT_GROUP_INDEX.MAIN),
 					ObservableMasterData.Load<AcMasterDataAccount>(),

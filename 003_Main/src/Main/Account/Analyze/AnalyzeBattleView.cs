@@ -214,24 +214,24 @@ namespace Main.Account.Analyze {
           actionHealCount = filterd[filterd.Count-1].actionHealCount;
           heroSkillHealCount = filterd[filterd.Count-1].heroSkillHealCount;
         } else {
-          captureCount = filterd.Average(s => s.captureCount);
-          killCount = filterd.Average(s => s.killCount);
-          killAssistCount = filterd.Average(s => s.killAssistCount);
-          assistCount = filterd.Average(s => s.assistCount);
-          cardSkillCount = filterd.Average(s => s.cardSkillCount);
-          specialSkillCount = filterd.Average(s => s.specialSkillCount);
-          expandingAreaTimeSeconds = filterd.Average(s => s.expandingAreaTimeSeconds);
-          cardHealCount = filterd.Average(s => s.cardHealCount);
-          actionHealCount = filterd.Average(s => s.actionHealCount);
-          heroSkillHealCount = filterd.Average(s => s.heroSkillHealCount);
+          captureCount = (float)filterd.Average(s => s.captureCount);
+          killCount = (float)filterd.Average(s => s.killCount);
+          killAssistCount = (float)filterd.Average(s => s.killAssistCount);
+          assistCount = (float)filterd.Average(s => s.assistCount);
+          cardSkillCount = (float)filterd.Average(s => s.cardSkillCount);
+          specialSkillCount = (float)filterd.Average(s => s.specialSkillCount);
+          expandingAreaTimeSeconds = (float)filterd.Average(s => s.expandingAreaTimeSeconds);
+          cardHealCount = (float)filterd.Average(s => s.cardHealCount);
+          actionHealCount = (float)filterd.Average(s => s.actionHealCount);
+          heroSkillHealCount = (float)filterd.Average(s => s.heroSkillHealCount);
         }
       }
 
       // Casting truncates the points to whole numbers. With no matching records, every count is 0.
       int pt_capture = (int)AcMasterDataUtility.GetBattlePointBaseCapture(captureCount);
       int pt_kill = (int)AcMasterDataUtility.GetBattlePointKill(killCount, killAssistCount);
-      int pt_assist = (int)AcMasterDataUtility.GetBattlePointAssist(assistCount, healCount: cardHealCount,
-          dragHealCount: actionHealCount, ultHealCount: heroSkillHealCount);
+      int pt_assist = (int)AcMasterDataUtility.GetBattlePointAssist(assistCount, cardHealCount,
+          actionHealCount, heroSkillHealCount);
       int pt_good = (int)AcMasterDataUtility.GetBattlePointGood(cardSkillCount, specialSkillCount, expandingAreaTimeSeconds);
 
       var filterd2 = Main.CacheData.ObservableUserData.BattleScoreSystem.List()
@@ -258,8 +258,8 @@ namespace Main.Account.Analyze {
 
       int sys_pt_capture = (int)AcMasterDataUtility.GetBattlePointBaseCapture(sys_captureCount);
       int sys_pt_kill = (int)AcMasterDataUtility.GetBattlePointKill(sys_killCount, sys_killAssistCount);
-      int sys_pt_assist = (int)AcMasterDataUtility.GetBattlePointAssist(sys_assistCount, healCount: sys_cardHealCount,
-          dragHealCount: sys_actionHealCount, ultHealCount: sys_heroSkillHealCount);
+      int sys_pt_assist = (int)AcMasterDataUtility.GetBattlePointAssist(sys_assistCount, sys_cardHealCount,
+          sys_actionHealCount, sys_heroSkillHealCount);
       int sys_pt_good = (int)AcMasterDataUtility.GetBattlePointGood(sys_cardSkillCount, sys_specialSkillCount, sys_expandingAreaTimeSeconds);
 
       txtPtBase.text = pt_capture.ToString();

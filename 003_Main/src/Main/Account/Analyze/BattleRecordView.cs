@@ -46,7 +46,7 @@ namespace Main.Account.Analyze
 			);
 		}
 
-		public override IObservable<bool> BeforeDisplay(MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
 		{
 			return Observable.Create<bool>(
 				obs => {
@@ -90,7 +90,7 @@ namespace Main.Account.Analyze
 			);
 		}
 
-		private IObservable<Unit> LoadHeroTypeIcon() {
+		private UniRx.IObservable<Unit> LoadHeroTypeIcon() {
 			// Icons load once and stay cached for later displays.
 			if (typeSpriteMap.Count > 0) {
 				return Observable.Return(Unit.Default);

@@ -512,7 +512,7 @@ namespace Main.Account.DeckEdit
 			{
 				if (!persist)
 				{
-					ScrollToAnim(persistIndex);
+					ScrollTo(persistIndex);
 				}
 			}
 		}

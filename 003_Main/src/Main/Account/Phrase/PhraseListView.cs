@@ -36,7 +36,7 @@ namespace Main.Account.Phrase
 			base.Start();
 		}
 
-		public override IObservable<bool> BeforeDisplay(MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
 		{
 			return Observable.Create<bool>(obs =>
 			{
@@ -80,7 +80,7 @@ namespace Main.Account.Phrase
 			});
 		}
 
-		public override IObservable<bool> OnBackButton(MainContentView preview)
+		public override UniRx.IObservable<bool> OnBackButton(MainContentView preview)
 		{
 			// Going back without picking leaves PhraseId at 0, which
 			// PhraseSlotView.BeforeDisplayOnBack treats as no choice.

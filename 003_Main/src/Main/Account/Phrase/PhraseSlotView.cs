@@ -39,7 +39,7 @@ namespace Main.Account.Phrase
 			});
 		}
 
-		public override IObservable<bool> BeforeDisplay(MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
 		{
 			return Observable.Create<bool>(obs =>
 			{
@@ -161,7 +161,7 @@ namespace Main.Account.Phrase
 			phraseBattleSlot.UpdateItems();
 		}
 
-		public override IObservable<bool> OnBackButton(MainContentView preview)
+		public override UniRx.IObservable<bool> OnBackButton(MainContentView preview)
 		{
 			// 変更前のフレーズスロットリストと比較し、変更があれば更新
 			List<int> nowPhraseList = ObservableUserData.PhraseList.List();

@@ -96,7 +96,7 @@ namespace Main.Account.Profile
 				});
 		}
 		
-		public override IObservable<bool> BeforeDisplay(MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
 		{
 
 			return Observable.Create<bool>(obs =>

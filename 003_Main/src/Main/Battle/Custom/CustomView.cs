@@ -179,7 +179,7 @@ namespace Main.Battle.Custom
                     // shown on screen.
                     string text = AcMasterDataText.GetText(TEXT_ID_MAIN.TX_CUSTOM_WAITING_INVITE_TITLE_01);
                     // 招待文章
-                    Singleton<Main.Windows.WindowsManager>.Instance.Show<Main.Windows.InviteBattleRoom, Tuple<ETweetType, string, string>>(new Tuple<ETweetType, string, string>(ETweetType.InviteCustom, roomId.ToString(), text));
+                    Singleton<Main.Windows.WindowsManager>.Instance.Show<Main.Windows.InviteBattleRoom, UniRx.Tuple<ETweetType, string, string>>(new UniRx.Tuple<ETweetType, string, string>(ETweetType.InviteCustom, roomId.ToString(), text));
                 });
             // Start and force start send the identical request and differ only in which one
             // SetFriendDeck shows. Both are disabled once the request is accepted. On an error
@@ -272,7 +272,7 @@ namespace Main.Battle.Custom
         /// request succeeds and, for players, the server returns an empty ngList. Every other path
         /// emits false.
         /// </summary>
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             battleRegulationList = null;
             btnChangeTeamReq.gameObject.SetActive(false);
@@ -320,7 +320,7 @@ namespace Main.Battle.Custom
                                     regulationList.regulations.AddRange(ObservableUserData.BattleRegulationList);
                                 }
                                 // 観戦可能人数
-                                var record1 = ObservableUserData.GetBattleRegulationByType(common.BattleRegulation.RegulationType.CUSTOM_AUDIENCE);
+                                var record1 = ObservableUserData.GetBattleRegulationByType((int)common.BattleRegulation.RegulationType.CUSTOM_AUDIENCE);
                                 int maxAudienceNum;
                                 // The audience cap is the user's own CUSTOM_AUDIENCE value when
                                 // that rule is enabled. Otherwise it is the master default,
@@ -474,7 +474,7 @@ namespace Main.Battle.Custom
         /// a successful leave, and its returned observable is not subscribed. On failure the view
         /// stays open and shows the error.
         /// </summary>
-        public override IObservable<bool> OnBackButton(MainContentView preview)
+        public override UniRx.IObservable<bool> OnBackButton(MainContentView preview)
         {
             return Observable.Create<bool>(obs =>
                 {
@@ -685,7 +685,7 @@ namespace Main.Battle.Custom
             });
         }
 
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             panel.SetData();
             return base.BeforeDisplay(preview);

@@ -1,4 +1,4 @@
-using common.BattleRegulation;
+using static common.BattleRegulation;
 using Main.Common;
 using System.Collections.Generic;
 using System.Linq;

@@ -164,7 +164,7 @@ namespace Main.Battle.Rank
         /// Rebuilds the list each time the view is shown, so the selection follows the current main
         /// hero.
         /// </summary>
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             panel.SetData();
             return base.BeforeDisplay(preview);

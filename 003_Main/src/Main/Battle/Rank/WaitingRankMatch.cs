@@ -177,7 +177,7 @@ namespace Main.Battle.Rank
             return true;
         }
 
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             joinMatching = null;
             if (MainControl.Instance.Args().RankMatchMode == RankMatchMode.RANKMATCH)
@@ -211,7 +211,7 @@ namespace Main.Battle.Rank
         /// emits true and navigates back once the leave request succeeds, or shows the error, emits
         /// false and keeps the screen.
         /// </summary>
-        public override IObservable<bool> OnBackButton(MainContentView preview)
+        public override UniRx.IObservable<bool> OnBackButton(MainContentView preview)
         {
             if (joinMatching != null)
             {

@@ -32,7 +32,7 @@ namespace Main.Battle.Replay
 
         #region VIRTUAL_METHODS
         
-        public override IObservable<bool> BeforeDisplay(Common.MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(Common.MainContentView preview)
         {
             return Observable.Create<bool>(obs =>
             {

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
 using Main.Common;
+using MainContentView = Main.Common.MainContentView; // Main.Battle.Common has one too
 using ExSpan = ExtensionSpan;
 using SliderEx = ES2.SliderEx;
 using structure;
@@ -92,13 +93,13 @@ namespace Main.Battle.Single
 		}
 
 		//データセット
-		public override IObservable<bool> BeforeDisplay(MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
 		{
 			// Emits true when the list is ready, or false if master data or the deck request
 			// fails, then completes. Disposing does nothing, so pending loads are not cancelled.
 			return Observable.Create<bool>(obs =>
 			{
-				IObservable<Unit> masterLoading = Observable.WhenAll(
+				UniRx.IObservable<Unit> masterLoading = Observable.WhenAll(
 					ObservableMasterData.Load<AcMasterDataAccount>(), // 大本のユーザパラメーター
 					ObservableMasterData.Load<AcMasterDataHero>(),
 					ObservableMasterData.LoadText(TEXT_GROUP_INDEX.HERO),

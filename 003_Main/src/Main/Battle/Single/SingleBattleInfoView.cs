@@ -44,7 +44,7 @@ namespace Main.Battle.Single
 		/// </summary>
 		/// <param name="preview">1つ前に表示されていたメインコンテンツ</param>
 		/// <returns>処理の終了通知を発行するストリーム</returns>
-		public override IObservable<bool> BeforeDisplay(Main.Common.MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(Main.Common.MainContentView preview)
 		{
 			return Observable.Create<bool>(obs => {
 

@@ -113,7 +113,7 @@ namespace Main.Battle.Single
 						return Observable.Return(Unit.Default);
 					}
 
-					return Observable.Create<Unit>((IObserver<Unit> obs) => {
+					return Observable.Create<Unit>((UniRx.IObserver<Unit> obs) => {
 						var loadSpriteObjects = Observable.WhenAll(
 							ObservableResources.LoadAsset<GameObject>("Home/UI/Battle/HorizontalLight"),
 							ObservableResources.LoadAsset<GameObject>("Home/UI/Battle/VerticalLight"),
@@ -259,7 +259,7 @@ namespace Main.Battle.Single
 		/// </summary>
 		/// <param name="preview">1つ前に表示されていたメインコンテンツ</param>
 		/// <returns>処理の終了通知を発行するストリーム</returns>
-		public override IObservable<bool> BeforeDisplay(Main.Common.MainContentView preview)
+		public override UniRx.IObservable<bool> BeforeDisplay(Main.Common.MainContentView preview)
 		{
 			return Observable.Create<bool>(obs => {
 

@@ -39,7 +39,7 @@ namespace Main.Community.User
         /// 前処理
         /// 必要なマスターデータをキャッシュに乗せます
         /// </summary>
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             // Emits exactly one value and then completes. It is true once every load has succeeded
             // and false if any load fails. The returned disposable is empty, so unsubscribing does

@@ -132,7 +132,7 @@ namespace Main.Community.User
         /// 前処理.
         /// 必要なマスターデータをキャッシュに乗せます
         /// </summary>
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             return Observable.Create<bool>((obs) =>
             {

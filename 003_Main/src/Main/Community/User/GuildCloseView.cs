@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Main.CacheData;
 using Main.Common;
-using Main.Community.Common;
 using Main.Windows;
 namespace Main.Community.User
 {
@@ -30,7 +29,7 @@ namespace Main.Community.User
         /// Resolves true once all five loads succeed, false if any of them fails, and then always
         /// completes; errors are never forwarded.
         /// </summary>
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             return Observable.Create<bool>(obs =>
             {

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Main.CacheData;
 using Main.Common;
-using Main.Community.Common;
 using Main.Community.UserGuild.Search;
 using Main.Windows;
 namespace Main.Community.User
@@ -49,7 +48,7 @@ namespace Main.Community.User
         /// Emits exactly one value and then completes: true after every load succeeds, false on the
         /// first failure.
         /// </summary>
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             return Observable.Create<bool>(obs =>
             {

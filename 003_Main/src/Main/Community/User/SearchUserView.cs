@@ -103,7 +103,7 @@ namespace Main.Community.User
         /// 前処理.
         /// 必要なマスターデータをキャッシュに乗せます
         /// </summary>
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             // These resets run when BeforeDisplay is called, before the returned observable is
             // subscribed, so each display starts on the recommendations with an empty field.

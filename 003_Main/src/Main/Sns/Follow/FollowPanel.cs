@@ -99,7 +99,7 @@ namespace Main.Sns.Follow
         /// Loads only when forced or when nothing has loaded since ClearItems. Otherwise it
         /// completes at once without a request.
         /// </summary>
-        public IObservable<Unit> ReloadTweet(bool reload)
+        public UniRx.IObservable<Unit> ReloadTweet(bool reload)
         {
             // 更新ボタンが押されたら
             if (reload || this.lastUpdate == DateTime.MinValue) {
@@ -181,7 +181,7 @@ namespace Main.Sns.Follow
             AcSave.SaveHomeValue(ESaveId.HomeLastCheckDateTimeLine, timeNow);
         }
 
-        private IObservable<Unit> _reqGetTweet(int filter, long aOffset)
+        private UniRx.IObservable<Unit> _reqGetTweet(int filter, long aOffset)
         {
             return Observable.Create<Unit>(obs => {
                 // An offset of 0 or less means the newest page. The list is replaced instead of

@@ -104,7 +104,7 @@ namespace Main.Sns.Follow
             m_lastUpdate = DateTime.MinValue;
         }
 
-        public IObservable<Unit> ReloadTweet( int aGuildId, bool aReload )
+        public UniRx.IObservable<Unit> ReloadTweet( int aGuildId, bool aReload )
         {
             // The id is stored even when no reload happens, so a later SetVisible reloads the same
             // guild.
@@ -334,7 +334,7 @@ namespace Main.Sns.Follow
             m_flowingNotice.Play();
         }
 
-        private IObservable<Unit> _reqGetTweet(int aGuildId, long aOffset)
+        private UniRx.IObservable<Unit> _reqGetTweet(int aGuildId, long aOffset)
         {
             // Id 0 is what _reloadTimeLineView leaves behind, so paging and reloads after a reset
             // send no request.

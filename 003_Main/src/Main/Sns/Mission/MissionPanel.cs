@@ -67,7 +67,7 @@ namespace Main.Sns.Mission
 		/// </summary>
 		public void SetVisible(bool reload)
 		{
-			IObservable<Unit> obs = null;
+			UniRx.IObservable<Unit> obs = null;
 
 			if (reload || lastUpdate == DateTime.MinValue)
 			{
@@ -105,7 +105,7 @@ namespace Main.Sns.Mission
 		/// Waits for every master table, text group and the user's missions, because MakeGroupList
 		/// reads them all.
 		/// </summary>
-		public IObservable<Unit> LoadPanelDataAsObservable()
+		public UniRx.IObservable<Unit> LoadPanelDataAsObservable()
 		{
 			var obs =
 			Observable.WhenAll(

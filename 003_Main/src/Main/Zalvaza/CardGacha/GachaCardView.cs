@@ -146,7 +146,7 @@ namespace Main.Zalvaza.CardGacha
         /// Loads card master data, texts and user cards, then fills the reveal queue from the draw
         /// result.
         /// </summary>
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             return Observable.Create<bool>(obs =>
             {

@@ -34,13 +34,13 @@ namespace Main.Zalvaza.CardGacha
             });
         }
 
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             Singleton<MainControl>.Instance.PlayerInfo().UpdateView();
-            return Observable.Create<bool>(delegate (IObserver<bool> obs) {
+            return Observable.Create<bool>(delegate (UniRx.IObserver<bool> obs) {
                 // All master data plus a forced user-card refresh must finish first, since the
                 // panel derives levels from the cached owned cards.
-                Observable.WhenAll(new IObservable<Unit>[] { Main.CacheData.ObservableMasterData.Load<AcMasterDataAccount>(), Main.CacheData.ObservableMasterData.Load<AcMasterDataHero>(), Main.CacheData.ObservableMasterData.Load<AcMasterDataHeroLevel>(), Main.CacheData.ObservableMasterData.Load<AcMasterDataCard>(), Main.CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.CARD), Main.CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.COMMON), Main.CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.MAIN), Main.CacheData.ObservableMasterData.Load<AcMasterDataCardSkill>(), Main.CacheData.ObservableMasterData.Load<AcMasterDataCardExp>(), Main.CacheData.ObservableMasterData.Load<AcMasterDataTicket>(), Main.CacheData.ObservableUserData.GetCard(true) }).Subscribe<Unit>(delegate (Unit __) {
+                Observable.WhenAll(new UniRx.IObservable<Unit>[] { Main.CacheData.ObservableMasterData.Load<AcMasterDataAccount>(), Main.CacheData.ObservableMasterData.Load<AcMasterDataHero>(), Main.CacheData.ObservableMasterData.Load<AcMasterDataHeroLevel>(), Main.CacheData.ObservableMasterData.Load<AcMasterDataCard>(), Main.CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.CARD), Main.CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.COMMON), Main.CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.MAIN), Main.CacheData.ObservableMasterData.Load<AcMasterDataCardSkill>(), Main.CacheData.ObservableMasterData.Load<AcMasterDataCardExp>(), Main.CacheData.ObservableMasterData.Load<AcMasterDataTicket>(), Main.CacheData.ObservableUserData.GetCard(true) }).Subscribe<Unit>(delegate (Unit __) {
                     DateTime time;
                     Singleton<MainControl>.Instance.Args().ShowCardImage = true;
                     Singleton<MainControl>.Instance.Args().HideCardImage = true;

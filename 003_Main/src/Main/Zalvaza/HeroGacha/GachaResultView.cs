@@ -58,7 +58,7 @@ namespace Main.Zalvaza.HeroGacha
         /// Emits true once all master data and the hero list have loaded and the card is filled.
         /// Emits false if any load fails. It completes in both cases.
         /// </summary>
-        public override IObservable<bool> BeforeDisplay(MainContentView preview)
+        public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
         {
             Singleton<MainControl>.Instance.PlayerInfo().UpdateView();
 
@@ -124,7 +124,7 @@ namespace Main.Zalvaza.HeroGacha
             });
         }
 
-        public override IObservable<bool> OnBackButton(MainContentView preview)
+        public override UniRx.IObservable<bool> OnBackButton(MainContentView preview)
         {
             // Without the fade flag, going back goes ahead at once.
             if(IsFadeWhenBack)
@@ -138,7 +138,7 @@ namespace Main.Zalvaza.HeroGacha
             return Observable.Return<bool>(true);
         }
 
-        IEnumerator FadeOutCoroutine(IObserver<bool> observer)
+        IEnumerator FadeOutCoroutine(UniRx.IObserver<bool> observer)
         {
             // With no sequence, or with a close already started, this emits false. A repeated back
             // press then does not start the close again.

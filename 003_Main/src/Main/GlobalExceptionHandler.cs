@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UniRx;
+
+namespace Main
+{
+	/// <summary>
+	/// Keeps the errors met while offline or before login (CacheError) and reports them to the
+	/// server (ReqSendErrorReport) once MainControl is logged in and calls TrySendCachedErrorReport.
+	/// </summary>
+	public class GlobalExceptionHandler : Singleton<GlobalExceptionHandler>
+	{
+		private readonly List<string> m_cachedErrors = new List<string>();
+		private bool m_sending = false;
+
+		public int CachedErrorCount
+		{
+			get { return m_cachedErrors.Count; }
+		}
+
+		public void CacheError(string aError)
+		{
+			m_cachedErrors.Add(aError);
+		}
+
+		/// <summary>Sends one report when errors are cached; they are dropped once the server has taken it.</summary>
+		public void TrySendCachedErrorReport()
+		{
+			if (m_sending || m_cachedErrors.Count == 0)
+			{
+				return;
+			}
+			m_sending = true;
+			int count = m_cachedErrors.Count;
+			Network.WebSocket.ObservableSocket.Request(new message.ReqSendErrorReport()).Subscribe(_ =>
+			{
+				m_cachedErrors.RemoveRange(0, Mathf.Min(count, m_cachedErrors.Count));
+				m_sending = false;
+			}, e =>
+			{
+				m_sending = false;
+			});
+		}
+	}
+}

@@ -1,0 +1,107 @@
+using System.Text;
+
+/// <summary>
+/// A shared temporary string buffer for building short texts. Sbt is the buffer, cleared on each
+/// use: `Sbt + a + b` and `Sbt.i + a` concatenate, ToString/ToStringBuilder format numbers
+/// (a digit count pads with zeros, -1 leaves the number as it is) or join values.
+/// </summary>
+public class StringBufferTemporary
+{
+	private static readonly StringBufferTemporary s_sbt = new StringBufferTemporary();
+
+	private readonly StringBuilder m_builder = new StringBuilder(256);
+
+	/// <summary>The shared buffer, emptied.</summary>
+	public static StringBufferTemporary Sbt
+	{
+		get
+		{
+			s_sbt.m_builder.Length = 0;
+			return s_sbt;
+		}
+	}
+
+	public static string Format(string aFormat, params object[] aArgs)
+	{
+		StringBuilder builder = Sbt.m_builder;
+		builder.AppendFormat(aFormat, aArgs);
+		return builder.ToString();
+	}
+
+	/// <summary>The buffer itself, to start a concatenation (`Sbt.i + a + b`).</summary>
+	public StringBufferTemporary i
+	{
+		get { return this; }
+	}
+
+	/// <summary>The buffer's StringBuilder, to append to directly.</summary>
+	public StringBuilder StringBuilder
+	{
+		get { return m_builder; }
+	}
+
+	/// <summary>The values' texts joined together.</summary>
+	public string ToString(params object[] aValues)
+	{
+		m_builder.Length = 0;
+		foreach (object value in aValues)
+		{
+			m_builder.Append(value);
+		}
+		return m_builder.ToString();
+	}
+
+	public string ToString(int aValue)
+	{
+		return ToString(aValue, -1);
+	}
+
+	/// <summary>aValue with at least aDigit digits (zero padded); -1 for no padding.</summary>
+	public string ToString(int aValue, int aDigit)
+	{
+		m_builder.Length = 0;
+		if (aDigit > 0)
+		{
+			m_builder.Append(aValue.ToString("D" + aDigit));
+		}
+		else
+		{
+			m_builder.Append(aValue);
+		}
+		return m_builder.ToString();
+	}
+
+	public string ToString(long aValue)
+	{
+		m_builder.Length = 0;
+		m_builder.Append(aValue);
+		return m_builder.ToString();
+	}
+
+	public string ToString(float aValue, string aFormat)
+	{
+		m_builder.Length = 0;
+		m_builder.AppendFormat(aFormat, aValue);
+		return m_builder.ToString();
+	}
+
+	public string ToStringBuilder(int aValue, int aDigit)
+	{
+		return ToString(aValue, aDigit);
+	}
+
+	public override string ToString()
+	{
+		return m_builder.ToString();
+	}
+
+	public static string operator +(StringBufferTemporary aSbt, object aValue)
+	{
+		return aSbt.m_builder.ToString() + aValue;
+	}
+
+	public static implicit operator string(StringBufferTemporary aSbt)
+	{
+		return aSbt.m_builder.ToString();
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Text keys of one text group: each value is the hash of the member's name (h = 31*h + c over
+/// its characters, as 32-bit int), the key its text is stored under. Members: the names the code uses.
+/// </summary>
+public enum TEXT_ID_BATTLE_TIPS
+{
+}

@@ -1,0 +1,151 @@
+// The host's typed input: what a user's taps and keys do on the screen, one command a line.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Commands
+{
+    public const string Help =
+        "ls [obj]                      objects and their components (below obj)\n" +
+        "tap obj                       tap the Button on obj\n" +
+        "type obj text...              type into the InputField on obj and end the edit\n" +
+        "toggle obj on|off             set the Toggle on obj\n" +
+        "call obj Component.Method [args...]  call a public handler, as a scene's button wiring would\n" +
+        "show obj [Component]          print a component's fields\n" +
+        "step [n]                      run n frames (default 1)\n" +
+        "wait seconds                  let the game run that long before the next command\n" +
+        "quit\n" +
+        "obj is a path from a root (/Boot/Main) or the name of an object anywhere.";
+
+    /// <summary>Runs one command line; returns the seconds the game should run before the next one.</summary>
+    public static double Execute(string line, TextWriter o)
+    {
+        var words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return 0;
+        try
+        {
+            switch (words[0])
+            {
+                case "help": o.WriteLine(Help); return 0;
+                case "quit": EngineHost.Quit(); return 0;
+                case "step": EngineHost.Step(words.Length > 1 ? int.Parse(words[1]) : 1); return 0;
+                case "wait": return double.Parse(words[1], CultureInfo.InvariantCulture);
+                case "ls":
+                    if (words.Length > 1) List(Find(words[1]).transform, 0, o);
+                    else foreach (var root in EngineHost.RootObjects()) List(root.transform, 0, o);
+                    return 0;
+                case "tap":
+                    {
+                        var go = Find(words[1]);
+                        var button = go.GetComponent<Button>();
+                        if (button == null) throw new ArgumentException(words[1] + " has no Button");
+                        if (!go.activeInHierarchy || !button.interactable) { o.WriteLine(words[1] + " can't be tapped now"); return 0; }
+                        button.onClick.Invoke();
+                        return 0;
+                    }
+                case "type":
+                    {
+                        var field = Find(words[1]).GetComponent<InputField>();
+                        if (field == null) throw new ArgumentException(words[1] + " has no InputField");
+                        var text = string.Join(" ", words.Skip(2));
+                        field.text = text;
+                        field.onEndEdit.Invoke(text);
+                        return 0;
+                    }
+                case "toggle":
+                    {
+                        var toggle = Find(words[1]).GetComponent<Toggle>();
+                        if (toggle == null) throw new ArgumentException(words[1] + " has no Toggle");
+                        toggle.isOn = words.Length < 3 || words[2] == "on";
+                        return 0;
+                    }
+                case "call": Call(Find(words[1]), words[2], words.Skip(3).ToArray(), o); return 0;
+                case "show":
+                    foreach (var c in Find(words[1]).GetComponents<Component>())
+                        if (words.Length < 3 || c.GetType().Name == words[2]) Show(c, o);
+                    return 0;
+                default: o.WriteLine("unknown command; type 'help'"); return 0;
+            }
+        }
+        catch (Exception ex)
+        {
+            o.WriteLine("error: " + (ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex).Message);
+            return 0;
+        }
+    }
+
+    /// <summary>An object by its path from a root (/A/B), or the first object of that name anywhere.</summary>
+    public static GameObject Find(string path)
+    {
+        var roots = EngineHost.RootObjects();
+        if (path.StartsWith("/"))
+        {
+            var names = path.Substring(1).Split('/');
+            var root = roots.FirstOrDefault(r => r.name == names[0]);
+            var t = root == null ? null : (names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names.Skip(1))));
+            if (t != null) return t.gameObject;
+        }
+        else
+        {
+            var queue = new Queue<Transform>(roots.Select(r => r.transform));
+            while (queue.Count > 0)
+            {
+                var t = queue.Dequeue();
+                if (t.name == path) return t.gameObject;
+                for (int i = 0; i < t.childCount; i++) queue.Enqueue(t.GetChild(i));
+            }
+        }
+        throw new ArgumentException("no object " + path);
+    }
+
+    static void List(Transform t, int depth, TextWriter o)
+    {
+        var comps = t.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name);
+        o.WriteLine(new string(' ', depth * 2) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + " [" + string.Join(", ", comps) + "]");
+        for (int i = 0; i < t.childCount; i++) List(t.GetChild(i), depth + 1, o);
+    }
+
+    static void Call(GameObject go, string target, string[] args, TextWriter o)
+    {
+        var dot = target.LastIndexOf('.');
+        var comp = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == target.Substring(0, dot));
+        if (comp == null) throw new ArgumentException(go.name + " has no " + target.Substring(0, dot));
+        var name = target.Substring(dot + 1);
+        var method = comp.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+            .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+        if (method == null) throw new ArgumentException(comp.GetType().Name + " has no public " + name + " taking " + args.Length + " arguments");
+        var values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+        var result = method.Invoke(comp, values);
+        if (method.ReturnType != typeof(void)) o.WriteLine(result);
+    }
+
+    static object Convert(string s, Type type)
+    {
+        if (type == typeof(string)) return s;
+        if (type.IsEnum) return Enum.Parse(type, s);
+        return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+    }
+
+    static void Show(Component c, TextWriter o)
+    {
+        o.WriteLine(c.GetType().Name + ":");
+        for (var type = c.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
+            foreach (var f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            {
+                if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                var v = f.GetValue(c);
+                var text = v is UnityEngine.Object uo ? (uo == null ? "null" : uo.name) : v is System.Collections.ICollection col ? "[" + col.Count + "]" : v;
+                o.WriteLine("  " + f.Name + " = " + text);
+            }
+        foreach (var p in new[] { "text", "isOn", "interactable", "value" })
+        {
+            var prop = c.GetType().GetProperty(p);
+            if (prop != null && prop.DeclaringType.Namespace == "UnityEngine.UI") o.WriteLine("  " + p + " = " + prop.GetValue(c));
+        }
+    }
+}

@@ -1,0 +1,302 @@
+// Stand-in game server: cards, decks, heroes, medals, gacha, tickets, single boards and battle results.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class State
+    {
+        public message.ResGetCardList GetCardList(message.ReqGetCardList req, Lobby client)
+        {
+            var res = new message.ResGetCardList();
+            res.card.AddRange(Me(client).cards);
+            return res;
+        }
+
+        public message.ResGetDeckList GetDeckList(message.ReqGetDeckList req, Lobby client)
+        {
+            var res = new message.ResGetDeckList();
+            res.deck.AddRange(Me(client).decks);
+            return res;
+        }
+
+        /// <summary>Stores the decks sent (only cards the player holds) and the main and friend deck numbers.</summary>
+        public message.ResSetDeckList SetDeckList(message.ReqSetDeckList req, Lobby client)
+        {
+            var a = Me(client);
+            foreach (var d in req.deck)
+            {
+                foreach (var id in new[] { d.card1, d.card2, d.card3, d.card4 })
+                    if (id != 0 && !a.cards.Any(c => c.cardId == id)) throw new ServerError(packet.Result.ERROR);
+                a.decks.RemoveAll(x => x.index == d.index);
+                a.decks.Add(d);
+            }
+            a.decks.Sort((x, y) => x.index.CompareTo(y.index));
+            if (a.decks.Any(d => d.index == req.mainDeckNo)) a.user.mainDeckNo = req.mainDeckNo;
+            if (a.decks.Any(d => d.index == req.friendDeckNo)) a.user.friendDeckNo = req.friendDeckNo;
+            var res = new message.ResSetDeckList();
+            res.deck.AddRange(a.decks);
+            return res;
+        }
+
+        public message.ResGetHeroList GetHeroList(message.ReqGetHeroList req, Lobby client)
+        {
+            var res = new message.ResGetHeroList();
+            res.hero.AddRange(Me(client).heroes);
+            return res;
+        }
+
+        /// <summary>Sets the main hero and each hero's costume, among the heroes and costumes the player holds.</summary>
+        public message.ResSetHeroList SetHeroList(message.ReqSetHeroList req, Lobby client)
+        {
+            var a = Me(client);
+            if (req.mainHeroId != 0)
+            {
+                if (!a.heroes.Any(h => h.heroId == req.mainHeroId)) throw new ServerError(packet.Result.ERROR);
+                a.user.mainHeroId = req.mainHeroId;
+            }
+            foreach (var v in req.variationlist)
+            {
+                var h = a.heroes.FirstOrDefault(x => x.heroId == v.heroId);
+                if (h == null || (v.variationNo != 0 && !h.costumeList.Contains(v.variationNo))) throw new ServerError(packet.Result.ERROR);
+                h.costumeNo = v.variationNo;
+            }
+            return new message.ResSetHeroList();
+        }
+
+        public message.ResGetHeroMedal GetHeroMedal(message.ReqGetHeroMedal req, Lobby client)
+        {
+            var res = new message.ResGetHeroMedal();
+            foreach (var h in Me(client).heroes) res.heroMedalList.AddRange(h.medalList);
+            return res;
+        }
+
+        public message.ResGetUserMedal GetUserMedal(message.ReqGetUserMedal req, Lobby client)
+        {
+            var res = new message.ResGetUserMedal();
+            res.userMedalList.AddRange(Me(client).userMedals);
+            return res;
+        }
+
+        /// <summary>Puts one of the player's medals (of userMedalType) into a hero's slot.</summary>
+        public message.ResSetHeroMedal SetHeroMedal(message.ReqSetHeroMedal req, Lobby client)
+        {
+            var a = Me(client);
+            var h = a.heroes.FirstOrDefault(x => x.heroId == req.heroId);
+            var medal = a.userMedals.FirstOrDefault(m => m.medalType == req.userMedalType);
+            if (h == null || medal == null || medal.count <= 0) throw new ServerError(packet.Result.ERROR);
+            medal.count--;
+            h.medalList.RemoveAll(m => m.medalIndex == req.heroMedalIndex && m.costumeNo == req.costumeNo);
+            var info = new structure.HeroMedalInfo { heroId = req.heroId, costumeNo = req.costumeNo, medalIndex = req.heroMedalIndex, medalId = req.userMedalType };
+            h.medalList.Add(info);
+            return new message.ResSetHeroMedal { setHeroMedalInfo = info };
+        }
+
+        public message.ResGetTicket GetTicket(message.ReqGetTicket req, Lobby client)
+        {
+            var res = new message.ResGetTicket();
+            res.ticketList.AddRange(Me(client).tickets);
+            return res;
+        }
+
+        public message.ResGetCardGachaList GetCardGachaList(message.ReqGetCardGachaList req, Lobby client)
+        {
+            var res = new message.ResGetCardGachaList();
+            res.gacha.AddRange(Me(client).cardGachas);
+            return res;
+        }
+
+        public message.ResGetHeroGachaList GetHeroGachaList(message.ReqGetHeroGachaList req, Lobby client)
+        {
+            var res = new message.ResGetHeroGachaList();
+            res.gacha.AddRange(Me(client).heroGachas);
+            return res;
+        }
+
+        /// <summary>Pays the cost (free money first) or refuses when the player has too little.</summary>
+        static void Pay(Account a, int cost)
+        {
+            if (cost < 0 || a.user.moneyFree + a.user.moneyCharge < cost) throw new ServerError(packet.Result.ERROR);
+            int free = Math.Min(cost, a.user.moneyFree);
+            a.user.moneyFree -= free;
+            a.user.moneyCharge -= cost - free;
+        }
+
+        /// <summary>Adds one copy of a card; returns the card's new state.</summary>
+        structure.CardInfo AddCard(Account a, int cardId)
+        {
+            var c = a.cards.FirstOrDefault(x => x.cardId == cardId);
+            if (c == null)
+            {
+                c = new structure.CardInfo { cardId = cardId, acquisitionDate = UnixNow() };
+                a.cards.Add(c);
+            }
+            c.count++;
+            return c;
+        }
+
+        /// <summary>A card of the card table, or of the starter set when the table is absent.</summary>
+        int DrawCard()
+        {
+            var ids = Cards.Select(c => IntOf(c, "id")).Where(id => id != 0).ToList();
+            if (ids.Count == 0) ids = defaultCards.ToList();
+            return ids[random.Next(ids.Count)];
+        }
+
+        public message.ResPlayCardGacha PlayCardGacha(message.ReqPlayCardGacha req, Lobby client)
+        {
+            var a = Me(client);
+            int num = Math.Max(1, req.playNum);
+            Pay(a, req.cost);
+            var g = a.cardGachas.FirstOrDefault(x => x.gachaId == req.gachaId);
+            if (g == null) a.cardGachas.Add(g = new structure.CardGacha { gachaId = req.gachaId });
+            g.total_count += num;
+            g.current_count += num;
+            g.last_play_date = UnixNow();
+            var res = new message.ResPlayCardGacha { gachaInfo = g, moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree, ticketHeroGacha = a.user.ticketHeroGacha, totalBattleExp = a.user.battleExp };
+            for (int i = 0; i < num; i++)
+            {
+                var c = AddCard(a, DrawCard());
+                res.forEffect.Add(new structure.CardInfo { cardId = c.cardId, count = 1, acquisitionDate = c.acquisitionDate });
+                res.forUpdate.RemoveAll(x => x.cardId == c.cardId);
+                res.forUpdate.Add(c);
+            }
+            return res;
+        }
+
+        public message.ResPlayHeroGacha PlayHeroGacha(message.ReqPlayHeroGacha req, Lobby client)
+        {
+            var a = Me(client);
+            var ids = Heroes.Select(h => IntOf(h, "id")).Where(id => id != 0).ToList();
+            var missing = ids.Where(id => !a.heroes.Any(h => h.heroId == id)).ToList();
+            if (missing.Count == 0) throw new ServerError(packet.Result.ERROR);
+            Pay(a, req.cost);
+            var g = a.heroGachas.FirstOrDefault(x => x.gachaId == req.gachaId);
+            if (g == null) a.heroGachas.Add(g = new structure.HeroGacha { gachaId = req.gachaId });
+            g.total_count++;
+            g.last_play_date = UnixNow();
+            var hero = new structure.HeroInfo { heroId = missing[random.Next(missing.Count)], costumeNo = 0, costumeList = { 0 } };
+            a.heroes.Add(hero);
+            var res = new message.ResPlayHeroGacha { gachaInfo = g, moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree, ticketHeroGacha = a.user.ticketHeroGacha, totalBattleExp = a.user.battleExp };
+            res.forEffect.Add(hero);
+            res.hero.AddRange(a.heroes);
+            return res;
+        }
+
+        public message.ResGetSingleBoardList GetSingleBoardList(message.ReqGetSingleBoardList req, Lobby client)
+        {
+            var res = new message.ResGetSingleBoardList();
+            res.singleBoard.AddRange(Me(client).singleBoards);
+            return res;
+        }
+
+        public message.ResGetFriendDeck GetFriendDeck(message.ReqGetFriendDeck req, Lobby client)
+        {
+            var res = new message.ResGetFriendDeck();
+            foreach (var id in req.followUserId)
+            {
+                Account f;
+                if (!accounts.TryGetValue(id, out f)) continue;
+                res.deckList.Add(new structure.FriendDeckInfo { user = f.user, heroInfo = f.heroes.FirstOrDefault(h => h.heroId == f.user.mainHeroId), deckInfo = BattleDeck(f, f.user.friendDeckNo) });
+            }
+            return res;
+        }
+
+        static structure.BattleDeckInfo BattleDeck(Account a, int deckNo)
+        {
+            var d = a.decks.FirstOrDefault(x => x.index == deckNo) ?? a.decks.FirstOrDefault();
+            if (d == null) return new structure.BattleDeckInfo();
+            Func<int, structure.CardInfo> card = id => a.cards.FirstOrDefault(c => c.cardId == id) ?? new structure.CardInfo { cardId = id };
+            return new structure.BattleDeckInfo { card1 = card(d.card1), card2 = card(d.card2), card3 = card(d.card3), card4 = card(d.card4) };
+        }
+
+        // ---- battle results ----
+
+        public message.ResFinishBattle FinishBattle(message.ReqFinishBattle req, Lobby client)
+        {
+            var a = Me(client);
+            var res = new message.ResFinishBattle { user = a.user, rankResult = message.ResFinishBattle.RankResult.LOSE };
+            if (req.isAudience) return res;
+            if (req.score != null) a.battleScores.Add(req.score);
+            if (req.isUpdateMainDeckHero)
+            {
+                if (a.heroes.Any(h => h.heroId == req.mainHeroId)) a.user.mainHeroId = req.mainHeroId;
+                if (a.decks.Any(d => d.index == req.mainDeckId)) a.user.mainDeckNo = req.mainDeckId;
+            }
+            if (req.result == common.BattleResult.Win)
+            {
+                res.rankResult = message.ResFinishBattle.RankResult.WIN;
+                res.addBattlePoint = 1;
+                a.user.battlePoint += 1;
+                var tr = NewTimeReward(a);
+                if (tr != null) res.newTimeReward.Add(tr);
+            }
+            return res;
+        }
+
+        public message.ResFinishSingleBattle FinishSingleBattle(message.ReqFinishSingleBattle req, Lobby client)
+        {
+            var a = Me(client);
+            if (req.score != null) a.battleScores.Add(req.score);
+            var board = a.singleBoards.FirstOrDefault(b => b.heroId == req.heroId);
+            if (board == null) a.singleBoards.Add(board = new structure.SingleBoard { heroId = req.heroId });
+            var ch = board.challengeList.FirstOrDefault(c => c.challengeNo == req.challengeNo);
+            if (ch == null) board.challengeList.Add(ch = new structure.SingleChallenge { challengeNo = req.challengeNo, state = structure.SingleChallenge.State.OPEN });
+            if (req.isChallengeSuccess) ch.state = structure.SingleChallenge.State.CLEAR;
+            return new message.ResFinishSingleBattle { newSingleBoard = board, user = a.user };
+        }
+
+        /// <summary>Records the tutorial ids (100 and 1000) and gives the first time reward.</summary>
+        public message.ResFinishTutorialBattle FinishTutorialBattle(message.ReqFinishTutorialBattle req, Lobby client)
+        {
+            var a = Me(client);
+            foreach (var id in req.tutorialId) if (!a.tutorials.Contains(id)) a.tutorials.Add(id);
+            var res = new message.ResFinishTutorialBattle();
+            var tr = NewTimeReward(a);
+            if (tr != null) res.newTimeReward.Add(tr);
+            return res;
+        }
+
+        public message.ResFinishHeroChallenge FinishHeroChallenge(message.ReqFinishHeroChallenge req, Lobby client)
+        {
+            var a = Me(client);
+            foreach (var no in req.challengeNo) if (!a.completedChallenges.Contains(no)) a.completedChallenges.Add(no);
+            var res = new message.ResFinishHeroChallenge();
+            res.challengeLineNo.AddRange(a.completedChallenges);
+            return res;
+        }
+
+        public message.ResGetBattleScore GetBattleScore(message.ReqGetBattleScore req, Lobby client)
+        {
+            var res = new message.ResGetBattleScore();
+            res.battleScores.AddRange(Me(client).battleScores);
+            return res;
+        }
+
+        /// <summary>Sums the player's recorded battle scores per hero.</summary>
+        public message.ResGetBattleScoreTotal GetBattleScoreTotal(message.ReqGetBattleScoreTotal req, Lobby client)
+        {
+            var res = new message.ResGetBattleScoreTotal();
+            foreach (var g in Me(client).battleScores.GroupBy(s => s.heroId))
+            {
+                res.battleScoreTotals.Add(new structure.BattleScoreTotal
+                {
+                    heroId = g.Key, battleCount = g.Count(),
+                    assistCount = g.Sum(s => s.assistCount), captureCount = g.Sum(s => s.captureCount), cardSkillCount = g.Sum(s => s.cardSkillCount),
+                    deathCount = g.Sum(s => s.deathCount), expandingAreaTimeSeconds = g.Sum(s => s.expandingAreaTimeSeconds), heal = g.Sum(s => s.heal),
+                    killAssistCount = g.Sum(s => s.killAssistCount), killCount = g.Sum(s => s.killCount), movingDistance = g.Sum(s => s.movingDistance),
+                    receivedDamage = g.Sum(s => s.receivedDamage), sentDamage = g.Sum(s => s.sentDamage), specialSkillCount = g.Sum(s => s.specialSkillCount),
+                });
+            }
+            return res;
+        }
+
+        /// <summary>No replays are recorded by this server: the lists are empty.</summary>
+        public message.ResGetReplay GetReplay(message.ReqGetReplay req, Lobby client)
+        {
+            Me(client);
+            return new message.ResGetReplay();
+        }
+    }
+}

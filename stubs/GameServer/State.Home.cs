@@ -1,0 +1,349 @@
+// Stand-in game server: the home screen's requests (follows, time rewards, highlight, missions,
+// tweets, login rewards, rankings).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class State
+    {
+        readonly List<structure.TweetInfo> tweets = new List<structure.TweetInfo>();
+        long nextTweetId = 1;
+
+        // ---- follows ----
+
+        structure.UserFollowProfile FollowProfile(Account a, int userId)
+        {
+            return new structure.UserFollowProfile { profile = ProfileOf(Find(userId).user), favoriteFlg = a.follows[userId] };
+        }
+
+        public message.ResGetFollowList GetFollowList(message.ReqGetFollowList req, Lobby client)
+        {
+            var a = Me(client);
+            var res = new message.ResGetFollowList();
+            foreach (var id in a.follows.Keys) res.userFollowProfile.Add(FollowProfile(a, id));
+            return res;
+        }
+
+        public message.ResGetFollowerList GetFollowerList(message.ReqGetFollowerList req, Lobby client)
+        {
+            var me = Me(client);
+            var res = new message.ResGetFollowerList();
+            foreach (var a in accounts.Values) if (a.follows.ContainsKey(me.user.userId)) res.profile.Add(ProfileOf(a.user));
+            return res;
+        }
+
+        /// <summary>Follows a player, up to AcMasterDataAll ACCOUNT_FOLLOW_LIMIT (50 without the table).</summary>
+        structure.UserFollowProfile Follow(Account a, int userId)
+        {
+            var other = Find(userId);
+            if (userId == a.user.userId || a.follows.ContainsKey(userId)) throw new ServerError(packet.Result.ERROR);
+            if (a.follows.Count >= FollowLimit()) throw new ServerError(packet.Result.ERROR);
+            a.follows[userId] = false;
+            a.user.followNum = a.follows.Count;
+            other.user.followerNum++;
+            return FollowProfile(a, userId);
+        }
+
+        public message.ResFollow Follow(message.ReqFollow req, Lobby client)
+        {
+            return new message.ResFollow { userFollowProfile = Follow(Me(client), req.userId) };
+        }
+
+        public message.ResFriendInvite FriendInvite(message.ReqFriendInvite req, Lobby client)
+        {
+            var other = accounts.Values.FirstOrDefault(x => x.user.friendCode == req.friendCode);
+            if (other == null) throw new ServerError(packet.Result.ERROR);
+            return new message.ResFriendInvite { followUserProfile = Follow(Me(client), other.user.userId) };
+        }
+
+        public message.ResRemoveFollow RemoveFollow(message.ReqRemoveFollow req, Lobby client)
+        {
+            var a = Me(client);
+            if (!a.follows.Remove(req.userId)) throw new ServerError(packet.Result.ERROR);
+            a.user.followNum = a.follows.Count;
+            Account other;
+            if (accounts.TryGetValue(req.userId, out other) && other.user.followerNum > 0) other.user.followerNum--;
+            return new message.ResRemoveFollow();
+        }
+
+        public message.ResChangeFavoriteFollow ChangeFavoriteFollow(message.ReqChangeFavoriteFollow req, Lobby client)
+        {
+            var a = Me(client);
+            if (!a.follows.ContainsKey(req.userId)) throw new ServerError(packet.Result.ERROR);
+            a.follows[req.userId] = req.favoriteFlg;
+            return new message.ResChangeFavoriteFollow();
+        }
+
+        /// <summary>Players whose name contains the words, or whose friend code is the words.</summary>
+        public message.ResSearchUser SearchUser(message.ReqSearchUser req, Lobby client)
+        {
+            var me = Me(client);
+            var res = new message.ResSearchUser();
+            var w = req.words ?? "";
+            foreach (var a in accounts.Values)
+                if (a != me && w.Length > 0 && (a.user.name.Contains(w) || a.user.friendCode == w)) res.profile.Add(ProfileOf(a.user));
+            return res;
+        }
+
+        /// <summary>Players not followed yet, the most recently logged in first.</summary>
+        public message.ResGetRecommendUser GetRecommendUser(message.ReqGetRecommendUser req, Lobby client)
+        {
+            var me = Me(client);
+            var res = new message.ResGetRecommendUser();
+            foreach (var a in accounts.Values.Where(x => x != me && !me.follows.ContainsKey(x.user.userId)).OrderByDescending(x => x.user.lastLogin).Take(req.limit > 0 ? req.limit : 10))
+                res.recommendUser.Add(new message.ResGetRecommendUser.RecommendUser { profile = ProfileOf(a.user), recommendType = 0 });
+            return res;
+        }
+
+        int FollowLimit()
+        {
+            var v = AllParam("ACCOUNT_FOLLOW_LIMIT");
+            return v > 0 ? (int)v : 50;
+        }
+
+        /// <summary>param1 of a row of the AcMasterDataAll table, or 0.</summary>
+        static double AllParam(string name)
+        {
+            if (allMaster == null) allMaster = Master("All");
+            foreach (var r in allMaster)
+            {
+                System.Text.Json.JsonElement n, p;
+                if (r.TryGetProperty("name", out n) && n.GetString() == name && r.TryGetProperty("param1", out p)) return p.GetDouble();
+            }
+            return 0;
+        }
+
+        static List<System.Text.Json.JsonElement> allMaster;
+
+        // ---- time rewards ----
+
+        /// <summary>JST wall time as the client parses it (ServerDateTime.FromString).</summary>
+        static string JstString(DateTime utc)
+        {
+            return utc.AddHours(9).ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        /// <summary>
+        /// A new time reward in the first free slot (4 slots): its countdown is REWARD_DATA_OPEN_MINUTES
+        /// (60 without the table) times one more than its type; none when all slots are taken.
+        /// </summary>
+        structure.TimeReward NewTimeReward(Account a)
+        {
+            int index = Enumerable.Range(0, 4).FirstOrDefault(i => !a.timeRewards.Any(t => t.index == i), -1);
+            if (index < 0) return null;
+            var type = (structure.TimeReward.Type)random.Next(0, 4);
+            var tr = new structure.TimeReward
+            {
+                index = index, type = type, state = structure.TimeReward.State.waiting,
+                attr = (structure.AttributeType)random.Next(0, 6),
+                completedDate = JstString(DateTime.UtcNow.AddMinutes(RewardMinutes() * ((int)type + 1))),
+            };
+            a.timeRewards.Add(tr);
+            return tr;
+        }
+
+        static double RewardMinutes()
+        {
+            var v = AllParam("REWARD_DATA_OPEN_MINUTES");
+            return v > 0 ? v : 60;
+        }
+
+        public message.ResGetTimeReward GetTimeReward(message.ReqGetTimeReward req, Lobby client)
+        {
+            var a = Me(client);
+            foreach (var t in a.timeRewards)
+                if (t.state == structure.TimeReward.State.waiting && ServerDue(t)) t.state = structure.TimeReward.State.complete;
+            var res = new message.ResGetTimeReward();
+            res.timeReward.AddRange(a.timeRewards);
+            return res;
+        }
+
+        static bool ServerDue(structure.TimeReward t)
+        {
+            DateTime end;
+            return DateTime.TryParse(t.completedDate, out end) && end <= DateTime.UtcNow.AddHours(9);
+        }
+
+        /// <summary>
+        /// Opens a slot: when it is not due yet the client pays useMoney (at least REWARD_DATA_OPEN_MONEY
+        /// per minute left). The reward is a card of the card table; the slot is freed.
+        /// </summary>
+        public message.ResOpenTimeReward OpenTimeReward(message.ReqOpenTimeReward req, Lobby client)
+        {
+            var a = Me(client);
+            var tr = a.timeRewards.FirstOrDefault(t => t.index == req.index);
+            if (tr == null) throw new ServerError(packet.Result.ERROR);
+            if (!ServerDue(tr))
+            {
+                DateTime end;
+                DateTime.TryParse(tr.completedDate, out end);
+                double perMinute = AllParam("REWARD_DATA_OPEN_MONEY");
+                int need = (int)Math.Ceiling((end - DateTime.UtcNow.AddHours(9)).TotalMinutes * (perMinute > 0 ? perMinute : 1));
+                if (req.useMoney < need) throw new ServerError(packet.Result.ERROR);
+                Pay(a, req.useMoney);
+            }
+            a.timeRewards.Remove(tr);
+            tr.state = structure.TimeReward.State.complete;
+            var card = AddCard(a, DrawCard());
+            int exp = 10 * ((int)tr.type + 1);
+            a.user.exp += exp;
+            a.user.battleExp += exp;
+            var res = new message.ResOpenTimeReward
+            {
+                cardInfo = card, timeReward = tr, addCnt = 1, addUserExp = exp, addBattleExp = exp,
+                totalUserExp = a.user.exp, totalBattleExp = a.user.battleExp, moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree,
+                nowNewRewardCnt = a.timeRewards.Count,
+            };
+            return res;
+        }
+
+        /// <summary>Counts a login-streak reward and reserves the index the player picked.</summary>
+        public message.ResReserveLoginReward ReserveLoginReward(message.ReqReserveLoginReward req, Lobby client)
+        {
+            var a = Me(client);
+            var r = a.loginRewards.FirstOrDefault(x => x.rewardLoginStraightId == req.rewardLoginStraightId);
+            if (r == null) a.loginRewards.Add(r = new structure.RewardLoginStraight { rewardLoginStraightId = req.rewardLoginStraightId });
+            r.reserveRewardId = req.rewardIndex;
+            r.reserveDate = UnixNow();
+            var res = new message.ResReserveLoginReward();
+            res.rewardLoginStraightList.AddRange(a.loginRewards);
+            return res;
+        }
+
+        // ---- highlight, missions ----
+
+        public message.ResGetHighlight GetHighlight(message.ReqGetHighlight req, Lobby client)
+        {
+            var a = Me(client);
+            var res = new message.ResGetHighlight
+            {
+                battleRank = a.user.battleRank, battlePoint = a.user.battlePoint, followerNum = a.user.followerNum,
+                isMaintenance = false, penaltyState = message.ResGetHighlight.PenaltyState.None,
+                newMissionCnt = a.missions.Count(m => m.isNew), achievedMissionCnt = a.missions.Count(m => m.isCompleted),
+                rewardCnt = a.timeRewards.Count(t => ServerDue(t)),
+            };
+            var followed = new HashSet<int>(a.follows.Keys) { a.user.userId };
+            res.tweetInfo.AddRange(tweets.Where(t => followed.Contains(t.userId)).OrderByDescending(t => t.id).Take(20));
+            res.rewardLoginStraightList.AddRange(a.loginRewards);
+            foreach (var room in customRooms.Values.Where(r => followed.Contains(r.hostId)))
+                res.customRoom.Add(RoomInfoOf(room.roomId, 1, room.hostId, room.created));
+            foreach (var room in arenaRooms.Values.Where(r => followed.Contains(r.hostId)))
+                res.arenaRoom.Add(RoomInfoOf(room.roomId, 2, room.hostId, room.created));
+            return res;
+        }
+
+        structure.RoomInfo RoomInfoOf(int roomId, int roomType, int hostId, int time)
+        {
+            var host = Find(hostId).user;
+            return new structure.RoomInfo { roomId = roomId, roomType = roomType, time = time, userId = hostId, userName = host.name, userIcon = host.iconNo };
+        }
+
+        public message.ResGetMissionList GetMissionList(message.ReqGetMissionList req, Lobby client)
+        {
+            var a = Me(client);
+            var res = new message.ResGetMissionList();
+            res.mission.AddRange(a.missions.Where(m => !req.completed || m.isCompleted));
+            if (req.updateReadFlg) foreach (var m in a.missions) m.isNew = false;
+            return res;
+        }
+
+        public message.ResTakeMissionReward TakeMissionReward(message.ReqTakeMissionReward req, Lobby client)
+        {
+            var a = Me(client);
+            var m = req.mission == null ? null : a.missions.FirstOrDefault(x => x.missionId == req.mission.missionId && x.missionSeq == req.mission.missionSeq);
+            if (m == null || !m.isCompleted) throw new ServerError(packet.Result.ERROR);
+            a.missions.Remove(m);
+            var res = new message.ResTakeMissionReward();
+            res.mission.AddRange(a.missions);
+            return res;
+        }
+
+        // ---- tweets, honors ----
+
+        /// <summary>A new tweet, or a reply when tweetId names an existing one.</summary>
+        public message.ResTweet Tweet(message.ReqTweet req, Lobby client)
+        {
+            var a = Me(client);
+            if (req.tweetId != 0)
+            {
+                var t = tweets.FirstOrDefault(x => x.id == req.tweetId);
+                if (t == null) throw new ServerError(packet.Result.ERROR);
+                var reply = new structure.TweetInfo.Reply { date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId };
+                reply.hashTag.AddRange(req.hashTag);
+                t.reply.Add(reply);
+                return new message.ResTweet { tweetInfo = t };
+            }
+            var tw = new structure.TweetInfo { id = nextTweetId++, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId };
+            tw.hashTag.AddRange(req.hashTag);
+            tweets.Add(tw);
+            return new message.ResTweet { tweetInfo = tw };
+        }
+
+        /// <summary>Tweets with the hash tag (all when 0), newest first, older than offsetId when it is set.</summary>
+        public message.ResGetTweet GetTweet(message.ReqGetTweet req, Lobby client)
+        {
+            Me(client);
+            var res = new message.ResGetTweet();
+            res.tweetInfo.AddRange(tweets.Where(t => (req.hashTag == 0 || t.hashTag.Contains(req.hashTag)) && (req.offsetId == 0 || t.id < req.offsetId)).OrderByDescending(t => t.id).Take(20));
+            foreach (var room in customRooms.Values) res.customRoom.Add(RoomInfoOf(room.roomId, 1, room.hostId, room.created));
+            foreach (var room in arenaRooms.Values) res.arenaRoom.Add(RoomInfoOf(room.roomId, 2, room.hostId, room.created));
+            return res;
+        }
+
+        public message.ResBadReputationTweetUser BadReputationTweetUser(message.ReqBadReputationTweetUser req, Lobby client)
+        {
+            Me(client);
+            Find(req.userId).bad++;
+            return new message.ResBadReputationTweetUser();
+        }
+
+        /// <summary>Counts good and bad votes after a battle, and follows the players named.</summary>
+        public message.ResRegistHonor RegistHonor(message.ReqRegistHonor req, Lobby client)
+        {
+            var a = Me(client);
+            Account other;
+            foreach (var id in req.goodUserId) if (accounts.TryGetValue(id, out other)) other.good++;
+            foreach (var id in req.badUserId) if (accounts.TryGetValue(id, out other)) other.bad++;
+            foreach (var id in req.followUserId)
+                if (accounts.ContainsKey(id) && id != a.user.userId && !a.follows.ContainsKey(id) && a.follows.Count < FollowLimit()) Follow(a, id);
+            return new message.ResRegistHonor();
+        }
+
+        // ---- rankings (by battle point) ----
+
+        List<structure.RankingInfo> Ranking(IEnumerable<Account> who)
+        {
+            var list = new List<structure.RankingInfo>();
+            int rank = 0;
+            foreach (var a in who.OrderByDescending(x => x.user.battlePoint).ThenBy(x => x.user.userId))
+                list.Add(new structure.RankingInfo { ranking = ++rank, point = a.user.battlePoint, rankValue = (int)a.user.battleRank, profile = ProfileOf(a.user) });
+            return list;
+        }
+
+        public message.ResGetBattleRanking GetBattleRanking(message.ReqGetBattleRanking req, Lobby client)
+        {
+            int id = req.user_id != 0 ? req.user_id : Me(client).user.userId;
+            return new message.ResGetBattleRanking { rankingInfo = Ranking(accounts.Values).FirstOrDefault(r => r.profile.userId == id) };
+        }
+
+        public message.ResGetBattleRankingList GetBattleRankingList(message.ReqGetBattleRankingList req, Lobby client)
+        {
+            var res = new message.ResGetBattleRankingList();
+            res.rankingInfo.AddRange(Ranking(accounts.Values).Skip(Math.Max(0, req.offset)).Take(req.limit > 0 ? req.limit : 100));
+            return res;
+        }
+
+        public message.ResGetFriendBattleRankingList GetFriendBattleRankingList(message.ReqGetFriendBattleRankingList req, Lobby client)
+        {
+            var me = Me(client);
+            var who = req.is_follower
+                ? accounts.Values.Where(a => a.follows.ContainsKey(me.user.userId) || a == me)
+                : accounts.Values.Where(a => me.follows.ContainsKey(a.user.userId) || a == me);
+            var res = new message.ResGetFriendBattleRankingList();
+            res.rankingInfo.AddRange(Ranking(who));
+            return res;
+        }
+    }
+}

@@ -1,0 +1,353 @@
+// Stand-in for the engine (UnityEngine): Animator (parameters, the state last played with normalizedTime advancing in game time), legacy Animation, clips and state infos. No pose is computed.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine
+{
+    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
+
+    public enum HumanBodyBones
+    {
+        Hips = 0, LeftUpperLeg, RightUpperLeg, LeftLowerLeg, RightLowerLeg, LeftFoot, RightFoot,
+        Spine, Chest, Neck, Head, LeftShoulder, RightShoulder, LeftUpperArm, RightUpperArm,
+        LeftLowerArm, RightLowerArm, LeftHand, RightHand, LeftToes, RightToes, LeftEye, RightEye, Jaw
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+        public float frameRate { get; set; } = 30f;
+    }
+
+    /// <summary>A state as the stand-in animator reports it: no tags, no looping (there is no controller asset).</summary>
+    public struct AnimatorStateInfo
+    {
+        internal int m_fullPath, m_shortName;
+        internal float m_normalizedTime, m_length;
+
+        public int shortNameHash { get { return m_shortName; } }
+        public float normalizedTime { get { return m_normalizedTime; } }
+        public float length { get { return m_length; } }
+        public int tagHash { get { return 0; } }
+        public bool loop { get { return false; } }
+
+        /// <summary>The name (short, or layer-qualified "Layer.State") hashes to this state.</summary>
+        public bool IsName(string name)
+        {
+            int h = Animator.StringToHash(name);
+            return h != 0 && (h == m_fullPath || h == m_shortName);
+        }
+    }
+
+    public struct AnimatorClipInfo
+    {
+        public AnimationClip clip { get; }
+        public float weight { get; }
+    }
+
+    public struct AnimatorTransitionInfo
+    {
+        public bool anyState { get; }
+    }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
+        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
+    }
+
+    /// <summary>
+    /// No controller asset is loaded, so the animator has the one base layer and knows the states it was
+    /// told to play. Parameters are kept by name hash; Play/CrossFade* switch the current state at once
+    /// (no transition) and its normalizedTime runs with game time (Time.time) times speed over a 1 s
+    /// length. There are no clips.
+    /// </summary>
+    public class Animator : Behaviour
+    {
+        const string BaseLayerName = "Base Layer";
+
+        readonly Dictionary<int, float> m_floats = new Dictionary<int, float>();
+        readonly Dictionary<int, int> m_ints = new Dictionary<int, int>();
+        readonly Dictionary<int, bool> m_bools = new Dictionary<int, bool>();
+        readonly HashSet<int> m_knownStates = new HashSet<int>();
+        readonly Dictionary<int, string> m_stateNames = new Dictionary<int, string>();
+        float m_layerWeight = 1f;
+        float m_speed = 1f;
+
+        int m_state;            // hash the state was played by (short name or full path)
+        float m_stateTime0;     // normalized time at m_stateClock0
+        float m_stateClock0;    // game time of the last (re)base
+
+        public Animator() { m_stateClock0 = Time.time; }
+
+        public AnimatorCullingMode cullingMode { get; set; }
+        public bool isInitialized { get { return gameObject != null && gameObject.activeInHierarchy; } }
+        public Vector3 deltaPosition { get { return Vector3.zero; } }
+        public int layerCount { get { return 1; } }
+
+        public float speed
+        {
+            get { return m_speed; }
+            set { m_stateTime0 = CurrentNormalizedTime(); m_stateClock0 = Time.time; m_speed = value; }
+        }
+
+        /// <summary>CRC-32 of the UTF-8 name, as a signed int (the hashes the game stores as constants).</summary>
+        public static int StringToHash(string name)
+        {
+            uint crc = 0xFFFFFFFFu;
+            foreach (byte b in Encoding.UTF8.GetBytes(name ?? ""))
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
+            }
+            return unchecked((int)~crc);
+        }
+
+        // ---- parameters ----
+        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
+        public void SetFloat(int id, float value) { m_floats[id] = value; }
+        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
+        public void SetFloat(int id, float value, float dampTime, float deltaTime) { SetFloat(id, value); }
+        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+        public float GetFloat(int id) { float v; return m_floats.TryGetValue(id, out v) ? v : 0f; }
+        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
+        public void SetInteger(int id, int value) { m_ints[id] = value; }
+        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
+        public int GetInteger(int id) { int v; return m_ints.TryGetValue(id, out v) ? v : 0; }
+        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
+        public void SetBool(int id, bool value) { m_bools[id] = value; }
+        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
+        public bool GetBool(int id) { bool v; return m_bools.TryGetValue(id, out v) && v; }
+        // A trigger is a bool that stays set until reset (no transition consumes it here).
+        public void SetTrigger(string name) { SetBool(name, true); }
+        public void SetTrigger(int id) { SetBool(id, true); }
+        public void ResetTrigger(string name) { SetBool(name, false); }
+        public void ResetTrigger(int id) { SetBool(id, false); }
+
+        // ---- layers ----
+        public int GetLayerIndex(string layerName) { return layerName == BaseLayerName ? 0 : -1; }
+        public float GetLayerWeight(int layerIndex) { return layerIndex == 0 ? m_layerWeight : 0f; }
+        public void SetLayerWeight(int layerIndex, float weight) { if (layerIndex == 0) m_layerWeight = weight; }
+
+        // ---- states ----
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Remember(stateName); Play(StringToHash(stateName), layer, normalizedTime); }
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            if (layer > 0) return;
+            bool same = stateNameHash == m_state;
+            m_state = stateNameHash;
+            m_knownStates.Add(stateNameHash);
+            if (float.IsNegativeInfinity(normalizedTime))
+            {
+                if (same) return;
+                normalizedTime = 0f;
+            }
+            m_stateTime0 = normalizedTime;
+            m_stateClock0 = Time.time;
+        }
+
+        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) { Remember(stateName); CrossFadeInFixedTime(StringToHash(stateName), fixedTransitionDuration, layer, fixedTimeOffset); }
+        public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f)
+        {
+            if (layer > 0) return;
+            m_state = stateHashName;
+            m_knownStates.Add(stateHashName);
+            m_stateTime0 = fixedTimeOffset / StateLength();
+            m_stateClock0 = Time.time;
+        }
+
+        /// <summary>True for a state this animator has played (there is no controller asset to ask).</summary>
+        public bool HasState(int layerIndex, int stateID) { return layerIndex == 0 && m_knownStates.Contains(stateID); }
+
+        public bool IsInTransition(int layerIndex) { return false; }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            AnimatorStateInfo info = new AnimatorStateInfo();
+            if (layerIndex != 0) return info;
+            string name;
+            int shortHash = m_state, fullHash = m_state;
+            if (m_stateNames.TryGetValue(m_state, out name))
+            {
+                int dot = name.LastIndexOf('.');
+                if (dot >= 0) shortHash = StringToHash(name.Substring(dot + 1));
+                else fullHash = StringToHash(BaseLayerName + "." + name);
+            }
+            info.m_shortName = shortHash;
+            info.m_fullPath = fullHash;
+            info.m_normalizedTime = CurrentNormalizedTime();
+            info.m_length = StateLength();
+            return info;
+        }
+
+        // Nothing is ever in transition: the next state is empty.
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+        public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
+
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+        public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+
+        /// <summary>The object of that bone: a descendant named after it, else a blank child made for it.</summary>
+        public Transform GetBoneTransform(HumanBodyBones humanBoneId)
+        {
+            string boneName = humanBoneId.ToString();
+            Transform found = FindDeep(transform, boneName);
+            if (found != null) return found;
+            GameObject bone = new GameObject(boneName);
+            bone.transform.SetParent(transform, false);
+            return bone.transform;
+        }
+
+        static Transform FindDeep(Transform t, string name)
+        {
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Transform c = t.GetChild(i);
+                if (c.name == name) return c;
+                Transform d = FindDeep(c, name);
+                if (d != null) return d;
+            }
+            return null;
+        }
+
+        void Remember(string stateName) { if (stateName != null) m_stateNames[StringToHash(stateName)] = stateName; }
+
+        float StateLength() { return 1f; }
+
+        float CurrentNormalizedTime()
+        {
+            return m_stateTime0 + (Time.time - m_stateClock0) * m_speed / StateLength();
+        }
+    }
+
+    /// <summary>A clip's playback in a legacy Animation; time runs with game time while it plays.</summary>
+    public class AnimationState
+    {
+        internal bool m_playing;
+        float m_time0, m_clock0, m_speed = 1f;
+
+        public AnimationClip clip { get; internal set; }
+        public string name { get; set; }
+        public float length { get { return clip != null ? clip.length : 0f; } }
+        public int layer { get; set; }
+
+        public float speed
+        {
+            get { return m_speed; }
+            set { float t = time; m_speed = value; m_time0 = t; m_clock0 = Time.time; }
+        }
+
+        public float time
+        {
+            get { return m_playing ? m_time0 + (Time.time - m_clock0) * m_speed : m_time0; }
+            set { m_time0 = value; m_clock0 = Time.time; }
+        }
+
+        public float normalizedTime
+        {
+            get { return length > 0f ? time / length : 0f; }
+            set { time = value * length; }
+        }
+
+        internal void Start(float t) { m_time0 = t; m_clock0 = Time.time; m_playing = true; }
+        internal void Pause() { m_time0 = time; m_playing = false; }
+        // A clip plays once: past its end it counts as stopped.
+        internal bool Running { get { return m_playing && (length <= 0f ? false : time < length); } }
+    }
+
+    public class Animation : Behaviour, IEnumerable
+    {
+        readonly List<AnimationState> m_states = new List<AnimationState>();
+
+        public AnimationClip clip { get; set; }
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                foreach (AnimationState s in m_states) if (s.name == name) return s;
+                return null;
+            }
+        }
+
+        public bool isPlaying
+        {
+            get
+            {
+                foreach (AnimationState s in m_states) if (s.Running) return true;
+                return false;
+            }
+        }
+
+        public bool IsPlaying(string name)
+        {
+            AnimationState s = this[name];
+            return s != null && s.Running;
+        }
+
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            AnimationState s = this[newName];
+            if (s == null) { s = new AnimationState { name = newName }; m_states.Add(s); }
+            s.clip = clip;
+        }
+
+        public AnimationClip GetClip(string name)
+        {
+            AnimationState s = this[name];
+            return s != null ? s.clip : null;
+        }
+
+        public int GetClipCount() { return m_states.Count; }
+
+        public void RemoveClip(string clipName) { m_states.RemoveAll(s => s.name == clipName); }
+
+        /// <summary>Plays the default clip (there is one layer: the others stop); false when there is none.</summary>
+        public bool Play(PlayMode mode = PlayMode.StopSameLayer)
+        {
+            if (clip == null) return false;
+            if (this[clip.name] == null) AddClip(clip, clip.name);
+            return Play(clip.name);
+        }
+
+        /// <summary>Starts the named clip from its start and stops the others; false when no such clip.</summary>
+        public bool Play(string animation)
+        {
+            AnimationState target = this[animation];
+            if (target == null) return false;
+            foreach (AnimationState s in m_states) if (s != target) s.Pause();
+            target.Start(0f);
+            return true;
+        }
+
+        /// <summary>As Play(animation): there is one layer, so every mode stops the other clips.</summary>
+        public bool Play(string animation, PlayMode mode) { return Play(animation); }
+
+        public void CrossFade(string animation) { Play(animation); }
+
+        /// <summary>Starts the named clip alongside the others.</summary>
+        public void Blend(string animation)
+        {
+            AnimationState s = this[animation];
+            if (s != null && !s.Running) s.Start(0f);
+        }
+
+        public void Stop() { foreach (AnimationState s in m_states) { s.Pause(); s.time = 0f; } }
+        public void Stop(string name)
+        {
+            AnimationState s = this[name];
+            if (s != null) { s.Pause(); s.time = 0f; }
+        }
+
+        public void Rewind() { foreach (AnimationState s in m_states) s.time = 0f; }
+
+        public IEnumerator GetEnumerator() { return m_states.GetEnumerator(); }
+    }
+}

@@ -1,0 +1,52 @@
+// Stand-in for the engine (UnityEngine): Application (paths, version, platform, quit request to the host).
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
+        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+    }
+
+    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+
+    public static class Application
+    {
+        internal static bool s_quitRequested;
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                if (string.IsNullOrEmpty(dir)) dir = "PlayerData";
+                dir = Path.GetFullPath(dir);
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+        public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar); } }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+        public static string temporaryCachePath
+        {
+            get
+            {
+                string dir = Path.Combine(persistentDataPath, "Cache");
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+        public static string version { get { return "1.0.0"; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static bool isPlaying { get { return true; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isShowingSplashScreen { get { return false; } }
+        public static int targetFrameRate { get; set; } = -1;
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+
+        public static void Quit() { s_quitRequested = true; }
+        public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
+    }
+}

@@ -1,0 +1,48 @@
+// Stand-in for the engine (UnityEngine): Debug (log to the console; lines are not drawn).
+using System;
+using System.Diagnostics;
+
+namespace UnityEngine
+{
+    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+
+    public static class Debug
+    {
+        internal static void Write(LogType type, object message, Object context)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            string prefix = type == LogType.Log ? "" : (type == LogType.Warning ? "[Warning] " : (type == LogType.Exception ? "[Exception] " : "[Error] "));
+            if (type == LogType.Log) Console.Out.WriteLine(prefix + text);
+            else Console.Error.WriteLine(prefix + text);
+        }
+
+        public static void Log(object message) { Write(LogType.Log, message, null); }
+        public static void Log(object message, Object context) { Write(LogType.Log, message, context); }
+        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
+        public static void LogFormat(Object context, string format, params object[] args) { Write(LogType.Log, string.Format(format, args), context); }
+        public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
+        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, context); }
+        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), null); }
+        public static void LogWarningFormat(Object context, string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), context); }
+        public static void LogError(object message) { Write(LogType.Error, message, null); }
+        public static void LogError(object message, Object context) { Write(LogType.Error, message, context); }
+        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
+        public static void LogErrorFormat(Object context, string format, params object[] args) { Write(LogType.Error, string.Format(format, args), context); }
+        public static void LogException(Exception exception) { Write(LogType.Exception, exception, null); }
+        public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception, context); }
+
+        [Conditional("UNITY_ASSERTIONS")]
+        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", null); }
+        [Conditional("UNITY_ASSERTIONS")]
+        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message, null); }
+        [Conditional("UNITY_ASSERTIONS")]
+        public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message, null); }
+        [Conditional("UNITY_ASSERTIONS")]
+        public static void Assert(bool condition, object message, Object context) { if (!condition) Write(LogType.Assert, message, context); }
+
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
+    }
+}

@@ -1,0 +1,62 @@
+// Stand-in for the engine (UnityEngine): UnityEngine.EventSystems — event data, handler interfaces and ExecuteEvents dispatch to the components of a GameObject.
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+    public class BaseEventData { }
+
+    public class PointerEventData : BaseEventData
+    {
+        public int pointerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+    }
+
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+
+        public static EventFunction<IPointerDownHandler> pointerDownHandler { get { return (h, e) => h.OnPointerDown((PointerEventData)e); } }
+        public static EventFunction<IPointerUpHandler> pointerUpHandler { get { return (h, e) => h.OnPointerUp((PointerEventData)e); } }
+        public static EventFunction<IPointerClickHandler> pointerClickHandler { get { return (h, e) => h.OnPointerClick((PointerEventData)e); } }
+        public static EventFunction<IBeginDragHandler> beginDragHandler { get { return (h, e) => h.OnBeginDrag((PointerEventData)e); } }
+        public static EventFunction<IDragHandler> dragHandler { get { return (h, e) => h.OnDrag((PointerEventData)e); } }
+        public static EventFunction<IEndDragHandler> endDragHandler { get { return (h, e) => h.OnEndDrag((PointerEventData)e); } }
+
+        // The components of the object that implement T and are active (enabled behaviours on an active object).
+        static List<T> Handlers<T>(GameObject target) where T : IEventSystemHandler
+        {
+            var result = new List<T>();
+            if (target == null || !target.activeInHierarchy) return result;
+            foreach (var c in target.GetComponents<Component>())
+            {
+                if (!(c is T)) continue;
+                var b = c as Behaviour;
+                if (b != null && !b.isActiveAndEnabled) continue;
+                result.Add((T)(object)c);
+            }
+            return result;
+        }
+
+        /// <summary>Calls functor on every active handler of type T on target; true if there was one.</summary>
+        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            var handlers = Handlers<T>(target);
+            foreach (var h in handlers) functor(h, eventData);
+            return handlers.Count > 0;
+        }
+
+        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
+        {
+            return Handlers<T>(go).Count > 0;
+        }
+    }
+}

@@ -1,0 +1,232 @@
+// Stand-in for the engine (UnityEngine): Resources, TextAsset, AssetBundle. Text files shipped under
+// <output>/Resources (.json/.txt/.bytes/...) load as TextAssets; art that is not shipped (prefabs,
+// sprites, textures, sounds, ...) comes back as a blank placeholder of the requested type.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        byte[] m_bytes;
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
+        internal TextAsset(byte[] bytes, string name) { m_bytes = bytes; this.name = name; }
+        public string text
+        {
+            get
+            {
+                int start = m_bytes.Length >= 3 && m_bytes[0] == 0xEF && m_bytes[1] == 0xBB && m_bytes[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(m_bytes, start, m_bytes.Length - start);
+            }
+        }
+        public byte[] bytes { get { return m_bytes; } }
+        public long dataSize { get { return m_bytes.LongLength; } }
+        public override string ToString() { return text; }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        internal Object m_asset;
+        public Object asset { get { return m_asset; } }
+    }
+
+    public static class Resources
+    {
+        internal static readonly string[] TextExtensions = { ".json", ".txt", ".bytes", ".csv", ".xml", ".yaml", ".html", ".htm", ".fnt" };
+        static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
+
+        internal static void Reset() { s_cache.Clear(); }
+
+        static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+        internal static string FindTextFile(string dir, string path)
+        {
+            if (string.IsNullOrEmpty(path) || !Directory.Exists(dir)) return null;
+            string baseName = Path.Combine(dir, path.Replace('\\', '/'));
+            foreach (string ext in TextExtensions)
+                if (File.Exists(baseName + ext)) return baseName + ext;
+            if (File.Exists(baseName) && Array.IndexOf(TextExtensions, Path.GetExtension(baseName).ToLowerInvariant()) >= 0) return baseName;
+            return null;
+        }
+
+        // The asset for a path: a TextAsset when a text file is shipped and the type allows it, else a
+        // blank placeholder of the type (GameObject when untyped); a missing TextAsset is null.
+        internal static Object LoadFrom(string dir, string path, Type type, Dictionary<string, Object> cache)
+        {
+            if (path == null) return null;
+            if (type == null) type = typeof(Object);
+            string file = type.IsAssignableFrom(typeof(TextAsset)) ? FindTextFile(dir, path) : null;
+            Type assetType = file != null ? typeof(TextAsset) : (type == typeof(Object) ? typeof(GameObject) : type);
+            if (file == null && assetType == typeof(TextAsset)) return null;
+            string key = dir + "|" + path + "|" + assetType.FullName;
+            Object cached;
+            if (cache.TryGetValue(key, out cached) && cached) return cached;
+            Object result = file != null
+                ? new TextAsset(File.ReadAllBytes(file), Path.GetFileNameWithoutExtension(file))
+                : Engine.CreatePlaceholder(assetType, Path.GetFileName(path));
+            if (result != null) cache[key] = result;
+            return result;
+        }
+
+        public static Object Load(string path) { return LoadFrom(Root, path, typeof(Object), s_cache); }
+        public static Object Load(string path, Type systemTypeInstance) { return LoadFrom(Root, path, systemTypeInstance, s_cache); }
+        public static T Load<T>(string path) where T : Object { return LoadFrom(Root, path, typeof(T), s_cache) as T; }
+
+        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            List<Object> l = new List<Object>();
+            string dir = Path.Combine(Root, (path ?? "").Replace('\\', '/'));
+            if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && Directory.Exists(dir))
+            {
+                List<string> files = new List<string>(Directory.GetFiles(dir));
+                files.Sort(StringComparer.Ordinal);
+                foreach (string f in files)
+                    if (Array.IndexOf(TextExtensions, Path.GetExtension(f).ToLowerInvariant()) >= 0)
+                        l.Add(LoadFrom(Root, Path.Combine(path ?? "", Path.GetFileNameWithoutExtension(f)), typeof(TextAsset), s_cache));
+            }
+            return l.ToArray();
+        }
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            Object[] all = LoadAll(path, typeof(T));
+            T[] r = new T[all.Length];
+            for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
+            return r;
+        }
+
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            ResourceRequest r = new ResourceRequest();
+            r.m_asset = Load(path, type);
+            r.Complete();
+            return r;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            AsyncOperation op = new AsyncOperation();
+            op.Complete();
+            return op;
+        }
+    }
+
+    public class AssetBundleCreateRequest : AsyncOperation
+    {
+        internal AssetBundle m_bundle;
+        public AssetBundle assetBundle { get { return m_bundle; } }
+    }
+
+    public class AssetBundleRequest : AsyncOperation
+    {
+        internal Object m_asset;
+        internal Object[] m_all;
+        public Object asset { get { return m_asset; } }
+        public Object[] allAssets { get { return m_all ?? (m_asset != null ? new[] { m_asset } : new Object[0]); } }
+    }
+
+    // A bundle whose path is a folder serves the text files in it; other assets are placeholders.
+    public class AssetBundle : Object
+    {
+        string m_dir;
+        readonly Dictionary<string, Object> m_cache = new Dictionary<string, Object>();
+
+        AssetBundle() { }
+
+        public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
+        public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0ul); }
+        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
+        {
+            if (string.IsNullOrEmpty(path) || (!File.Exists(path) && !Directory.Exists(path)))
+            {
+                Debug.LogError("Unable to open archive file: " + path);
+                return null;
+            }
+            AssetBundle b = new AssetBundle();
+            b.name = Path.GetFileName(path);
+            b.m_dir = Directory.Exists(path) ? path : null;
+            return b;
+        }
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return LoadFromFileAsync(path, 0u, 0ul); }
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) { return LoadFromFileAsync(path, crc, 0ul); }
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset)
+        {
+            AssetBundleCreateRequest r = new AssetBundleCreateRequest();
+            r.m_bundle = LoadFromFile(path, crc, offset);
+            r.Complete();
+            return r;
+        }
+        public static AssetBundle LoadFromMemory(byte[] binary) { return LoadFromMemory(binary, 0u); }
+        public static AssetBundle LoadFromMemory(byte[] binary, uint crc)
+        {
+            if (binary == null) return null;
+            AssetBundle b = new AssetBundle();
+            return b;
+        }
+        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return LoadFromMemoryAsync(binary, 0u); }
+        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary, uint crc)
+        {
+            AssetBundleCreateRequest r = new AssetBundleCreateRequest();
+            r.m_bundle = LoadFromMemory(binary, crc);
+            r.Complete();
+            return r;
+        }
+
+
+        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
+        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
+        public Object LoadAsset(string name, Type type)
+        {
+            return Resources.LoadFrom(m_dir ?? "", Path.GetFileNameWithoutExtension(name ?? ""), type, m_cache);
+        }
+        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
+        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
+        public AssetBundleRequest LoadAssetAsync(string name, Type type)
+        {
+            AssetBundleRequest r = new AssetBundleRequest();
+            r.m_asset = LoadAsset(name, type);
+            r.Complete();
+            return r;
+        }
+        public Object[] LoadAllAssets() { return LoadAllAssets(typeof(Object)); }
+        public T[] LoadAllAssets<T>() where T : Object
+        {
+            Object[] all = LoadAllAssets(typeof(T));
+            T[] r = new T[all.Length];
+            for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
+            return r;
+        }
+        public Object[] LoadAllAssets(Type type)
+        {
+            List<Object> l = new List<Object>();
+            if (m_dir != null && type.IsAssignableFrom(typeof(TextAsset)))
+                foreach (string f in Directory.GetFiles(m_dir))
+                    if (Array.IndexOf(Resources.TextExtensions, Path.GetExtension(f).ToLowerInvariant()) >= 0)
+                        l.Add(LoadAsset(Path.GetFileName(f), typeof(TextAsset)));
+            return l.ToArray();
+        }
+        public AssetBundleRequest LoadAllAssetsAsync() { return LoadAllAssetsAsync(typeof(Object)); }
+        public AssetBundleRequest LoadAllAssetsAsync<T>() where T : Object { return LoadAllAssetsAsync(typeof(T)); }
+        public AssetBundleRequest LoadAllAssetsAsync(Type type)
+        {
+            AssetBundleRequest r = new AssetBundleRequest();
+            r.m_all = LoadAllAssets(type);
+            r.m_asset = r.m_all.Length > 0 ? r.m_all[0] : null;
+            r.Complete();
+            return r;
+        }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            if (unloadAllLoadedObjects)
+                foreach (Object o in m_cache.Values) Engine.DestroyNow(o);
+            m_cache.Clear();
+            m_destroyed = true;
+        }
+    }
+}

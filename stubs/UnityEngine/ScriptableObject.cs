@@ -1,0 +1,23 @@
+// Stand-in for the engine (UnityEngine): ScriptableObject (data objects created with CreateInstance).
+using System;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static ScriptableObject CreateInstance(string className)
+        {
+            Type t = Engine.FindType(className);
+            return t == null ? null : CreateInstance(t);
+        }
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true);
+            o.name = "";
+            Engine.CallMessage(o, "Awake");
+            Engine.CallMessage(o, "OnEnable");
+            return o;
+        }
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+    }
+}
