@@ -307,7 +307,13 @@ namespace UIWidgets
 				{
 					if (DefaultItem == null)
 					{
-						throw new InvalidOperationException("List view " + name + " has no DefaultItem to make its items from.");
+						// The scene's item template is not shipped: a blank one stands in, with its
+						// own serialized fields filled as the engine fills a scene's.
+						GameObject template = new GameObject("DefaultItem");
+						template.SetActive(false);
+						template.transform.SetParent(transform, false);
+						DefaultItem = template.AddComponent<TComponent>();
+						UnityEngine.FieldCopier.FillNullFields(DefaultItem);
 					}
 					component = Instantiate(DefaultItem, Container);
 					TComponent made = component;
