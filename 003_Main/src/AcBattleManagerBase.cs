@@ -394,6 +394,8 @@ public class AcBattleManagerBase : LcMonoBehaviour
 			m_syncGame.time = aGameRule.time;
 			m_pshSyncGame.syncGame = m_syncGame;
 		}
+		// The battle GUI now waits for the start (it polls IsGameStarted).
+		AcBattleGuiController.StartWaitGameStart();
 	}
 
 	/// <summary>

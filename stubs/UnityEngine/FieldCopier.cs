@@ -134,20 +134,33 @@ namespace UnityEngine
         // ---------------- scene load: fill what a scene file would have filled ----------------
         // Still-null serialized fields of the game's components: a GameObject or Component type gets a
         // blank child object (with that component; an abstract type gets its nearest concrete subclass), a ScriptableObject a blank instance, an array or
-        // list an empty one, a string "", a [Serializable] class a new instance. One level only.
+        // list an empty one, a string "", a [Serializable] class a new instance with its own fields filled.
         internal static void FillNullFields(Component c)
         {
             foreach (FieldInfo f in Fields(c.GetType()))
             {
-                if (IsEngineType(f.DeclaringType)) continue;
-                if (f.GetValue(c) != null) continue;
+                if (IsEngineType(f.DeclaringType) && IsEngineNamespace(f.DeclaringType)) continue;
                 if (c.m_destroyed || c.m_gameObject == null) return;
-                object v = BlankValue(c, f);
+                object v = f.GetValue(c);
+                if (v != null)
+                {
+                    // A [Serializable] struct of the game's holds serialized fields of its own.
+                    if (f.FieldType.IsValueType && !IsEngineType(f.FieldType) && f.FieldType.IsDefined(typeof(SerializableAttribute), false))
+                    {
+                        FillNested(c, v, 1);
+                        f.SetValue(c, v);
+                    }
+                    continue;
+                }
+                v = BlankValue(c, f, 0);
                 if (v != null) f.SetValue(c, v);
             }
         }
 
-        static object BlankValue(Component owner, FieldInfo f)
+        // The engine's own components come wired by the engine; add-on components are filled as the game's.
+        static bool IsEngineNamespace(Type t) { return t.Namespace != null && t.Namespace.StartsWith("UnityEngine"); }
+
+        static object BlankValue(Component owner, FieldInfo f, int nesting)
         {
             Type t = f.FieldType;
             if (t == typeof(string)) return "";
@@ -164,6 +177,11 @@ namespace UnityEngine
                 if (t.ContainsGenericParameters) return null;
                 t = Engine.ConcreteComponentType(t);
                 if (t == null) return null;
+                // A reference to one of the game's own scripts points at the scene's object of
+                // exactly that type where there is one, as the scene's wiring would.
+                if (!IsEngineType(t) && t == f.FieldType)
+                    foreach (Object o in Engine.FindObjects(t, true))
+                        if (o != owner && o.GetType() == t) return o;
                 GameObject go = new GameObject(f.Name);
                 go.transform.SetParent(owner.transform, false);
                 if (t == typeof(Transform)) return go.transform;
@@ -171,8 +189,26 @@ namespace UnityEngine
             }
             if (typeof(ScriptableObject).IsAssignableFrom(t))
                 return t.IsAbstract ? null : ScriptableObject.CreateInstance(t);
-            if (IsPlainSerializableClass(t)) return NewInstance(t);
+            if (IsPlainSerializableClass(t))
+            {
+                // A [Serializable] class's own fields are serialized too: they get blanks of their own.
+                object n = NewInstance(t);
+                if (n != null) FillNested(owner, n, nesting + 1);
+                return n;
+            }
             return null;
+        }
+
+        // Fills the null serialized fields of a [Serializable] class or (boxed) struct held by owner.
+        static void FillNested(Component owner, object holder, int nesting)
+        {
+            if (nesting > 2) return;
+            foreach (FieldInfo nf in Fields(holder.GetType()))
+                if (nf.GetValue(holder) == null)
+                {
+                    object nv = BlankValue(owner, nf, nesting);
+                    if (nv != null) nf.SetValue(holder, nv);
+                }
         }
     }
 }

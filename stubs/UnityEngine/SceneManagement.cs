@@ -102,6 +102,8 @@ namespace UnityEngine.SceneManagement
             }
         }
 
+        const int FillDepth = 8;
+
         static void Load(Registered r, LoadSceneMode mode)
         {
             if (mode == LoadSceneMode.Single)
@@ -126,12 +128,21 @@ namespace UnityEngine.SceneManagement
             finally { Engine.s_loadCapture = null; }
             try
             {
-                foreach (GameObject g in created)
-                    if (!g.m_destroyed && !g.m_isAsset)
-                        foreach (Component c in g.m_components.ToArray()) FieldCopier.FillNullFields(c);
+                // A scene holds its objects wired all the way down: the blank objects made for null
+                // fields get their own null fields filled too, a few levels deep.
+                List<GameObject> level = created;
+                for (int depth = 0; depth < FillDepth && level.Count > 0; depth++)
+                {
+                    List<GameObject> made = new List<GameObject>();
+                    Engine.s_loadCapture = made;
+                    foreach (GameObject g in level)
+                        if (!g.m_destroyed && !g.m_isAsset)
+                            foreach (Component c in g.m_components.ToArray()) FieldCopier.FillNullFields(c);
+                    level = made;
+                }
             }
             catch (Exception ex) { Debug.LogException(ex); }
-            finally { Engine.s_defer--; }
+            finally { Engine.s_loadCapture = null; Engine.s_defer--; }
             sd.isLoaded = true;
             if (mode == LoadSceneMode.Single || Engine.GetScene(Engine.s_activeScene) == null || !Engine.GetScene(Engine.s_activeScene).isLoaded)
             {
