@@ -74,7 +74,9 @@ public static class Commands
         }
         catch (Exception ex)
         {
-            o.WriteLine("error: " + (ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex).Message);
+            var inner = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
+            var at = (inner.StackTrace ?? "").Split('\n').FirstOrDefault(l => !l.Contains(" System.") && !l.Contains(" Commands."));
+            o.WriteLine("error: " + inner.Message + (at != null ? "\n " + at.Trim() : ""));
             return 0;
         }
     }

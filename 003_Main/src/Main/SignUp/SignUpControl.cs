@@ -77,6 +77,7 @@ namespace Main.SignUp
             isVisible = visible;
             if (visible)
             {
+                profileIconList.SetData();
                 LcAssetBundleLoaderEx.LoadAssetAsObservable<Sprite>("Main/compas_logoB_Col").Subscribe(sprite =>
                 {
                     logo.sprite = sprite;
