@@ -164,6 +164,8 @@ namespace UIWidgets
 				DefaultButton.gameObject.SetActive(false);
 			}
 			gameObject.SetActive(true);
+			// No screen here: what the dialog shows goes to the console.
+			Debug.Log("[Dialog] " + title + ": " + message + (buttons != null ? " [" + string.Join(" | ", buttons.Keys) + "]" : ""));
 		}
 
 		/// <summary>Hides the dialog; one made from a template goes back to be reused.</summary>

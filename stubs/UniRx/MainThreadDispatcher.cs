@@ -64,11 +64,15 @@ namespace UniRx
 
 		// ---- queueing ----
 
-		/// <summary>True on the engine loop's thread, and whenever no live dispatcher exists yet
-		/// (after a reset the next caller creates it and becomes the loop's thread).</summary>
+		/// <summary>True on the engine loop's thread (the one that last reset or stepped the engine).</summary>
 		internal static bool IsInMainThread
 		{
-			get { return instance == null || mainThreadId == System.Threading.Thread.CurrentThread.ManagedThreadId; }
+			get
+			{
+				int loop = EngineHost.s_loopThread;
+				int current = System.Threading.Thread.CurrentThread.ManagedThreadId;
+				return loop != 0 ? loop == current : instance == null || mainThreadId == current;
+			}
 		}
 
 		/// <summary>Runs the action in the dispatcher's next Update; callable from any thread.</summary>

@@ -293,6 +293,8 @@ namespace UniRx
 		{
 			return Create<T>(o =>
 			{
+				// Subscribed on the loop's thread: the dispatcher exists before other threads post.
+				if (MainThreadDispatcher.IsInMainThread) MainThreadDispatcher.Instance.GetType();
 				var group = new CompositeDisposable();
 				group.Add(source.Subscribe(new AnonymousObserver<T>(
 					x => ScheduleIn(group, scheduler.Schedule, () => o.OnNext(x)),

@@ -11,10 +11,14 @@ namespace UnityEngine
     {
         static bool s_quitSent;
 
+        // The thread that runs the loop: the one that last reset or stepped the engine.
+        internal static int s_loopThread;
+
         // Clears all static engine state (objects, scenes, builders, time, coroutines, invokes, prefs cache)
         // without sending messages, so tests can run one after another.
         public static void Reset()
         {
+            s_loopThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
             Engine.Reset();
             Engine.ClearDestroyQueue();
             Coroutines.Reset();
@@ -39,6 +43,7 @@ namespace UnityEngine
         // coroutines, LateUpdate, end-of-frame yields, then the objects destroyed this frame.
         public static void Step(int frames = 1)
         {
+            s_loopThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
             for (int i = 0; i < frames; i++)
             {
                 Time.BeginFrame();

@@ -6,7 +6,8 @@ using UnityEngine.UI;
 using uTools;
 using Xunit;
 
-// The add-on stand-ins (behaviour trees, tweens, list views, save system) run through the game's own classes.
+// The add-on and platform stand-ins (behaviour trees, tweens, list views, save system, sign-in,
+// payment) run through the game's own classes.
 [Collection("Engine")]
 public class AddonTests
 {
@@ -29,54 +30,35 @@ public class AddonTests
 		}
 	}
 
-	// The game's Bt* tasks do not compile yet (they need the battle classes), so the tree holds two
-	// small tasks of the same kinds: a Conditional that runs over two frames, then an Action.
-	public class TimeLeftAtLeast : Conditional
-	{
-		public SharedFloat Threshold;
-		public SharedFloat TimeLeft;
-		public int updates;
-
-		public override TaskStatus OnUpdate()
-		{
-			updates++;
-			if (updates < 2) return TaskStatus.Running;
-			return TimeLeft.Value >= Threshold.Value ? TaskStatus.Success : TaskStatus.Failure;
-		}
-	}
-
-	public class Nop : Action
-	{
-		public int ends;
-
-		public override TaskStatus OnUpdate() { return TaskStatus.Success; }
-		public override void OnEnd() { ends++; }
-	}
-
 	[Fact]
-	public void BehaviorTreeTicksTwoTasksToSuccess()
+	public void BehaviorTreeTicksTwoGameTasksToSuccess()
 	{
 		EngineHost.Reset();
+		// Time left (AcBattleAiBtCommonParam.GameTime, 180 s at start) is at least the threshold,
+		// then the no-op action; the threshold is the tree's variable "Threshold".
 		Sequence root = new Sequence();
-		root.AddChild(new TimeLeftAtLeast { Threshold = 60f, TimeLeft = new SharedFloat { Name = "GameTime", IsShared = true } });
-		root.AddChild(new Nop());
+		root.AddChild(new BtCndGameTimeGEqual { m_lastGameTime = new SharedFloat { Name = "Threshold", IsShared = true } });
+		root.AddChild(new BtActNop());
 		ExternalBehaviorTree asset = ScriptableObject.CreateInstance<ExternalBehaviorTree>();
 		asset.RootTask = root;
 
 		BehaviorTree tree = new GameObject("hero").AddComponent<BehaviorTree>();
 		tree.StartWhenEnabled = false;
 		tree.ExternalBehavior = asset;
-		tree.SetVariableValue("GameTime", 180f);
+		tree.SetVariableValue("Threshold", 60f);
 		EngineHost.Step(1);
 		Assert.Equal(TaskStatus.Inactive, tree.ExecutionStatus);
 
 		tree.EnableBehavior();
 		Assert.True(tree.IsInitialized);
 		EngineHost.Step(1);
-		Assert.Equal(TaskStatus.Running, tree.ExecutionStatus);
-		EngineHost.Step(1);
 		Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
-		Assert.Equal(180f, ((SharedFloat)tree.GetVariable("GameTime")).Value);
+
+		// Above the time left, the condition fails and so does the sequence.
+		tree.SetVariableValue("Threshold", 500f);
+		tree.EnableBehavior();
+		EngineHost.Step(1);
+		Assert.Equal(TaskStatus.Failure, tree.ExecutionStatus);
 	}
 
 	[Fact]
@@ -91,9 +73,9 @@ public class AddonTests
 		fade.to = 1f;
 		fade.duration = 0.5f;
 		bool finished = false;
-		fade.onFinished.AddListener(() => finished = true);
+		Assert.True(AcGameUtility.RegistTweenListEndCallback(new uTweener[] { fade }, () => finished = true));
 
-		fade.RePlayCustom(PlayDirection.Forward);
+		AcGameUtility.PlayTweenBegining(fade, true);
 		Assert.Equal(0f, group.alpha);
 		EngineHost.Step(5);
 		Assert.InRange(group.alpha, 0.01f, 0.99f);
@@ -133,14 +115,11 @@ public class AddonTests
 	public void Es2ValueIsSavedAndLoadedBack()
 	{
 		EngineHost.Reset();
-		string key = ESaveId.TurnAroundSpeed.ToString();
-		ES2.Delete(key);
-		Assert.False(ES2.Exists(key));
-		ES2.Save(8, key);
-		Assert.True(ES2.Exists(key));
-		Assert.Equal(8, ES2.Load<int>(key));
-		ES2.Delete(key);
-		Assert.False(ES2.Exists(key));
+		ES2.Delete(ESaveId.TurnAroundSpeed.ToString());
+		Assert.Equal(5, AcSave.LoadTurnAroundSpeed());
+		AcSave.SaveTurnAroundSpeed(8);
+		Assert.Equal(8, AcSave.LoadTurnAroundSpeed());
+		ES2.Delete(ESaveId.TurnAroundSpeed.ToString());
 
 		ES2Settings prefs = new ES2Settings();
 		prefs.saveLocation = ES2Settings.SaveLocation.PlayerPrefs;
@@ -150,5 +129,45 @@ public class AddonTests
 		Assert.False(ES2.Exists("USER_SNO"));
 		ES2.Delete("USER_SNO", prefs);
 		Assert.False(ES2.Exists("USER_SNO", prefs));
+	}
+
+	[Fact]
+	public void ShopPurchaseEndsUnpaid()
+	{
+		EngineHost.Reset();
+		AcMasterDataPurchaseRecord record = new AcMasterDataPurchaseRecord();
+		record.id = 1;
+		record.itemId = "bitmoney_100";
+		bool answered = false;
+		AcHspPurchaseManagerImpl.EItemPurchaseDeliveryResult result = AcHspPurchaseManagerImpl.EItemPurchaseDeliveryResult.SERVER_PURCHASE_SUCCESS;
+		message.ResChargeItem reply = new message.ResChargeItem();
+
+		AcHspPurchaseManager.Purchase(record, (aResult, r) =>
+		{
+			answered = true;
+			result = aResult;
+			reply = r;
+		});
+
+		Assert.True(answered);
+		Assert.Equal(AcHspPurchaseManagerImpl.EItemPurchaseDeliveryResult.PURCHASE_NOT_PAID, result);
+		Assert.Null(reply);
+	}
+
+	[Fact]
+	public void PlatformLoginReportsNotLoggedIn()
+	{
+		EngineHost.Reset();
+		bool? success = null;
+		int code = 0;
+		AcLoginManager.Login((aIsSuccess, aIsFirstTime, aCode, aType) =>
+		{
+			success = aIsSuccess;
+			code = aCode;
+		}, false);
+		EngineHost.Step(3);
+		Assert.False(success.Value);
+		Assert.Equal(HSPResult.ERROR_NOT_LOGGED_IN, code);
+		Assert.Equal(string.Empty, AcHspManager.GetTicket());
 	}
 }

@@ -32,8 +32,6 @@ public class NetworkTests
 	{
 		EngineHost.Reset();
 		ObservableSocket.Destroy();
-		// The engine loop's dispatcher, made on this thread before socket threads post to it.
-		Scheduler.ThreadPool.Schedule(() => { });
 		int wsPort = FreeTcpPort();
 		var server = GameServer.Server.Start(wsPort, FreeUdpPort());
 		Singleton<AcGameStatus>.Instance.HostName = "127.0.0.1";
