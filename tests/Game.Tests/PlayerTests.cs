@@ -1,0 +1,88 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The Player's scenes and typed input, as a user runs them, against the stand-in server.
+[Collection("Engine")]
+public class PlayerTests
+{
+	static int FreePort()
+	{
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	static string Run(string command)
+	{
+		var output = new StringWriter();
+		double wait = Commands.Execute(command, output);
+		var clock = Stopwatch.StartNew();
+		while (clock.Elapsed.TotalSeconds < wait)
+		{
+			EngineHost.Step();
+			Thread.Sleep(10);
+		}
+		return output.ToString();
+	}
+
+	static void Until(Func<bool> condition, string what)
+	{
+		var clock = Stopwatch.StartNew();
+		while (!condition() && clock.Elapsed < TimeSpan.FromSeconds(15))
+		{
+			EngineHost.Step();
+			Thread.Sleep(10);
+		}
+		Assert.True(condition(), what);
+	}
+
+	[Fact]
+	public void NewPlayerGoesFromBootThroughSignUpToTheFirstTutorial()
+	{
+		string oldDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N")));
+		int port = FreePort();
+		try
+		{
+			using (var server = GameServer.Server.Start(port, FreePort()))
+			{
+				Scenes.Start();
+				Network.WebSocket.ObservableSocket.Destroy();
+				Run("type m_ifServerAddress 127.0.0.1:" + port);
+				Run("type m_Sno SHORT");
+				Run("tap Main");
+				Until(() => Commands.Find("DialogTemplate(Clone)").activeSelf, "the boot screen's SNO dialog");
+				Assert.Equal("Boot", SceneManager.GetActiveScene().name);
+
+				Run("type m_Sno PLAYER01");
+				Run("tap Main");
+				Until(() => SceneManager.GetActiveScene().name == "Main" && Commands.Find("SignUpControl").activeSelf, "the sign-up screen");
+				Run("wait 1");
+				Run("type /Main/SignUpControl/nameField Alice");
+				Run("tap /Main/SignUpControl/btnSignUp10Submit");
+				Run("wait 3");
+				Run("tap /Main/SignUpControl/btnLogin00Submit");
+
+				Until(() => SceneManager.GetActiveScene().name == "Game", "the first tutorial battle");
+				Assert.Equal(AcGameStatus.EBattleMode.Tutorial, Singleton<AcGameStatus>.Instance.battleMode);
+				Assert.Equal("Alice", Main.CacheData.ObservableUserData.User.name);
+				Assert.Equal("PLAYER01", Main.CacheData.ObservableUserData.User.sno);
+			}
+		}
+		finally
+		{
+			Network.WebSocket.ObservableSocket.Destroy();
+			Main.CacheData.ObservableUserData.User = null;
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldDir);
+		}
+	}
+}
