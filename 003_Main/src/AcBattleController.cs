@@ -912,7 +912,7 @@ public class AcBattleController : Singleton<AcBattleController>
 		Instance.m_playerCameraOwner = hero;
 		if (StageManager != null) { StageManager.StopCamera(); }
 		cam.SetPlayerCamera(hero.Hero.trans, null, null);
-		cam.SetPlayerCameraParam(hero.GetCurrentCameraParam(), hero);
+		SetPlayerCameraParam(hero, hero.GetCurrentCameraParam());
 		cam.ResetPos();
 	}
 
@@ -940,7 +940,7 @@ public class AcBattleController : Singleton<AcBattleController>
 		}
 		Instance.m_playerCameraOwner = hero;
 		cam.SetPlayerCamera(hero.Hero.trans, null, null);
-		cam.SetPlayerCameraParam(hero.GetCurrentCameraParam(), hero);
+		SetPlayerCameraParam(hero, hero.GetCurrentCameraParam());
 	}
 
 	public static void SetStageCamera(int aGroupId)

@@ -131,6 +131,18 @@ namespace GameServer
             return new message.ResCreateUser { userId = id };
         }
 
+        /// <summary>
+        /// A fixture (tests, --player): a registered player who finished the given tutorials, as the end
+        /// of the first tutorial battle (ReqFinishTutorialBattle) leaves them, with its time reward.
+        /// </summary>
+        public int AddPlayer(string sno, string name, params int[] tutorials)
+        {
+            var a = accounts[CreateUser(new message.ReqCreateUser { sno = sno, name = name }, null).userId];
+            a.tutorials.AddRange(tutorials);
+            NewTimeReward(a);
+            return a.user.userId;
+        }
+
         public message.ResLogin Login(message.ReqLogin req, Lobby client)
         {
             var a = Find(req.userId);

@@ -1,6 +1,6 @@
 // Stand-in for the engine (UnityEngine): EngineHost, which exists in the stand-in only (not part of the
-// engine's API): the host's handle used by the Player program and by tests to register scene builders,
-// run frames, send app events and reset state.
+// engine's API): the host's handle used by the Player program and by tests to register scene builders
+// and prefab builders (RegisterPrefab), run frames, send app events and reset state.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -36,6 +36,11 @@ namespace UnityEngine
 
         // A scene the game can load by name or build index; the builder adds its root objects and components.
         public static void RegisterScene(string name, int buildIndex, Action<Scene> builder) { SceneLoader.Register(name, buildIndex, builder); }
+
+        // A prefab the game loads by path (Resources or asset bundle) that is not shipped: loads of a path
+        // starting with pathPrefix get a prefab asset that build fills with its components and children
+        // (build gets the asset root; what it adds stays inactive until the game instantiates it).
+        public static void RegisterPrefab(string pathPrefix, Action<GameObject> build) { Resources.RegisterPrefab(pathPrefix, build); }
 
         public static bool QuitRequested { get { return Application.s_quitRequested; } }
 

@@ -1,6 +1,10 @@
 // Stand-in for the engine (UnityEngine): Resources, TextAsset, AssetBundle. Text files shipped under
 // <output>/Resources (.json/.txt/.bytes/...) load as TextAssets; art that is not shipped (prefabs,
-// sprites, textures, sounds, ...) comes back as a blank placeholder of the requested type.
+// sprites, textures, sounds, ...) comes back as a blank placeholder of the requested type, except a
+// prefab the host provides (stand-in only: EngineHost.RegisterPrefab(pathPrefix, build)): a GameObject
+// load of a path starting with that prefix gets a prefab asset (an inactive template outside the
+// scenes) that the host's build fills with the prefab's components and children; its still-null
+// serialized fields then get blank objects as in a scene; the game instantiates it as usual.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,9 +42,54 @@ namespace UnityEngine
         internal static readonly string[] TextExtensions = { ".json", ".txt", ".bytes", ".csv", ".xml", ".yaml", ".html", ".htm", ".fnt" };
         static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
 
-        internal static void Reset() { s_cache.Clear(); }
+        static readonly List<KeyValuePair<string, Action<GameObject>>> s_prefabs = new List<KeyValuePair<string, Action<GameObject>>>();
+
+        internal static void Reset() { s_cache.Clear(); s_prefabs.Clear(); }
+
+        internal static void RegisterPrefab(string pathPrefix, Action<GameObject> build)
+        {
+            s_prefabs.Add(new KeyValuePair<string, Action<GameObject>>(pathPrefix.Replace('\\', '/'), build));
+        }
+
+        // The host's prefab for a path, built into a new asset root; null when none is registered.
+        static GameObject BuildPrefab(string path)
+        {
+            string p = path.Replace('\\', '/');
+            foreach (KeyValuePair<string, Action<GameObject>> kv in s_prefabs)
+            {
+                if (!p.StartsWith(kv.Key, StringComparison.Ordinal)) continue;
+                GameObject root = (GameObject)Engine.CreatePlaceholder(typeof(GameObject), Path.GetFileName(p));
+                List<GameObject> saved = Engine.s_loadCapture;
+                try
+                {
+                    kv.Value(root);
+                    // Like a scene file, the prefab holds its objects wired: still-null serialized fields
+                    // get blank objects, a few levels deep.
+                    List<GameObject> level = new List<GameObject>();
+                    AddTree(root, level);
+                    for (int depth = 0; depth < 8 && level.Count > 0; depth++)
+                    {
+                        List<GameObject> made = new List<GameObject>();
+                        Engine.s_loadCapture = made;
+                        foreach (GameObject g in level)
+                            if (!g.m_destroyed)
+                                foreach (Component c in g.m_components.ToArray()) FieldCopier.FillNullFields(c);
+                        level = made;
+                    }
+                }
+                finally { Engine.s_loadCapture = saved; }
+                return root;
+            }
+            return null;
+        }
 
         static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+        static void AddTree(GameObject go, List<GameObject> list)
+        {
+            list.Add(go);
+            foreach (Transform ch in go.transform.m_children) AddTree(ch.gameObject, list);
+        }
 
         internal static string FindTextFile(string dir, string path)
         {
@@ -64,9 +113,14 @@ namespace UnityEngine
             string key = dir + "|" + path + "|" + assetType.FullName;
             Object cached;
             if (cache.TryGetValue(key, out cached) && cached) return cached;
-            Object result = file != null
-                ? new TextAsset(File.ReadAllBytes(file), Path.GetFileNameWithoutExtension(file))
-                : Engine.CreatePlaceholder(assetType, Path.GetFileName(path));
+            Object result = null;
+            if (file != null) result = new TextAsset(File.ReadAllBytes(file), Path.GetFileNameWithoutExtension(file));
+            else if (assetType == typeof(GameObject) || typeof(Component).IsAssignableFrom(assetType))
+            {
+                GameObject prefab = BuildPrefab(path);
+                if (prefab != null) result = assetType == typeof(GameObject) ? prefab : prefab.GetComponent(assetType);
+            }
+            if (result == null) result = Engine.CreatePlaceholder(assetType, Path.GetFileName(path));
             if (result != null) cache[key] = result;
             return result;
         }
