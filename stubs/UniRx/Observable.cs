@@ -44,7 +44,8 @@ namespace UniRx.Operators
 			}
 			catch
 			{
-				stopped = true;
+				// The subscription ends, but an OnError that follows still reaches the observer,
+				// so a failing onNext is not lost (with no onError given, it is rethrown).
 				resource.Dispose();
 				throw;
 			}
