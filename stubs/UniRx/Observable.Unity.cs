@@ -144,7 +144,9 @@ namespace UniRx
 				try { more = inner.MoveNext(); }
 				catch (Exception e)
 				{
-					if (!token.IsCancellationRequested) observer.OnError(e);
+					// Cancelled by now means the subscriber itself failed: the engine logs it.
+					if (token.IsCancellationRequested) throw;
+					observer.OnError(e);
 					yield break;
 				}
 				if (!more) yield break;
