@@ -85,4 +85,43 @@ public class PlayerTests
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldDir);
 		}
 	}
+
+	[Fact]
+	public void RegisteredPlayerGoesFromBootToTheHomeScreenAndTheBattleTab()
+	{
+		string oldDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N")));
+		int port = FreePort();
+		try
+		{
+			using (var server = GameServer.Server.Start(port, FreePort()))
+			{
+				// A player who finished the first tutorial battle (tutorials 100, 1000) and the highlight one (3000).
+				lock (server.State) server.State.AddPlayer("PLAYER02", "Bob", 100, 1000, 3000);
+				Scenes.Start();
+				Network.WebSocket.ObservableSocket.Destroy();
+				Run("type m_ifServerAddress 127.0.0.1:" + port);
+				Run("type m_Sno PLAYER02");
+				Run("tap Main");
+
+				Until(() => SceneManager.GetActiveScene().name == "Main" && Main.MainControl.instance != null
+					&& Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView && Main.CacheData.ObservableUserData.Highlight != null, "the home screen");
+				var home = (Main.Sns.SNSHomeView)Main.MainControl.instance.CurrentView;
+				Until(() => home.m_TimeReward.m_SlotNumUse.text == "1", "the home's time reward slots");
+				Assert.Equal("3", home.m_TimeReward.m_SlotNumMax.text);
+				Assert.Equal("Bob", Main.CacheData.ObservableUserData.User.name);
+
+				Run("tap btnBattle");
+				var battle = Commands.Find("topViewBattle").GetComponent<Main.Common.MainContentView>();
+				Until(() => Main.MainControl.instance.CurrentView == battle && battle.gameObject.activeSelf, "the Battle tab's view");
+				Assert.False(home.gameObject.activeSelf);
+			}
+		}
+		finally
+		{
+			Network.WebSocket.ObservableSocket.Destroy();
+			Main.CacheData.ObservableUserData.Clear();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldDir);
+		}
+	}
 }

@@ -3408,16 +3408,16 @@ namespace structure
 			initial = 0,
 			[global::ProtoBuf.ProtoEnum(Name=@"waiting", Value=1)]
 			waiting = 1,
-			[global::ProtoBuf.ProtoEnum(Name=@"Working", Value=2)]
-			Working = 2,
+			[global::ProtoBuf.ProtoEnum(Name=@"Working", Value=1)]
+			Working = 1,
 			[global::ProtoBuf.ProtoEnum(Name=@"WAIT_RECEIVE", Value=3)]
 			WAIT_RECEIVE = 3,
 			[global::ProtoBuf.ProtoEnum(Name=@"Open", Value=4)]
 			Open = 4,
 			[global::ProtoBuf.ProtoEnum(Name=@"complete", Value=5)]
 			complete = 5,
-			[global::ProtoBuf.ProtoEnum(Name=@"Completed", Value=6)]
-			Completed = 6,
+			[global::ProtoBuf.ProtoEnum(Name=@"Completed", Value=5)]
+			Completed = 5,
 			[global::ProtoBuf.ProtoEnum(Name=@"Take", Value=7)]
 			Take = 7,
 			[global::ProtoBuf.ProtoEnum(Name=@"RECEIVED", Value=8)]
