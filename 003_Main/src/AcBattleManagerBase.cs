@@ -468,7 +468,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		AcBattleHeroControl ctrl = heroObject.GetComponent<AcBattleHeroControl>();
 		if (ctrl == null)
 		{
-			ctrl = heroObject.AddComponent<AcBattleHeroControl>();
+			ctrl = AddBattleHeroParts(heroObject);
 		}
 
 		if (aOnInstantiate != null)
@@ -501,6 +501,81 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		if (aCallback != null)
 		{
 			aCallback(ctrl);
+		}
+	}
+
+	/// <summary>
+	/// The hero prefab is the hero's model prefab (the home screen and the hero gacha show the same
+	/// one: tap handler, LcLinkModel and its model). The battle adds its own parts: the damage
+	/// collider, the named children the control wires (DischageArea, AttackArea, Shadow with its
+	/// target marker, the NavMeshAgent), the skill range's Area, and the param, effect and control
+	/// scripts, wired as the editor's Reset wires them. The object stays inactive meanwhile, so the
+	/// scripts awake only once wired.
+	/// </summary>
+	private static AcBattleHeroControl AddBattleHeroParts(GameObject aHero)
+	{
+		bool isActive = aHero.activeSelf;
+		aHero.SetActive(false);
+		if (aHero.GetComponent<CapsuleCollider>() == null)
+		{
+			aHero.AddComponent<CapsuleCollider>();
+		}
+		AddHeroChild(aHero, "DischageArea").AddComponent<CapsuleCollider>();
+		AddHeroChild(aHero, "AttackArea").AddComponent<CapsuleCollider>();
+
+		// The target marker: its search range and the target arrow with its line.
+		GameObject shadow = AddHeroChild(aHero, "Shadow");
+		GameObject canvas = AddHeroChild(shadow, "Canvas");
+		canvas.AddComponent<RectTransform>();
+		GameObject imageAttack = AddHeroChild(canvas, "ImageAttack");
+		imageAttack.AddComponent<RectTransform>();
+		imageAttack.AddComponent<UnityEngine.UI.Image>();
+		GameObject target = AddHeroChild(canvas, "Target");
+		target.AddComponent<RectTransform>();
+		target.AddComponent<UnityEngine.UI.Image>();
+		GameObject imageLine = AddHeroChild(target, "ImageLine");
+		imageLine.AddComponent<RectTransform>();
+		imageLine.AddComponent<UnityEngine.UI.Image>();
+		imageLine.AddComponent<uTools.uTweenScale>();
+		AcBattleHeroTargetUI targetUi = shadow.AddComponent<AcBattleHeroTargetUI>();
+
+		UnityEngine.AI.NavMeshAgent agent = AddHeroChild(aHero, "NavMeshAgent").AddComponent<UnityEngine.AI.NavMeshAgent>();
+		AddHeroChild(aHero, "Area");
+
+		aHero.AddComponent<AcBattleHeroParam>();
+		aHero.AddComponent<AcBattleHeroEffect>();
+		AcBattleHeroControl ctrl = aHero.AddComponent<AcBattleHeroControl>();
+		CallReset(targetUi);
+		CallReset(ctrl);
+		// Reset finds the agent with GetComponentInChildren, which skips inactive objects.
+		SetSerializedField(ctrl, "m_agent", agent);
+		aHero.SetActive(isActive);
+		return ctrl;
+	}
+
+	private static GameObject AddHeroChild(GameObject aParent, string aName)
+	{
+		GameObject child = new GameObject(aName);
+		child.transform.SetParent(aParent.transform, false);
+		return child;
+	}
+
+	/// <summary>Runs a script's Reset (the editor's wiring by child name), which is private.</summary>
+	private static void CallReset(MonoBehaviour aScript)
+	{
+		System.Reflection.MethodInfo reset = aScript.GetType().GetMethod("Reset", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+		if (reset != null)
+		{
+			reset.Invoke(aScript, null);
+		}
+	}
+
+	private static void SetSerializedField(MonoBehaviour aScript, string aField, object aValue)
+	{
+		System.Reflection.FieldInfo field = aScript.GetType().GetField(aField, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+		if (field != null)
+		{
+			field.SetValue(aScript, aValue);
 		}
 	}
 
