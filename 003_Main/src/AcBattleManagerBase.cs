@@ -659,6 +659,9 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		m_playMode = structure.PlayMode.Multi;
 		AcBattleSkillRange.initializeObjId();
 
+		// The scene's AcNetworkManager registers itself with AcNetworkController on its Start
+		// (NETWORK.md 3.1): a frame lets every Start of the scene run.
+		yield return null;
 		while (!AcBattleController.IsReadySystem())
 		{
 			yield return null;

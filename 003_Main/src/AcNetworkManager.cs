@@ -902,7 +902,7 @@ public class AcNetworkManager : MonoBehaviour
 
 		// Only HOST binds the game server port. Every other mode gets a port chosen by the system.
 		if(m_mode == Mode.HOST) udpClient = new UdpClient(Singleton<AcGameStatus>.Instance.GameServerPort, addressFamily);
-		else                    udpClient = new UdpClient(addressFamily);
+		else                    udpClient = new UdpClient(0, addressFamily);
 
 		// DontFragment and EnableBroadcast are IPv4 socket options, so they are set only on IPv4
 		// sockets.

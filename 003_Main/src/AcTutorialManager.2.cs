@@ -16,7 +16,8 @@ public partial class AcTutorialManager : MonoBehaviour
 
 	/// <summary>
 	/// Skips the battle tutorial (the skip button calls it). By default it stops the running
-	/// steps and resumes time; the tutorial battle replaces it when the skip must do nothing.
+	/// steps, closes their windows, resumes time and ends the tutorial battle (the result flow
+	/// follows); the last step replaces it with nothing once it ends the battle itself.
 	/// </summary>
 	public Action SkipBattleTutorial;
 
@@ -130,7 +131,13 @@ public partial class AcTutorialManager : MonoBehaviour
 			m_battleTutorial.Dispose();
 			m_battleTutorial = null;
 		}
+		foreach (AcTutorialWindow window in GetComponentsInChildren<AcTutorialWindow>())
+		{
+			window.Close();
+		}
 		AcGameTimer.ResumeTime();
+		AcBattleGuiTutorialSkipButton.SetIsEnable(false);
+		AcBattleController.GetTutorialManager().EndGame();
 	}
 }
 
@@ -149,6 +156,14 @@ public static class AcTutorialWindowExtension
 			go.transform.SetParent(aParent.transform, false);
 			AcTutorialWindow window = go.AddComponent<AcTutorialWindow>();
 			window.Setup(aType, aHeader, aMessage, aSprite, aIsArrowVisible);
+			// The window is UI: its header and message texts, and its background is a button.
+			foreach (string part in new[] { "Header", "Message" })
+			{
+				GameObject text = new GameObject(part);
+				text.transform.SetParent(go.transform, false);
+				text.AddComponent<UnityEngine.UI.Text>().text = part == "Header" ? aHeader : aMessage;
+			}
+			go.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(window.OnBackgroundButton);
 			return Observable.Return(window);
 		});
 	}

@@ -1,11 +1,19 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 // The battle scene: Boot's Trial button with Boot's defaults (hero 40, cards 100001/100002/120001/
 // 120002) runs the trial battle in the engine loop, through the Player's scene and prefab builders,
-// until its countdown has ended with the player's hero and the dummies created.
+// until its countdown has ended with the player's hero and the dummies created. Boot's Single and
+// Multi buttons launch Boot's debug battle: challenge 1 of the hero, and a room of one hosted by the
+// boot screen's user that joins through the stand-in server's relay.
 [Collection("Engine")]
 public class BattleTests
 {
@@ -34,5 +42,80 @@ public class BattleTests
 		// One dummy enemy per land, besides the player.
 		Assert.Equal(1 + AcBattleController.GetAllLandPoint().Count, heroes.Count);
 		Assert.Equal(heroes.Count, AcBattlePlayerManager.BattlePlayerList.Count);
+	}
+
+	[Fact]
+	public void SingleFromBootRunsOnceTheChallengeStartCloses()
+	{
+		try
+		{
+			Scenes.Start();
+			EngineHost.Step(30);
+			GameObject.Find("/Boot/Single").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+
+			// Stage, the player and the challenge's three enemy bots, then the challenge's start screen.
+			GameObject start = null;
+			for (int i = 0; i < 60 * 30 && start == null; i++)
+			{
+				EngineHost.Step();
+				start = GameObject.Find("ChallengeStart(Clone)");
+			}
+			Assert.NotNull(start);
+			Assert.False(AcBattleController.IsGameStarted);
+			start.GetComponent<AcBattleGuiChallengeStart>().Close();
+			EngineHost.Step(60);
+
+			Assert.IsType<AcBattleManagerSingle>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
+			Assert.True(AcBattleController.IsGameRunning);
+			Assert.Equal(40, AcBattleController.GetManualPlayer().BattlePlayer.GetHeroId());
+			Assert.Equal(4, AcBattleController.GetAllPlayer().Count);
+		}
+		finally
+		{
+			Main.CacheData.ObservableUserData.Clear();
+		}
+	}
+
+	[Fact]
+	public void MultiFromBootRunsARoomOfOneThroughTheRelay()
+	{
+		int wsPort, udpPort;
+		using (var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0))) udpPort = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		wsPort = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		using (var server = GameServer.Server.Start(wsPort, udpPort))
+		{
+			try
+			{
+				Scenes.Start();
+				Singleton<AcGameStatus>.Instance.GameServerPort = udpPort;
+				EngineHost.Step(30);
+				Commands.Execute("type m_ifServerAddress 127.0.0.1:" + wsPort, TextWriter.Null);
+				GameObject.Find("/Boot/Game").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+
+				// ReqJoinGame until the relay's ResJoinGame, the stage and hero, then the host's team
+				// appearance and countdown (3 s each); the relay answers on its own thread.
+				var clock = Stopwatch.StartNew();
+				while (!AcBattleController.IsGameRunning && clock.Elapsed < TimeSpan.FromSeconds(60))
+				{
+					EngineHost.Step();
+					Thread.Sleep(1);
+				}
+
+				Assert.IsType<AcBattleManager>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
+				Assert.True(AcBattleController.IsGameRunning);
+				Assert.True(AcBattleController.IsHost());
+				Assert.Equal(1, AcBattleController.GetManualPlayer().UserId);
+			}
+			finally
+			{
+				// Leaving the battle scene closes its UDP socket.
+				UnityEngine.SceneManagement.SceneManager.LoadScene("Boot");
+				EngineHost.Step(2);
+				Main.CacheData.ObservableUserData.Clear();
+			}
+		}
 	}
 }

@@ -76,6 +76,15 @@ public class PlayerTests
 				Assert.Equal(AcGameStatus.EBattleMode.Tutorial, Singleton<AcGameStatus>.Instance.battleMode);
 				Assert.Equal("Alice", Main.CacheData.ObservableUserData.User.name);
 				Assert.Equal("PLAYER01", Main.CacheData.ObservableUserData.User.sno);
+
+				// The tutorial battle: its first step shows the skip button; the skip ends the battle,
+				// the result flow reports it (ReqFinishTutorialBattle) and its exit leads back to Main.
+				Until(() => Commands.Find("AcBattleGuiTutorialSkipButton").activeInHierarchy, "the tutorial's skip button");
+				Run("tap AcBattleGuiTutorialSkipButton");
+				Until(() => Singleton<AcGameStatus>.Instance.tutorials.Contains(1000), "the finished tutorial battle reported");
+				Until(() => AcBattleGuiResultInfo.IsOpen(), "the result window");
+				Run("tap m_btnResultExit");
+				Until(() => SceneManager.GetActiveScene().name == "Main", "scene Main again");
 			}
 		}
 		finally
