@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using battle;
+using AcMasterDataParam = AcMasterDataAllRecord;
 
 /// <summary>
 /// ヒーローのコントローラ

@@ -1,4 +1,5 @@
 using UnityEngine;
+using AcMasterDataRecord = AcMasterDataAllRecord;
 
 /// <summary>
 /// バトルキャラクターリアル.
