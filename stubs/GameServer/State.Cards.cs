@@ -159,6 +159,7 @@ namespace GameServer
             {
                 var c = AddCard(a, DrawCard());
                 res.forEffect.Add(new structure.CardInfo { cardId = c.cardId, count = 1, acquisitionDate = c.acquisitionDate });
+                res.addBbattleExp.Add(0);   // a draw adds no battle exp (totalBattleExp stays)
                 res.forUpdate.RemoveAll(x => x.cardId == c.cardId);
                 res.forUpdate.Add(c);
             }

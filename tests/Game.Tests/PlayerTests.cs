@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -124,6 +125,43 @@ public class PlayerTests
 				var battle = Commands.Find("topViewBattle").GetComponent<Main.Common.MainContentView>();
 				Until(() => Main.MainControl.instance.CurrentView == battle && battle.gameObject.activeSelf, "the Battle tab's view");
 				Assert.False(home.gameObject.activeSelf);
+			}
+		}
+		finally
+		{
+			Network.WebSocket.ObservableSocket.Destroy();
+			Main.CacheData.ObservableUserData.Clear();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldDir);
+		}
+	}
+	[Fact]
+	public void RegisteredPlayerDrawsACardFromTheGachaTab()
+	{
+		string oldDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N")));
+		int port = FreePort();
+		try
+		{
+			using (var server = GameServer.Server.Start(port, FreePort()))
+			{
+				lock (server.State) server.State.AddPlayer("PLAYER03", "Carol", 100, 1000, 3000);
+				Scenes.Start();
+				Network.WebSocket.ObservableSocket.Destroy();
+				Run("type m_ifServerAddress 127.0.0.1:" + port);
+				Run("type m_Sno PLAYER03");
+				Run("tap Main");
+				Until(() => SceneManager.GetActiveScene().name == "Main" && Main.MainControl.instance != null
+					&& Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView, "the home screen");
+
+				// The free card gacha of the master data: one draw adds a card and opens the result view.
+				Run("tap btnGacha");
+				Until(() => Main.MainControl.instance.CurrentView is Main.Zalvaza.MenuListView, "the Gacha tab's view");
+				int before = Main.CacheData.ObservableUserData.Card.List().Sum(c => c.count);
+				Until(() => Commands.Find("/Main/FooterMenu/topViewGacha/cardGachaList/Container/DefaultItem(Clone)/btnPlay1") != null, "the card gacha's play button");
+				Run("wait 1");
+				Run("tap /Main/FooterMenu/topViewGacha/cardGachaList/Container/DefaultItem(Clone)/btnPlay1");
+				Until(() => Main.MainControl.instance.CurrentView.GetType().Name == "CardGachaResultView", "the draw's result view");
+				Assert.Equal(before + 1, Main.CacheData.ObservableUserData.Card.List().Sum(c => c.count));
 			}
 		}
 		finally
