@@ -2,6 +2,7 @@
 // the UDP battle relay on 127.0.0.1:<udp port>. It answers each request the client sends with its
 // response type, computed from the request and its in-memory players; it is not the real server.
 using System;
+using System.Collections.Generic;
 using System.Threading;
 
 public static class Program
@@ -9,16 +10,17 @@ public static class Program
     public static int Main(string[] args)
     {
         int wsPort = 1443, udpPort = 10011;
-        string player = null;
+        var players = new List<string>();
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--ws-port") wsPort = int.Parse(args[i + 1]);
             else if (args[i] == "--udp-port") udpPort = int.Parse(args[i + 1]);
-            else if (args[i] == "--player") player = args[i + 1];
+            else if (args[i] == "--player") players.Add(args[i + 1]);
         }
         using (var server = GameServer.Server.Start(wsPort, udpPort))
         {
-            if (player != null) server.State.AddPlayer(player, player, 100, 1000, 3000);
+            lock (server.State)
+                foreach (var player in players) server.State.AddPlayer(player, player, 100, 1000, 3000);
             Console.WriteLine("GameServer: lobby ws://127.0.0.1:" + wsPort + "/Laputa, battle relay udp 127.0.0.1:" + udpPort);
             var stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
