@@ -1,0 +1,112 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// A user's session as README runs it, in-process: the stand-in server on free ports, a fresh data
+/// folder, the Player's scenes from Boot, and the Player's typed input (Commands). The console is
+/// kept (Log) so that what the game prints, its dialogs among them, can be read.
+/// </summary>
+public sealed class Play : IDisposable
+{
+	public readonly GameServer.Server Server;
+	public readonly int Port;
+	readonly string oldDir;
+	readonly TextWriter oldOut;
+	readonly StringWriter log = new StringWriter();
+
+	public Play(params string[] players)
+	{
+		oldDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N")));
+		oldOut = Console.Out;
+		Console.SetOut(TextWriter.Synchronized(new Tee(oldOut, log)));
+		Port = FreePort();
+		Server = GameServer.Server.Start(Port, FreePort());
+		lock (Server.State)
+			foreach (var sno in players) Server.State.AddPlayer(sno, sno, 100, 1000, 3000);
+		Scenes.Start();
+		Network.WebSocket.ObservableSocket.Destroy();
+	}
+
+	/// <summary>What the game and the server printed so far.</summary>
+	public string Log { get { lock (log) return log.ToString(); } }
+
+	/// <summary>Types the server and the SNO on the boot screen, taps Main and waits for home.</summary>
+	public void Login(string sno)
+	{
+		Run("type m_ifServerAddress 127.0.0.1:" + Port);
+		Run("type m_Sno " + sno);
+		Run("tap Main");
+		Until(() => SceneManager.GetActiveScene().name == "Main" && Main.MainControl.instance != null
+			&& Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView, "the home screen", 30);
+	}
+
+	/// <summary>One typed command, then the game runs for the seconds it asks; returns what it printed.</summary>
+	public static string Run(string command)
+	{
+		var output = new StringWriter();
+		double wait = Commands.Execute(command, output);
+		var clock = Stopwatch.StartNew();
+		while (clock.Elapsed.TotalSeconds < wait)
+		{
+			EngineHost.Step();
+			Thread.Sleep(10);
+		}
+		return output.ToString();
+	}
+
+	/// <summary>Runs frames until the condition holds (at most the seconds given), then asserts it.</summary>
+	public static void Until(Func<bool> condition, string what, double seconds = 15)
+	{
+		var clock = Stopwatch.StartNew();
+		while (!condition() && clock.Elapsed.TotalSeconds < seconds)
+		{
+			EngineHost.Step();
+			Thread.Sleep(10);
+		}
+		Assert.True(condition(), what);
+	}
+
+	/// <summary>The object at that path or of that name, or null while there is none.</summary>
+	public static GameObject Find(string path)
+	{
+		try { return Commands.Find(path); }
+		catch (ArgumentException) { return null; }
+	}
+
+	public static int FreePort()
+	{
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	public void Dispose()
+	{
+		Network.WebSocket.ObservableSocket.Destroy();
+		Main.CacheData.ObservableUserData.Clear();
+		EngineHost.Reset();
+		Server.Dispose();
+		Console.SetOut(oldOut);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldDir);
+	}
+
+	sealed class Tee : TextWriter
+	{
+		readonly TextWriter a, b;
+		public Tee(TextWriter a, TextWriter b) { this.a = a; this.b = b; }
+		public override System.Text.Encoding Encoding { get { return a.Encoding; } }
+		public override void Write(char value) { a.Write(value); lock (b) b.Write(value); }
+		public override void Write(string value) { a.Write(value); lock (b) b.Write(value); }
+		public override void WriteLine(string value) { a.WriteLine(value); lock (b) b.WriteLine(value); }
+	}
+}
