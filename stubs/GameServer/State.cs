@@ -143,6 +143,12 @@ namespace GameServer
             return a.user.userId;
         }
 
+        /// <summary>A fixture (--money): money the player has (free money, as the shop's packs give).</summary>
+        public void GiveMoney(int userId, int money)
+        {
+            Find(userId).user.moneyFree += money;
+        }
+
         public message.ResLogin Login(message.ReqLogin req, Lobby client)
         {
             var a = Find(req.userId);
