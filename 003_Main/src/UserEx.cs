@@ -203,9 +203,9 @@ public static class CompeMemberProfile_Extensions
 }
 
 /// <summary>
-/// Helpers on timeline posts. A post carries its author's id and the ids of its tags: the name
-/// is the author's as the client knows it (the user, or a followed player), the message the
-/// texts of the tags.
+/// Helpers on timeline posts. A post carries its author's id, its text and the ids of its tags: the
+/// name is the author's as the client knows it (the user, or a followed player), the message the
+/// post's text with banned words masked (the rows add the tags' texts themselves).
 /// </summary>
 public static class TweetInfo_Extensions
 {
@@ -218,22 +218,10 @@ public static class TweetInfo_Extensions
 		return string.Empty;
 	}
 
-	internal static string TagMessage(List<int> aHashTag)
-	{
-		if (aHashTag == null || !Singleton<AcMasterDataExItemTweetTag>.IsValid) return string.Empty;
-		var texts = new List<string>();
-		foreach (var id in aHashTag)
-		{
-			var tag = Singleton<AcMasterDataExItemTweetTag>.Instance.GetRecordById(id);
-			if (tag != null) texts.Add(tag.ViewText);
-		}
-		return UserEx.NgChecked(string.Join(" ", texts.ToArray()));
-	}
-
 	public static string Name(this TweetInfo aTweet) { return (aTweet != null) ? AuthorName(aTweet.userId) : string.Empty; }
-	public static string Message(this TweetInfo aTweet) { return (aTweet != null) ? TagMessage(aTweet.hashTag) : string.Empty; }
+	public static string Message(this TweetInfo aTweet) { return (aTweet != null) ? UserEx.NgChecked(aTweet.message) : string.Empty; }
 	public static string Name(this TweetInfo.Reply aReply) { return (aReply != null) ? AuthorName(aReply.userId) : string.Empty; }
-	public static string Message(this TweetInfo.Reply aReply) { return (aReply != null) ? TagMessage(aReply.hashTag) : string.Empty; }
+	public static string Message(this TweetInfo.Reply aReply) { return (aReply != null) ? UserEx.NgChecked(aReply.message) : string.Empty; }
 	public static string Name(this GuildTweetInfo aTweet) { return (aTweet != null) ? AuthorName(aTweet.userId) : string.Empty; }
 	public static string Message(this GuildTweetInfo aTweet) { return string.Empty; }
 	public static string Name(this GuildTweetInfo.GuildTweetReply aReply) { return (aReply != null) ? AuthorName(aReply.userId) : string.Empty; }
@@ -286,10 +274,10 @@ public static class FriendInformation_Extensions
 
 	/// <summary>
 	/// The card the news is about. The protocol's FriendInformation carries no card id, so this is
-	/// an empty card record (its name is empty).
+	/// an empty card record (its name is empty); none for a row that is not a friend's news.
 	/// </summary>
 	public static AcMasterDataCardRecord Card(this FriendInformation aInfo)
 	{
-		return new AcMasterDataCardRecord();
+		return aInfo == null ? null : new AcMasterDataCardRecord();
 	}
 }

@@ -103,14 +103,14 @@ namespace GameServer
             return v > 0 ? (int)v : 50;
         }
 
-        /// <summary>param1 of a row of the AcMasterDataAll table, or 0.</summary>
-        static double AllParam(string name)
+        /// <summary>param1 (or paramN) of a row of the AcMasterDataAll table, or 0.</summary>
+        static double AllParam(string name, int n = 1)
         {
             if (allMaster == null) allMaster = Master("All");
             foreach (var r in allMaster)
             {
-                System.Text.Json.JsonElement n, p;
-                if (r.TryGetProperty("name", out n) && n.GetString() == name && r.TryGetProperty("param1", out p)) return p.GetDouble();
+                System.Text.Json.JsonElement v, p;
+                if (r.TryGetProperty("name", out v) && v.GetString() == name && r.TryGetProperty("param" + n, out p)) return p.GetDouble();
             }
             return 0;
         }
@@ -125,38 +125,54 @@ namespace GameServer
             return utc.AddHours(9).ToString("yyyy-MM-dd HH:mm:ss");
         }
 
+        const int TimeRewardSlots = 4;
+
         /// <summary>
-        /// A new time reward in the first free slot (4 slots): its countdown is REWARD_DATA_OPEN_MINUTES
-        /// (60 without the table) times one more than its type; none when all slots are taken.
+        /// A new time reward in the first free slot (4 slots): its countdown is the minutes of its type
+        /// in REWARD_DATA_OPEN_MINUTES (param1 for type 0, param2 for type 1, ...; 60 without the
+        /// table); none when all slots are taken.
         /// </summary>
         structure.TimeReward NewTimeReward(Account a)
         {
-            int index = Enumerable.Range(0, 4).FirstOrDefault(i => !a.timeRewards.Any(t => t.index == i), -1);
+            int index = Enumerable.Range(0, TimeRewardSlots).FirstOrDefault(i => !a.timeRewards.Any(t => t.index == i), -1);
             if (index < 0) return null;
             var type = (structure.TimeReward.Type)random.Next(0, 4);
             var tr = new structure.TimeReward
             {
                 index = index, type = type, state = structure.TimeReward.State.waiting,
                 attr = (structure.AttributeType)random.Next(0, 6),
-                completedDate = JstString(DateTime.UtcNow.AddMinutes(RewardMinutes() * ((int)type + 1))),
+                completedDate = JstString(DateTime.UtcNow.AddMinutes(RewardMinutes(type))),
             };
             a.timeRewards.Add(tr);
             return tr;
         }
 
-        static double RewardMinutes()
+        static double RewardMinutes(structure.TimeReward.Type type)
         {
-            var v = AllParam("REWARD_DATA_OPEN_MINUTES");
+            var v = AllParam("REWARD_DATA_OPEN_MINUTES", (int)type + 1);
             return v > 0 ? v : 60;
         }
 
+        /// <summary>A fixture (--due-rewards): time rewards in the free slots that are already due.</summary>
+        public void GiveDueRewards(int userId, int count)
+        {
+            var a = Find(userId);
+            for (int i = 0; i < count; i++)
+            {
+                var tr = NewTimeReward(a);
+                if (tr != null) tr.completedDate = JstString(DateTime.UtcNow.AddSeconds(-1));
+            }
+        }
+
+        /// <summary>Every slot, in order: the player's rewards (due ones complete) and the free slots as initial.</summary>
         public message.ResGetTimeReward GetTimeReward(message.ReqGetTimeReward req, Lobby client)
         {
             var a = Me(client);
             foreach (var t in a.timeRewards)
                 if (t.state == structure.TimeReward.State.waiting && ServerDue(t)) t.state = structure.TimeReward.State.complete;
             var res = new message.ResGetTimeReward();
-            res.timeReward.AddRange(a.timeRewards);
+            for (int i = 0; i < TimeRewardSlots; i++)
+                res.timeReward.Add(a.timeRewards.FirstOrDefault(t => t.index == i) ?? new structure.TimeReward { index = i, state = structure.TimeReward.State.initial });
             return res;
         }
 
@@ -185,48 +201,136 @@ namespace GameServer
                 Pay(a, req.useMoney);
             }
             a.timeRewards.Remove(tr);
-            tr.state = structure.TimeReward.State.complete;
             var card = AddCard(a, DrawCard());
             int exp = 10 * ((int)tr.type + 1);
             a.user.exp += exp;
             a.user.battleExp += exp;
             var res = new message.ResOpenTimeReward
             {
-                cardInfo = card, timeReward = tr, addCnt = 1, addUserExp = exp, addBattleExp = exp,
+                cardInfo = card, timeReward = new structure.TimeReward { index = tr.index, state = structure.TimeReward.State.initial }, addCnt = 1, addUserExp = exp, addBattleExp = exp,
                 totalUserExp = a.user.exp, totalBattleExp = a.user.battleExp, moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree,
                 nowNewRewardCnt = a.timeRewards.Count,
             };
             return res;
         }
 
-        /// <summary>Counts a login-streak reward and reserves the index the player picked.</summary>
+        // ---- login-streak rewards (cps_Param_Reward_Login_Straight: three rewards to choose from a day) ----
+
+        /// <summary>The JST day of a server time (seconds since 1970).</summary>
+        static DateTime JstDay(int unix)
+        {
+            return DateTimeOffset.FromUnixTimeSeconds(unix).UtcDateTime.AddHours(9).Date;
+        }
+
+        /// <summary>
+        /// The player's entry of a streak record: its streak starts (today counted) the first time it is
+        /// asked for. Today's reward is due when the last one was taken on an earlier day.
+        /// </summary>
+        structure.RewardLoginStraight LoginStreak(Account a, System.Text.Json.JsonElement record)
+        {
+            int id = IntOf(record, "id");
+            var r = a.loginRewards.FirstOrDefault(x => x.rewardLoginStraightId == id);
+            if (r == null)
+                a.loginRewards.Add(r = new structure.RewardLoginStraight { rewardLoginStraightId = id, count = 1, lastDate = UnixNow(), reserveRewardId = IntOf(record, "rewardId00") });
+            return r;
+        }
+
+        bool LoginRewardDue(structure.RewardLoginStraight r)
+        {
+            return JstDay(r.lastDate) < JstDay(UnixNow());
+        }
+
+        /// <summary>A fixture (--login-days): each streak has run for that many days, the last one yesterday, so today's is due.</summary>
+        public void GiveLoginStreak(int userId, int days)
+        {
+            if (days <= 0) return;
+            var a = Find(userId);
+            foreach (var record in Master("Reward_Login_Straight"))
+            {
+                var r = LoginStreak(a, record);
+                r.count = days;
+                r.lastDate = UnixNow() - 24 * 3600;
+            }
+        }
+
+        /// <summary>
+        /// Reserves the reward the player picked (its id, from the record's column of that index) for the
+        /// next day; a reward due today is given and counted first.
+        /// </summary>
         public message.ResReserveLoginReward ReserveLoginReward(message.ReqReserveLoginReward req, Lobby client)
         {
             var a = Me(client);
-            var r = a.loginRewards.FirstOrDefault(x => x.rewardLoginStraightId == req.rewardLoginStraightId);
-            if (r == null) a.loginRewards.Add(r = new structure.RewardLoginStraight { rewardLoginStraightId = req.rewardLoginStraightId });
-            r.reserveRewardId = req.rewardIndex;
+            var record = Master("Reward_Login_Straight").Where(x => IntOf(x, "id") == req.rewardLoginStraightId).ToList();
+            if (record.Count == 0 || req.rewardIndex < 0 || req.rewardIndex > 2) throw new ServerError(packet.Result.ERROR);
+            var r = LoginStreak(a, record[0]);
+            if (LoginRewardDue(r))
+            {
+                GiveReward(a, r.reserveRewardId);
+                r.count++;
+                r.lastDate = UnixNow();
+            }
+            r.reserveRewardId = IntOf(record[0], "rewardId0" + req.rewardIndex);
             r.reserveDate = UnixNow();
             var res = new message.ResReserveLoginReward();
             res.rewardLoginStraightList.AddRange(a.loginRewards);
             return res;
         }
 
+        /// <summary>Gives a reward of cps_Param_Reward: money (type 6) or account exp (type 7); other types are not kept here.</summary>
+        void GiveReward(Account a, int rewardId)
+        {
+            foreach (var r in Master("Reward").Where(x => IntOf(x, "id") == rewardId))
+            {
+                if (IntOf(r, "type") == 6) a.user.moneyFree += IntOf(r, "value");
+                if (IntOf(r, "type") == 7) a.user.exp += IntOf(r, "value");
+            }
+        }
+
         // ---- highlight, missions ----
 
+        /// <summary>The news and banner tables' version: the client is sent them while it has an older one.</summary>
+        const int InfomationUpdate = 1;
+
+        static string Rows(string name, string prefix = "cps_Param_")
+        {
+            return "[" + string.Join(",", Master(name, prefix).Select(e => e.GetRawText())) + "]";
+        }
+
+        /// <summary>
+        /// The home's counts and news: missions new and achieved, due time rewards, the followed players'
+        /// tweets, the login streaks (today's as a copy marked isToday while it is due) and the news and
+        /// banner tables when the client's are older.
+        /// </summary>
         public message.ResGetHighlight GetHighlight(message.ReqGetHighlight req, Lobby client)
         {
             var a = Me(client);
+            var missions = Missions(a);
             var res = new message.ResGetHighlight
             {
                 battleRank = a.user.battleRank, battlePoint = a.user.battlePoint, followerNum = a.user.followerNum,
                 isMaintenance = false, penaltyState = message.ResGetHighlight.PenaltyState.None,
-                newMissionCnt = a.missions.Count(m => m.isNew), achievedMissionCnt = a.missions.Count(m => m.isCompleted),
+                newMissionCnt = missions.Count(m => m.isNew), achievedMissionCnt = missions.Count(m => m.isCompleted),
                 rewardCnt = a.timeRewards.Count(t => ServerDue(t)),
             };
             var followed = new HashSet<int>(a.follows.Keys) { a.user.userId };
             res.tweetInfo.AddRange(tweets.Where(t => followed.Contains(t.userId)).OrderByDescending(t => t.id).Take(20));
-            res.rewardLoginStraightList.AddRange(a.loginRewards);
+            foreach (var record in Master("Reward_Login_Straight"))
+            {
+                var r = LoginStreak(a, record);
+                if (LoginRewardDue(r))
+                    res.rewardLoginStraightList.Add(new structure.RewardLoginStraight
+                    {
+                        rewardLoginStraightId = r.rewardLoginStraightId, count = r.count + 1, isToday = true, lastDate = UnixNow(),
+                        reserveRewardId = r.reserveRewardId, reserveDate = r.reserveDate,
+                    });
+                res.rewardLoginStraightList.Add(r);
+            }
+            if (req.lastUpdateDate < InfomationUpdate)
+                res.infomation = new message.ResGetHighlight.InfomationJson
+                {
+                    lastUpdate = InfomationUpdate, infomation = Rows("Infomation"), fixedBanner = Rows("Fix_Banner"),
+                    rotationBanner = Rows("Rotation_Banner"), textInfomation = Rows("Infomation_jp", "cps_Text_"),
+                };
             foreach (var room in customRooms.Values.Where(r => followed.Contains(r.hostId)))
                 res.customRoom.Add(RoomInfoOf(room.roomId, 1, room.hostId, room.created));
             foreach (var room in arenaRooms.Values.Where(r => followed.Contains(r.hostId)))
@@ -240,42 +344,76 @@ namespace GameServer
             return new structure.RoomInfo { roomId = roomId, roomType = roomType, time = time, userId = hostId, userName = host.name, userIcon = host.iconNo };
         }
 
+        readonly HashSet<int> missionsGiven = new HashSet<int>();
+
+        /// <summary>
+        /// The player's missions: every row of cps_Param_Mission, given once. A mission's count comes
+        /// from the player's state by its missionType (2: logged in, 500000: battles won, counted in
+        /// battle points); it is completed when the count reaches param0.
+        /// </summary>
+        List<structure.Mission> Missions(Account a)
+        {
+            var rows = Master("Mission");
+            if (missionsGiven.Add(a.user.userId))
+                foreach (var row in rows)
+                    a.missions.Add(new structure.Mission
+                    {
+                        missionId = IntOf(row, "id"), missionSeq = a.missions.Count + 1, missionType = structure.Mission.Type.ACHIEVEMENT,
+                        accept_date = UnixNow(), isNew = true,
+                    });
+            foreach (var m in a.missions)
+                foreach (var row in rows.Where(r => IntOf(r, "id") == m.missionId))
+                {
+                    int kind = IntOf(row, "missionType");
+                    m.total = kind == 2 ? 1 : kind == 500000 ? a.user.battlePoint : m.total;
+                    m.isCompleted = m.total >= IntOf(row, "param0");
+                }
+            return a.missions;
+        }
+
         public message.ResGetMissionList GetMissionList(message.ReqGetMissionList req, Lobby client)
         {
-            var a = Me(client);
+            var missions = Missions(Me(client));
             var res = new message.ResGetMissionList();
-            res.mission.AddRange(a.missions.Where(m => !req.completed || m.isCompleted));
-            if (req.updateReadFlg) foreach (var m in a.missions) m.isNew = false;
+            res.mission.AddRange(missions.Where(m => !req.completed || m.isCompleted));
+            if (req.updateReadFlg) foreach (var m in missions) m.isNew = false;
             return res;
         }
 
+        /// <summary>Takes a completed mission: its reward (reward00) is given and the mission is answered back, gone from the list.</summary>
         public message.ResTakeMissionReward TakeMissionReward(message.ReqTakeMissionReward req, Lobby client)
         {
             var a = Me(client);
-            var m = req.mission == null ? null : a.missions.FirstOrDefault(x => x.missionId == req.mission.missionId && x.missionSeq == req.mission.missionSeq);
+            var m = req.mission == null ? null : Missions(a).FirstOrDefault(x => x.missionId == req.mission.missionId && x.missionSeq == req.mission.missionSeq);
             if (m == null || !m.isCompleted) throw new ServerError(packet.Result.ERROR);
             a.missions.Remove(m);
+            foreach (var row in Master("Mission").Where(r => IntOf(r, "id") == m.missionId)) GiveReward(a, IntOf(row, "reward00"));
             var res = new message.ResTakeMissionReward();
-            res.mission.AddRange(a.missions);
+            res.mission.Add(m);
             return res;
         }
 
         // ---- tweets, honors ----
 
-        /// <summary>A new tweet, or a reply when tweetId names an existing one.</summary>
+        /// <summary>A new tweet, or a reply when tweetId names an existing one; an empty text is refused.</summary>
         public message.ResTweet Tweet(message.ReqTweet req, Lobby client)
         {
             var a = Me(client);
+            if (string.IsNullOrWhiteSpace(req.message)) throw new ServerError(packet.Result.ERROR);
             if (req.tweetId != 0)
             {
                 var t = tweets.FirstOrDefault(x => x.id == req.tweetId);
                 if (t == null) throw new ServerError(packet.Result.ERROR);
-                var reply = new structure.TweetInfo.Reply { date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId };
+                var reply = new structure.TweetInfo.Reply { date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, message = req.message ?? "" };
                 reply.hashTag.AddRange(req.hashTag);
                 t.reply.Add(reply);
-                return new message.ResTweet { tweetInfo = t };
+                // The answer carries the tweet with the new reply only, as the client adds reply[0].
+                var answer = new structure.TweetInfo { id = t.id, date = t.date, icon = t.icon, userId = t.userId, message = t.message };
+                answer.hashTag.AddRange(t.hashTag);
+                answer.reply.Add(reply);
+                return new message.ResTweet { tweetInfo = answer };
             }
-            var tw = new structure.TweetInfo { id = nextTweetId++, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId };
+            var tw = new structure.TweetInfo { id = nextTweetId++, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, message = req.message ?? "" };
             tw.hashTag.AddRange(req.hashTag);
             tweets.Add(tw);
             return new message.ResTweet { tweetInfo = tw };

@@ -298,10 +298,10 @@ namespace GameServer
 
         static List<JsonElement> cardMaster, heroMaster;
 
-        /// <summary>The records of MasterData/cps_Param_<name>.json beside the program or in the tree, or none.</summary>
-        static List<JsonElement> Master(string name)
+        /// <summary>The records of MasterData/cps_Param_<name>.json (or prefix+name) beside the program or in the tree, or none.</summary>
+        static List<JsonElement> Master(string name, string prefix = "cps_Param_")
         {
-            var file = "cps_Param_" + name + ".json";
+            var file = prefix + name + ".json";
             var dirs = new List<string> { Path.Combine(AppContext.BaseDirectory, "Resources", "MasterData") };
             for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
                 dirs.Add(Path.Combine(d.FullName, "003_Main", "Resources", "MasterData"));

@@ -34,12 +34,12 @@ namespace Main
 
 namespace Main.Sns.Follow
 {
-	/// <summary>Which timeline a tweet belongs to.</summary>
+	/// <summary>Which timeline a tweet belongs to. General and Personal both name the player's own (private) timeline.</summary>
 	public enum ETimeLineType
 	{
 		NONE,
 		General,
-		Personal,
+		Personal = General,
 		Guild,
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -49,9 +50,35 @@ namespace Main.Sns.Highlight
 		public string userMessage;
 	}
 
-	/// <summary>The highlight (news) page of the home screen.</summary>
+	/// <summary>
+	/// The highlight (news) page of the home screen: the news of the information table (unread ones
+	/// marked new), the login-streak reward reserved for the next day and the member's login reward.
+	/// </summary>
 	public class HighlightView : MainContentView
 	{
+		[SerializeField] private LoginRewardPanel m_LoginRewardPanel;
+		[SerializeField] private PrimeRewardPanel m_PrimeRewardPanel;
+		[SerializeField] private NomalListPanel<SNSInfoComponent, SNSInfoItem> m_InfoList;
+
+		public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
+		{
+			return Observable.WhenAll(
+				Main.CacheData.ObservableMasterData.Load<AcMasterDataReward>(),
+				Main.CacheData.ObservableMasterData.Load<AcMasterDataRewardLoginStraight>(),
+				Main.CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.REWARD),
+				Main.CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.MAIN))
+				.Select(_ =>
+				{
+					var highlight = Main.CacheData.ObservableUserData.Highlight ?? new message.ResGetHighlight();
+					m_LoginRewardPanel.SetData(highlight);
+					m_PrimeRewardPanel.SetData(highlight);
+					var unread = AcSave.LoadHomeValues<int>(ESaveId.HomeUnreadHighlight);
+					m_InfoList.DataSource = Singleton<AcMasterDataInfomation>.Instance.GetVisibleList()
+						.Select(i => new SNSInfoItem(i, unread.Contains(i.id))).ToList();
+					m_InfoList.UpdateItems();
+					return true;
+				});
+		}
 	}
 }
 

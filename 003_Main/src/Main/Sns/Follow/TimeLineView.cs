@@ -44,7 +44,7 @@ namespace Main.Sns.Follow
 		public override UniRx.IObservable<bool> BeforeDisplay(MainContentView preview)
 		{
 			UpdateTabs();
-			ShowPanel(true);
+			ShowPanel(true).Subscribe();
 			return base.BeforeDisplay(preview);
 		}
 
