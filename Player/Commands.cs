@@ -20,7 +20,7 @@ public static class Commands
         "step [n]                      run n frames (default 1)\n" +
         "wait seconds                  let the game run that long before the next command\n" +
         "quit\n" +
-        "obj is a path from a root (/Boot/Main) or the name of an object anywhere.";
+        "obj is a path from a root (/Boot/Main) or the name of an object anywhere (a shown one first).";
 
     /// <summary>Runs one command line; returns the seconds the game should run before the next one.</summary>
     public static double Execute(string line, TextWriter o)
@@ -94,13 +94,17 @@ public static class Commands
         }
         else
         {
+            // A shown object goes before a hidden one of the same name (a dialog's template).
+            GameObject hidden = null;
             var queue = new Queue<Transform>(roots.Select(r => r.transform));
             while (queue.Count > 0)
             {
                 var t = queue.Dequeue();
-                if (t.name == path) return t.gameObject;
+                if (t.name == path && t.gameObject.activeInHierarchy) return t.gameObject;
+                if (t.name == path && hidden == null) hidden = t.gameObject;
                 for (int i = 0; i < t.childCount; i++) queue.Enqueue(t.GetChild(i));
             }
+            if (hidden != null) return hidden;
         }
         throw new ArgumentException("no object " + path);
     }

@@ -57,6 +57,12 @@ public class CommonDialog : MonoBehaviour
 		}
 	}
 
+	private void OnEnable()
+	{
+		// No screen here: what the dialog shows goes to the console, as the add-on's dialogs do.
+		Debug.Log("[Dialog] " + TitleText + ": " + BodyText + " [" + string.Join(" | ", m_buttons.ConvertAll(b => b.text)) + "]");
+	}
+
 	/// <summary>
 	/// Adds a button that closes the dialog with aReturnValue. With aIsDefaultBack the back key
 	/// (CommonDialogManager.InvokeDefaultBackButton) presses this button.
@@ -66,6 +72,7 @@ public class CommonDialog : MonoBehaviour
 		Transform parent = (m_buttonRoot != null) ? m_buttonRoot : transform;
 		Button button = (m_buttonTemplate != null) ? Instantiate(m_buttonTemplate, parent) : new GameObject("Button").AddComponent<Button>();
 		button.transform.SetParent(parent, false);
+		button.name = aText;
 		button.gameObject.SetActive(true);
 
 		var entry = new ButtonEntry();

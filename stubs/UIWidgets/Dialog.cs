@@ -165,7 +165,11 @@ namespace UIWidgets
 			}
 			gameObject.SetActive(true);
 			// No screen here: what the dialog shows goes to the console.
-			Debug.Log("[Dialog] " + title + ": " + message + (buttons != null ? " [" + string.Join(" | ", buttons.Keys) + "]" : ""));
+			// A dialog without actions shows its own buttons (its helper's): they are listed by name.
+			var names = new List<string>();
+			if (buttons != null) names.AddRange(buttons.Keys);
+			else foreach (Button b in GetComponentsInChildren<Button>()) names.Add(b.name);
+			Debug.Log("[Dialog] " + title + ": " + message + (names.Count > 0 ? " [" + string.Join(" | ", names) + "]" : ""));
 		}
 
 		/// <summary>Hides the dialog; one made from a template goes back to be reused.</summary>

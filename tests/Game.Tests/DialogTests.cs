@@ -1,0 +1,32 @@
+using Xunit;
+using static Play;
+
+// The dialogs every screen shares, as a user meets them from the boot screen.
+[Collection("Engine")]
+public class DialogTests
+{
+	static bool Shown(string name)
+	{
+		var go = Find(name);
+		return go != null && go.activeInHierarchy;
+	}
+
+	[Fact]
+	public void RankMatchLeftToTimeOutShowsItsInformationDialogAndOkClosesIt()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			play.Login("PLAYER02");
+			Run("tap btnBattle");
+			Run("wait 2");
+			Run("tap btnPrepareRankMatch0");
+			Until(() => Shown("InfomationDialog(Clone)"), "the time-out's information dialog", 60);
+			Assert.Contains("[Dialog] Information", play.Log);
+			Run("wait 1");
+			Run("tap okButton");
+			Run("wait 1");
+			Assert.False(Main.MainControl.instance.IsOpenedModalDialog());
+			Assert.Equal("topViewBattle", Main.MainControl.instance.CurrentView.name);
+		}
+	}
+}
