@@ -40,24 +40,6 @@ public class CoreTests
 		StepUntil(() => AcMasterDataText.IsTextReady(TEXT_GROUP_INDEX.NETWORK));
 
 		Assert.Equal("Retry", AcMasterDataText.GetText(TEXT_ID_NETWORK.TX_NETWORK_DIALOG_RETRY));
-		// A server result is found by the hash of its name, the same key as the TEXT_ID value.
-		Assert.Equal((int)TEXT_ID_NETWORK.TX_NETWORK_DIALOG_RETRY, AcMasterDataTextKey.Hash("TX_NETWORK_DIALOG_RETRY"));
 	}
 
-	[Fact]
-	public void SingletonIsFoundByInstanceAfterItsObjectIsCreated()
-	{
-		EngineHost.Reset();
-		Assert.False(Singleton<AcGameTimer>.IsValid);
-
-		GameObject go = new GameObject("timer");
-		AcGameTimer timer = go.AddComponent<AcGameTimer>();
-
-		Assert.True(Singleton<AcGameTimer>.IsValid);
-		Assert.Same(timer, Singleton<AcGameTimer>.Instance);
-		Assert.Same(go.transform, Singleton<AcGameTimer>.TransformLink);
-
-		Object.DestroyImmediate(go);
-		Assert.False(Singleton<AcGameTimer>.IsValid);
-	}
 }

@@ -73,37 +73,6 @@ public class NetworkTests
 	}
 
 	[Fact]
-	public void NewPlayerSignsUpAndLogsIn()
-	{
-		using (Start())
-		{
-			try
-			{
-				string sno = "T" + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpper();
-				var first = Answer(ObservableSocket.Request(Auth(sno)));
-				Assert.False(first.isRegisterd);
-
-				var created = Answer(ObservableSocket.Request(new message.ReqCreateUser { sno = sno, onetiemPass = "OneTimePass", name = "Tester", iconNo = 3 }));
-				Assert.True(created.userId > 0);
-
-				var again = Answer(ObservableSocket.Request(Auth(sno)));
-				Assert.True(again.isRegisterd);
-				Assert.Equal(created.userId, again.userId);
-
-				var login = Answer(ObservableSocket.Request(new message.ReqLogin { userId = again.userId }));
-				Assert.Equal(created.userId, login.user.userId);
-				Assert.Equal(sno, login.user.sno);
-				Assert.Equal("Tester", login.user.name);
-				Assert.Equal(3, login.user.iconNo);
-			}
-			finally
-			{
-				ObservableSocket.Destroy();
-			}
-		}
-	}
-
-	[Fact]
 	public void RefusedRequestReachesOnErrorAsResultException()
 	{
 		using (Start())

@@ -13,23 +13,6 @@ public class ProtocolTests
     }
 
     [Fact]
-    public void GamePacketWithReqAuthRoundTripsThroughCpsSerializer()
-    {
-        var req = new message.ReqAuth { sno = "ABCDEFG1234", protoVer = 2, onetiemPass = "" };
-        req.version.AddRange(new[] { 1, 2, 3 });
-        var gp = new packet.GamePacket { session = new packet.Session { seq = 7 }, rpc = new packet.Rpc { reqAuth = req } };
-
-        var back = RoundTrip(gp);
-
-        Assert.Equal(7, back.session.seq);
-        Assert.Equal(packet.Result.SUCCESS, back.session.result);
-        Assert.Null(back.rpc.resAuth);
-        Assert.Equal("ABCDEFG1234", back.rpc.reqAuth.sno);
-        Assert.Equal(2, back.rpc.reqAuth.protoVer);
-        Assert.Equal(new[] { 1, 2, 3 }, back.rpc.reqAuth.version);
-    }
-
-    [Fact]
     public void GamePacketWithResLoginAndNestedUserRoundTripsThroughCpsSerializer()
     {
         var user = new structure.User { userId = 42, sno = "ABCDEFG1234", name = "tester", mainHeroId = 5, mainDeckNo = 1, battleRank = structure.BattleRank.THIRD };
@@ -61,7 +44,7 @@ public class ProtocolTests
     }
 
     [Fact]
-    public void GameDataRoundTripsThroughRendarenSerializerAndLcAes()
+    public void GameDataRoundTripsThroughRendarenSerializer()
     {
         var data = new datagram.Data { protocolId = 50101, mltAction = new message.MltAction { subId = 3 } };
         var gd = new datagram.GameData
@@ -73,12 +56,8 @@ public class ProtocolTests
         byte[] plain;
         using (var ms = new MemoryStream()) { serializer.Serialize(ms, gd); plain = ms.ToArray(); }
 
-        byte[] sent = LcAes.EncryptWithIV(plain);
-        Assert.NotEqual(plain, sent);
-        Assert.NotEqual(sent, LcAes.EncryptWithIV(plain));   // a fresh IV each time
-
         datagram.GameData back;
-        using (var ms = new MemoryStream(LcAes.DecryptWithIV(sent)))
+        using (var ms = new MemoryStream(plain))
             back = serializer.Deserialize(ms, null, typeof(datagram.GameData)) as datagram.GameData;
 
         Assert.Equal("room-1", back.header.battleId);

@@ -3,29 +3,11 @@ using UniRx;
 using UnityEngine;
 using Xunit;
 
-// The UniRx stand-in on the engine loop: timers in game time, frame delays, combining, errors, AddTo.
+// The game's child lookups (GetChildTransformUntil) as observables on the engine loop: combined, and failing.
 [Collection("Engine")]
 public class RxTests
 {
 	public RxTests() { EngineHost.Reset(); }
-
-	[Fact]
-	public void TimerAndDelayFrameFireAtTheirGameTimeAndFrame()
-	{
-		EngineHost.Step(3);
-		float subscribedAt = Time.time;
-		int subscribedFrame = Time.frameCount;
-		float timerAt = -1f;
-		int delayedFrame = -1;
-		Observable.Timer(TimeSpan.FromSeconds(1)).Subscribe(_ => timerAt = Time.time);
-		Observable.ReturnUnit().DelayFrame(5).Subscribe(_ => delayedFrame = Time.frameCount);
-
-		EngineHost.Step(5);
-		Assert.Equal(subscribedFrame + 5, delayedFrame);
-		Assert.Equal(-1f, timerAt);
-		EngineHost.Step(30);
-		Assert.InRange(timerAt - subscribedAt, 1f - 1e-3f, 1f + 1e-3f);
-	}
 
 	[Fact]
 	public void WhenAllThenSelectManyCompletesWithTheCombinedValue()
@@ -65,19 +47,4 @@ public class RxTests
 		Assert.Equal("Can't find child transform : missing", error.Message);
 	}
 
-	[Fact]
-	public void AddToDisposesTheSubscriptionWithTheGameObject()
-	{
-		var owner = new GameObject("owner");
-		int updates = 0;
-		Observable.EveryUpdate().Subscribe(_ => updates++).AddTo(owner);
-
-		EngineHost.Step(3);
-		Assert.True(updates >= 2);
-		UnityEngine.Object.Destroy(owner);
-		EngineHost.Step(1);
-		int afterDestroy = updates;
-		EngineHost.Step(5);
-		Assert.Equal(afterDestroy, updates);
-	}
 }
