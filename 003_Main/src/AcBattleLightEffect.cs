@@ -8,8 +8,6 @@ public class AcBattleLightEffect : Singleton<AcBattleLightEffect>
 {
 	private Quaternion m_specialLightRot = Quaternion.identity;
 
-	public Quaternion SpecialLightRot { get { return m_specialLightRot; } }
-
 	public static void SetSpecialLightRot(ref Vector3 aEulerAngles)
 	{
 		if (IsValid)

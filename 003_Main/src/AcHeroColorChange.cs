@@ -16,8 +16,6 @@ public class AcHeroColorChange : MonoBehaviour
 	private float m_duration;
 	private bool m_isFreeze;
 
-	public Color CurrentColor { get { return m_color; } }
-
 	public void SetColor(Color aColor)
 	{
 		SetColor(aColor, 0f);

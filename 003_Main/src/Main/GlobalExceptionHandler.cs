@@ -13,11 +13,6 @@ namespace Main
 		private readonly List<string> m_cachedErrors = new List<string>();
 		private bool m_sending = false;
 
-		public int CachedErrorCount
-		{
-			get { return m_cachedErrors.Count; }
-		}
-
 		public void CacheError(string aError)
 		{
 			m_cachedErrors.Add(aError);
