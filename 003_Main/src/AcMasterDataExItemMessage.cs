@@ -12,7 +12,7 @@ using ChoiceLogic;
 
 
 /// <summary>
-/// Preset message entry. The text comes straight from the message key of the JSON.
+/// Preset message entry. Its text is the EXITEM text of messageId (message()).
 /// </summary>
 [System.Serializable]
 public class AcMasterDataExItemMessageRecord
@@ -171,6 +171,8 @@ public class AcMasterDataExItemMessageList : ScriptableObject
 				{
 					record.message = string.Empty;
 				}
+				ope = "messageId";
+				record.message_id = iDict.Contains( "messageId" ) ? (int)(long)iDict["messageId"] : 0;
 			}
 			catch( Exception exc )
 			{

@@ -11,18 +11,24 @@ public static class Program
     {
         int wsPort = 1443, udpPort = 10011;
         var players = new List<string>();
-        int money = 0;
+        int money = 0, tickets = 0;
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--ws-port") wsPort = int.Parse(args[i + 1]);
             else if (args[i] == "--udp-port") udpPort = int.Parse(args[i + 1]);
             else if (args[i] == "--player") players.Add(args[i + 1]);
             else if (args[i] == "--money") money = int.Parse(args[i + 1]);
+            else if (args[i] == "--tickets") tickets = int.Parse(args[i + 1]);
         }
         using (var server = GameServer.Server.Start(wsPort, udpPort))
         {
             lock (server.State)
-                foreach (var player in players) server.State.GiveMoney(server.State.AddPlayer(player, player, 100, 1000, 3000), money);
+                foreach (var player in players)
+                {
+                    int id = server.State.AddPlayer(player, player, 100, 1000, 3000);
+                    server.State.GiveMoney(id, money);
+                    server.State.GiveTickets(id, tickets);
+                }
             Console.WriteLine("GameServer: lobby ws://127.0.0.1:" + wsPort + "/Laputa, battle relay udp 127.0.0.1:" + udpPort);
             var stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };

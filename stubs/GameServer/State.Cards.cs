@@ -79,18 +79,37 @@ namespace GameServer
             return res;
         }
 
-        /// <summary>Puts one of the player's medals (of userMedalType) into a hero's slot.</summary>
+        /// <summary>
+        /// Uses one of the player's medals (of userMedalType: the hero's own, or 0 the free ones) to put a
+        /// medal of the hero medal table, of a random colour, into a slot of the hero's costume.
+        /// </summary>
         public message.ResSetHeroMedal SetHeroMedal(message.ReqSetHeroMedal req, Lobby client)
         {
             var a = Me(client);
             var h = a.heroes.FirstOrDefault(x => x.heroId == req.heroId);
             var medal = a.userMedals.FirstOrDefault(m => m.medalType == req.userMedalType);
-            if (h == null || medal == null || medal.count <= 0) throw new ServerError(packet.Result.ERROR);
+            var medals = Master("Hero_Medal").Select(r => IntOf(r, "id")).ToList();
+            if (h == null || medal == null || medal.count <= 0 || medals.Count == 0 || (req.userMedalType != 0 && req.userMedalType != req.heroId))
+                throw new ServerError(packet.Result.ERROR);
             medal.count--;
             h.medalList.RemoveAll(m => m.medalIndex == req.heroMedalIndex && m.costumeNo == req.costumeNo);
-            var info = new structure.HeroMedalInfo { heroId = req.heroId, costumeNo = req.costumeNo, medalIndex = req.heroMedalIndex, medalId = req.userMedalType };
+            var info = new structure.HeroMedalInfo
+            {
+                heroId = req.heroId, costumeNo = req.costumeNo, medalIndex = req.heroMedalIndex,
+                medalId = medals[random.Next(medals.Count)], medalColor = (structure.HeroMedalInfo.Color)random.Next(4),
+            };
             h.medalList.Add(info);
             return new message.ResSetHeroMedal { setHeroMedalInfo = info };
+        }
+
+        /// <summary>A fixture (--tickets): count of each ticket of the ticket table, and as many free hero medals.</summary>
+        public void GiveTickets(int userId, int count)
+        {
+            var a = Find(userId);
+            if (count <= 0) return;
+            foreach (var t in Master("Ticket"))
+                a.tickets.Add(new structure.TicketInfo { id = IntOf(t, "ticketId"), count = count });
+            a.userMedals.Add(new structure.UserMedalInfo { medalType = 0, count = count });
         }
 
         public message.ResGetTicket GetTicket(message.ReqGetTicket req, Lobby client)
@@ -123,6 +142,35 @@ namespace GameServer
             a.user.moneyCharge -= cost - free;
         }
 
+        /// <summary>
+        /// Pays a gacha's price in its currency (the gacha table's): 1000 free, 10 money (free money
+        /// first), 20 paid money only, 30 and 40 tickets of that id. Refuses when the player has too
+        /// little; returns the ticket used, if any.
+        /// </summary>
+        static structure.TicketInfo PayGacha(Account a, int currency, int price, int ticketId)
+        {
+            if (currency == 1000 || price <= 0) return null;
+            if (currency == 30 || currency == 40)
+            {
+                var t = a.tickets.FirstOrDefault(x => x.id == ticketId);
+                if (t == null || t.count < price) throw new ServerError(packet.Result.ERROR);
+                t.count -= price;
+                return t;
+            }
+            int free = currency == 10 ? Math.Min(price, a.user.moneyFree) : 0;
+            if (free + a.user.moneyCharge < price) throw new ServerError(packet.Result.ERROR);
+            a.user.moneyFree -= free;
+            a.user.moneyCharge -= price - free;
+            return null;
+        }
+
+        /// <summary>The first master row of that table whose key column holds id.</summary>
+        static System.Text.Json.JsonElement Row(string table, string key, int id)
+        {
+            foreach (var r in Master(table)) if (IntOf(r, key) == id) return r;
+            throw new ServerError(packet.Result.ERROR);
+        }
+
         /// <summary>Adds one copy of a card; returns the card's new state.</summary>
         structure.CardInfo AddCard(Account a, int cardId)
         {
@@ -136,19 +184,25 @@ namespace GameServer
             return c;
         }
 
-        /// <summary>A card of the card table, or of the starter set when the table is absent.</summary>
-        int DrawCard()
+        /// <summary>A card of the card table, or of the starter set when the table is absent; for a gacha (a given), one the player lacks while there is one.</summary>
+        int DrawCard(Account a = null)
         {
             var ids = Cards.Select(c => IntOf(c, "id")).Where(id => id != 0).ToList();
             if (ids.Count == 0) ids = defaultCards.ToList();
+            var missing = ids.Where(id => a != null && !a.cards.Any(c => c.cardId == id)).ToList();
+            if (missing.Count > 0) ids = missing;
             return ids[random.Next(ids.Count)];
         }
 
         public message.ResPlayCardGacha PlayCardGacha(message.ReqPlayCardGacha req, Lobby client)
         {
             var a = Me(client);
-            int num = Math.Max(1, req.playNum);
-            Pay(a, req.cost);
+            // The price is the gacha's price row's: the button whose count was asked for.
+            var price = Row("Card_Gacha_Price", "gachaId", req.gachaId);
+            int button = IntOf(price, "button1Count") == req.playNum ? 1 : IntOf(price, "button2Count") == req.playNum ? 2 : 0;
+            if (button == 0 || req.playNum <= 0) throw new ServerError(packet.Result.ERROR);
+            int num = req.playNum;
+            var ticket = PayGacha(a, IntOf(Row("Card_Gacha", "id", req.gachaId), "currency"), IntOf(price, "button" + button + "Price"), IntOf(price, "button" + button + "Ticket"));
             var g = a.cardGachas.FirstOrDefault(x => x.gachaId == req.gachaId);
             if (g == null) a.cardGachas.Add(g = new structure.CardGacha { gachaId = req.gachaId });
             g.total_count += num;
@@ -157,12 +211,13 @@ namespace GameServer
             var res = new message.ResPlayCardGacha { gachaInfo = g, moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree, ticketHeroGacha = a.user.ticketHeroGacha, totalBattleExp = a.user.battleExp };
             for (int i = 0; i < num; i++)
             {
-                var c = AddCard(a, DrawCard());
+                var c = AddCard(a, DrawCard(a));
                 res.forEffect.Add(new structure.CardInfo { cardId = c.cardId, count = 1, acquisitionDate = c.acquisitionDate });
                 res.addBbattleExp.Add(0);   // a draw adds no battle exp (totalBattleExp stays)
                 res.forUpdate.RemoveAll(x => x.cardId == c.cardId);
                 res.forUpdate.Add(c);
             }
+            if (ticket != null) res.useTicketInfo.Add(ticket);
             return res;
         }
 
@@ -172,14 +227,15 @@ namespace GameServer
             var ids = Heroes.Select(h => IntOf(h, "id")).Where(id => id != 0).ToList();
             var missing = ids.Where(id => !a.heroes.Any(h => h.heroId == id)).ToList();
             if (missing.Count == 0) throw new ServerError(packet.Result.ERROR);
-            Pay(a, req.cost);
+            var price = Row("Hero_Gacha_Price", "gachaId", req.gachaId);
+            var ticket = PayGacha(a, IntOf(Row("Hero_Gacha", "id", req.gachaId), "currency"), IntOf(price, "price"), IntOf(price, "ticketId"));
             var g = a.heroGachas.FirstOrDefault(x => x.gachaId == req.gachaId);
             if (g == null) a.heroGachas.Add(g = new structure.HeroGacha { gachaId = req.gachaId });
             g.total_count++;
             g.last_play_date = UnixNow();
             var hero = new structure.HeroInfo { heroId = missing[random.Next(missing.Count)], costumeNo = 0, costumeList = { 0 } };
             a.heroes.Add(hero);
-            var res = new message.ResPlayHeroGacha { gachaInfo = g, moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree, ticketHeroGacha = a.user.ticketHeroGacha, totalBattleExp = a.user.battleExp };
+            var res = new message.ResPlayHeroGacha { gachaInfo = g, moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree, ticketHeroGacha = a.user.ticketHeroGacha, totalBattleExp = a.user.battleExp, ticketInfo = ticket };
             res.forEffect.Add(hero);
             res.hero.AddRange(a.heroes);
             return res;

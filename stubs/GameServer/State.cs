@@ -125,6 +125,8 @@ namespace GameServer
                 }
             }
             a.decks.Add(deck);
+            // The phrase slots: the phrases the master data gives every player (init 1).
+            a.user.phrase.AddRange(Master("ExItem_Message").Where(p => IntOf(p, "init") == 1).Select(p => IntOf(p, "id")));
             if (req.iconNo != 0) a.icons.Add(req.iconNo);
             accounts[id] = a;
             userIdBySno[req.sno] = id;
@@ -215,10 +217,11 @@ namespace GameServer
             return res;
         }
 
+        /// <summary>The player's phrase slots (user.phrase).</summary>
         public message.ResGetPhraseList GetPhraseList(message.ReqGetPhraseList req, Lobby client)
         {
             var res = new message.ResGetPhraseList();
-            res.phraseIdList.AddRange(Me(client).phrases);
+            res.phraseIdList.AddRange(Me(client).user.phrase);
             return res;
         }
 

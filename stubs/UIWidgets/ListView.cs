@@ -522,6 +522,47 @@ namespace UIWidgets
 			}
 		}
 
+		/// <summary>Scrolls as ScrollTo does, moving the content there over a quarter of a second.</summary>
+		public virtual void ScrollToAnim(int index)
+		{
+			if (!CanOptimize())
+			{
+				return;
+			}
+			float target;
+			if (GetFirstVisibleIndex(true) > index)
+			{
+				target = GetItemPosition(index);
+			}
+			else if (GetLastVisibleIndex(true) < index)
+			{
+				target = GetItemPositionBottom(index);
+			}
+			else
+			{
+				return;
+			}
+			if (m_scrollAnimation != null)
+			{
+				StopCoroutine(m_scrollAnimation);
+			}
+			m_scrollAnimation = StartCoroutine(ScrollAnimation(IsHorizontal() ? -target : target));
+		}
+
+		private Coroutine m_scrollAnimation;
+
+		private System.Collections.IEnumerator ScrollAnimation(float target)
+		{
+			Vector2 start = scrollRect.content.anchoredPosition;
+			float from = IsHorizontal() ? start.x : start.y;
+			for (float t = 0f; t < 0.25f; t += Time.deltaTime)
+			{
+				SetScrollValue(Mathf.Lerp(from, target, t / 0.25f));
+				yield return null;
+			}
+			SetScrollValue(target);
+		}
+
 		protected virtual float CalculateTopFillerSize()
 		{
 			return topHiddenItems <= 0 ? 0f : topHiddenItems * GetItemSize();

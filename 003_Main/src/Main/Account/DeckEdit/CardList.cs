@@ -512,7 +512,7 @@ namespace Main.Account.DeckEdit
 			{
 				if (!persist)
 				{
-					ScrollTo(persistIndex);
+					ScrollToAnim(persistIndex);
 				}
 			}
 		}
