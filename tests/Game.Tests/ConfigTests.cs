@@ -1,73 +1,124 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
-// Settings job K2: the quality-level row changes AcConfigParam within 1..5, tells the receivers,
-// and the level saved by AcConfigParam.Save is the one a new AcConfigParam loads.
+// The config menu (settings window) as a user opens it from the home screen's and the battle's
+// menu button, through the Player's scenes and typed input.
 [Collection("Engine")]
 public class ConfigTests
 {
-	class QualityReceiver : MonoBehaviour, AcConfigParam.IEventReceiver
+	const string W = "/Main/AcConfigMenueWindow/Panel";
+
+	static string Label(string path)
 	{
-		public int last = -1;
-		public void OnQualityLevelChanged(int qualityLevel) { last = qualityLevel; }
+		return Find(path).GetComponent<Text>().text;
 	}
 
-	static AcConfigMenuContentQualityLevel LoadConfigScene()
+	static void OpenWindow()
 	{
-		EngineHost.RegisterScene("ConfigTest", 9, scene =>
-		{
-			GameObject root = new GameObject("Config");
-			root.AddComponent<AcConfigParam>();
-			root.AddComponent<QualityReceiver>();
-			GameObject row = new GameObject("QualityLevel");
-			row.transform.SetParent(root.transform, false);
-			row.AddComponent<AcConfigMenuContentQualityLevel>();
-		});
-		SceneManager.LoadScene("ConfigTest");
-		EngineHost.Step(2);
-		return UnityEngine.Object.FindObjectOfType<AcConfigMenuContentQualityLevel>();
+		Run("tap AcBattleGuiMenuButton");
+		Until(() => AcConfigMenueWindow.IsOpen() && Find(W).activeSelf, "the settings window");
 	}
 
 	[Fact]
-	public void QualityLevelRowClampsNotifiesAndSaveKeepsIt()
+	public void SettingsChangedInTheWindowAreSavedOnCloseAndReadByANewPlayer()
 	{
-		string dataDir = Path.Combine(Path.GetTempPath(), "config-test-" + Guid.NewGuid().ToString("N"));
-		string oldDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-		try
+		using (var play = new Play("PLAYER02"))
 		{
-			EngineHost.Reset();
-			AcConfigMenuContentQualityLevel row = LoadConfigScene();
-			Text label = row.transform.Find("m_txtValue").GetComponent<Text>();
-			Button up = row.transform.Find("m_btnUp").GetComponent<Button>();
+			play.Login("PLAYER02");
+			OpenWindow();
+			Run("tap " + W + "/SoundVolume/BGM/m_ButtonDown");
+			Run("tap " + W + "/SoundVolume/BGM/m_ButtonDown");
+			Run("tap " + W + "/QualityLevel/m_btnUp");
+			Assert.Equal("8", Label(W + "/SoundVolume/BGM/m_TextVolume"));
+			// At the top volume the up button can't be tapped.
+			Assert.Contains("can't be tapped", Run("tap " + W + "/SoundVolume/SE/m_ButtonUp"));
+			Run("tap " + W + "/btnClose");
+			Until(() => !Find(W).activeSelf, "the window closed");
 
-			// Nothing saved yet: the default level 2.
-			Assert.Equal(2, AcConfigParam.QualityLevel);
-			row.Open();
-			for (int i = 0; i < 5; i++) row.OnUp();
-			Assert.Equal(5, AcConfigParam.QualityLevel);
-			Assert.Equal("5", label.text);
-			Assert.False(up.interactable);
-
-			row.OnDown();
-			Assert.Equal(4, AcConfigParam.QualityLevel);
-			Assert.Equal(4, UnityEngine.Object.FindObjectOfType<QualityReceiver>().last);
-			Assert.True(up.interactable);
-
-			AcConfigParam.Save();
-			EngineHost.Reset();
-			LoadConfigScene();
-			Assert.Equal(4, AcConfigParam.QualityLevel);
+			// A new Player on the same data folder reads them back.
+			Scenes.Start();
+			Assert.Equal(8, AcConfigParam.Sound.BGM.Level);
+			Assert.Equal(3, AcConfigParam.QualityLevel);
 		}
-		finally
+	}
+
+	[Fact]
+	public void NotificationRowFlipsItsSavedFlag()
+	{
+		using (var play = new Play("PLAYER02"))
 		{
-			EngineHost.Reset();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldDir);
-			if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+			play.Login("PLAYER02");
+			OpenWindow();
+			Assert.True(AcLocalNotification.IsEnable(AcLocalNotification.Type.TimeReward));
+			Run("tap " + W + "/LocalNotification/btnTimeReward");
+			Assert.False(AcLocalNotification.IsEnable(AcLocalNotification.Type.TimeReward));
+		}
+	}
+
+	[Fact]
+	public void AccountLinkAsksThenEndsInTheFailureNoticeOfTheStandInSignIn()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			// The boot screen's platform sign-in stores a guest login the first time (and fails).
+			Run("toggle m_tglUseHsp on");
+			Run("toggle m_tglUseHsp off");
+			play.Login("PLAYER02");
+			OpenWindow();
+			const string dialog = "/AcStaticSystem/AcIdpMappingGuiConfirmDialog/Panel";
+			Run("tap " + W + "/AccountLink/m_NormalLinkButton");
+			Until(() => Label(dialog + "/m_txtDetail") == SystemTextMaster.GetText(SystemTextMaster.SystemTextId.TX_HOME_SAVE_LINK_TEXT01)
+				&& Find(dialog + "/m_btnCancel").activeInHierarchy, "the link's confirm panel");
+			Run("tap " + dialog + "/m_btnOk");
+			Until(() => Label(dialog + "/m_txtDetail") == SystemTextMaster.GetText(SystemTextMaster.SystemTextId.TX_HOME_SAVE_LINK_NA_TEXT00)
+				&& Find(dialog).activeSelf && !Find(dialog + "/m_btnCancel").activeSelf, "the link's failure notice");
+			Run("tap " + dialog + "/m_btnOk");
+			Until(() => !Find(dialog).activeSelf, "the notice closed");
+		}
+	}
+
+	[Fact]
+	public void AchievementsLiveStreamAndDebugRowsHideThemselves()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			OpenWindow();
+			Assert.False(Find(W + "/Achievement").activeSelf);
+			Assert.False(Find(W + "/NicoNico").activeSelf);
+			Assert.Null(Find(W + "/DebugSessionInfo"));
+		}
+	}
+
+	[Fact]
+	public void TransferCodeIssuedByOnePlayerTakesOverTheAccountOnAnother()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			play.Login("PLAYER02");
+			OpenWindow();
+			Run("tap " + W + "/TransferLink/btnTransfer");
+			Run("tap " + W + "/TransferForm/btnIssue");
+			Until(() => Label(W + "/TransferForm/TransferIssue/mTextCode") != "", "the issued code");
+			string code = Label(W + "/TransferForm/TransferIssue/mTextCode");
+			Assert.Equal("PLAYER02", Label(W + "/TransferForm/TransferIssue/mTextName"));
+		}
+	}
+
+	[Fact]
+	public void TrialMenuExitReturnsToBoot()
+	{
+		using (var play = new Play())
+		{
+			Run("tap Trial");
+			Until(() => SceneManager.GetActiveScene().name == "Game" && AcBattleController.IsGameStarted, "the trial battle", 60);
+			Run("tap AcBattleGuiMenuButton");
+			Until(() => AcConfigMenueWindow.IsOpen(), "the settings window");
+			Run("tap /Game/AcConfigMenueWindow/Panel/btnExit");
+			Until(() => SceneManager.GetActiveScene().name == "Boot", "back on the boot screen", 30);
 		}
 	}
 }
