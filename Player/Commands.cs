@@ -89,7 +89,11 @@ public static class Commands
         {
             var names = path.Substring(1).Split('/');
             var root = roots.FirstOrDefault(r => r.name == names[0]);
-            var t = root == null ? null : (names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names.Skip(1))));
+            var t = root == null ? null : root.transform;
+            // A part "name#n" is the n-th child of that name (a list's rows share their name).
+            foreach (var part in names.Skip(1))
+                if (t != null) t = Enumerable.Range(0, t.childCount).Select(t.GetChild)
+                    .Where(c => c.name == part.Split('#')[0]).Skip(part.Contains('#') ? int.Parse(part.Split('#')[1]) - 1 : 0).FirstOrDefault();
             if (t != null) return t.gameObject;
         }
         else
@@ -129,6 +133,7 @@ public static class Commands
     static object Convert(string s, Type type)
     {
         if (type == typeof(string)) return s;
+        if (s == "null" && !type.IsValueType) return null;
         if (type.IsEnum) return Enum.Parse(type, s);
         return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
     }

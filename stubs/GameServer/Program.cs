@@ -3,6 +3,7 @@
 // response type, computed from the request and its in-memory players; it is not the real server.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 public static class Program
@@ -12,17 +13,28 @@ public static class Program
         int wsPort = 1443, udpPort = 10011;
         var players = new List<string>();
         int money = 0;
+        var guilds = new List<string[]>();
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--ws-port") wsPort = int.Parse(args[i + 1]);
             else if (args[i] == "--udp-port") udpPort = int.Parse(args[i + 1]);
             else if (args[i] == "--player") players.Add(args[i + 1]);
             else if (args[i] == "--money") money = int.Parse(args[i + 1]);
+            else if (args[i] == "--guild")
+            {
+                // A guild's name and its players' SNOs, as many as follow (the first is the master).
+                int end = i + 1;
+                while (end + 1 < args.Length && !args[end + 1].StartsWith("--")) end++;
+                guilds.Add(args.Skip(i + 1).Take(end - i).ToArray());
+                i = end - 1;
+            }
         }
         using (var server = GameServer.Server.Start(wsPort, udpPort))
         {
             lock (server.State)
                 foreach (var player in players) server.State.GiveMoney(server.State.AddPlayer(player, player, 100, 1000, 3000), money);
+            lock (server.State)
+                foreach (var guild in guilds) server.State.AddGuild(guild[0], guild.Skip(1).ToArray());
             Console.WriteLine("GameServer: lobby ws://127.0.0.1:" + wsPort + "/Laputa, battle relay udp 127.0.0.1:" + udpPort);
             var stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };

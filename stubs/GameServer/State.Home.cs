@@ -34,12 +34,12 @@ namespace GameServer
             return res;
         }
 
-        /// <summary>Follows a player, up to AcMasterDataAll ACCOUNT_FOLLOW_LIMIT (50 without the table).</summary>
+        /// <summary>Follows a player, up to the player's follow limit.</summary>
         structure.UserFollowProfile Follow(Account a, int userId)
         {
             var other = Find(userId);
             if (userId == a.user.userId || a.follows.ContainsKey(userId)) throw new ServerError(packet.Result.ERROR);
-            if (a.follows.Count >= FollowLimit()) throw new ServerError(packet.Result.ERROR);
+            if (a.follows.Count >= FollowLimit(a)) throw new ServerError(packet.Result.ERROR);
             a.follows[userId] = false;
             a.user.followNum = a.follows.Count;
             other.user.followerNum++;
@@ -51,11 +51,16 @@ namespace GameServer
             return new message.ResFollow { userFollowProfile = Follow(Me(client), req.userId) };
         }
 
+        /// <summary>The player whose friend code this is and the one who typed it follow each other.</summary>
         public message.ResFriendInvite FriendInvite(message.ReqFriendInvite req, Lobby client)
         {
+            var me = Me(client);
             var other = accounts.Values.FirstOrDefault(x => x.user.friendCode == req.friendCode);
             if (other == null) throw new ServerError(packet.Result.ERROR);
-            return new message.ResFriendInvite { followUserProfile = Follow(Me(client), other.user.userId) };
+            var res = new message.ResFriendInvite { followUserProfile = Follow(me, other.user.userId) };
+            if (!other.follows.ContainsKey(me.user.userId) && other.follows.Count < FollowLimit(other)) Follow(other, me.user.userId);
+            res.followUserProfile.profile = ProfileOf(other.user);
+            return res;
         }
 
         public message.ResRemoveFollow RemoveFollow(message.ReqRemoveFollow req, Lobby client)
@@ -97,20 +102,28 @@ namespace GameServer
             return res;
         }
 
-        int FollowLimit()
+        /// <summary>
+        /// The player's follow limit, as the client reads it (AcMasterDataAll.GetMaxFollowNum): the
+        /// ACCOUNT_FOLLOW_LIMIT param of the highest ACCOUNT_FOLLOW_UPGRADE tier (param2..6) their
+        /// followers reach, else param1 (50 without the table).
+        /// </summary>
+        int FollowLimit(Account a)
         {
-            var v = AllParam("ACCOUNT_FOLLOW_LIMIT");
+            int tier = 1;
+            for (int i = 2; i <= 6; i++)
+                if (a.user.followerNum >= AllParam("ACCOUNT_FOLLOW_UPGRADE", i)) tier = i;
+            var v = AllParam("ACCOUNT_FOLLOW_LIMIT", tier);
             return v > 0 ? (int)v : 50;
         }
 
-        /// <summary>param1 of a row of the AcMasterDataAll table, or 0.</summary>
-        static double AllParam(string name)
+        /// <summary>param1 (or paramN) of a row of the AcMasterDataAll table, or 0.</summary>
+        static double AllParam(string name, int param = 1)
         {
             if (allMaster == null) allMaster = Master("All");
             foreach (var r in allMaster)
             {
                 System.Text.Json.JsonElement n, p;
-                if (r.TryGetProperty("name", out n) && n.GetString() == name && r.TryGetProperty("param1", out p)) return p.GetDouble();
+                if (r.TryGetProperty("name", out n) && n.GetString() == name && r.TryGetProperty("param" + param, out p)) return p.GetDouble();
             }
             return 0;
         }
@@ -307,7 +320,7 @@ namespace GameServer
             foreach (var id in req.goodUserId) if (accounts.TryGetValue(id, out other)) other.good++;
             foreach (var id in req.badUserId) if (accounts.TryGetValue(id, out other)) other.bad++;
             foreach (var id in req.followUserId)
-                if (accounts.ContainsKey(id) && id != a.user.userId && !a.follows.ContainsKey(id) && a.follows.Count < FollowLimit()) Follow(a, id);
+                if (accounts.ContainsKey(id) && id != a.user.userId && !a.follows.ContainsKey(id) && a.follows.Count < FollowLimit(a)) Follow(a, id);
             return new message.ResRegistHonor();
         }
 

@@ -663,12 +663,81 @@ namespace GameServer
             return new message.ResSendChat();
         }
 
-        // ---- guilds: no request of the client founds one, so no player is in a guild ----
+        // ---- guilds: no request of the client founds one; the --guild fixture (AddGuild) does ----
 
-        structure.Guild GuildOf(Account a, int guildId)
+        sealed class GuildState
         {
-            var g = a.user.guildList.FirstOrDefault(x => x.guildId == guildId);
-            if (g == null) throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            public int guildId, masterId, iconId;
+            public string name;
+            public readonly List<int> members = new List<int>();                       // master first
+            public readonly Dictionary<int, string> messages = new Dictionary<int, string>();   // a member's comment to the guild
+            public readonly List<structure.GuildTweetInfo> tweets = new List<structure.GuildTweetInfo>();
+            public readonly List<structure.RoomInfo> arenaInvites = new List<structure.RoomInfo>(), customInvites = new List<structure.RoomInfo>();
+        }
+
+        readonly Dictionary<int, GuildState> guilds = new Dictionary<int, GuildState>();
+        int nextGuildId = 1;
+
+        /// <summary>A fixture (tests, --guild): a guild of these players (by SNO), the first its master; it becomes their main guild when they have none.</summary>
+        public int AddGuild(string name, params string[] snos)
+        {
+            var ids = snos.Select(sno => userIdBySno[sno]).Distinct().ToList();
+            var g = new GuildState { guildId = nextGuildId++, name = name, masterId = ids[0], iconId = 1 };
+            g.members.AddRange(ids);
+            guilds[g.guildId] = g;
+            SyncGuilds(g);
+            return g.guildId;
+        }
+
+        /// <summary>What a member's guild list holds of a guild (its detail has the members too).</summary>
+        structure.Guild GuildSummary(GuildState g, Account a, bool members)
+        {
+            var info = new structure.Guild
+            {
+                guildId = g.guildId, name = g.name, shortName = g.name, iconId = g.iconId, memberNum = g.members.Count,
+                guildMaster = ProfileOf(Find(g.masterId).user), joinStatus = structure.Guild.JoinStatus.JOINED,
+                isMainGuild = a.user.guildList.Any(x => x.guildId == g.guildId && x.isMainGuild),
+            };
+            if (members) info.members.AddRange(g.members.Select(id => ProfileOf(Find(id).user)));
+            return info;
+        }
+
+        /// <summary>
+        /// Rebuilds the guild lists of the guild's players (and of those who left it) from the
+        /// guilds they are in; each keeps its main guild, or takes its first when that is gone.
+        /// </summary>
+        void SyncGuilds(GuildState changed, params int[] left)
+        {
+            foreach (var id in changed.members.Concat(left))
+            {
+                var a = Find(id);
+                var main = a.user.guildList.Where(x => x.isMainGuild).Select(x => x.guildId).FirstOrDefault();
+                var mine = guilds.Values.Where(g => g.members.Contains(id)).ToList();
+                if (!mine.Any(g => g.guildId == main)) main = mine.Count > 0 ? mine[0].guildId : 0;
+                a.user.guildList.Clear();
+                foreach (var g in mine) a.user.guildList.Add(GuildSummary(g, a, false));
+                foreach (var x in a.user.guildList) x.isMainGuild = x.guildId == main;
+            }
+        }
+
+        int MainGuildId(Account a)
+        {
+            return a.user.guildList.Where(x => x.isMainGuild).Select(x => x.guildId).FirstOrDefault();
+        }
+
+        /// <summary>The guild, when the player is one of its members.</summary>
+        GuildState GuildOf(Account a, int guildId)
+        {
+            GuildState g;
+            if (!guilds.TryGetValue(guildId, out g) || !g.members.Contains(a.user.userId)) throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            return g;
+        }
+
+        /// <summary>The guild, when the player is its master.</summary>
+        GuildState GuildMastered(Account a, int guildId)
+        {
+            var g = GuildOf(a, guildId);
+            if (g.masterId != a.user.userId) throw new ServerError(packet.Result.ERROR);
             return g;
         }
 
@@ -681,61 +750,118 @@ namespace GameServer
 
         public message.ResGetGuildInfo GetGuildInfo(message.ReqGetGuildInfo req, Lobby client)
         {
-            return new message.ResGetGuildInfo { guildInfo = GuildOf(Me(client), req.guildId) };
+            var a = Me(client);
+            return new message.ResGetGuildInfo { guildInfo = GuildSummary(GuildOf(a, req.guildId), a, true) };
         }
 
+        /// <summary>The guild's posts, newest first, older than offsetId (a post's seq) when it is set; and the rooms invited to that still stand.</summary>
         public message.ResGetGuildTweet GetGuildTweet(message.ReqGetGuildTweet req, Lobby client)
         {
-            GuildOf(Me(client), req.guildId);
-            throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            var g = GuildOf(Me(client), req.guildId);
+            var res = new message.ResGetGuildTweet();
+            res.tweetInfo.AddRange(g.tweets.Where(t => req.offsetId == 0 || t.seq < req.offsetId).OrderByDescending(t => t.seq).Take(20));
+            if (req.offsetId == 0)
+            {
+                res.arenaRoom.AddRange(g.arenaInvites.Where(r => arenaRooms.ContainsKey(r.roomId)));
+                res.customRoom.AddRange(g.customInvites.Where(r => customRooms.ContainsKey(r.roomId)));
+            }
+            return res;
         }
 
+        /// <summary>A post to the guild, or a reply when tweetId names one of its posts (by seq).</summary>
         public message.ResGuildTweet GuildTweet(message.ReqGuildTweet req, Lobby client)
         {
-            GuildOf(Me(client), req.guildId);
-            throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            var a = Me(client);
+            var g = GuildOf(a, req.guildId);
+            if (req.tweetId != 0)
+            {
+                var t = g.tweets.FirstOrDefault(x => x.seq == req.tweetId);
+                if (t == null) throw new ServerError(packet.Result.ERROR);
+                t.reply.Add(new structure.GuildTweetInfo.GuildTweetReply { date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId });
+                return new message.ResGuildTweet { tweetInfo = t };
+            }
+            var tw = new structure.GuildTweetInfo { seq = g.tweets.Count + 1, guildId = g.guildId, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId };
+            g.tweets.Add(tw);
+            return new message.ResGuildTweet { tweetInfo = tw };
         }
 
         public message.ResSetGuildUserMessage SetGuildUserMessage(message.ReqSetGuildUserMessage req, Lobby client)
         {
-            GuildOf(Me(client), req.guildId);
-            throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            var a = Me(client);
+            GuildOf(a, req.guildId).messages[a.user.userId] = req.guildUserMessage ?? "";
+            return new message.ResSetGuildUserMessage();
         }
 
+        /// <summary>A member leaves (the master can't: they dissolve or hand over the guild).</summary>
         public message.ResLeaveGuild LeaveGuild(message.ReqLeaveGuild req, Lobby client)
         {
-            GuildOf(Me(client), req.guildId);
-            throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            var a = Me(client);
+            var g = GuildOf(a, req.guildId);
+            if (g.masterId == a.user.userId) throw new ServerError(packet.Result.ERROR);
+            g.members.Remove(a.user.userId);
+            g.messages.Remove(a.user.userId);
+            SyncGuilds(g, a.user.userId);
+            return new message.ResLeaveGuild { mainGuildId = MainGuildId(a) };
         }
 
+        /// <summary>The master dissolves the guild: it leaves every member's list.</summary>
         public message.ResCloseGuild CloseGuild(message.ReqCloseGuild req, Lobby client)
         {
-            GuildOf(Me(client), req.guildId);
-            throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            var a = Me(client);
+            var g = GuildMastered(a, req.guildId);
+            guilds.Remove(g.guildId);
+            var members = g.members.ToArray();
+            g.members.Clear();
+            SyncGuilds(g, members);
+            return new message.ResCloseGuild { mainGuildId = MainGuildId(a) };
         }
 
+        /// <summary>The master makes a member leave.</summary>
         public message.ResForceLeaveGuild ForceLeaveGuild(message.ReqForceLeaveGuild req, Lobby client)
         {
-            GuildOf(Me(client), req.guildId);
-            throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            var a = Me(client);
+            var g = GuildMastered(a, req.guildId);
+            if (req.userId == a.user.userId || !g.members.Remove(req.userId)) throw new ServerError(packet.Result.USER_GUILD_NOT_MEMBER);
+            g.messages.Remove(req.userId);
+            SyncGuilds(g, req.userId);
+            return new message.ResForceLeaveGuild();
         }
 
+        /// <summary>The master hands the master role to another member.</summary>
         public message.ResGuildMasterMigration GuildMasterMigration(message.ReqGuildMasterMigration req, Lobby client)
         {
-            GuildOf(Me(client), req.guildId);
-            throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            var a = Me(client);
+            var g = GuildMastered(a, req.guildId);
+            if (req.toGuildMasterId == a.user.userId || !g.members.Contains(req.toGuildMasterId)) throw new ServerError(packet.Result.USER_GUILD_NOT_MEMBER);
+            g.masterId = req.toGuildMasterId;
+            SyncGuilds(g);
+            return new message.ResGuildMasterMigration { mainGuildId = MainGuildId(a) };
+        }
+
+        /// <summary>A room's member invites the guild: the room shows on the guild's timeline with the message.</summary>
+        void InviteGuild(GuildState g, Room r, Account a, List<structure.RoomInfo> invites, int roomType, string message)
+        {
+            if (!Members(r).Contains(a.user.userId)) throw new ServerError(packet.Result.ERROR);
+            var info = RoomInfoOf(r.roomId, roomType, a.user.userId, UnixNow());
+            info.userMessage = message ?? "";
+            invites.RemoveAll(x => x.roomId == r.roomId);
+            invites.Add(info);
         }
 
         public message.ResInviteCustomRoomGuild InviteCustomRoomGuild(message.ReqInviteCustomRoomGuild req, Lobby client)
         {
-            GuildOf(Me(client), req.guildId);
-            throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            var a = Me(client);
+            var g = GuildOf(a, req.guildId);
+            InviteGuild(g, CustomRoom(req.roomId), a, g.customInvites, 1, req.message);
+            return new message.ResInviteCustomRoomGuild();
         }
 
         public message.ResInviteArenaRoomGuild InviteArenaRoomGuild(message.ReqInviteArenaRoomGuild req, Lobby client)
         {
-            GuildOf(Me(client), req.guildId);
-            throw new ServerError(packet.Result.NOT_JOINED_GUILD);
+            var a = Me(client);
+            var g = GuildOf(a, req.guildId);
+            InviteGuild(g, ArenaRoom(req.roomId), a, g.arenaInvites, 2, req.message);
+            return new message.ResInviteArenaRoomGuild();
         }
     }
 }
