@@ -264,11 +264,11 @@ namespace GameServer
 
         // ---- purchases: no payment service here, so nothing is ever paid ----
 
+        /// <summary>A pack bought with real money: there is no payment service, so it is refused.</summary>
         public message.ResChargeItem ChargeItem(message.ReqChargeItem req, Lobby client)
         {
-            var res = new message.ResChargeItem { user = Me(client).user };
-            res.failList.Add(req.purchaseId.ToString());
-            return res;
+            Me(client);
+            throw new ServerError(packet.Result.ERROR);
         }
 
         public message.ResCheckLimitedPurchase CheckLimitedPurchase(message.ReqCheckLimitedPurchase req, Lobby client)
@@ -278,15 +278,31 @@ namespace GameServer
             return res;
         }
 
+        /// <summary>
+        /// Whether the player may buy membership: not during a subscription, nor with PRIME_LOGIN_REWARD
+        /// param3 days or more of it left (the client's own check, ShopMenuView.checkLocalPrime).
+        /// </summary>
         public message.ResCheckPrime CheckPrime(message.ReqCheckPrime req, Lobby client)
         {
-            var a = Me(client);
-            return new message.ResCheckPrime { primeEndDate = a.user.primeEndDate, resultId = a.user.primeEndDate > UnixNow() ? 0 : 1 };
+            var u = Me(client).user;
+            var result = u.isSubscription && u.primeEndDate > UnixNow() ? packet.Result.ERROR_ALREADY_SUBSCRIPTION
+                : (u.primeEndDate - UnixNow()) / 86400 >= AllParam("PRIME_LOGIN_REWARD", 3) ? packet.Result.ERROR_NO_CANCEL : packet.Result.SUCCESS;
+            return new message.ResCheckPrime { primeEndDate = u.primeEndDate, resultId = (int)result };
         }
 
+        /// <summary>
+        /// Membership paid with charged money (a purchase record of price type 20: price, and param1
+        /// days): with too little money the answer carries an error code and the user as they are.
+        /// </summary>
         public message.ResBuyPrimeByBitMoney BuyPrimeByBitMoney(message.ReqBuyPrimeByBitMoney req, Lobby client)
         {
-            throw new ServerError(packet.Result.ERROR_NOT_BUY_TERM);
+            var u = Me(client).user;
+            var record = Master("Purchase").FirstOrDefault(r => IntOf(r, "id") == req.purchaseId && IntOf(r, "priceType") == 20);
+            if (record.ValueKind == JsonValueKind.Undefined) throw new ServerError(packet.Result.ERROR);
+            if (u.moneyCharge < IntOf(record, "price")) return new message.ResBuyPrimeByBitMoney { user = u, errorCode = (int)packet.Result.ERROR };
+            u.moneyCharge -= IntOf(record, "price");
+            u.primeEndDate = Math.Max(u.primeEndDate, UnixNow()) + IntOf(record, "param1") * 86400;
+            return new message.ResBuyPrimeByBitMoney { user = u, errorCode = 0 };
         }
 
         public message.ResRestoreSubscription RestoreSubscription(message.ReqRestoreSubscription req, Lobby client)
