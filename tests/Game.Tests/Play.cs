@@ -38,14 +38,24 @@ public sealed class Play : IDisposable
 	/// <summary>What the game and the server printed so far.</summary>
 	public string Log { get { lock (log) return log.ToString(); } }
 
-	/// <summary>Types the server and the SNO on the boot screen, taps Main and waits for home.</summary>
+	/// <summary>
+	/// Types the server and the SNO on the boot screen, taps Main and waits for home and its first
+	/// popups: a popup window is left open; unread news open the highlight page, and the home button
+	/// goes back home.
+	/// </summary>
 	public void Login(string sno)
 	{
 		Run("type m_ifServerAddress 127.0.0.1:" + Port);
 		Run("type m_Sno " + sno);
 		Run("tap Main");
-		Until(() => SceneManager.GetActiveScene().name == "Main" && Main.MainControl.instance != null
-			&& Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView, "the home screen", 30);
+		Func<bool> home = () => SceneManager.GetActiveScene().name == "Main" && Main.MainControl.instance != null
+			&& Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView;
+		Until(home, "the home screen", 30);
+		Until(() => Log.Contains("OnViewComplateProc Finished") || Main.Windows.WindowsManager.Instance.IsActiveWindow(), "the home's popups");
+		if (!Log.Contains("Is jumped = True")) return;
+		Until(() => !home(), "the page the home opened");
+		Run("tap btnHome");
+		Until(home, "the home screen again");
 	}
 
 	/// <summary>One typed command, then the game runs for the seconds it asks; returns what it printed.</summary>
