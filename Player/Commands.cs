@@ -20,7 +20,7 @@ public static class Commands
         "step [n]                      run n frames (default 1)\n" +
         "wait seconds                  let the game run that long before the next command\n" +
         "quit\n" +
-        "obj is a path from a root (/Boot/Main) or the name of an object anywhere.";
+        "obj is a path from a root (/Boot/Main) or the name of an object anywhere; in a path, name[n] is the n-th (from 0) of that name.";
 
     /// <summary>Runs one command line; returns the seconds the game should run before the next one.</summary>
     public static double Execute(string line, TextWriter o)
@@ -89,7 +89,8 @@ public static class Commands
         {
             var names = path.Substring(1).Split('/');
             var root = roots.FirstOrDefault(r => r.name == names[0]);
-            var t = root == null ? null : (names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names.Skip(1))));
+            var t = root == null ? null : root.transform;
+            foreach (var name in names.Skip(1).Where(n => n.Length > 0)) t = t == null ? null : Child(t, name);
             if (t != null) return t.gameObject;
         }
         else
@@ -103,6 +104,16 @@ public static class Commands
             }
         }
         throw new ArgumentException("no object " + path);
+    }
+
+    /// <summary>The first child of that name; "name[n]" is the n-th (from 0), as a list's rows are named alike.</summary>
+    static Transform Child(Transform t, string name)
+    {
+        int n = 0, open = name.LastIndexOf('[');
+        if (name.EndsWith("]") && open > 0 && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out n)) name = name.Substring(0, open);
+        for (int i = 0; i < t.childCount; i++)
+            if (t.GetChild(i).name == name && n-- == 0) return t.GetChild(i);
+        return null;
     }
 
     static void List(Transform t, int depth, TextWriter o)

@@ -112,7 +112,6 @@ public static partial class Scenes
         var icons = Blank(scroll.gameObject, "m_ItemParent");
         icons.AddComponent<RectTransform>();
         var costume = Blank(costumes, "m_DefaultItem");
-        costume.SetActive(false);
         var variation = costume.AddComponent<HeroVariationIcon>();
         variation.m_Button = Child<Button>(costume, "m_Button");
         variation.m_FaceIcon = Child<Image>(costume, "m_FaceIcon");
@@ -214,7 +213,9 @@ public static partial class Scenes
         if (gacha == null || single == null) return;
         var multi = Child(main, "Main.Zalvaza.CardGacha.MultipleGachaResultView");
         var cards = Child(multi.gameObject, "Main.Zalvaza.CardGacha.MultipleGachaCardPanel");
-        Set(Template(cards, "Main.Zalvaza.CardGacha.MultipleGachaCardComponent"), "cardGachaResultView", single);
+        var card = Template(cards, "Main.Zalvaza.CardGacha.MultipleGachaCardComponent");
+        Set(card, "cardGachaResultView", single);
+        Set(card, "txtLimitBreak", Child<Text>(Blank(card.gameObject, "limitBreak"), "txtLimitBreak"));   // shown with its badge
         Set(multi, "panel", cards);
         var hero = Child(main, "Main.Zalvaza.HeroGacha.GachaResultView");
         foreach (var view in new Component[] { gacha, multi })

@@ -233,7 +233,7 @@ namespace GameServer
             if (g == null) a.heroGachas.Add(g = new structure.HeroGacha { gachaId = req.gachaId });
             g.total_count++;
             g.last_play_date = UnixNow();
-            var hero = new structure.HeroInfo { heroId = missing[random.Next(missing.Count)], costumeNo = 0, costumeList = { 0 } };
+            var hero = new structure.HeroInfo { heroId = missing[0], costumeNo = 0, costumeList = { 0 } };   // the first the player lacks
             a.heroes.Add(hero);
             var res = new message.ResPlayHeroGacha { gachaInfo = g, moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree, ticketHeroGacha = a.user.ticketHeroGacha, totalBattleExp = a.user.battleExp, ticketInfo = ticket };
             res.forEffect.Add(hero);
