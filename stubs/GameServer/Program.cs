@@ -12,7 +12,7 @@ public static class Program
     {
         int wsPort = 1443, udpPort = 10011;
         var players = new List<string>();
-        int money = 0;
+        int money = 0, tickets = 0;
         var guilds = new List<string[]>();
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
@@ -20,6 +20,7 @@ public static class Program
             else if (args[i] == "--udp-port") udpPort = int.Parse(args[i + 1]);
             else if (args[i] == "--player") players.Add(args[i + 1]);
             else if (args[i] == "--money") money = int.Parse(args[i + 1]);
+            else if (args[i] == "--tickets") tickets = int.Parse(args[i + 1]);
             else if (args[i] == "--guild")
             {
                 // A guild's name and its players' SNOs, as many as follow (the first is the master).
@@ -32,7 +33,12 @@ public static class Program
         using (var server = GameServer.Server.Start(wsPort, udpPort))
         {
             lock (server.State)
-                foreach (var player in players) server.State.GiveMoney(server.State.AddPlayer(player, player, 100, 1000, 3000), money);
+                foreach (var player in players)
+                {
+                    int id = server.State.AddPlayer(player, player, 100, 1000, 3000);
+                    server.State.GiveMoney(id, money);
+                    server.State.GiveTickets(id, tickets);
+                }
             lock (server.State)
                 foreach (var guild in guilds) server.State.AddGuild(guild[0], guild.Skip(1).ToArray());
             Console.WriteLine("GameServer: lobby ws://127.0.0.1:" + wsPort + "/Laputa, battle relay udp 127.0.0.1:" + udpPort);
