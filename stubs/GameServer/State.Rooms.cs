@@ -737,7 +737,7 @@ namespace GameServer
         GuildState GuildMastered(Account a, int guildId)
         {
             var g = GuildOf(a, guildId);
-            if (g.masterId != a.user.userId) throw new ServerError(packet.Result.ERROR);
+            if (g.masterId != a.user.userId) throw new ServerError(packet.Result.ERROR_INVALID_GUILD_ID_TO_ADMIN);
             return g;
         }
 
