@@ -20,7 +20,7 @@ public static class Commands
         "step [n]                      run n frames (default 1)\n" +
         "wait seconds                  let the game run that long before the next command\n" +
         "quit\n" +
-        "obj is a path from a root (/Boot/Main) or the name of an object anywhere.";
+        "obj is a path from a root (/Boot/Main) or the name of an object anywhere; in a path, name#n is the n-th child of that name.";
 
     /// <summary>Runs one command line; returns the seconds the game should run before the next one.</summary>
     public static double Execute(string line, TextWriter o)
@@ -87,9 +87,17 @@ public static class Commands
         var roots = EngineHost.RootObjects();
         if (path.StartsWith("/"))
         {
+            // A segment name#n is the n-th child of that name (list items share their template's name).
             var names = path.Substring(1).Split('/');
-            var root = roots.FirstOrDefault(r => r.name == names[0]);
-            var t = root == null ? null : (names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names.Skip(1))));
+            var t = roots.FirstOrDefault(r => r.name == names[0])?.transform;
+            foreach (var name in names.Skip(1))
+            {
+                if (t == null) break;
+                var hash = name.LastIndexOf('#');
+                int n;
+                if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out n)) { t = t.Find(name); continue; }
+                t = Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.name == name.Substring(0, hash)).Skip(n - 1).FirstOrDefault();
+            }
             if (t != null) return t.gameObject;
         }
         else

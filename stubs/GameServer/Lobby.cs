@@ -17,17 +17,30 @@ namespace GameServer
         /// <summary>The player logged in on this connection (0 before ReqLogin).</summary>
         public long UserId;
 
+        /// <summary>The pushes a request causes, held on its thread until its answer has gone out.</summary>
+        [ThreadStatic] static List<Action> held;
+
         protected override void OnMessage(MessageEventArgs e)
         {
             var gp = Codec.Read(e.RawData);
             byte[] bytes = null;
-            lock (State)
+            held = new List<Action>();
+            try
             {
-                // Written under the lock: the reply shares the state's objects.
-                var reply = Dispatch(gp);
-                if (reply != null) bytes = Codec.Write(reply);
+                lock (State)
+                {
+                    // Written under the lock: the reply shares the state's objects.
+                    var reply = Dispatch(gp);
+                    if (reply != null) bytes = Codec.Write(reply);
+                }
+                if (bytes != null) Send(bytes);
             }
-            if (bytes != null) Send(bytes);
+            finally
+            {
+                var pushes = held;
+                held = null;
+                foreach (var push in pushes) push();
+            }
         }
 
         protected override void OnClose(CloseEventArgs e)
@@ -39,7 +52,15 @@ namespace GameServer
         public void Push(packet.Rpc rpc)
         {
             var gp = new packet.GamePacket { session = new packet.Session { seq = 0, result = packet.Result.SUCCESS, serverUnixTime = State.UnixNow() }, rpc = rpc };
-            Sessions.SendTo(Codec.Write(gp), ID);
+            var bytes = Codec.Write(gp);
+            Action send = () =>
+            {
+                // A session closed meanwhile misses the push; the others still get theirs.
+                try { Sessions.SendTo(bytes, ID); }
+                catch (Exception ex) { Console.WriteLine("GameServer: push to a closed session: " + ex.Message); }
+            };
+            if (held != null) held.Add(send);
+            else send();
         }
 
         packet.GamePacket Dispatch(packet.GamePacket gp)

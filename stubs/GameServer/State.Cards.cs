@@ -195,7 +195,8 @@ namespace GameServer
         public message.ResGetFriendDeck GetFriendDeck(message.ReqGetFriendDeck req, Lobby client)
         {
             var res = new message.ResGetFriendDeck();
-            foreach (var id in req.followUserId)
+            // No ids asked for (the single challenge's helpers): the decks of everyone the player follows.
+            foreach (var id in req.followUserId.Count > 0 ? req.followUserId : Me(client).follows.Keys.ToList())
             {
                 Account f;
                 if (!accounts.TryGetValue(id, out f)) continue;

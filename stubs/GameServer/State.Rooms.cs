@@ -370,6 +370,14 @@ namespace GameServer
             if (r.hostId != a.user.userId) throw new ServerError(packet.Result.ERROR);
             PushArena(r, message.PshArenaRoom.EventType.START, a.user.userId);
             arenaRooms.Remove(r.roomId);
+            // The team waits in rank matching as one, for the client's matching time (HOME_MATCHING).
+            var home = Master("All").FirstOrDefault(x => x.GetProperty("name").GetString() == "HOME_MATCHING");
+            int seconds = home.ValueKind == System.Text.Json.JsonValueKind.Undefined ? 30 : (int)home.GetProperty("param1").GetDouble();
+            foreach (var p in r.players)
+            {
+                Account m;
+                if (accounts.TryGetValue(p.user.userId, out m)) Wait(m, req.arenaType, req.arenaId, seconds);
+            }
             return new message.ResFinishArenaRoom();
         }
 
@@ -384,37 +392,41 @@ namespace GameServer
         /// <summary>
         /// Queues the player for (arenaType, arenaId). The protocol has no push that announces a
         /// match (PshLobbyRoom carries nothing), so the wait ends with WAITING_TIMEOUT after
-        /// matchingTime seconds, or WAITING_CANCEL when the player leaves.
+        /// matchingTime seconds; leaving (ReqLeaveRankMatching) is answered, with no push.
         /// </summary>
         public message.ResJoinRankMatching JoinRankMatching(message.ReqJoinRankMatching req, Lobby client)
         {
             var a = Me(client);
             PlayerOf(a, req.heroId, req.deckNo, req.costumeId, 1, 0);
             if (rankQueue.Any(w => w.account == a)) throw new ServerError(packet.Result.ALREADY_USER_ERR);
-            var wait = new Waiting { account = a, arenaType = req.arenaType, arenaId = req.arenaId };
-            rankQueue.Add(wait);
-            if (req.matchingTime > 0)
-            {
-                wait.timeout = new Timer(_ =>
-                {
-                    lock (this)
-                    {
-                        if (!rankQueue.Remove(wait)) return;
-                        Push(new[] { a.user.userId }, new packet.Rpc { pshRankMatch = new message.PshRankMatch { type = message.PshRankMatch.EventType.WAITING_TIMEOUT } });
-                    }
-                }, null, req.matchingTime * 1000, Timeout.Infinite);
-            }
+            Wait(a, req.arenaType, req.arenaId, req.matchingTime);
             return new message.ResJoinRankMatching();
+        }
+
+        /// <summary>Queues the player; after the seconds given (none: no time-out) the wait ends with WAITING_TIMEOUT.</summary>
+        void Wait(Account a, structure.ArenaType arenaType, int arenaId, int seconds)
+        {
+            var wait = new Waiting { account = a, arenaType = arenaType, arenaId = arenaId };
+            rankQueue.Add(wait);
+            if (seconds <= 0) return;
+            wait.timeout = new Timer(_ =>
+            {
+                lock (this)
+                {
+                    if (!rankQueue.Remove(wait)) return;
+                    Push(new[] { a.user.userId }, new packet.Rpc { pshRankMatch = new message.PshRankMatch { type = message.PshRankMatch.EventType.WAITING_TIMEOUT } });
+                }
+            }, null, seconds * 1000, Timeout.Infinite);
         }
 
         public message.ResLeaveRankMatching LeaveRankMatching(message.ReqLeaveRankMatching req, Lobby client)
         {
             var a = Me(client);
-            var wait = rankQueue.FirstOrDefault(w => w.account == a && w.arenaType == req.arenaType);
+            // A team that entered from an arena room waits under the room's arena type, so the player alone is matched.
+            var wait = rankQueue.FirstOrDefault(w => w.account == a);
             if (wait == null) throw new ServerError(packet.Result.ERROR);
             wait.timeout?.Dispose();
             rankQueue.Remove(wait);
-            Push(new[] { a.user.userId }, new packet.Rpc { pshRankMatch = new message.PshRankMatch { type = message.PshRankMatch.EventType.WAITING_CANCEL } });
             return new message.ResLeaveRankMatching();
         }
 
