@@ -142,6 +142,9 @@ public static partial class Scenes
                 }
             }
         }
+        if (windows != null)
+            foreach (var window in new[] { "Main.Windows.InviteBattleRoom", "Main.Windows.CompeSearch", "Main.Windows.CompeSelectPrize", "Main.Windows.InputPassword", "Main.Windows.InputComment" })
+                Once(windows, window);
         if (menu != null)
         {
             if (ranking != null) Child<Button>(menu.gameObject, "btnRanking").onClick.AddListener(Handler(ranking, "Show"));

@@ -371,8 +371,7 @@ namespace GameServer
             PushArena(r, message.PshArenaRoom.EventType.START, a.user.userId);
             arenaRooms.Remove(r.roomId);
             // The team waits in rank matching as one, for the client's matching time (HOME_MATCHING).
-            var home = Master("All").FirstOrDefault(x => x.GetProperty("name").GetString() == "HOME_MATCHING");
-            int seconds = home.ValueKind == System.Text.Json.JsonValueKind.Undefined ? 30 : (int)home.GetProperty("param1").GetDouble();
+            int seconds = (int)Param1("HOME_MATCHING");
             foreach (var p in r.players)
             {
                 Account m;
@@ -445,14 +444,28 @@ namespace GameServer
             var r = c.room;
             int now = UnixNow();
             int end = r.competitionStartTime + r.competitionTermMinutes * 60;
-            r.competitionState = now < r.competitionStartTime ? common.CompetitionState.Accepting
-                : r.competitionTermMinutes > 0 && now >= end ? common.CompetitionState.FINISHED : common.CompetitionState.UNDER_WAY;
+            r.competitionState = now < r.competitionStartTime ? common.CompetitionState.ENTERABLE
+                : r.competitionTermMinutes <= 0 || now < end ? common.CompetitionState.UNDER_WAY
+                : now < ResultTime(r) ? common.CompetitionState.AGGREGATION : common.CompetitionState.FINISHED;
             r.joinedUserNum = c.members.Count;
             r.isJoined = c.members.Any(m => m.userId == a.user.userId);
             r.userStatus = !r.isJoined ? common.CompeUserStatus.NONE
                 : c.entries.Any(p => p.user.userId == a.user.userId) ? common.CompeUserStatus.STANDBY : common.CompeUserStatus.NORMAL;
             r.regulationList = r.regulationList ?? new common.BattleRegulationList();
             return r;
+        }
+
+        /// <summary>When the results are out: the end of the term and the aggregation time (COMPE_AGGREGATE_TIME, minutes) after it.</summary>
+        static int ResultTime(common.CompetitionRoom r)
+        {
+            return r.competitionStartTime + (r.competitionTermMinutes + (int)Param1("COMPE_AGGREGATE_TIME")) * 60;
+        }
+
+        /// <summary>param1 of the AcMasterDataAll row of that name, as the client reads it (0 without the row).</summary>
+        static double Param1(string name)
+        {
+            var row = Master("All").FirstOrDefault(x => x.GetProperty("name").GetString() == name);
+            return row.ValueKind == System.Text.Json.JsonValueKind.Undefined ? 0 : row.GetProperty("param1").GetDouble();
         }
 
         public message.ResCreateCompetition CreateCompetition(message.ReqCreateCompetition req, Lobby client)
@@ -609,7 +622,7 @@ namespace GameServer
             int blue = c.log.Sum(l => l.blueTeamLandCount), red = c.log.Sum(l => l.redTeamLandCount);
             var res = new message.ResGetCompetitionResult
             {
-                blueTeamLandCount = blue, redTeamLandCount = red, competitionState = View(c, a).competitionState,
+                blueTeamLandCount = blue, redTeamLandCount = red, competitionState = View(c, a).competitionState, roughlyAggregateTime = ResultTime(c.room),
                 winTeam = blue > red ? common.CompetitionTeam.BLUE : red > blue ? common.CompetitionTeam.RED : common.CompetitionTeam.NONE,
                 moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree,
             };

@@ -972,30 +972,30 @@ namespace common
 	{
 		[global::ProtoBuf.ProtoEnum(Name=@"NONE", Value=0)]
 		NONE = 0,
-		[global::ProtoBuf.ProtoEnum(Name=@"AFTER_BATTLE", Value=1)]
-		AFTER_BATTLE = 1,
-		[global::ProtoBuf.ProtoEnum(Name=@"AGGREGATE", Value=2)]
-		AGGREGATE = 2,
+		[global::ProtoBuf.ProtoEnum(Name=@"AFTER_BATTLE", Value=4)]
+		AFTER_BATTLE = 4,
+		[global::ProtoBuf.ProtoEnum(Name=@"AGGREGATE", Value=4)]
+		AGGREGATE = 4,
 		[global::ProtoBuf.ProtoEnum(Name=@"AGGREGATING", Value=3)]
 		AGGREGATING = 3,
 		[global::ProtoBuf.ProtoEnum(Name=@"AGGREGATION", Value=4)]
 		AGGREGATION = 4,
-		[global::ProtoBuf.ProtoEnum(Name=@"Accepting", Value=5)]
-		Accepting = 5,
-		[global::ProtoBuf.ProtoEnum(Name=@"BATTLE", Value=6)]
-		BATTLE = 6,
-		[global::ProtoBuf.ProtoEnum(Name=@"BATTLE_END", Value=7)]
-		BATTLE_END = 7,
-		[global::ProtoBuf.ProtoEnum(Name=@"BATTLE_UPDATE", Value=8)]
-		BATTLE_UPDATE = 8,
-		[global::ProtoBuf.ProtoEnum(Name=@"BEFORE", Value=9)]
-		BEFORE = 9,
-		[global::ProtoBuf.ProtoEnum(Name=@"BEFORE_START", Value=10)]
-		BEFORE_START = 10,
-		[global::ProtoBuf.ProtoEnum(Name=@"CLOSED", Value=11)]
-		CLOSED = 11,
-		[global::ProtoBuf.ProtoEnum(Name=@"COMPETITION", Value=12)]
-		COMPETITION = 12,
+		[global::ProtoBuf.ProtoEnum(Name=@"Accepting", Value=15)]
+		Accepting = 15,
+		[global::ProtoBuf.ProtoEnum(Name=@"BATTLE", Value=26)]
+		BATTLE = 26,
+		[global::ProtoBuf.ProtoEnum(Name=@"BATTLE_END", Value=4)]
+		BATTLE_END = 4,
+		[global::ProtoBuf.ProtoEnum(Name=@"BATTLE_UPDATE", Value=26)]
+		BATTLE_UPDATE = 26,
+		[global::ProtoBuf.ProtoEnum(Name=@"BEFORE", Value=26)]
+		BEFORE = 26,
+		[global::ProtoBuf.ProtoEnum(Name=@"BEFORE_START", Value=15)]
+		BEFORE_START = 15,
+		[global::ProtoBuf.ProtoEnum(Name=@"CLOSED", Value=18)]
+		CLOSED = 18,
+		[global::ProtoBuf.ProtoEnum(Name=@"COMPETITION", Value=26)]
+		COMPETITION = 26,
 		[global::ProtoBuf.ProtoEnum(Name=@"CONFIRM_DECK", Value=13)]
 		CONFIRM_DECK = 13,
 		[global::ProtoBuf.ProtoEnum(Name=@"EDIT_DECK", Value=14)]
@@ -1004,24 +1004,24 @@ namespace common
 		ENTERABLE = 15,
 		[global::ProtoBuf.ProtoEnum(Name=@"ENTRY", Value=16)]
 		ENTRY = 16,
-		[global::ProtoBuf.ProtoEnum(Name=@"FINISH", Value=17)]
-		FINISH = 17,
+		[global::ProtoBuf.ProtoEnum(Name=@"FINISH", Value=18)]
+		FINISH = 18,
 		[global::ProtoBuf.ProtoEnum(Name=@"FINISHED", Value=18)]
 		FINISHED = 18,
 		[global::ProtoBuf.ProtoEnum(Name=@"FIXED", Value=19)]
 		FIXED = 19,
 		[global::ProtoBuf.ProtoEnum(Name=@"INVALID", Value=20)]
 		INVALID = 20,
-		[global::ProtoBuf.ProtoEnum(Name=@"JOINING", Value=21)]
-		JOINING = 21,
-		[global::ProtoBuf.ProtoEnum(Name=@"MATCHING", Value=22)]
-		MATCHING = 22,
+		[global::ProtoBuf.ProtoEnum(Name=@"JOINING", Value=26)]
+		JOINING = 26,
+		[global::ProtoBuf.ProtoEnum(Name=@"MATCHING", Value=15)]
+		MATCHING = 15,
 		[global::ProtoBuf.ProtoEnum(Name=@"OPEN", Value=23)]
 		OPEN = 23,
-		[global::ProtoBuf.ProtoEnum(Name=@"RESULT", Value=24)]
-		RESULT = 24,
-		[global::ProtoBuf.ProtoEnum(Name=@"SELECT_TEAM", Value=25)]
-		SELECT_TEAM = 25,
+		[global::ProtoBuf.ProtoEnum(Name=@"RESULT", Value=18)]
+		RESULT = 18,
+		[global::ProtoBuf.ProtoEnum(Name=@"SELECT_TEAM", Value=15)]
+		SELECT_TEAM = 15,
 		[global::ProtoBuf.ProtoEnum(Name=@"UNDER_WAY", Value=26)]
 		UNDER_WAY = 26,
 		[global::ProtoBuf.ProtoEnum(Name=@"VOTING", Value=27)]
@@ -1037,24 +1037,24 @@ namespace common
 		NONE = 0,
 		[global::ProtoBuf.ProtoEnum(Name=@"BLUE", Value=1)]
 		BLUE = 1,
-		[global::ProtoBuf.ProtoEnum(Name=@"Blue", Value=2)]
-		Blue = 2,
+		[global::ProtoBuf.ProtoEnum(Name=@"Blue", Value=1)]
+		Blue = 1,
 		[global::ProtoBuf.ProtoEnum(Name=@"NOT_JOIN", Value=3)]
 		NOT_JOIN = 3,
-		[global::ProtoBuf.ProtoEnum(Name=@"None", Value=4)]
-		None = 4,
+		[global::ProtoBuf.ProtoEnum(Name=@"None", Value=0)]
+		None = 0,
 		[global::ProtoBuf.ProtoEnum(Name=@"RED", Value=5)]
 		RED = 5,
-		[global::ProtoBuf.ProtoEnum(Name=@"Red", Value=6)]
-		Red = 6,
-		[global::ProtoBuf.ProtoEnum(Name=@"TEAM_1", Value=7)]
-		TEAM_1 = 7,
-		[global::ProtoBuf.ProtoEnum(Name=@"TEAM_2", Value=8)]
-		TEAM_2 = 8,
-		[global::ProtoBuf.ProtoEnum(Name=@"TEAM_BLUE", Value=9)]
-		TEAM_BLUE = 9,
-		[global::ProtoBuf.ProtoEnum(Name=@"TEAM_RED", Value=10)]
-		TEAM_RED = 10,
+		[global::ProtoBuf.ProtoEnum(Name=@"Red", Value=5)]
+		Red = 5,
+		[global::ProtoBuf.ProtoEnum(Name=@"TEAM_1", Value=1)]
+		TEAM_1 = 1,
+		[global::ProtoBuf.ProtoEnum(Name=@"TEAM_2", Value=5)]
+		TEAM_2 = 5,
+		[global::ProtoBuf.ProtoEnum(Name=@"TEAM_BLUE", Value=1)]
+		TEAM_BLUE = 1,
+		[global::ProtoBuf.ProtoEnum(Name=@"TEAM_RED", Value=5)]
+		TEAM_RED = 5,
 		[global::ProtoBuf.ProtoEnum(Name=@"USER_TEAM", Value=11)]
 		USER_TEAM = 11,
 	}
