@@ -20,7 +20,7 @@ public static class Commands
         "step [n]                      run n frames (default 1)\n" +
         "wait seconds                  let the game run that long before the next command\n" +
         "quit\n" +
-        "obj is a path from a root (/Boot/Main) or the name of an object anywhere; in a path, name#n is the n-th child of that name.";
+        "obj is a path from a root (/Boot/Main) or the name of an object anywhere (a shown one first).";
 
     /// <summary>Runs one command line; returns the seconds the game should run before the next one.</summary>
     public static double Execute(string line, TextWriter o)
@@ -87,28 +87,28 @@ public static class Commands
         var roots = EngineHost.RootObjects();
         if (path.StartsWith("/"))
         {
-            // A segment name#n is the n-th child of that name (list items share their template's name).
             var names = path.Substring(1).Split('/');
-            var t = roots.FirstOrDefault(r => r.name == names[0])?.transform;
-            foreach (var name in names.Skip(1))
-            {
-                if (t == null) break;
-                var hash = name.LastIndexOf('#');
-                int n;
-                if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out n)) { t = t.Find(name); continue; }
-                t = Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.name == name.Substring(0, hash)).Skip(n - 1).FirstOrDefault();
-            }
+            var root = roots.FirstOrDefault(r => r.name == names[0]);
+            var t = root == null ? null : root.transform;
+            // A part "name#n" is the n-th child of that name (a list's rows share their name).
+            foreach (var part in names.Skip(1))
+                if (t != null) t = Enumerable.Range(0, t.childCount).Select(t.GetChild)
+                    .Where(c => c.name == part.Split('#')[0]).Skip(part.Contains('#') ? int.Parse(part.Split('#')[1]) - 1 : 0).FirstOrDefault();
             if (t != null) return t.gameObject;
         }
         else
         {
+            // A shown object goes before a hidden one of the same name (a dialog's template).
+            GameObject hidden = null;
             var queue = new Queue<Transform>(roots.Select(r => r.transform));
             while (queue.Count > 0)
             {
                 var t = queue.Dequeue();
-                if (t.name == path) return t.gameObject;
+                if (t.name == path && t.gameObject.activeInHierarchy) return t.gameObject;
+                if (t.name == path && hidden == null) hidden = t.gameObject;
                 for (int i = 0; i < t.childCount; i++) queue.Enqueue(t.GetChild(i));
             }
+            if (hidden != null) return hidden;
         }
         throw new ArgumentException("no object " + path);
     }
@@ -137,6 +137,7 @@ public static class Commands
     static object Convert(string s, Type type)
     {
         if (type == typeof(string)) return s;
+        if (s == "null" && !type.IsValueType) return null;
         if (type.IsEnum) return Enum.Parse(type, s);
         return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
     }
