@@ -370,6 +370,13 @@ namespace GameServer
             if (r.hostId != a.user.userId) throw new ServerError(packet.Result.ERROR);
             PushArena(r, message.PshArenaRoom.EventType.START, a.user.userId);
             arenaRooms.Remove(r.roomId);
+            // The team waits in rank matching as one, for the client's matching time (HOME_MATCHING).
+            int seconds = (int)Param1("HOME_MATCHING");
+            foreach (var p in r.players)
+            {
+                Account m;
+                if (accounts.TryGetValue(p.user.userId, out m)) Wait(m, req.arenaType, req.arenaId, seconds);
+            }
             return new message.ResFinishArenaRoom();
         }
 
@@ -384,37 +391,41 @@ namespace GameServer
         /// <summary>
         /// Queues the player for (arenaType, arenaId). The protocol has no push that announces a
         /// match (PshLobbyRoom carries nothing), so the wait ends with WAITING_TIMEOUT after
-        /// matchingTime seconds, or WAITING_CANCEL when the player leaves.
+        /// matchingTime seconds; leaving (ReqLeaveRankMatching) is answered, with no push.
         /// </summary>
         public message.ResJoinRankMatching JoinRankMatching(message.ReqJoinRankMatching req, Lobby client)
         {
             var a = Me(client);
             PlayerOf(a, req.heroId, req.deckNo, req.costumeId, 1, 0);
             if (rankQueue.Any(w => w.account == a)) throw new ServerError(packet.Result.ALREADY_USER_ERR);
-            var wait = new Waiting { account = a, arenaType = req.arenaType, arenaId = req.arenaId };
-            rankQueue.Add(wait);
-            if (req.matchingTime > 0)
-            {
-                wait.timeout = new Timer(_ =>
-                {
-                    lock (this)
-                    {
-                        if (!rankQueue.Remove(wait)) return;
-                        Push(new[] { a.user.userId }, new packet.Rpc { pshRankMatch = new message.PshRankMatch { type = message.PshRankMatch.EventType.WAITING_TIMEOUT } });
-                    }
-                }, null, req.matchingTime * 1000, Timeout.Infinite);
-            }
+            Wait(a, req.arenaType, req.arenaId, req.matchingTime);
             return new message.ResJoinRankMatching();
+        }
+
+        /// <summary>Queues the player; after the seconds given (none: no time-out) the wait ends with WAITING_TIMEOUT.</summary>
+        void Wait(Account a, structure.ArenaType arenaType, int arenaId, int seconds)
+        {
+            var wait = new Waiting { account = a, arenaType = arenaType, arenaId = arenaId };
+            rankQueue.Add(wait);
+            if (seconds <= 0) return;
+            wait.timeout = new Timer(_ =>
+            {
+                lock (this)
+                {
+                    if (!rankQueue.Remove(wait)) return;
+                    Push(new[] { a.user.userId }, new packet.Rpc { pshRankMatch = new message.PshRankMatch { type = message.PshRankMatch.EventType.WAITING_TIMEOUT } });
+                }
+            }, null, seconds * 1000, Timeout.Infinite);
         }
 
         public message.ResLeaveRankMatching LeaveRankMatching(message.ReqLeaveRankMatching req, Lobby client)
         {
             var a = Me(client);
-            var wait = rankQueue.FirstOrDefault(w => w.account == a && w.arenaType == req.arenaType);
+            // A team that entered from an arena room waits under the room's arena type, so the player alone is matched.
+            var wait = rankQueue.FirstOrDefault(w => w.account == a);
             if (wait == null) throw new ServerError(packet.Result.ERROR);
             wait.timeout?.Dispose();
             rankQueue.Remove(wait);
-            Push(new[] { a.user.userId }, new packet.Rpc { pshRankMatch = new message.PshRankMatch { type = message.PshRankMatch.EventType.WAITING_CANCEL } });
             return new message.ResLeaveRankMatching();
         }
 
@@ -433,14 +444,28 @@ namespace GameServer
             var r = c.room;
             int now = UnixNow();
             int end = r.competitionStartTime + r.competitionTermMinutes * 60;
-            r.competitionState = now < r.competitionStartTime ? common.CompetitionState.Accepting
-                : r.competitionTermMinutes > 0 && now >= end ? common.CompetitionState.FINISHED : common.CompetitionState.UNDER_WAY;
+            r.competitionState = now < r.competitionStartTime ? common.CompetitionState.ENTERABLE
+                : r.competitionTermMinutes <= 0 || now < end ? common.CompetitionState.UNDER_WAY
+                : now < ResultTime(r) ? common.CompetitionState.AGGREGATION : common.CompetitionState.FINISHED;
             r.joinedUserNum = c.members.Count;
             r.isJoined = c.members.Any(m => m.userId == a.user.userId);
             r.userStatus = !r.isJoined ? common.CompeUserStatus.NONE
                 : c.entries.Any(p => p.user.userId == a.user.userId) ? common.CompeUserStatus.STANDBY : common.CompeUserStatus.NORMAL;
             r.regulationList = r.regulationList ?? new common.BattleRegulationList();
             return r;
+        }
+
+        /// <summary>When the results are out: the end of the term and the aggregation time (COMPE_AGGREGATE_TIME, minutes) after it.</summary>
+        static int ResultTime(common.CompetitionRoom r)
+        {
+            return r.competitionStartTime + (r.competitionTermMinutes + (int)Param1("COMPE_AGGREGATE_TIME")) * 60;
+        }
+
+        /// <summary>param1 of the AcMasterDataAll row of that name, as the client reads it (0 without the row).</summary>
+        static double Param1(string name)
+        {
+            var row = Master("All").FirstOrDefault(x => x.GetProperty("name").GetString() == name);
+            return row.ValueKind == System.Text.Json.JsonValueKind.Undefined ? 0 : row.GetProperty("param1").GetDouble();
         }
 
         public message.ResCreateCompetition CreateCompetition(message.ReqCreateCompetition req, Lobby client)
@@ -597,7 +622,7 @@ namespace GameServer
             int blue = c.log.Sum(l => l.blueTeamLandCount), red = c.log.Sum(l => l.redTeamLandCount);
             var res = new message.ResGetCompetitionResult
             {
-                blueTeamLandCount = blue, redTeamLandCount = red, competitionState = View(c, a).competitionState,
+                blueTeamLandCount = blue, redTeamLandCount = red, competitionState = View(c, a).competitionState, roughlyAggregateTime = ResultTime(c.room),
                 winTeam = blue > red ? common.CompetitionTeam.BLUE : red > blue ? common.CompetitionTeam.RED : common.CompetitionTeam.NONE,
                 moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree,
             };
