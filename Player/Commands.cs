@@ -15,6 +15,7 @@ public static class Commands
         "tap obj                       tap the Button on obj\n" +
         "type obj text...              type into the InputField on obj and end the edit\n" +
         "toggle obj on|off             set the Toggle on obj\n" +
+        "press obj x,y                 put a finger on obj at screen point x,y (drag x,y moves it, release lifts it)\n" +
         "call obj Component.Method [args...]  call a public handler, as a scene's button wiring would\n" +
         "show obj [Component]          print a component's fields\n" +
         "step [n]                      run n frames (default 1)\n" +
@@ -64,6 +65,7 @@ public static class Commands
                         toggle.isOn = words.Length < 3 || words[2] == "on";
                         return 0;
                     }
+                case "press": case "drag": case "release": Touch(words, o); return 0;
                 case "call": Call(Find(words[1]), words[2], words.Skip(3).ToArray(), o); return 0;
                 case "show":
                     foreach (var c in Find(words[1]).GetComponents<Component>())
@@ -110,6 +112,46 @@ public static class Commands
         var comps = t.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name);
         o.WriteLine(new string(' ', depth * 2) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + " [" + string.Join(", ", comps) + "]");
         for (int i = 0; i < t.childCount; i++) List(t.GetChild(i), depth + 1, o);
+    }
+
+    // The finger on the screen: the object it went down on and its pointer (id 0, one touch).
+    static GameObject s_touched;
+    static UnityEngine.EventSystems.PointerEventData s_pointer;
+    static bool s_dragging;
+
+    /// <summary>press obj x,y / drag x,y / release: a touch's pointer events on the object it went down on.</summary>
+    static void Touch(string[] words, TextWriter o)
+    {
+        if (words[0] == "press")
+        {
+            s_touched = Find(words[1]);
+            s_pointer = new UnityEngine.EventSystems.PointerEventData { pointerId = 0, position = Point(words[2]) };
+            s_dragging = false;
+            Input.SetTouchCount(1);
+            if (!UnityEngine.EventSystems.ExecuteEvents.Execute(s_touched, s_pointer, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler)) o.WriteLine(words[1] + " takes no press now");
+            return;
+        }
+        if (s_pointer == null) throw new ArgumentException("no finger is down; press first");
+        if (words[0] == "drag")
+        {
+            var to = Point(words[1]);
+            s_pointer.delta = to - s_pointer.position;
+            s_pointer.position = to;
+            if (!s_dragging) UnityEngine.EventSystems.ExecuteEvents.Execute(s_touched, s_pointer, UnityEngine.EventSystems.ExecuteEvents.beginDragHandler);
+            s_dragging = true;
+            UnityEngine.EventSystems.ExecuteEvents.Execute(s_touched, s_pointer, UnityEngine.EventSystems.ExecuteEvents.dragHandler);
+            return;
+        }
+        if (s_dragging) UnityEngine.EventSystems.ExecuteEvents.Execute(s_touched, s_pointer, UnityEngine.EventSystems.ExecuteEvents.endDragHandler);
+        UnityEngine.EventSystems.ExecuteEvents.Execute(s_touched, s_pointer, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+        Input.SetTouchCount(0);
+        s_pointer = null;
+    }
+
+    static Vector2 Point(string xy)
+    {
+        var p = xy.Split(',');
+        return new Vector2(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
     }
 
     static void Call(GameObject go, string target, string[] args, TextWriter o)

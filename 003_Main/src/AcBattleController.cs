@@ -44,6 +44,42 @@ public class AcBattleController : Singleton<AcBattleController>
 
 	public AcCameraManager CameraManager { get { return m_cameraManager; } }
 
+	/// <summary>
+	/// Starts the battle input: the stick reports to OnInputStick in the player camera's frame, and
+	/// the compass and minimap turn with that camera around it.
+	/// </summary>
+	private void Start()
+	{
+		Transform pivot = m_cameraManager != null ? m_cameraManager.PlayerCameraTrans : transform;
+		if (m_stickInput != null)
+		{
+			m_stickInput.SetInputCallback(OnInputStick);
+			m_stickInput.SetPivotTransform(pivot);
+		}
+		if (m_compass != null)
+		{
+			m_compass.SetPivotTransform(pivot, pivot);
+		}
+		if (m_minimap != null)
+		{
+			m_minimap.SetPivotTransform(pivot, pivot);
+		}
+	}
+
+	/// <summary>The stick's direction and dash go to the manual player while move input is on, and to the free camera.</summary>
+	private void OnInputStick(ref Vector3 aDir, bool aIsDash, int aDirId)
+	{
+		AcBattleHeroControl hero = GetManualPlayer();
+		if (hero != null && m_isEnableMoveInput)
+		{
+			hero.SetMoveDir(ref aDir, aIsDash && m_isEnableDashInput, aDirId);
+		}
+		if (m_cameraManager != null)
+		{
+			m_cameraManager.OnInputStick(ref aDir, aIsDash, aDirId);
+		}
+	}
+
 	//----------------------------
 	// Instance: compass buttons
 	//----------------------------

@@ -520,8 +520,13 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		{
 			aHero.AddComponent<CapsuleCollider>();
 		}
-		AddHeroChild(aHero, "DischageArea").AddComponent<CapsuleCollider>();
-		AddHeroChild(aHero, "AttackArea").AddComponent<CapsuleCollider>();
+		// The body moves by the velocity the hero sets; the hero applies its own gravity.
+		Rigidbody body = aHero.AddComponent<Rigidbody>();
+		body.useGravity = false;
+		body.freezeRotation = true;
+		// The discharge and attack areas are triggers on their own layers (the control tells them apart by layer).
+		AddHeroArea(aHero, "DischageArea", "DischargeArea", 1f);
+		AddHeroArea(aHero, "AttackArea", "Attack", 1f);
 
 		// The target marker: its search range and the target arrow with its line.
 		GameObject shadow = AddHeroChild(aHero, "Shadow");
@@ -551,6 +556,15 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		SetSerializedField(ctrl, "m_agent", agent);
 		aHero.SetActive(isActive);
 		return ctrl;
+	}
+
+	private static void AddHeroArea(GameObject aHero, string aName, string aLayer, float aRadius)
+	{
+		GameObject area = AddHeroChild(aHero, aName);
+		area.layer = LayerMask.NameToLayer(aLayer);
+		CapsuleCollider collider = area.AddComponent<CapsuleCollider>();
+		collider.isTrigger = true;
+		collider.radius = aRadius;
 	}
 
 	private static GameObject AddHeroChild(GameObject aParent, string aName)

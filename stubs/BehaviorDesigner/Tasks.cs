@@ -202,6 +202,19 @@ namespace BehaviorDesigner.Runtime.Tasks
 			return RunChildren(TaskStatus.Success);
 		}
 	}
+
+	/// <summary>Runs its one child again each tick after it ends, for ever (the tree keeps running).</summary>
+	public class Repeater : ParentTask
+	{
+		internal override TaskStatus Execute()
+		{
+			if (Children.Count > 0)
+			{
+				Children[0].Tick();
+			}
+			return TaskStatus.Running;
+		}
+	}
 }
 
 namespace BehaviorDesigner.Runtime.Tasks.Unity.UnityGameObject

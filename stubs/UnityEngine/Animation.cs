@@ -1,4 +1,5 @@
-// Stand-in for the engine (UnityEngine): Animator (parameters, the state last played with normalizedTime advancing in game time), legacy Animation, clips and state infos. No pose is computed.
+// Stand-in for the engine (UnityEngine): Animator (parameters, the state last played with normalizedTime advancing in game time, and
+// the state machine of its controller asset when it has one), legacy Animation, clips and state infos. No pose is computed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,17 +24,18 @@ namespace UnityEngine
         public float frameRate { get; set; } = 30f;
     }
 
-    /// <summary>A state as the stand-in animator reports it: no tags, no looping (there is no controller asset).</summary>
+    /// <summary>A state as the stand-in animator reports it: tag and looping from its controller's state (none without a controller).</summary>
     public struct AnimatorStateInfo
     {
-        internal int m_fullPath, m_shortName;
+        internal int m_fullPath, m_shortName, m_tag;
         internal float m_normalizedTime, m_length;
+        internal bool m_loop;
 
         public int shortNameHash { get { return m_shortName; } }
         public float normalizedTime { get { return m_normalizedTime; } }
         public float length { get { return m_length; } }
-        public int tagHash { get { return 0; } }
-        public bool loop { get { return false; } }
+        public int tagHash { get { return m_tag; } }
+        public bool loop { get { return m_loop; } }
 
         /// <summary>The name (short, or layer-qualified "Layer.State") hashes to this state.</summary>
         public bool IsName(string name)
@@ -45,6 +47,7 @@ namespace UnityEngine
 
     public struct AnimatorClipInfo
     {
+        internal AnimatorClipInfo(AnimationClip clip, float weight) { this.clip = clip; this.weight = weight; }
         public AnimationClip clip { get; }
         public float weight { get; }
     }
@@ -64,7 +67,32 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// No controller asset is loaded, so the animator has the one base layer and knows the states it was
+    /// A controller asset: the base layer's states (name, tag, length in seconds, looping) and the
+    /// transitions between them, from a state or from any state (from empty), taken when every
+    /// condition on the parameters holds (If, IfNot, Greater, Less, Equals, NotEqual) and, with an
+    /// exit time, once the state has played that far; a trigger is used up by the transition it fires.
+    /// A state may name the clip it plays (its events are the game's own timeline data).
+    /// Shipped as a text asset of its fields (Resources: ".asset").
+    /// </summary>
+    public class RuntimeAnimatorController : Object
+    {
+        [Serializable] public class State { public string name; public string tag; public float length = 1f; public bool loop; public string clip; }
+        [Serializable] public class Condition { public string param; public string mode; public float threshold; }
+        [Serializable] public class Transition { public string from; public string to; public float exitTime = -1f; public List<Condition> conditions = new List<Condition>(); }
+
+        public string defaultState;
+        public List<State> states = new List<State>();
+        public List<Transition> transitions = new List<Transition>();
+
+        internal State Find(int hash)
+        {
+            foreach (State s in states) if (Animator.StringToHash(s.name) == hash) return s;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Without a controller asset the animator has the one base layer and knows the states it was
     /// told to play. Parameters are kept by name hash; Play/CrossFade* switch the current state at once
     /// (no transition) and its normalizedTime runs with game time (Time.time) times speed over a 1 s
     /// length. There are no clips.
@@ -86,6 +114,68 @@ namespace UnityEngine
         float m_stateClock0;    // game time of the last (re)base
 
         public Animator() { m_stateClock0 = Time.time; }
+
+        RuntimeAnimatorController m_controller;
+
+        /// <summary>The controller asset; setting one enters its default state.</summary>
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_controller; }
+            set
+            {
+                m_controller = value;
+                if (value == null) return;
+                foreach (RuntimeAnimatorController.State s in value.states) Remember(s.name);
+                if (!string.IsNullOrEmpty(value.defaultState)) Play(value.defaultState, 0, 0f);
+            }
+        }
+
+        /// <summary>Runs the controllers' state machines once a frame, after the scripts' Update (as the engine does).</summary>
+        internal static void UpdateAll()
+        {
+            foreach (Component c in Engine.s_components.ToArray())
+            {
+                Animator a = c as Animator;
+                if (a != null && a.m_controller != null && !a.m_destroyed && a.isActiveAndEnabled) a.Evaluate();
+            }
+        }
+
+        void Evaluate()
+        {
+            RuntimeAnimatorController.State current = m_controller.Find(m_state);
+            float time = CurrentNormalizedTime();
+            foreach (bool any in new[] { true, false })
+                foreach (RuntimeAnimatorController.Transition t in m_controller.transitions)
+                {
+                    if (string.IsNullOrEmpty(t.from) != any) continue;
+                    if (any ? (current != null && current.name == t.to) : (current == null || current.name != t.from)) continue;
+                    if (t.exitTime >= 0f && time < t.exitTime) continue;
+                    if (!t.conditions.TrueForAll(Holds)) continue;
+                    foreach (RuntimeAnimatorController.Condition k in t.conditions)
+                        if (k.mode == "If" && IsTrigger(k.param)) ResetTrigger(k.param);
+                    Play(t.to, 0, 0f);
+                    return;
+                }
+        }
+
+        // Triggers are named trg_/Trg by the controllers' convention (the stand-in keeps them as bools).
+        static bool IsTrigger(string name) { return name.StartsWith("trg", StringComparison.OrdinalIgnoreCase); }
+
+        bool Holds(RuntimeAnimatorController.Condition k)
+        {
+            int id = StringToHash(k.param);
+            float v = m_ints.ContainsKey(id) ? GetInteger(id) : GetFloat(id);
+            switch (k.mode)
+            {
+                case "If": return GetBool(id);
+                case "IfNot": return !GetBool(id);
+                case "Greater": return v > k.threshold;
+                case "Less": return v < k.threshold;
+                case "Equals": return Mathf.Approximately(v, k.threshold);
+                case "NotEqual": return !Mathf.Approximately(v, k.threshold);
+            }
+            return false;
+        }
 
         public AnimatorCullingMode cullingMode { get; set; }
         public bool isInitialized { get { return gameObject != null && gameObject.activeInHierarchy; } }
@@ -164,7 +254,7 @@ namespace UnityEngine
         }
 
         /// <summary>True for a state this animator has played (there is no controller asset to ask).</summary>
-        public bool HasState(int layerIndex, int stateID) { return layerIndex == 0 && m_knownStates.Contains(stateID); }
+        public bool HasState(int layerIndex, int stateID) { return layerIndex == 0 && (m_knownStates.Contains(stateID) || (m_controller != null && m_controller.Find(stateID) != null)); }
 
         public bool IsInTransition(int layerIndex) { return false; }
 
@@ -184,6 +274,8 @@ namespace UnityEngine
             info.m_fullPath = fullHash;
             info.m_normalizedTime = CurrentNormalizedTime();
             info.m_length = StateLength();
+            RuntimeAnimatorController.State state = m_controller != null ? m_controller.Find(shortHash) : null;
+            if (state != null) { info.m_tag = StringToHash(state.tag ?? ""); info.m_loop = state.loop; }
             return info;
         }
 
@@ -191,7 +283,12 @@ namespace UnityEngine
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
         public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
 
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+        {
+            RuntimeAnimatorController.State state = m_controller != null && layerIndex == 0 ? m_controller.Find(m_state) : null;
+            if (state == null || string.IsNullOrEmpty(state.clip)) return new AnimatorClipInfo[0];
+            return new[] { new AnimatorClipInfo(new AnimationClip { name = state.clip, length = StateLength() }, 1f) };
+        }
         public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
 
         /// <summary>The object of that bone: a descendant named after it, else a blank child made for it.</summary>
@@ -219,7 +316,11 @@ namespace UnityEngine
 
         void Remember(string stateName) { if (stateName != null) m_stateNames[StringToHash(stateName)] = stateName; }
 
-        float StateLength() { return 1f; }
+        float StateLength()
+        {
+            RuntimeAnimatorController.State state = m_controller != null ? m_controller.Find(m_state) : null;
+            return state != null && state.length > 0f ? state.length : 1f;
+        }
 
         float CurrentNormalizedTime()
         {

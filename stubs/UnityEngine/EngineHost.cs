@@ -28,6 +28,7 @@ namespace UnityEngine
             PlayerPrefs.Reset();
             Input.ResetState();
             Resources.Reset();
+            PhysicsWorld.Reset();
             Random.InitState(0);
             LayerMask.Reset();
             Application.s_quitRequested = false;
@@ -41,6 +42,9 @@ namespace UnityEngine
         // starting with pathPrefix get a prefab asset that build fills with its components and children
         // (build gets the asset root; what it adds stays inactive until the game instantiates it).
         public static void RegisterPrefab(string pathPrefix, Action<GameObject> build) { Resources.RegisterPrefab(pathPrefix, build); }
+
+        // The project's script execution order: a script of a positive order gets its messages after the others.
+        public static void SetExecutionOrder(string scriptName, int order) { Engine.s_executionOrder[scriptName] = order; }
 
         public static bool QuitRequested { get { return Application.s_quitRequested; } }
 
@@ -61,6 +65,7 @@ namespace UnityEngine
                     try
                     {
                         Engine.Broadcast("FixedUpdate", true);
+                        PhysicsWorld.Step(Time.fixedDeltaTime);
                         Coroutines.Run(Coroutines.Wait.Fixed);
                     }
                     finally { Time.s_inFixedStep = false; }
@@ -69,6 +74,7 @@ namespace UnityEngine
                 Engine.Broadcast("Update", true);
                 Invokes.Run();
                 Coroutines.Run(Coroutines.Wait.Frame);
+                Animator.UpdateAll();
                 Engine.Broadcast("LateUpdate", true);
                 Coroutines.Run(Coroutines.Wait.EndOfFrame);
                 Engine.ProcessDestroyQueue();

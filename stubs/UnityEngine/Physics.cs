@@ -1,5 +1,9 @@
-// Stand-in for the engine (UnityEngine): colliders, rigidbodies and physics queries — no physics world is simulated, so every query answers "no hit".
+// Stand-in for the engine (UnityEngine): colliders, rigidbodies and physics queries. A plain physics world
+// (PhysicsWorld): each fixed step moves the rigidbodies by their velocity and stops them on the top of a
+// solid box collider below (the ground), and sends OnTriggerEnter/Stay/Exit where colliders' bounds
+// overlap; rays hit solid box colliders (axis-aligned). Other casts and overlaps answer "no hit".
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -58,6 +62,7 @@ namespace UnityEngine
         public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
         public bool isTrigger { get; set; }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
     }
 
     public class BoxCollider : Collider
@@ -76,7 +81,9 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
+        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
+        public override Bounds bounds { get { Vector3 s = transform.lossyScale; float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * r); } }
     }
 
     public class CapsuleCollider : Collider
@@ -84,6 +91,16 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
+        public int direction { get; set; } = 1;
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.z));
+                return new Bounds(transform.TransformPoint(center), new Vector3(2f * r, Mathf.Max(2f * r, height * Mathf.Abs(s.y)), 2f * r));
+            }
+        }
     }
 
     public class Collider2D : Behaviour
@@ -96,7 +113,7 @@ namespace UnityEngine
         public Vector2 size { get; set; } = Vector2.one;
     }
 
-    /// <summary>Holds its settings and velocities; forces change the velocity, MovePosition/MoveRotation move the transform. Nothing integrates over time.</summary>
+    /// <summary>Holds its settings and velocities; forces change the velocity, MovePosition/MoveRotation move the transform; each fixed step moves a body that is not kinematic by its velocity (PhysicsWorld).</summary>
     public class Rigidbody : Component
     {
         bool m_sleeping;
@@ -156,17 +173,142 @@ namespace UnityEngine
         public static void IgnoreCollision(Collider collider1, Collider collider2) { }
         public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore) { }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { RaycastHit h; return PhysicsWorld.Raycast(origin, direction, out h, maxDistance, layerMask); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return PhysicsWorld.Raycast(origin, direction, out hitInfo, maxDistance, ~0); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return PhysicsWorld.Raycast(origin, direction, out hitInfo, maxDistance, layerMask); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction) { return PhysicsWorld.Raycast(origin, direction, out hitInfo, maxDistance, layerMask); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return PhysicsWorld.Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask); }
 
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return PhysicsWorld.Raycast(origin, direction, out hitInfo, maxDistance, layerMask); }
 
         public static RaycastHit[] CapsuleCastAll(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float maxDistance, int layerMask) { return new RaycastHit[0]; }
         public static int CapsuleCastNonAlloc(Vector3 point1, Vector3 point2, float radius, Vector3 direction, RaycastHit[] results, float maxDistance, int layerMask) { return 0; }
         public static int OverlapCapsuleNonAlloc(Vector3 point0, Vector3 point1, float radius, Collider[] results, int layerMask) { return 0; }
         public static bool CheckSphere(Vector3 position, float radius, int layerMask) { return false; }
+    }
+
+    /// <summary>
+    /// The plain physics world of the stand-in, run by the engine loop once per fixed step: bodies move
+    /// by their velocity (plus gravity when they use it) and land on solid boxes below them; trigger
+    /// messages go to both objects (and to their bodies' objects) of each overlapping pair in which one
+    /// collider is a trigger and one has a body, as the engine sends them.
+    /// </summary>
+    internal static class PhysicsWorld
+    {
+        static HashSet<long> s_pairs = new HashSet<long>();
+        static readonly Dictionary<long, KeyValuePair<Collider, Collider>> s_pairColliders = new Dictionary<long, KeyValuePair<Collider, Collider>>();
+
+        static bool Live(Component c) { return c != null && !c.m_destroyed && c.gameObject.activeInHierarchy && (!(c is Collider) || ((Collider)c).enabled); }
+
+        internal static void Reset() { s_pairs.Clear(); s_pairColliders.Clear(); }
+
+        internal static void Step(float dt)
+        {
+            List<Collider> colliders = new List<Collider>();
+            List<Rigidbody> bodies = new List<Rigidbody>();
+            foreach (Component c in Engine.s_components.ToArray())
+            {
+                if (!Live(c)) continue;
+                if (c is Collider) colliders.Add((Collider)c);
+                else if (c is Rigidbody) bodies.Add((Rigidbody)c);
+            }
+            foreach (Rigidbody b in bodies)
+            {
+                if (b.isKinematic) continue;
+                Vector3 v = b.velocity;
+                if (b.useGravity) v += Physics.gravity * dt;
+                Vector3 from = b.transform.position, to = from + v * dt;
+                float ground;
+                if (v.y <= 0f && Ground(colliders, from, out ground) && to.y < ground) { to.y = ground; v.y = 0f; }
+                b.velocity = v;
+                if (to != from) b.transform.position = to;
+            }
+            HashSet<long> now = new HashSet<long>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i], c = colliders[j];
+                    if (!(a.isTrigger || c.isTrigger) || a.gameObject == c.gameObject) continue;
+                    Rigidbody ra = a.attachedRigidbody, rc = c.attachedRigidbody;
+                    if ((ra == null && rc == null) || (ra != null && ra == rc) || !a.bounds.Intersects(c.bounds)) continue;
+                    long key = ((long)a.GetInstanceID() << 32) ^ (uint)c.GetInstanceID();
+                    now.Add(key);
+                    s_pairColliders[key] = new KeyValuePair<Collider, Collider>(a, c);
+                    Send(a, c, s_pairs.Contains(key) ? "OnTriggerStay" : "OnTriggerEnter");
+                }
+            foreach (long key in s_pairs)
+                if (!now.Contains(key))
+                {
+                    KeyValuePair<Collider, Collider> p = s_pairColliders[key];
+                    s_pairColliders.Remove(key);
+                    if (Live(p.Key) && Live(p.Value)) Send(p.Key, p.Value, "OnTriggerExit");
+                }
+            s_pairs = now;
+        }
+
+        static void Send(Collider a, Collider c, string message)
+        {
+            To(a, c, message);
+            To(c, a, message);
+        }
+
+        static void To(Collider self, Collider other, string message)
+        {
+            Engine.SendMessage(self.gameObject, message, other, SendMessageOptions.DontRequireReceiver, false);
+            Rigidbody body = self.attachedRigidbody;
+            if (body != null && body.gameObject != self.gameObject && Live(self) && Live(other))
+                Engine.SendMessage(body.gameObject, message, other, SendMessageOptions.DontRequireReceiver, false);
+        }
+
+        // The top of the highest solid box under the point (within a step's reach above it).
+        static bool Ground(List<Collider> colliders, Vector3 p, out float top)
+        {
+            top = float.MinValue;
+            foreach (Collider c in colliders)
+            {
+                if (!(c is BoxCollider) || c.isTrigger) continue;
+                Bounds b = c.bounds;
+                if (p.x < b.min.x || p.x > b.max.x || p.z < b.min.z || p.z > b.max.z || b.max.y > p.y + 0.5f) continue;
+                top = Mathf.Max(top, b.max.y);
+            }
+            return top > float.MinValue;
+        }
+
+        /// <summary>The nearest solid, enabled box collider in the layer mask that the ray meets within maxDistance.</summary>
+        internal static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask)
+        {
+            hit = new RaycastHit();
+            Vector3 d = direction.normalized;
+            if (d == Vector3.zero) return false;
+            float best = maxDistance;
+            bool found = false;
+            foreach (Component c in Engine.s_components.ToArray())
+            {
+                BoxCollider box = c as BoxCollider;
+                if (box == null || box.isTrigger || !Live(box) || (layerMask & (1 << box.gameObject.layer)) == 0) continue;
+                Bounds b = box.bounds;
+                float enter = 0f, exit = best;
+                int axis = -1;
+                bool miss = false;
+                for (int k = 0; k < 3 && !miss; k++)
+                {
+                    float o = origin[k], dk = d[k], lo = b.min[k], hi = b.max[k];
+                    if (Mathf.Abs(dk) < 1e-8f) { miss = o < lo || o > hi; continue; }
+                    float t0 = (lo - o) / dk, t1 = (hi - o) / dk;
+                    if (t0 > t1) { float t = t0; t0 = t1; t1 = t; }
+                    if (t0 > enter) { enter = t0; axis = k; }
+                    exit = Mathf.Min(exit, t1);
+                    miss = enter > exit;
+                }
+                if (miss || enter > best) continue;
+                Vector3 normal = Vector3.zero;
+                if (axis >= 0) normal[axis] = d[axis] > 0 ? -1f : 1f;
+                else normal = -d;
+                best = enter;
+                found = true;
+                hit = new RaycastHit { point = origin + d * enter, normal = normal, distance = enter, collider = box };
+            }
+            return found;
+        }
     }
 }

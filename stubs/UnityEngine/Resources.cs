@@ -4,7 +4,9 @@
 // prefab the host provides (stand-in only: EngineHost.RegisterPrefab(pathPrefix, build)): a GameObject
 // load of a path starting with that prefix gets a prefab asset (an inactive template outside the
 // scenes) that the host's build fills with the prefab's components and children; its still-null
-// serialized fields then get blank objects as in a scene; the game instantiates it as usual.
+// serialized fields then get blank objects as in a scene; the game instantiates it as usual. A shipped
+// ".asset" file is a scriptable asset (a ScriptableObject or an animator controller): its serialized
+// fields as JSON, with "m_Script" naming its class.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -107,6 +109,14 @@ namespace UnityEngine
         {
             if (path == null) return null;
             if (type == null) type = typeof(Object);
+            string assetFile = Path.Combine(dir, path.Replace('\\', '/')) + ".asset";
+            if (File.Exists(assetFile))
+            {
+                Object asset;
+                string assetKey = dir + "|" + path + "|asset";
+                if (!cache.TryGetValue(assetKey, out asset) || !asset) cache[assetKey] = asset = LoadScriptable(assetFile);
+                if (asset != null && type.IsInstanceOfType(asset)) return asset;
+            }
             string file = type.IsAssignableFrom(typeof(TextAsset)) ? FindTextFile(dir, path) : null;
             Type assetType = file != null ? typeof(TextAsset) : (type == typeof(Object) ? typeof(GameObject) : type);
             if (file == null && assetType == typeof(TextAsset)) return null;
@@ -123,6 +133,20 @@ namespace UnityEngine
             if (result == null) result = Engine.CreatePlaceholder(assetType, Path.GetFileName(path));
             if (result != null) cache[key] = result;
             return result;
+        }
+
+        static Object LoadScriptable(string file)
+        {
+            string json = File.ReadAllText(file);
+            string script;
+            using (System.Text.Json.JsonDocument doc = System.Text.Json.JsonDocument.Parse(json))
+                script = doc.RootElement.GetProperty("m_Script").GetString();
+            Type t = Engine.FindType(script);
+            if (t == null || !typeof(Object).IsAssignableFrom(t)) { Debug.LogError(file + ": no class " + script); return null; }
+            Object o = typeof(ScriptableObject).IsAssignableFrom(t) ? ScriptableObject.CreateInstance(t) : (Object)Activator.CreateInstance(t, true);
+            JsonUtility.FromJsonOverwrite(json, o);
+            o.name = Path.GetFileNameWithoutExtension(file);
+            return o;
         }
 
         public static Object Load(string path) { return LoadFrom(Root, path, typeof(Object), s_cache); }
