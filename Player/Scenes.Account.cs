@@ -311,15 +311,6 @@ public static partial class Scenes
 
     // ---- helpers ----
 
-    /// <summary>A list's item template (DefaultItem), a child of the list named as the scene names it.</summary>
-    static Component Template(Component list, string script)
-    {
-        var item = Child(list.gameObject, script);
-        item.name = "DefaultItem";
-        Set(list, "DefaultItem", item);
-        return item;
-    }
-
     /// <summary>A button under parent that shows the view.</summary>
     static void Open(GameObject parent, string button, Component view)
     {

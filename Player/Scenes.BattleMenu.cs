@@ -160,15 +160,6 @@ public static partial class Scenes
         return view;
     }
 
-    /// <summary>A list's item template (DefaultItem) with the item's script, under the list.</summary>
-    static Component Template(Component list, string script)
-    {
-        var item = Child(list.gameObject, script);
-        item.gameObject.name = "DefaultItem";
-        Set(list, "DefaultItem", item);
-        return item;
-    }
-
     /// <summary>
     /// A room's member slots: a fixed list whose item shows a member; the fields named are put in a
     /// group of their own (the slot shows or hides the group).
