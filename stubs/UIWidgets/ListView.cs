@@ -184,6 +184,7 @@ namespace UIWidgets
 		}
 
 		/// <summary>A copy of the template kept beside it (none is made here); never one of the shown components.</summary>
+		[NonSerialized]
 		protected TComponent DefaultItemCopy;
 
 		public virtual void Start()

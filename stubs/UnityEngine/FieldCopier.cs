@@ -175,13 +175,15 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(t))
             {
                 if (t.ContainsGenericParameters) return null;
+                // A part's reference to one of the game's scripts that holds it (on its object or
+                // above) points at that holder, as the scene wires a part to its view; any other
+                // reference gets its own blank object.
+                if (!IsEngineType(f.FieldType))
+                    for (Transform up = owner.transform; up != null; up = up.parent)
+                        foreach (Component holder in up.gameObject.m_components)
+                            if (holder != owner && t.IsAssignableFrom(holder.GetType())) return holder;
                 t = Engine.ConcreteComponentType(t);
                 if (t == null) return null;
-                // A reference to one of the game's own scripts points at the scene's object of
-                // exactly that type where there is one, as the scene's wiring would.
-                if (!IsEngineType(t) && t == f.FieldType)
-                    foreach (Object o in Engine.FindObjects(t, true))
-                        if (o != owner && o.GetType() == t) return o;
                 GameObject go = new GameObject(f.Name);
                 go.transform.SetParent(owner.transform, false);
                 if (t == typeof(Transform)) return go.transform;

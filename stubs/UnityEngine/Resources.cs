@@ -69,7 +69,7 @@ namespace UnityEngine
                     // get blank objects, a few levels deep.
                     List<GameObject> level = new List<GameObject>();
                     AddTree(root, level);
-                    for (int depth = 0; depth < 8 && level.Count > 0; depth++)
+                    for (int depth = 0; depth < 16 && level.Count > 0; depth++)
                     {
                         List<GameObject> made = new List<GameObject>();
                         Engine.s_loadCapture = made;

@@ -102,7 +102,7 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        const int FillDepth = 8;
+        const int FillDepth = 16;
 
         static void Load(Registered r, LoadSceneMode mode)
         {
