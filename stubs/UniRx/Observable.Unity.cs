@@ -144,7 +144,7 @@ namespace UniRx
 				try { more = inner.MoveNext(); }
 				catch (Exception e)
 				{
-					// Cancelled by now means the subscriber itself failed: the engine logs it.
+					// Cancelled while it ran: nobody listens any more; the engine logs it.
 					if (token.IsCancellationRequested) throw;
 					observer.OnError(e);
 					yield break;

@@ -7,7 +7,7 @@ using UniRx.Operators;
 namespace UniRx.Operators
 {
 	/// <summary>Observable over a subscribe function; the observer it gets stops after the first
-	/// OnError/OnCompleted and then disposes the subscription.</summary>
+	/// OnError/OnCompleted and then disposes the subscription (an exception from OnNext does not).</summary>
 	internal sealed class AnonymousObservable<T> : IObservable<T>
 	{
 		readonly Func<IObserver<T>, IDisposable> subscribe;
@@ -38,17 +38,8 @@ namespace UniRx.Operators
 		public void OnNext(T value)
 		{
 			if (stopped) return;
-			try
-			{
-				observer.OnNext(value);
-			}
-			catch
-			{
-				// The subscription ends, but an OnError that follows still reaches the observer,
-				// so a failing onNext is not lost (with no onError given, it is rethrown).
-				resource.Dispose();
-				throw;
-			}
+			// A failing onNext passes to the caller; the subscription stays.
+			observer.OnNext(value);
 		}
 
 		public void OnError(Exception error)

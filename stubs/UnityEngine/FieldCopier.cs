@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        // The stand-in's own types (in this assembly) keep their state in plain private fields: all are copied.
+        // The stand-in's own types (in this assembly) keep their state in plain private fields: all but [NonSerialized] ones are copied.
         internal static bool IsEngineType(Type t) { return t.Assembly == typeof(Object).Assembly; }
 
         // A field the engine serializes: public or [SerializeField], not static/const/readonly/[NonSerialized].
@@ -29,7 +29,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(Flags))
                 {
                     if (f.IsStatic || f.IsLiteral) continue;
-                    if (engine || IsSerialized(f)) yield return f;
+                    if ((engine && !f.IsDefined(typeof(NonSerializedAttribute), false)) || IsSerialized(f)) yield return f;
                 }
             }
         }

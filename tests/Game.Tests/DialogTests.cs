@@ -29,4 +29,23 @@ public class DialogTests
 			Assert.Equal("topViewBattle", Main.MainControl.instance.CurrentView.name);
 		}
 	}
+
+	[Fact]
+	public void EmptyUserSearchShowsItsDialogAndASecondSearchListsPlayers()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			play.Login("PLAYER02");
+			Run("tap m_ButtonSearchUser");
+			Run("wait 2");
+			Run("tap btnSearch");
+			Until(() => Shown("InfomationDialog(Clone)"), "the empty search's dialog");
+			Run("wait 1");
+			Run("tap okButton");
+			Run("type nameField PLAYER");
+			Run("tap btnSearch");
+			Until(() => Shown("/Main/SNSViewControl/m_SearchUser/profileList/Container/DefaultItem(Clone)"), "the players found");
+			Assert.Equal("PLAYER03", Find("/Main/SNSViewControl/m_SearchUser/profileList/Container/DefaultItem(Clone)/txtName").GetComponent<UnityEngine.UI.Text>().text);
+		}
+	}
 }
