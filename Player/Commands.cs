@@ -6,13 +6,14 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Commands
 {
     public const string Help =
         "ls [obj]                      objects and their components (below obj)\n" +
-        "tap obj                       tap the Button on obj\n" +
+        "tap obj                       tap the Button on obj (or what takes a pointer click)\n" +
         "type obj text...              type into the InputField on obj and end the edit\n" +
         "toggle obj on|off             set the Toggle on obj\n" +
         "call obj Component.Method [args...]  call a public handler, as a scene's button wiring would\n" +
@@ -43,6 +44,8 @@ public static class Commands
                     {
                         var go = Find(words[1]);
                         var button = go.GetComponent<Button>();
+                        // An object without a Button (a 3D model) takes the tap as a pointer click.
+                        if (button == null && ExecuteEvents.Execute(go, new PointerEventData(), ExecuteEvents.pointerClickHandler)) return 0;
                         if (button == null) throw new ArgumentException(words[1] + " has no Button");
                         if (!go.activeInHierarchy || !button.interactable) { o.WriteLine(words[1] + " can't be tapped now"); return 0; }
                         button.onClick.Invoke();

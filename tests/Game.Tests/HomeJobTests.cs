@@ -1,0 +1,161 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Main.CacheData;
+using Main.Sns;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+// The home jobs (H1-H5, D1) as README's user types them, from the boot screen as PLAYER02 (the
+// server's first player, user id 1).
+[Collection("Engine")]
+public class HomeJobTests
+{
+	static bool IsOpen(string window)
+	{
+		var go = Find("/Main/WindowsManager/" + window);
+		return go != null && go.activeSelf;
+	}
+
+	/// <summary>Waits for the window to open, then a moment for its parts to start, as a user looks before tapping.</summary>
+	static void Opened(string window)
+	{
+		Until(() => IsOpen(window), "the window " + window);
+		Run("wait 0.5");
+	}
+
+	static int Count(Play play, string text)
+	{
+		return Regex.Matches(play.Log, Regex.Escape(text)).Count;
+	}
+
+	static string ViewName()
+	{
+		return Main.MainControl.instance.CurrentView.name;
+	}
+
+	[Fact]
+	public void HomeShowsTheServersNewsOnceAndItsBannerOpensTheMissions()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Assert.Contains("Is jumped = True", play.Log);
+			Assert.Equal("運営チーム", Find("/Main/FooterMenu/highlightView/infoList/Container/DefaultItem(Clone)/m_TextName").GetComponent<UnityEngine.UI.Text>().text);
+			Run("tap /Main/homeBanner/images/bannerImage(Clone)");
+			Until(() => ViewName() == "missionView", "the banner's mission page");
+		}
+	}
+
+	[Fact]
+	public void TodaysLoginRewardIsTakenWithTheNextDaysChoiceAndNotShownAgain()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			lock (play.Server.State) play.Server.State.GiveLoginStreak(1, 3);
+			play.Login("PLAYER02");
+			Opened("LoginRewardGet");
+			Run("toggle /Main/WindowsManager/LoginRewardGet/tglSelect0 off");
+			Run("toggle /Main/WindowsManager/LoginRewardGet/tglSelect1 on");
+			Run("tap /Main/WindowsManager/LoginRewardGet/btnSubmit");
+			Until(() => !IsOpen("LoginRewardGet"), "the window closed after the choice");
+			Assert.Contains("ReqReserveLoginReward -> ResReserveLoginReward", play.Log);
+			Assert.Equal(2, ObservableUserData.Highlight.rewardLoginStraightList.Single().reserveRewardId);
+
+			Run("tap btnBattle");
+			Until(() => ViewName() == "topViewBattle", "the Battle tab");
+			int visits = Count(play, "OnViewComplateProc Finished");
+			Run("tap btnHome");
+			Until(() => Count(play, "OnViewComplateProc Finished") == visits + 1, "the next home visit's popups");
+			Assert.Equal(2, Count(play, "ReqGetHighlight ->"));
+			Assert.False(IsOpen("LoginRewardGet"));
+		}
+	}
+
+	[Fact]
+	public void ADueTimeRewardOpensAndAWaitingOneWithoutMoneyOffersTheShop()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			lock (play.Server.State) play.Server.State.GiveDueRewards(1, 1);
+			play.Login("PLAYER02");
+			Run("tap btnTimeReward");
+			Opened("TimeRewardWindow");
+			var slot1 = Find("/Main/WindowsManager/TimeRewardWindow/slot1").GetComponent<TimeRewardComponent>();
+			Run("tap /Main/WindowsManager/TimeRewardWindow/slot1/btnOpen");
+			Opened("TimeRewardCardGet");
+			Assert.Contains("ReqOpenTimeReward -> ResOpenTimeReward", play.Log);
+			Assert.Equal(structure.TimeReward.State.initial, slot1.Item.state);
+			Run("tap /Main/WindowsManager/TimeRewardCardGet/btnClose");
+			Until(() => !IsOpen("TimeRewardCardGet"), "the card window closed");
+
+			Run("tap btnTimeReward");
+			Opened("TimeRewardWindow");
+			Run("tap /Main/WindowsManager/TimeRewardWindow/slot0/btnOpen");
+			Opened("TimeRewardOpen");
+			Run("tap /Main/WindowsManager/TimeRewardOpen/btnOpen");
+			Until(() => play.Log.Contains("ビットマネーが足りません"), "the shop offer");
+			Assert.Equal(1, Count(play, "ReqOpenTimeReward ->"));
+		}
+	}
+
+	[Fact]
+	public void TwoPostsAppearOnTheTimelineAndABlankOneCannotBeSent()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Run("tap btnTimeLine");
+			Until(() => play.Log.Contains("ReqGetTweet ->"), "the timeline's posts");
+			foreach (var text in new[] { "   ", "はじめまして", "よろしく" })
+			{
+				Run("tap /Main/FooterMenu/timeLineView/FollowPanel/btnTweet");
+				Opened("TweetInput");
+				Run("type /Main/WindowsManager/TweetInput/inputTweet " + text);
+				var said = Run("tap /Main/WindowsManager/TweetInput/btnTweet");
+				if (text.Trim().Length == 0) { Assert.Contains("can't be tapped now", said); Run("tap /Main/WindowsManager/TweetInput/btnClose"); }
+				Until(() => !IsOpen("TweetInput"), "the post window closed");
+			}
+			Until(() => Count(play, "ReqTweet ->") == 2, "two posts sent");
+			var rows = Find("/Main/FooterMenu/timeLineView/FollowPanel/FollowList/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>();
+			Assert.Equal(new[] { "よろしく", "はじめまして" }, rows.Select(r => r.Item.content));
+		}
+	}
+
+	[Fact]
+	public void ACompletedMissionIsClaimedAndAnIncompleteOneCannotBe()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Run("tap btnMission");
+			const string row = "/Main/FooterMenu/missionView/MissionPanel/Container/DefaultItem(Clone)/";
+			Until(() => Find(row + "btnTake") != null && Find(row + "btnTake").activeInHierarchy, "the completed mission's take button");
+			Run("tap " + row + "btnTake");
+			Opened("SimpleRewardGet");
+			Assert.Contains("ReqTakeMissionReward -> ResTakeMissionReward", play.Log);
+			Assert.Equal("300 BM", Find("/Main/WindowsManager/SimpleRewardGet/txtRewardName").GetComponent<UnityEngine.UI.Text>().text);
+			Until(() => Find(row + "txtMissionProgress").GetComponent<UnityEngine.UI.Text>().text == "0/3", "the mission left");
+			Assert.Contains("can't be tapped now", Run("tap " + row + "btnTake"));
+		}
+	}
+
+	[Fact]
+	public void TheReviewPopupAfterABestRankUpSetsTheReviewFlag()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			// What a ranked battle's result leaves behind (AcBattleGuiController): a best rank-up to rank 1.
+			ObservableUserData.User.battleRank = (structure.BattleRank)1;
+			Singleton<AcGameStatus>.Instance.rankBattleResult = new AcGameStatus.RankBattleResult(true, false, true, false);
+			Run("tap btnBattle");
+			Until(() => ViewName() == "topViewBattle", "the Battle tab");
+			Run("tap btnHome");
+			Opened("BattleRankUp");
+			Run("tap /Main/WindowsManager/BattleRankUp/btnClose");
+			Until(() => ObservableUserData.User.reviewFlg > 0, "the review flag set from the review popup");
+			Assert.Contains("ReqSetReviewFlg -> ResSetReviewFlg", play.Log);
+		}
+	}
+}
