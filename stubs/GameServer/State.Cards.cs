@@ -233,7 +233,7 @@ namespace GameServer
             if (g == null) a.heroGachas.Add(g = new structure.HeroGacha { gachaId = req.gachaId });
             g.total_count++;
             g.last_play_date = UnixNow();
-            var hero = new structure.HeroInfo { heroId = missing[random.Next(missing.Count)], costumeNo = 0, costumeList = { 0 } };
+            var hero = new structure.HeroInfo { heroId = missing[0], costumeNo = 0, costumeList = { 0 } };   // the first the player lacks
             a.heroes.Add(hero);
             var res = new message.ResPlayHeroGacha { gachaInfo = g, moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree, ticketHeroGacha = a.user.ticketHeroGacha, totalBattleExp = a.user.battleExp, ticketInfo = ticket };
             res.forEffect.Add(hero);
@@ -251,7 +251,8 @@ namespace GameServer
         public message.ResGetFriendDeck GetFriendDeck(message.ReqGetFriendDeck req, Lobby client)
         {
             var res = new message.ResGetFriendDeck();
-            foreach (var id in req.followUserId)
+            // No ids asked for (the single challenge's helpers): the decks of everyone the player follows.
+            foreach (var id in req.followUserId.Count > 0 ? req.followUserId : Me(client).follows.Keys.ToList())
             {
                 Account f;
                 if (!accounts.TryGetValue(id, out f)) continue;
