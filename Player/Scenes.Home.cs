@@ -104,6 +104,7 @@ public static partial class Scenes
         Set(view, "m_followPanel", panel);
         Set(sns, "m_TimeLine", panel);
         var guild = Once(view, "Main.Sns.Follow.GuildTimeLinePanel");
+        Set(guild, "m_timeLineView", view);
         Set(view, "m_guildTimeLinePanel", guild);
         Set(sns, "m_GuildTimeLine", guild);
         var tabs = Child(view.gameObject, "Main.Sns.Follow.TimeLineTabList");

@@ -9,7 +9,7 @@ using static Play;
 public class CommunityTests
 {
 	const string Windows = "/Main/WindowsManager/";
-	const string Tabs = "/Main/sNSViewControl/m_TimeLine/m_timeLineView/m_tabList/Container/DefaultItem(Clone)#";
+	const string Tabs = "/Main/FooterMenu/timeLineView/TimeLineTabList/Container/DefaultItem(Clone)#";
 
 	/// <summary>The server's answer to a request of that player, as their connection would get it.</summary>
 	static R As<R>(Play play, string sno, System.Func<GameServer.State, GameServer.Lobby, R> request)
@@ -59,13 +59,13 @@ public class CommunityTests
 			lock (play.Server.State) play.Server.State.AddGuild("Alpha", "PLAYER02", "PLAYER03");
 			As(play, "PLAYER02", (s, l) => s.GuildTweet(new message.ReqGuildTweet { guildId = 1 }, l));
 			play.Login("PLAYER03");
-			Run("call m_timeLineView TimeLineView.Show");
+			Run("call timeLineView TimeLineView.Show");
 			Run("wait 2");
 			Run("tap " + Tabs + "2/m_btnTab");
 			Until(() => play.Log.Contains("ReqGetGuildTweet -> ResGetGuildTweet"), "the guild timeline");
 			Run("wait 1");
 			Assert.Equal("Alpha", Find("m_txtGuildName").GetComponent<UnityEngine.UI.Text>().text);
-			Run("tap /Main/sNSViewControl/m_GuildTimeLine/m_TweetButton");
+			Run("tap /Main/FooterMenu/timeLineView/GuildTimeLinePanel/m_TweetButton");
 			Run("wait 1");
 			Run("type " + Windows + "TweetInput/inputTweet よろしく");
 			Run("tap " + Windows + "TweetInput/btnTweet");
