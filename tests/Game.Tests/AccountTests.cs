@@ -1,0 +1,214 @@
+using System.Linq;
+using Main;
+using Main.CacheData;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static Play;
+
+// The account and gacha jobs (A1-A4, G1-G4) and Boot's hero pick (B2), typed as README's user types them.
+[Collection("Engine")]
+public class AccountTests
+{
+	const string CardGacha = "/Main/FooterMenu/topViewGacha/cardGachaList/Container/DefaultItem(Clone)";
+	const string HeroGacha = "/Main/FooterMenu/topViewGacha/heroGachaList/Container/DefaultItem(Clone)";
+	const string FirstCard = "/Main/FooterMenu/topViewCard/CardList/Container/DefaultItem(Clone)";
+
+	/// <summary>Taps, then lets the game run a second (a dialog or window opening, a request answered).</summary>
+	static string Tap(string obj)
+	{
+		var output = Run("tap " + obj);
+		Run("wait 1");
+		return output;
+	}
+
+	static string View()
+	{
+		return MainControl.instance.CurrentView.name;
+	}
+
+	static void Show(string button, string view)
+	{
+		Run("tap " + button);
+		Until(() => View() == view, view);
+		Run("wait 1");
+	}
+
+	/// <summary>A player of the stand-in server with that much money and as many tickets and free medals.</summary>
+	static Play Player(int money, int tickets)
+	{
+		var play = new Play();
+		lock (play.Server.State)
+		{
+			int id = play.Server.State.AddPlayer("PLAYER02", "PLAYER02", 100, 1000, 3000);
+			play.Server.State.GiveMoney(id, money);
+			play.Server.State.GiveTickets(id, tickets);
+		}
+		play.Login("PLAYER02");
+		return play;
+	}
+
+	[Fact]
+	public void ProfileIsSavedWithANewNameAndAnEmptyNameCannotBeSent()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Show("btnProfile", "ProfileView");
+			Run("type /Main/ProfileView/nameField");
+			Assert.Contains("can't be tapped now", Run("tap /Main/ProfileView/btnSubmit"));
+			Run("type /Main/ProfileView/nameField Bob");
+			Run("tap /Main/ProfileView/btnSubmit");
+			Until(() => play.Log.Contains("プロフィールを保存しました。"), "the saved dialog");
+			Assert.Equal("Bob", ObservableUserData.User.name);
+			Assert.Contains("ReqUpdateProfile", play.Log);
+		}
+	}
+
+	[Fact]
+	public void PhraseSlotIsChangedAndSavedOnLeaving()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Show("btnPhrase", "PhraseSlotView");
+			Assert.Equal(new[] { 1, 2, 3, 4, 11, 12, 13, 14 }, ObservableUserData.PhraseList.List());
+			Run("tap /Main/PhraseSlotView/phraseAllSlot/Container/DefaultItem(Clone)/btnSelect");
+			Show("btnPhraseList", "PhraseListView");
+			Run("tap /Main/PhraseListView/TabButtonPanel/tab1");
+			Run("tap /Main/PhraseListView/PhraseList/Container/DefaultItem(Clone)/btnSelect");
+			Until(() => View() == "PhraseSlotView", "the slots again");
+			Run("call Main MainControl.OnClickBackButton");
+			Until(() => ObservableUserData.User.phrase.FirstOrDefault() == 11, "the slots saved");
+			Assert.Contains("ReqUpdateProfile", play.Log);
+		}
+	}
+
+	[Fact]
+	public void AccountViewListsLevelPerksAndRecordsShowBattleScores()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Show("btnAccount", "AccountView");
+			Assert.Equal(10, Find("/Main/AccountView/RightPanel/Container").transform.childCount);
+			Run("call Main MainControl.OnClickBackButton");
+			Until(() => View() == "topViewHome", "home");
+			Show("btnAnalyze", "AnalyzeBattleView");
+			Show("btnBattleRecord", "BattleRecordView");
+			const string row = "/Main/BattleRecordView/BattleRecordPanel/Container/DefaultItem(Clone)";
+			Assert.Equal("対戦回数", Find(row + "/txtLabel").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("0", Find(row + "/txtValue").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Contains("ReqGetBattleScoreTotal", play.Log);
+		}
+	}
+
+	[Fact]
+	public void CardIsPutIntoADeckAndItsTrialReturnsToTheCardMenu()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Show("btnGacha", "topViewGacha");
+			Tap(CardGacha + "/btnPlay1");   // the card the player lacks
+			Until(() => View() == "CardGachaResultView", "the card drawn");
+			Run("wait 2");
+			Show("btnCard", "topViewCard");
+			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)/btnSelect");
+			Tap(FirstCard + "/m_CardEditWindowPrefab(Clone)/btnChange");
+			Assert.Contains("can't be tapped now", Run("tap /Main/WindowsManager/ChangeDeckCard/btnSubmit"));
+			Tap("/Main/WindowsManager/ChangeDeckCard/cardList/Container/DefaultItem(Clone)#2/btnSelect");
+			Tap("/Main/WindowsManager/ChangeDeckCard/btnSubmit");
+			Show("btnHome", "topViewHome");
+			Until(() => play.Log.Contains("ReqSetDeckList"), "the decks saved");
+			Assert.Equal(110001, ObservableUserData.Deck.Get(0).card2);
+
+			Show("btnCard", "topViewCard");
+			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)/btnSelect");
+			Run("tap " + FirstCard + "/m_CardEditWindowPrefab(Clone)/btnTrial");
+			Until(() => SceneManager.GetActiveScene().name == "Game", "the trial battle", 30);
+			Assert.Equal(AcGameStatus.EBattleMode.Trial, Singleton<AcGameStatus>.Instance.battleMode);
+			Until(() => Find("Game") != null && Find("Game").GetComponent<AcBattleManagerTrial>() != null
+				&& Find("Game").GetComponent<AcBattleManagerTrial>().IsGameRunning, "the trial running", 30);
+			Run("tap AcBattleGuiMenuButton");
+			Run("wait 1");
+			Run("tap btnExit");
+			Until(() => SceneManager.GetActiveScene().name == "Main" && MainControl.instance != null && MainControl.instance.CurrentView != null
+				&& View() == "topViewCard", "the card menu again", 60);
+		}
+	}
+
+	[Fact]
+	public void MultiCardDrawShowsThreeCardsAndAgainDrawsAgain()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Show("btnGacha", "topViewGacha");
+			Show(CardGacha + "/btnPlay2", "MultipleGachaResultView");
+			Assert.Equal(3, MainControl.instance.Args().ResPlayCardGacha.forEffect.Count);
+			Assert.Equal(3, Find("/Main/MultipleGachaResultView/MultipleGachaCardPanel/Container").transform.childCount);
+			var first = MainControl.instance.Args().ResPlayCardGacha;
+			Run("tap btnAgain");
+			Until(() => MainControl.instance.Args().ResPlayCardGacha != first, "the second draw");
+			Assert.Equal(6, ObservableUserData.CardGacha.Get(1).total_count);
+		}
+	}
+
+	[Fact]
+	public void HeroDrawShowsItsResultAndAPaidDrawWithTooLittleMoneyShowsItsDialog()
+	{
+		using (var play = Player(300, 0))
+		{
+			Show("btnGacha", "topViewGacha");
+			Tap("btnHeroGacha");
+			Tap(HeroGacha + "/btnPlay1");
+			Tap("okButton");
+			Until(() => View() == "GachaResultView", "the hero's result");
+			Assert.Equal("Hero 10", Find("/Main/GachaResultView/txt00HeroName").GetComponent<UnityEngine.UI.Text>().text);
+			Run("call Main MainControl.OnClickBackButton");
+			Until(() => View() == "topViewGacha", "the gacha tab");
+			Tap(HeroGacha + "/btnPlay1");   // no money left
+			Until(() => play.Log.Contains("メダルが足りません。"), "the too-little-money dialog");
+			Assert.Equal(0, ObservableUserData.User.Money());
+		}
+	}
+
+	[Fact]
+	public void MainHeroIsSetFromItsProfileAndAMedalIsSet()
+	{
+		using (var play = Player(300, 1))
+		{
+			Show("btnGacha", "topViewGacha");
+			Tap("btnHeroGacha");
+			Tap(HeroGacha + "/btnPlay1");
+			Tap("okButton");
+			Until(() => View() == "GachaResultView", "the hero's result");
+			Show("btnHero", "topViewHero");
+			Show("/Main/FooterMenu/topViewHero/HeroListPanel/Container/DefaultItem(Clone)/selectButton", "HeroProfileView");
+			Tap("medal0");
+			Tap("m_ButtonDecide");
+			Tap("okButton");
+			Until(() => play.Log.Contains("ReqSetHeroMedal -> ResSetHeroMedal"), "the medal set");
+			Assert.Single(ObservableUserData.Hero.Get(10).medalList);
+			Run("call medal0 MedalAnimationEvent.SetupImage");   // the medal animation's end
+			Run("call Main MainControl.OnClickBackButton");
+			Until(() => ObservableUserData.User.mainHeroId == 10, "the main hero set");
+			Assert.Contains("ReqSetHeroList", play.Log);
+		}
+	}
+
+	[Fact]
+	public void BootHeroPickedIsTheTrialBattlesHero()
+	{
+		using (var play = new Play())
+		{
+			Run("wait 1");
+			Tap("m_heroButton");
+			Run("tap /Boot/m_heroList/Container/DefaultItem(Clone)#2/m_button");
+			Run("tap Trial");
+			Assert.Equal(20, Singleton<AcGameStatus>.Instance.trialGame.heroId);
+			Until(() => Find("Hero_1") != null, "the trial's hero", 30);
+			Assert.NotNull(Find("/Hero_1/jt00_00_home(Clone)"));
+		}
+	}
+}
