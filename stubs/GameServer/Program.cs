@@ -12,7 +12,7 @@ public static class Program
     {
         int wsPort = 1443, udpPort = 10011;
         var players = new List<string>();
-        int money = 0, tickets = 0;
+        int money = 0, tickets = 0, loginDays = 0, dueRewards = 0;
         var guilds = new List<string[]>();
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
@@ -20,6 +20,8 @@ public static class Program
             else if (args[i] == "--udp-port") udpPort = int.Parse(args[i + 1]);
             else if (args[i] == "--player") players.Add(args[i + 1]);
             else if (args[i] == "--money") money = int.Parse(args[i + 1]);
+            else if (args[i] == "--login-days") loginDays = int.Parse(args[i + 1]);
+            else if (args[i] == "--due-rewards") dueRewards = int.Parse(args[i + 1]);
             else if (args[i] == "--tickets") tickets = int.Parse(args[i + 1]);
             else if (args[i] == "--guild")
             {
@@ -38,6 +40,8 @@ public static class Program
                     int id = server.State.AddPlayer(player, player, 100, 1000, 3000);
                     server.State.GiveMoney(id, money);
                     server.State.GiveTickets(id, tickets);
+                    server.State.GiveLoginStreak(id, loginDays);
+                    server.State.GiveDueRewards(id, dueRewards);
                 }
             lock (server.State)
                 foreach (var guild in guilds) server.State.AddGuild(guild[0], guild.Skip(1).ToArray());
