@@ -2,7 +2,6 @@
 // phrases, level perks, battle analysis, records, hero report), the Hero and Card tabs, the hero
 // profile with its medal slots, the gacha result views and the card image the card results show,
 // and the deck change, card filter and medal windows.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,10 +12,10 @@ public static partial class Scenes
     {
         if (footer == null || windows == null) return;
         Child(main, "Main.World.CardImageControl");
-        var changeDeck = ChangeDeckCardWindow(windows);
+        ChangeDeckCardWindow(windows);
         CardFilterWindow(windows);
         MedalChangeWindow(windows);
-        CardTab(footer, changeDeck);
+        CardTab(footer);
         HeroTab(main, footer);
         GachaResults(main, footer);
         AccountViews(main, footer);
@@ -145,7 +144,7 @@ public static partial class Scenes
     /// the edit window under its row (its parameter panel grows with a tween), whose buttons put the
     /// card into a deck or try it. The display setting sorts the list; the filter button opens the filter.
     /// </summary>
-    static void CardTab(Component footer, Component changeDeck)
+    static void CardTab(Component footer)
     {
         var tab = Child(footer.gameObject, "Main.Account.DeckEdit.EditDeckView2");
         tab.name = "topViewCard";
@@ -254,7 +253,7 @@ public static partial class Scenes
     /// card's preview, and per parameter (attack, guard, life) four bars, the last two markers under
     /// one parent; the up and down colours.
     /// </summary>
-    static Component ChangeDeckCardWindow(Component windows)
+    static void ChangeDeckCardWindow(Component windows)
     {
         var window = Once(windows, "Main.Windows.ChangeDeckCard");
         var decks = Child(window.gameObject, "Main.Windows.ChangeDeckCard_DeckButtonList");
@@ -285,7 +284,6 @@ public static partial class Scenes
         for (int i = 0; i < skills.Length; i++) skills[i] = Child<Text>(window.gameObject, "txtSkillName" + i);
         Set(window, "txtSkillName", skills);
         Set(window, "btnSubmit", Child<Button>(window.gameObject, "btnSubmit"));
-        return window;
     }
 
     static void CardFilterWindow(Component windows)
