@@ -179,7 +179,6 @@ public static class Commands
     static object Convert(string s, Type type)
     {
         if (type == typeof(string)) return s;
-        if (s == "null" && !type.IsValueType) return null;
         if (type.IsEnum) return Enum.Parse(type, s);
         return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
     }

@@ -23,8 +23,9 @@ public class CommunityTests
 
 	static void Hold(string window)
 	{
-		Run("call " + Windows + window + "/m_btnOk EventHelperLongPressConfirm.OnPointerDown null");
+		Run("press " + Windows + window + "/m_btnOk 0,0");
 		Run("wait 2");
+		Run("release");
 	}
 
 	[Fact]
