@@ -36,6 +36,25 @@ public static partial class Scenes
             Set(admin, "m_btnOk", ok);
             Set(admin, "m_longPress", ok.gameObject.AddComponent<EventHelperLongPressConfirm>());
         }
+        // The timeline rows' follow button (a poster's profile, whence a report), and the guild
+        // timeline's own list, whose posts and replies go to the guild.
+        var timeLine = footer == null ? null : footer.GetComponentInChildren(GameAssembly.GetType("Main.Sns.Follow.TimeLineView"), true);
+        if (timeLine != null)
+        {
+            var personal = timeLine.GetComponentInChildren(GameAssembly.GetType("Main.Sns.Follow.SNSTweetComponent"), true);
+            if (personal != null) Set(personal, "btnFollows", new System.Collections.Generic.List<Button> { Child<Button>(personal.gameObject, "btnFollow") });
+            var guild = Once(timeLine, "Main.Sns.Follow.GuildTimeLinePanel");
+            var list = Child(guild.gameObject, "Main.Sns.Follow.FollowList");
+            Set(list, "m_timeLineType", global::Main.Sns.Follow.ETimeLineType.Guild);
+            var row = Child(list.gameObject, "Main.Sns.Follow.SNSTweetComponent");
+            row.gameObject.name = "DefaultItem";
+            Set(row, "m_timeLineView", timeLine);
+            Set(row, "btnReply", Child<Button>(Blank(row.gameObject, "reply"), "btnReply"));
+            Set(row, "btnFollows", new System.Collections.Generic.List<Button> { Child<Button>(row.gameObject, "btnFollow") });
+            Set(list, "DefaultItem", row);
+            Set(list, "Container", Blank(list.gameObject, "Container").transform);
+            Set(guild, "m_followList", list);
+        }
         // The monthly limits the charge-limit dialog shows, by the age chosen (under 16, 16 to 19, adult).
         var charge = Once(windows, "Main.Windows.ChargeCheckDialog");
         if (charge != null) Set(charge, "limitAmount", new[] { "5000", "20000", "-" });
