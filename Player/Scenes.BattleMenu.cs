@@ -2,6 +2,7 @@
 // the footer as the scene holds them (matching, rooms, stages and rules, the single challenge board,
 // ranking, replays), the waiting screen's mini game, and the competitions' views, effects and windows.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,6 +13,7 @@ public static partial class Scenes
         if (footer == null) return;
         var menu = footer.transform.Find("topViewBattle");
         Child(main, "AcMiniGameManager");
+        Child(main, "Main.Competition.CompeEffectManager");
         Screen(footer, "Main.Battle.Rank.WaitingRankMatch", "waitingRankMatch");
         Screen(footer, "Main.Battle.Common.BattleRoomIdView", "battleRoomIdView");
 
@@ -39,17 +41,22 @@ public static partial class Scenes
             Set(rules, "panel", panel);
         }
 
-        // The stage list: choosing a stage (or a random one) goes on to the custom room; its rule
-        // button opens the rule editor.
+        // The battle regulations (the player's own or the official ones, a tab each), shown before
+        // a custom room is made (its start buttons go on to the room) and for a competition's rules.
+        var regulations = Screen(footer, "Main.Battle.Common.RegulationView", "regulationView");
+        if (regulations != null) Set(regulations, "btnTab", Tabs(regulations, 2));
+
+        // The stage list: choosing a stage (or a random one) goes on to the regulations of a custom
+        // room (RegulationView.Show(Custom)); its rule button opens the rule editor.
         var stages = Screen(footer, "Main.Battle.Custom.StageListView", "stageListView");
-        if (stages != null && custom != null)
+        if (stages != null && regulations != null)
         {
             var panel = Child(stages.gameObject, "Main.Battle.Custom.StagePanel");
             Set(stages, "panel", panel);
-            Wire(Template(panel, "Main.Battle.Custom.StageComponent"), "btnSelect", custom, "Show");
+            Wire(Template(panel, "Main.Battle.Custom.StageComponent"), "btnSelect", regulations, "Show", 0);
             var random = Child<Button>(stages.gameObject, "btnRandomStage");
             Set(stages, "btnRandomStage", random);
-            Wire(stages, "btnRandomStage", custom, "Show");
+            Wire(stages, "btnRandomStage", regulations, "Show", 0);
             if (rules != null) Child<Button>(stages.gameObject, "btnRule").onClick.AddListener(Handler(rules, "Show"));
         }
 
@@ -84,16 +91,7 @@ public static partial class Scenes
         var ranking = Screen(footer, "Main.Battle.Ranking.RankingView", "rankingView");
         if (ranking != null)
         {
-            var tabs = Array.CreateInstance(ranking.GetType().GetNestedType("TabButton"), 3);
-            for (int i = 0; i < tabs.Length; i++)
-            {
-                var tab = Activator.CreateInstance(tabs.GetType().GetElementType());
-                var button = Child<Button>(ranking.gameObject, "btnTab" + i);
-                Set(tab, "button", button);
-                Set(tab, "selected", Blank(button.gameObject, "selected"));
-                tabs.SetValue(tab, i);
-            }
-            Set(ranking, "btnTab", tabs);
+            Set(ranking, "btnTab", Tabs(ranking, 3));
             // A row: the top three ranks and the others each have their own part (name, rank,
             // points, own mark) and height; its follow button opens the follow window.
             var list = Child(ranking.gameObject, "Main.Battle.Ranking.RankingList");
@@ -142,14 +140,54 @@ public static partial class Scenes
                 }
             }
         }
+        // The home camera is the scene's main camera (tagged so), which the competition's environment reads.
+        var camera = main.transform.Find("mainCamera");
+        if (camera != null) camera.gameObject.tag = "MainCamera";
+        var compe = main.GetComponentInChildren<Main.Competition.CompeMenuManager>(true);
+        if (compe != null) CompeTop(compe);
         if (windows != null)
             foreach (var window in new[] { "Main.Windows.InviteBattleRoom", "Main.Windows.CompeSearch", "Main.Windows.CompeSelectPrize", "Main.Windows.InputPassword", "Main.Windows.InputComment" })
                 Once(windows, window);
+        // The password window's keypad: a key for each digit.
+        var password = windows == null ? null : Once(windows, "Main.Windows.InputPassword");
+        if (password != null)
+        {
+            var keys = new Button[10];
+            for (int i = 0; i < keys.Length; i++) keys[i] = Child<Button>(password.gameObject, "m_btnInput" + i);
+            Set(password, "m_btnInput", keys);
+        }
         if (menu != null)
         {
             if (ranking != null) Child<Button>(menu.gameObject, "btnRanking").onClick.AddListener(Handler(ranking, "Show"));
             if (replays != null) Child<Button>(menu.gameObject, "btnReplay").onClick.AddListener(Handler(replays, "Show"));
         }
+    }
+
+    /// <summary>
+    /// A competition room's top: its tab menu (battle log, chat, members, missions; a tab shows its
+    /// list and has its select and lock marks).
+    /// </summary>
+    static void CompeTop(Main.Competition.CompeMenuManager manager)
+    {
+        var top = Child(manager.gameObject, "Main.Competition.CompeTopView");
+        top.gameObject.name = "m_viewTop";
+        Set(manager, "m_viewTop", top);
+        var menu = Child(top.gameObject, "Main.Competition.CompeTopTabMenu");
+        Set(top, "m_tabMenu", menu);
+        var tabs = new List<Main.Competition.CompeTopTabMenu.CompeTopTabItem>();
+        foreach (var name in new[] { "BattleLog", "Chat", "Member", "Mission" })
+        {
+            var button = Child<Button>(menu.gameObject, "tab" + name);
+            var contents = Blank(menu.gameObject, "contents" + name);
+            var list = Child(contents, "Main.Competition.Compe" + name + "List");
+            Set(menu, "m_" + char.ToLower(name[0]) + name.Substring(1) + "List", list);
+            tabs.Add(new Main.Competition.CompeTopTabMenu.CompeTopTabItem
+            {
+                BtnTab = button, SelectMark = Blank(button.gameObject, "select"), LockMark = Blank(button.gameObject, "lock"),
+                Contents = contents, Scroll = Child<ScrollRect>(contents, "scroll"),
+            });
+        }
+        Set(menu, "m_tabs", tabs.ToArray());
     }
 
     /// <summary>A screen of the battle menu under the footer, named as the menu's fields name it.</summary>
@@ -158,15 +196,6 @@ public static partial class Scenes
         var view = Child(footer.gameObject, script);
         if (view != null) view.gameObject.name = name;
         return view;
-    }
-
-    /// <summary>A list's item template (DefaultItem) with the item's script, under the list.</summary>
-    static Component Template(Component list, string script)
-    {
-        var item = Child(list.gameObject, script);
-        item.gameObject.name = "DefaultItem";
-        Set(list, "DefaultItem", item);
-        return item;
     }
 
     /// <summary>
@@ -192,8 +221,26 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>A button of the owner (a field) that calls a public handler of target when tapped, as the scene wires it.</summary>
-    static void Wire(Component owner, string button, Component target, string method)
+    /// <summary>A view's tab buttons (its TabButton: the button and its selected mark), btnTab0, btnTab1, ...</summary>
+    static Array Tabs(Component view, int count)
+    {
+        var tabs = Array.CreateInstance(view.GetType().GetNestedType("TabButton"), count);
+        for (int i = 0; i < count; i++)
+        {
+            var tab = Activator.CreateInstance(tabs.GetType().GetElementType());
+            var button = Child<Button>(view.gameObject, "btnTab" + i);
+            Set(tab, "button", button);
+            Set(tab, "selected", Blank(button.gameObject, "selected"));
+            tabs.SetValue(tab, i);
+        }
+        return tabs;
+    }
+
+    /// <summary>
+    /// A button of the owner (a field) that calls a public handler of target when tapped, as the
+    /// scene wires it (with an int argument when one is given).
+    /// </summary>
+    static void Wire(Component owner, string button, Component target, string method, params int[] arguments)
     {
         var b = (Button)owner.GetType().GetField(button, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)?.GetValue(owner);
         if (b == null)
@@ -205,6 +252,7 @@ public static partial class Scenes
         wire.button = b;
         wire.target = target;
         wire.method = method;
+        wire.arguments = arguments;
     }
 
     /// <summary>
@@ -216,10 +264,12 @@ public static partial class Scenes
         public Button button;
         public Component target;
         public string method;
+        public int[] arguments;
 
         void Start()
         {
-            button.onClick.AddListener(Handler(target, method));
+            var handler = target.GetType().GetMethod(method, Array.ConvertAll(arguments, a => typeof(int)));
+            button.onClick.AddListener(() => handler.Invoke(target, Array.ConvertAll(arguments, a => (object)a)));
         }
     }
 }

@@ -276,6 +276,7 @@ namespace GameServer
             var a = Me(client);
             var res = new message.ResFinishBattle { user = a.user, rankResult = message.ResFinishBattle.RankResult.LOSE };
             if (req.isAudience) return res;
+            CompeBattleFinished(req, a);
             if (req.score != null) a.battleScores.Add(req.score);
             if (req.isUpdateMainDeckHero)
             {

@@ -614,7 +614,11 @@ namespace GameServer
             return new message.ResLeaveCompetitionRoom();
         }
 
-        /// <summary>The land counts of the room's battles so far, and the team ahead.</summary>
+        /// <summary>
+        /// The land counts of the room's battles so far and the team ahead; once the competition has
+        /// finished, the prize winners: a prize for the winning team (condition 10) or for everyone
+        /// (condition 20) goes to each of those members, any other prize to the winning team's first member.
+        /// </summary>
         public message.ResGetCompetitionResult GetCompetitionResult(message.ReqGetCompetitionResult req, Lobby client)
         {
             var a = Me(client);
@@ -626,7 +630,37 @@ namespace GameServer
                 winTeam = blue > red ? common.CompetitionTeam.BLUE : red > blue ? common.CompetitionTeam.RED : common.CompetitionTeam.NONE,
                 moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree,
             };
+            if (res.competitionState != common.CompetitionState.FINISHED) return res;
+            var winners = c.members.Where(m => m.team == res.winTeam).ToList();
+            foreach (var reward in c.room.rewardList)
+            {
+                var prize = Master("Compe_Reward").FirstOrDefault(x => IntOf(x, "id") == reward.id);
+                if (prize.ValueKind == System.Text.Json.JsonValueKind.Undefined) continue;
+                var to = IntOf(prize, "type") != 10 ? winners.Take(1) : IntOf(prize, "condition") == 20 ? c.members : winners;
+                foreach (var m in to) res.prizeWinnerList.Add(new common.CompePrizeWinner { member = m, reward = reward });
+            }
+            res.getRewardCount = res.prizeWinnerList.Count(w => w.member.userId == a.user.userId);
             return res;
+        }
+
+        /// <summary>
+        /// A competition battle's host reports its end (ReqFinishBattle, eventId the competition): the
+        /// battle goes into the room's log with its winners, and the room's screens get the log.
+        /// </summary>
+        void CompeBattleFinished(message.ReqFinishBattle req, Account a)
+        {
+            Compe c;
+            if (req.battleType != common.BattleType.COMPETITION || !req.isHost || !compes.TryGetValue(req.eventId, out c)) return;
+            var log = new common.CompeBattleLog { blueTeamLandCount = req.blueTeamLandCount, redTeamLandCount = req.redTeamLandCount };
+            foreach (var w in req.winMember)
+            {
+                Account m;
+                log.winMember.Add(new common.CompeBattleLog.WinMember { userId = w.userId, mainHeroId = w.mainHeroId, variationNo = w.mainCostumeId, name = accounts.TryGetValue(w.userId, out m) ? m.user.name : "" });
+            }
+            c.log.Add(log);
+            var psh = new message.PshCompeBattleLogUpdate();
+            psh.battleLog.Add(log);
+            Push(Viewers(c), new packet.Rpc { pshCompeBattleLogUpdate = psh });
         }
 
         /// <summary>

@@ -250,9 +250,10 @@ namespace UnityEngine
             set { m_time0 = value; m_clock0 = Time.time; }
         }
 
+        /// <summary>A clip with no length (a blank placeholder) is at its end as soon as it plays.</summary>
         public float normalizedTime
         {
-            get { return length > 0f ? time / length : 0f; }
+            get { return length > 0f ? time / length : m_playing ? 1f : 0f; }
             set { time = value * length; }
         }
 

@@ -1,0 +1,239 @@
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Main;
+using Xunit;
+using static Play;
+
+// The battle menu's and the competitions' jobs as a user types them; the other players of a room
+// are driven through sockets of their own (Peer).
+[Collection("Engine")]
+public class BattleMenuTests
+{
+	/// <summary>Waits for the view, then for its coming in (taps wait for the transition as a user does).</summary>
+	static void ViewIs(string name, double seconds = 20)
+	{
+		Until(() => MainControl.instance != null && MainControl.instance.CurrentView != null && MainControl.instance.CurrentView.name == name, "the view " + name, seconds);
+		Run("wait 1");
+	}
+
+	static int Count(string path)
+	{
+		var go = Find(path);
+		return go == null ? 0 : go.GetComponentsInChildren<UnityEngine.Transform>().Count(t => t.parent == go.transform && t.gameObject.activeSelf);
+	}
+
+	/// <summary>Another player on a socket of their own: logs in, sends requests, keeps the pushes it gets.</summary>
+	sealed class Peer : IDisposable
+	{
+		readonly WebSocketSharp.WebSocket socket;
+		readonly BlockingCollection<packet.GamePacket> answers = new BlockingCollection<packet.GamePacket>();
+		public readonly List<packet.Rpc> Pushes = new List<packet.Rpc>();
+		public readonly structure.User User;
+		int seq;
+
+		public Peer(Play play, string sno)
+		{
+			socket = new WebSocketSharp.WebSocket("ws://127.0.0.1:" + play.Port + "/Laputa");
+			socket.OnMessage += (s, e) =>
+			{
+				var gp = GameServer.Codec.Read(e.RawData);
+				if (gp.session.seq == 0) lock (Pushes) Pushes.Add(gp.rpc);
+				else answers.Add(gp);
+			};
+			socket.Connect();
+			// The server's side opens after the handshake; a message before that is lost (the socket
+			// library queues it with a call .NET no longer has).
+			System.Threading.Thread.Sleep(200);
+			var auth = Send(new packet.Rpc { reqAuth = new message.ReqAuth { sno = sno, protoVer = 2 } }).rpc.resAuth;
+			User = Send(new packet.Rpc { reqLogin = new message.ReqLogin { userId = auth.userId } }).rpc.resLogin.user;
+		}
+
+		public packet.GamePacket Send(packet.Rpc rpc)
+		{
+			socket.Send(GameServer.Codec.Write(new packet.GamePacket { session = new packet.Session { seq = ++seq }, rpc = rpc }));
+			packet.GamePacket answer;
+			Assert.True(answers.TryTake(out answer, 10000), "no answer");
+			return answer;
+		}
+
+		public bool Got(Func<packet.Rpc, bool> push)
+		{
+			lock (Pushes) return Pushes.Any(push);
+		}
+
+		public void Dispose()
+		{
+			socket.Close();
+		}
+	}
+
+	/// <summary>The server's competitions started that many seconds earlier (the clock moved on).</summary>
+	static void Earlier(Play play, int seconds)
+	{
+		lock (play.Server.State)
+			foreach (var c in ((IDictionary)typeof(GameServer.State).GetField("compes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(play.Server.State)).Values)
+				((common.CompetitionRoom)c.GetType().GetField("room").GetValue(c)).competitionStartTime -= seconds;
+	}
+
+	[Fact]
+	public void RankedAndCasualMatchingTimeOutWithTheirDialogAndCancelGoesBackOnce()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			AcMasterDataAll.GetById("HOME_MATCHING").param1 = 3;
+			Run("tap btnPrepareRankMatch0");
+			ViewIs("waitingRankMatch");
+			Until(() => play.Log.Contains("ReqJoinRankMatching"), "the ranked wait");
+			Run("wait 1");
+			Run("call Main MainControl.OnClickBackButton");
+			ViewIs("topViewBattle");
+			Run("wait 2");
+			Assert.Equal("topViewBattle", MainControl.instance.CurrentView.name);
+			Assert.Contains("ReqLeaveRankMatching -> ResLeaveRankMatching", play.Log);
+			Run("tap btnEnjoyMatch");
+			ViewIs("waitingRankMatch");
+			Until(() => play.Log.Contains("[Dialog] Information: 対戦相手が見つかりませんでした。"), "the casual wait's time-out");
+			ViewIs("topViewBattle");
+		}
+	}
+
+	[Fact]
+	public void ArenaRoomJoinedByIdWithAWrongIdRefusedInvitesAndStartsIntoMatching()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			play.Login("PLAYER02");
+			using (var host = new Peer(play, "PLAYER03"))
+			{
+				host.Send(new packet.Rpc { reqCreateArenaRoom = new message.ReqCreateArenaRoom { arenaType = structure.ArenaType.RANKED, heroId = host.User.mainHeroId } });
+				Run("tap btnBattle");
+				ViewIs("topViewBattle");
+				Run("tap btnPrepareRankMatch2");
+				ViewIs("battleRoomIdView");
+				foreach (var key in "0999") Run("tap btnInput" + key);
+				Run("tap btnSubmit");
+				Until(() => play.Log.Contains("ReqJoinArenaRoom -> ERROR") && play.Log.Contains("[Dialog] Information"), "the wrong room's dialog");
+				Run("tap okButton");
+				Assert.Equal("battleRoomIdView", MainControl.instance.CurrentView.name);
+				Run("tap btnClear");
+				foreach (var key in "0001") Run("tap btnInput" + key);
+				Run("tap btnSubmit");
+				ViewIs("arenaRoomView");
+				Until(() => Find("/Main/FooterMenu/arenaRoomView/friendDeckListPanel/Container/DefaultItem(Clone)#2/group").activeSelf, "both members in their slots");
+				Run("tap /Main/FooterMenu/arenaRoomView/btnGame");
+				Run("wait 1");
+				Run("type inputTweet 一緒に対戦しよう");
+				Run("tap /Main/WindowsManager/InviteBattleRoom/btnSubmit");
+				Until(() => play.Log.Contains("ReqInviteArenaRoom -> ResInviteArenaRoom"), "the invitation");
+				host.Send(new packet.Rpc { reqFinishArenaRoom = new message.ReqFinishArenaRoom { roomId = 1 } });
+				ViewIs("waitingRankMatch");
+				Until(() => host.Got(p => p.pshRankMatch != null && p.pshRankMatch.type == message.PshRankMatch.EventType.WAITING_TIMEOUT), "the team's matching time-out", 40);
+			}
+		}
+	}
+
+	[Fact]
+	public void CustomRoomWithStageAndRuleIsJoinedTeamChangedSpectatedAndStartedIntoTheBattle()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03", "PLAYER04"))
+		{
+			play.Login("PLAYER02");
+			Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Run("tap btnCreateCustomRoom");
+			ViewIs("stageListView");
+			Run("tap /Main/FooterMenu/stageListView/StagePanel/Container/DefaultItem(Clone)/btnSelect");
+			ViewIs("regulationView");
+			Run("toggle /Main/FooterMenu/regulationView/panel/Container/DefaultItem(Clone)#2/tglAvailable on");
+			Run("tap /Main/FooterMenu/regulationView/panel/Container/DefaultItem(Clone)#2/btnUp");
+			Run("tap /Main/FooterMenu/regulationView/btnStart");
+			ViewIs("customRoomView");
+			Until(() => play.Log.Contains("ReqCreateCustomRoom -> ResCreateCustomRoom"), "the room");
+			using (var player = new Peer(play, "PLAYER03"))
+			using (var audience = new Peer(play, "PLAYER04"))
+			{
+				player.Send(new packet.Rpc { reqJoinCustomRoom = new message.ReqJoinCustomRoom { roomId = 1, heroId = player.User.mainHeroId } });
+				audience.Send(new packet.Rpc { reqJoinCustomRoomAsAudience = new message.ReqJoinCustomRoomAsAudience { roomId = 1 } });
+				Until(() => Find("/Main/FooterMenu/customRoomView/txtAudienceNum").GetComponent<UnityEngine.UI.Text>().text == "1", "the spectator counted");
+				Run("tap /Main/FooterMenu/customRoomView/btnChangeTeamReq");
+				Until(() => player.Got(p => p.pshCustomRoom != null && p.pshCustomRoom.type == message.PshCustomRoom.EventType.CHANGE_TEAM_REQUEST), "the host asking to change teams");
+				player.Send(new packet.Rpc { reqChangeCustomUserState = new message.ReqChangeCustomUserState { roomId = 1, changeTeam = true } });
+				Until(() => Find("/Main/FooterMenu/customRoomView/friendDeckListPanel2/Container/DefaultItem(Clone)#1/group").activeSelf
+					&& Find("/Main/FooterMenu/customRoomView/friendDeckListPanel2/Container/DefaultItem(Clone)#1/txtUserName").GetComponent<UnityEngine.UI.Text>().text == "PLAYER02", "the host shown on the other team");
+				Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
+				Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game", "the battle scene");
+				var status = Singleton<AcGameStatus>.Instance;
+				Assert.Equal(AcGameStatus.EBattleMode.Multi, status.battleMode);
+				Assert.Equal(common.BattleType.CUSTOM, status.battleRoom.battleType);
+				Assert.Equal(1.5f, status.customRuleValue[3]);
+				Assert.True(audience.Got(p => p.pshCustomRoom != null && p.pshCustomRoom.type == message.PshCustomRoom.EventType.FINISH && p.pshCustomRoom.audiences.Count == 1));
+			}
+		}
+	}
+
+	[Fact]
+	public void SingleChallengeBoardCellWithTwoFriendDecksStartsTheSingleBattle()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03", "PLAYER04"))
+		{
+			using (var me = new Peer(play, "PLAYER02"))
+				foreach (var friend in new[] { 2, 3 })
+					me.Send(new packet.Rpc { reqFollow = new message.ReqFollow { userId = friend } });
+			play.Login("PLAYER02");
+			Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Run("tap btnSelectSingleHero");
+			ViewIs("singleMenuView");
+			Run("tap /Main/FooterMenu/singleMenuView/HeroListPanel/Container/DefaultItem(Clone)#4/selectButton");
+			ViewIs("singleBattleView");
+			Assert.Equal(16, Count("/Main/FooterMenu/singleBattleView/ChallengeList/Container"));
+			Run("tap /Main/FooterMenu/singleBattleView/ChallengeList/Container/DefaultItem(Clone)#1/btnSubmit");
+			ViewIs("friendDeckListView");
+			Until(() => Count("/Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container") == 2, "the two friends' decks");
+			Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#1/btnUse");
+			Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#2/btnUse");
+			Run("tap /Main/FooterMenu/friendDeckListView/btnStart");
+			Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game", "the battle scene");
+			var status = Singleton<AcGameStatus>.Instance;
+			Assert.Equal(AcGameStatus.EBattleMode.Single, status.battleMode);
+			Assert.Equal(2, status.singleGame.friendList.Count);
+		}
+	}
+
+	[Fact]
+	public void RankingListsTheSeasonsPlayersOnItsTabs()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03", "PLAYER04"))
+		{
+			play.Login("PLAYER02");
+			Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Run("tap btnRanking");
+			ViewIs("rankingView");
+			Until(() => Count("/Main/FooterMenu/rankingView/RankingList/Container") == 3, "the season's three players");
+			Run("tap btnTab1");
+			Until(() => play.Log.Split("ReqGetBattleRankingList -> ").Length == 3 && Find("/Main/FooterMenu/rankingView/btnTab1/selected").activeSelf, "the rows around the player");
+		}
+	}
+
+	[Fact]
+	public void ReplayViewAsksForTheReplays()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Run("tap btnReplay");
+			ViewIs("replayView");
+			Assert.Contains("ReqGetReplay -> ResGetReplay", play.Log);
+		}
+	}
+}
