@@ -1,6 +1,9 @@
-// The battle scene's parts (Game): the battle's master tables, and the battle GUI each job's code opens
-// or reads, wired as the scene file wires them.
+// The battle scene's parts (Game): the battle's master tables, and the battle GUI that the jobs' code
+// opens or reads, wired as the scene file wires them: the deck (four cards and the hero), the AI
+// button, the chat with its phrases and messages, and the result root. Tweens are short alpha tweens.
+using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -10,5 +13,128 @@ public static partial class Scenes
         var tables = GameObject.Find("AcStaticSystem").transform.Find("MasterData").gameObject;
         foreach (var table in new[] { "AcMasterDataHeroState", "AcMasterDataHeroMove" })
             if (UnityEngine.Object.FindObjectOfType(GameAssembly.GetType(table)) == null) Add(tables, table);
+
+        // The compass's zoom steps and its lines (none).
+        var compass = game.GetComponentInChildren(GameAssembly.GetType("AcBattleCompass"), true);
+        Set(compass, "m_miniMapScaleList", new[] { new MinimapScaleInfo { map_scale = 1f, icon_scale = 1f } });
+        Set(compass, "m_imageLines", new Image[0]);
+        Set(compass, "m_hideLineTweeners", new uTools.uTweener[0]);
+
+        // The deck: a card per slot (drag up: its skill; drag down: equip it) and the hero's special.
+        var cards = Child(game, "AcBattleDeckCardManager");
+        var cardList = Array.CreateInstance(GameAssembly.GetType("AcBattleGuiDeckCard"), 4);
+        for (int i = 0; i < cardList.Length; i++)
+        {
+            var card = Child(cards.gameObject, "AcBattleGuiDeckCard");
+            card.name = "DeckCard" + i;
+            Set(card, "m_slotNo", i);
+            Set(card, "m_btn", card.gameObject.AddComponent<Button>());
+            Set(card, "m_cardImage", CardImage(card.gameObject));
+            Set(card, "m_twListEquip", Tweens(card.gameObject, "TweenEquip"));
+            Set(card, "m_imgBlockTarget", new Image[0]);
+            cardList.SetValue(card, i);
+        }
+        Set(cards, "m_deckCardList", cardList);
+        var heroes = Child(game, "AcBattleDeckHeroManager");
+        var hero = Child(heroes.gameObject, "AcBattleGuiDeckHero");
+        hero.name = "DeckHero";
+        Set(hero, "m_btn", hero.gameObject.AddComponent<Button>());
+        Set(hero, "m_cardImage", CardImage(hero.gameObject));
+        Set(hero, "m_goUsableList", new GameObject[0]);
+        Set(hero, "m_imgBlockList", new Image[0]);
+        Set(hero, "m_imgTeamColor", new Graphic[0]);
+        Set(heroes, "m_deckHero", hero);
+
+        // Auto-play: the AI button switches the player's hero to its behaviour tree and back.
+        var ai = Child(game, "AcBattleGuiAiButton");
+        ai.gameObject.AddComponent<Button>().onClick.AddListener(Handler(ai, "OnButtonAi"));
+
+        Chat(game);
+    }
+
+    /// <summary>
+    /// The chat: a trigger (tab) per phrase page opens the stamp window of phrase elements; tapping
+    /// one posts it, and the message manager shows it as a floating comment (its prefab: a message
+    /// with its tween group, texts and root).
+    /// </summary>
+    static void Chat(GameObject game)
+    {
+        var chat = Child(game, "AcBattleGuiChat");
+        if (chat == null) return;
+        var window = Blank(chat.gameObject, "StampWindow");
+        Set(chat, "m_goStampWindow", window);
+        Set(chat, "m_twGroup", Group(window, "TweenStamp"));
+        var elements = Array.CreateInstance(GameAssembly.GetType("AcBattleGuiChatElement"), 4);
+        for (int i = 0; i < elements.Length; i++)
+        {
+            var element = Child(window, "AcBattleGuiChatElement");
+            element.name = "Phrase" + i;
+            element.gameObject.AddComponent<Button>().onClick.AddListener(Handler(element, "OnButtonRemark"));
+            elements.SetValue(element, i);
+        }
+        Set(chat, "m_chatElementList", elements);
+        var triggers = Array.CreateInstance(GameAssembly.GetType("AcBattleGuiChatTrigger"), 2);
+        for (int i = 0; i < triggers.Length; i++)
+        {
+            var trigger = Child(chat.gameObject, "AcBattleGuiChatTrigger");
+            trigger.name = "ChatTab" + i;
+            Set(trigger, "m_tabId", i);
+            var button = trigger.gameObject.AddComponent<Button>();
+            button.onClick.AddListener(Handler(trigger, "OnButtonChat"));
+            Set(trigger, "m_btn", button);
+            Set(trigger, "m_twgrpShow", Group(trigger.gameObject, "TweenShow"));
+            triggers.SetValue(trigger, i);
+        }
+        Set(chat, "m_chatTrigger", triggers);
+
+        var messages = Child(game, "AcBattleGuiNicoChatMessageManager");
+        var message = new GameObject("ChatMessage");
+        message.SetActive(false);
+        message.transform.SetParent(messages.transform, false);
+        var comment = Add(message, "AcBattleGuiNicoChatMessage");
+        var groups = message.AddComponent(GameAssembly.GetType("AcUguiTweenGroupList"));
+        Set(groups, "TweenGroupList", GroupArray(message, "TweenRemark"));
+        Set(comment, "m_twGroupList", groups);
+        Set(messages, "m_pfbChatMessage", message);
+        Set(messages, "m_posOffsetYCenterList", new[] { 100f, 0f, -100f });
+    }
+
+    /// <summary>A deck card's image: the card art (AcUguiImage) and its appear, skill and equip tweens; the end of the skill tween puts the card back.</summary>
+    static Component CardImage(GameObject parent)
+    {
+        var image = Child(parent, "AcBattleGuiDeckCardImage");
+        Set(image, "m_uguiImage", Child(image.gameObject, "AcUguiImage"));
+        foreach (var list in new[] { "m_twListApear", "m_twListSkillSetup", "m_twListSelect", "m_twListEquipSetup", "m_twListEquipExec" })
+            Set(image, list, Tweens(image.gameObject, list.Substring(2)));
+        var exec = Tweens(image.gameObject, "TwListSkillExec");
+        exec[0].onFinished.AddListener(Handler(image, "CbPlayTweenSkillExec"));
+        Set(image, "m_twListSkillExec", exec);
+        return image;
+    }
+
+    /// <summary>One short alpha tween on a child of that name, as a tween list.</summary>
+    static uTools.uTweener[] Tweens(GameObject parent, string name)
+    {
+        var tween = Child<uTools.uTweenAlpha>(parent, name);
+        tween.duration = 0.2f;
+        tween.enabled = false;
+        return new uTools.uTweener[] { tween };
+    }
+
+    /// <summary>A tween group (AcUguiTweenGroup) of one tween.</summary>
+    static Component Group(GameObject parent, string name)
+    {
+        var group = Child(parent, "AcUguiTweenGroup");
+        group.name = name;
+        Set(group, "TweenList", Tweens(group.gameObject, "Tween"));
+        return group;
+    }
+
+    /// <summary>The groups of a tween group list: open (0) and close (1).</summary>
+    static Array GroupArray(GameObject parent, string name)
+    {
+        var groups = Array.CreateInstance(GameAssembly.GetType("AcUguiTweenGroup"), 2);
+        for (int i = 0; i < groups.Length; i++) groups.SetValue(Group(parent, name + i), i);
+        return groups;
     }
 }

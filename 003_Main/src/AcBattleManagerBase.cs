@@ -483,8 +483,14 @@ public class AcBattleManagerBase : LcMonoBehaviour
 			heroObject.transform.rotation = spawn.rotation;
 		}
 
-		AcBattlePlayerManager.RegistPlayer(aPlayerInfo, aUserType, ctrl);
+		AcBattlePlayer battlePlayer = AcBattlePlayerManager.RegistPlayer(aPlayerInfo, aUserType, ctrl);
 		ctrl.Initialize();
+		// The owner's deck and hero go to the battle GUI's deck.
+		if (aUserType == EUserType.Owner && battlePlayer != null)
+		{
+			AcBattleDeckCardManager.SetDeck(battlePlayer.CardDeckLink);
+			AcBattleDeckHeroManager.SetBattlePlayer(battlePlayer);
+		}
 
 		// Heroes run here get a behaviour tree: CPU players run it, the owner's is the auto-play
 		// switched on from the GUI. Remote heroes follow their sync.
@@ -508,7 +514,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	/// The hero prefab is the hero's model prefab (the home screen and the hero gacha show the same
 	/// one: tap handler, LcLinkModel and its model). The battle adds its own parts: the damage
 	/// collider, the named children the control wires (DischageArea, AttackArea, Shadow with its
-	/// target marker, the NavMeshAgent), the skill range's Area, and the param, effect and control
+	/// target marker, the NavMeshAgent), the skill range's Area with its images, and the param, effect and control
 	/// scripts, wired as the editor's Reset wires them. The object stays inactive meanwhile, so the
 	/// scripts awake only once wired.
 	/// </summary>
@@ -520,7 +526,9 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		{
 			aHero.AddComponent<CapsuleCollider>();
 		}
-		// The body moves by the velocity the hero sets; the hero applies its own gravity.
+		// The hero is a battle object (skills find it on that layer); its body moves by the
+		// velocity the hero sets, and the hero applies its own gravity.
+		aHero.layer = LayerMask.NameToLayer("BattleObj");
 		Rigidbody body = aHero.AddComponent<Rigidbody>();
 		body.useGravity = false;
 		body.freezeRotation = true;
@@ -545,7 +553,10 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		AcBattleHeroTargetUI targetUi = shadow.AddComponent<AcBattleHeroTargetUI>();
 
 		UnityEngine.AI.NavMeshAgent agent = AddHeroChild(aHero, "NavMeshAgent").AddComponent<UnityEngine.AI.NavMeshAgent>();
-		AddHeroChild(aHero, "Area");
+		// The skill range marker: its circle and box images.
+		GameObject area = AddHeroChild(aHero, "Area");
+		AddHeroChild(area, "ImageCircle").AddComponent<UnityEngine.UI.Image>();
+		AddHeroChild(area, "ImageBox").AddComponent<UnityEngine.UI.Image>();
 
 		aHero.AddComponent<AcBattleHeroParam>();
 		aHero.AddComponent<AcBattleHeroEffect>();

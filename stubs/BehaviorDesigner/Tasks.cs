@@ -203,6 +203,12 @@ namespace BehaviorDesigner.Runtime.Tasks
 		}
 	}
 
+	/// <summary>Runs the tree of another asset in its place (its root and variables are taken in when the tree is built).</summary>
+	public class BehaviorTreeReference : Action
+	{
+		public ExternalBehavior[] externalBehaviors;
+	}
+
 	/// <summary>Runs its one child again each tick after it ends, for ever (the tree keeps running).</summary>
 	public class Repeater : ParentTask
 	{

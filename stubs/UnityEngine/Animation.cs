@@ -116,6 +116,11 @@ namespace UnityEngine
         public Animator() { m_stateClock0 = Time.time; }
 
         RuntimeAnimatorController m_controller;
+        float m_evalClock;
+
+        // With a controller, time moves when the animator updates (once a frame, after the scripts'
+        // Update), as the engine's does; without one it runs with game time.
+        float Now { get { return m_controller != null ? m_evalClock : Time.time; } }
 
         /// <summary>The controller asset; setting one enters its default state.</summary>
         public RuntimeAnimatorController runtimeAnimatorController
@@ -123,6 +128,7 @@ namespace UnityEngine
             get { return m_controller; }
             set
             {
+                m_evalClock = Time.time;
                 m_controller = value;
                 if (value == null) return;
                 foreach (RuntimeAnimatorController.State s in value.states) Remember(s.name);
@@ -136,7 +142,9 @@ namespace UnityEngine
             foreach (Component c in Engine.s_components.ToArray())
             {
                 Animator a = c as Animator;
-                if (a != null && a.m_controller != null && !a.m_destroyed && a.isActiveAndEnabled) a.Evaluate();
+                if (a == null || a.m_controller == null || a.m_destroyed || !a.isActiveAndEnabled) continue;
+                a.m_evalClock = Time.time;
+                a.Evaluate();
             }
         }
 
@@ -185,7 +193,7 @@ namespace UnityEngine
         public float speed
         {
             get { return m_speed; }
-            set { m_stateTime0 = CurrentNormalizedTime(); m_stateClock0 = Time.time; m_speed = value; }
+            set { m_stateTime0 = CurrentNormalizedTime(); m_stateClock0 = Now; m_speed = value; }
         }
 
         /// <summary>CRC-32 of the UTF-8 name, as a signed int (the hashes the game stores as constants).</summary>
@@ -240,7 +248,7 @@ namespace UnityEngine
                 normalizedTime = 0f;
             }
             m_stateTime0 = normalizedTime;
-            m_stateClock0 = Time.time;
+            m_stateClock0 = Now;
         }
 
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) { Remember(stateName); CrossFadeInFixedTime(StringToHash(stateName), fixedTransitionDuration, layer, fixedTimeOffset); }
@@ -250,7 +258,7 @@ namespace UnityEngine
             m_state = stateHashName;
             m_knownStates.Add(stateHashName);
             m_stateTime0 = fixedTimeOffset / StateLength();
-            m_stateClock0 = Time.time;
+            m_stateClock0 = Now;
         }
 
         /// <summary>True for a state this animator has played (there is no controller asset to ask).</summary>
@@ -324,7 +332,7 @@ namespace UnityEngine
 
         float CurrentNormalizedTime()
         {
-            return m_stateTime0 + (Time.time - m_stateClock0) * m_speed / StateLength();
+            return m_stateTime0 + (Now - m_stateClock0) * m_speed / StateLength();
         }
     }
 

@@ -1,7 +1,8 @@
 // Stand-in for the engine (UnityEngine): colliders, rigidbodies and physics queries. A plain physics world
 // (PhysicsWorld): each fixed step moves the rigidbodies by their velocity and stops them on the top of a
 // solid box collider below (the ground), and sends OnTriggerEnter/Stay/Exit where colliders' bounds
-// overlap; rays hit solid box colliders (axis-aligned). Other casts and overlaps answer "no hit".
+// overlap; rays hit solid box colliders (axis-aligned); capsule casts and overlaps meet colliders by
+// their bounds. Sphere checks answer "no hit".
 using System;
 using System.Collections.Generic;
 
@@ -181,9 +182,21 @@ namespace UnityEngine
 
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return PhysicsWorld.Raycast(origin, direction, out hitInfo, maxDistance, layerMask); }
 
-        public static RaycastHit[] CapsuleCastAll(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float maxDistance, int layerMask) { return new RaycastHit[0]; }
-        public static int CapsuleCastNonAlloc(Vector3 point1, Vector3 point2, float radius, Vector3 direction, RaycastHit[] results, float maxDistance, int layerMask) { return 0; }
-        public static int OverlapCapsuleNonAlloc(Vector3 point0, Vector3 point1, float radius, Collider[] results, int layerMask) { return 0; }
+        public static RaycastHit[] CapsuleCastAll(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float maxDistance, int layerMask) { return PhysicsWorld.Sweep(point1, point2, radius, direction, maxDistance, layerMask).ToArray(); }
+        public static int CapsuleCastNonAlloc(Vector3 point1, Vector3 point2, float radius, Vector3 direction, RaycastHit[] results, float maxDistance, int layerMask)
+        {
+            List<RaycastHit> hits = PhysicsWorld.Sweep(point1, point2, radius, direction, maxDistance, layerMask);
+            int n = Math.Min(hits.Count, results.Length);
+            hits.CopyTo(0, results, 0, n);
+            return n;
+        }
+        public static int OverlapCapsuleNonAlloc(Vector3 point0, Vector3 point1, float radius, Collider[] results, int layerMask)
+        {
+            List<RaycastHit> hits = PhysicsWorld.Sweep(point0, point1, radius, Vector3.zero, 0f, layerMask);
+            int n = Math.Min(hits.Count, results.Length);
+            for (int i = 0; i < n; i++) results[i] = hits[i].collider;
+            return n;
+        }
         public static bool CheckSphere(Vector3 position, float radius, int layerMask) { return false; }
     }
 
@@ -272,6 +285,25 @@ namespace UnityEngine
                 top = Mathf.Max(top, b.max.y);
             }
             return top > float.MinValue;
+        }
+
+        /// <summary>The colliders in the layer mask whose bounds meet the capsule's bounds swept along the direction.</summary>
+        internal static List<RaycastHit> Sweep(Vector3 a, Vector3 b, float radius, Vector3 direction, float distance, int layerMask)
+        {
+            Bounds swept = new Bounds(a, Vector3.zero);
+            swept.Encapsulate(b);
+            swept.Encapsulate(a + direction.normalized * distance);
+            swept.Encapsulate(b + direction.normalized * distance);
+            swept.Expand(2f * radius);
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (Component c in Engine.s_components.ToArray())
+            {
+                Collider collider = c as Collider;
+                if (collider == null || !Live(collider) || (layerMask & (1 << collider.gameObject.layer)) == 0 || !collider.bounds.Intersects(swept)) continue;
+                Vector3 point = collider.bounds.center;
+                hits.Add(new RaycastHit { point = point, normal = -direction.normalized, distance = Vector3.Distance(a, point), collider = collider });
+            }
+            return hits;
         }
 
         /// <summary>The nearest solid, enabled box collider in the layer mask that the ray meets within maxDistance.</summary>
