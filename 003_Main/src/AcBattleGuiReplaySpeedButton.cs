@@ -30,7 +30,13 @@ public class AcBattleGuiReplaySpeedButton : MonoBehaviour
 
     private void _initialize()
     {
-        gameObject.SetActive(false);
+        // Shown with its ratios in a replay only: a spectator watches at the live game's speed.
+        if (!AcBattleController.IsReplay())
+        {
+            gameObject.SetActive(false);
+            return;
+        }
+        StartCoroutine(SetupSpeedRatio());
     }
 
     IEnumerator SetupSpeedRatio()

@@ -496,11 +496,24 @@ public class AcBootSceneManager : MonoBehaviour
 		Singleton<AcGameStatus>.Instance.battleRoom = new AcGameStatus.BattleRoom("debug_" + user.userId, 1, 0, user.userId,
 			new List<structure.Player> { player }, new List<structure.Player>(), new List<structure.Profile>(), default(common.BattleType), 0);
 
-		// Replay: the first replay known, if any.
-		if (Singleton<AcGameStatus>.Instance.replayInfoList.Count > 0)
-		{
-			Singleton<AcGameStatus>.Instance.replayGame = new AcGameStatus.ReplayGame(Singleton<AcGameStatus>.Instance.replayInfoList[0]);
-		}
+		// Replay: the server's recording of that room (Boot's multi battle) begun today, played by
+		// the same player.
+		structure.BattleReplayInfo replay = new structure.BattleReplayInfo();
+		replay.battleId = Singleton<AcGameStatus>.Instance.battleRoom.battleId;
+		replay.battleType = Singleton<AcGameStatus>.Instance.battleRoom.battleType;
+		replay.stageId = Singleton<AcGameStatus>.Instance.battleRoom.stageId;
+		replay.date = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		structure.BattleReplayPlayer replayPlayer = new structure.BattleReplayPlayer();
+		replayPlayer.userId = user.userId;
+		replayPlayer.name = user.name;
+		replayPlayer.heroId = heroInfo.heroId;
+		replayPlayer.costumeNo = heroInfo.costumeNo;
+		replayPlayer.deckInfo = m_deck;
+		replayPlayer.groupId = player.groupId;
+		replayPlayer.groupIndex = player.groupIndex;
+		replayPlayer.playerIndex = player.playerIndex;
+		replay.players.Add(replayPlayer);
+		Singleton<AcGameStatus>.Instance.replayGame = new AcGameStatus.ReplayGame(replay);
 	}
 
 	// ゲームシーンへ非同期遷移開始

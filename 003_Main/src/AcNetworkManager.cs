@@ -1192,7 +1192,8 @@ public class AcNetworkManager : MonoBehaviour
 					}
 				}
 			}
-			else
+			// A receive aborted by the socket's close is not restarted: the socket is gone.
+			else if(ex.SocketErrorCode != SocketError.OperationAborted)
 			{
 				Debug.LogWarning(string.Format("受信エラー({0}/{1})", ex.Message, ex.ErrorCode));
 				udpClient.BeginReceive(ReceiveCallback, udpClient);

@@ -1,15 +1,17 @@
 // Stand-in game server (console program): the WebSocket lobby on ws://127.0.0.1:<port>/Laputa and
-// the UDP battle relay on 127.0.0.1:<udp port>. It answers each request the client sends with its
-// response type, computed from the request and its in-memory players; it is not the real server.
+// the UDP battle relay on 127.0.0.1:<udp port> (replay files on http://127.0.0.1:<http port>/). It
+// answers each request the client sends with its response type, computed from the request and its
+// in-memory players; it is not the real server.
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 public static class Program
 {
     public static int Main(string[] args)
     {
-        int wsPort = 1443, udpPort = 10011;
+        int wsPort = 1443, udpPort = 10011, httpPort = 1444;
         var players = new List<string>();
         int money = 0;
         for (int i = 0; i + 1 < args.Length; i += 2)
@@ -18,16 +20,19 @@ public static class Program
             else if (args[i] == "--udp-port") udpPort = int.Parse(args[i + 1]);
             else if (args[i] == "--player") players.Add(args[i + 1]);
             else if (args[i] == "--money") money = int.Parse(args[i + 1]);
+            else if (args[i] == "--http-port") httpPort = int.Parse(args[i + 1]);
         }
-        using (var server = GameServer.Server.Start(wsPort, udpPort))
+        using (var server = GameServer.Server.Start(wsPort, udpPort, httpPort))
         {
             lock (server.State)
                 foreach (var player in players) server.State.GiveMoney(server.State.AddPlayer(player, player, 100, 1000, 3000), money);
-            Console.WriteLine("GameServer: lobby ws://127.0.0.1:" + wsPort + "/Laputa, battle relay udp 127.0.0.1:" + udpPort);
+            Console.WriteLine("GameServer: lobby ws://127.0.0.1:" + wsPort + "/Laputa, battle relay udp 127.0.0.1:" + udpPort + ", replays http://127.0.0.1:" + httpPort + "/");
             var stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => stop.Set();
-            stop.WaitOne();
+            // A kill (SIGTERM) stops the server as Ctrl+C does, so the battle rooms' members are told.
+            using (PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => { c.Cancel = true; stop.Set(); }))
+                stop.WaitOne();
         }
         return 0;
     }

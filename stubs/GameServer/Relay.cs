@@ -1,11 +1,16 @@
 // Stand-in game server: the UDP battle relay. Every datagram is a datagram.GameData (the game's
 // RendarenSerializer behind LcAes). The relay keeps each room's members (header.battleId, userId,
-// endpoint), answers ReqJoinGame/ReqJoinGameAudience, and passes every datagram on unchanged: to
-// header.toId, or to every other member of the room when toId is 0. A member silent for 10 s
-// leaves the room: the others get PshPlayerTimeOut, and a last one left alone gets PshGameLost.
+// endpoint): ReqJoinGame/ReqJoinGameAudience make a member, and a join is answered from the room's
+// members and its capacity. Every other datagram of a member is passed on unchanged: to header.toId,
+// or to every other member of the room when toId is 0; a member alone in its room gets the server's
+// own answers instead (a heartbeat at most once a second, and ResCheckRoomAlive). A member silent for
+// 10 s leaves the room: the others get PshPlayerTimeOut, and a last one left alone gets PshGameLost;
+// when the server stops, every member gets PshGameLost. Each room's datagrams are recorded as the
+// battle's replay (structure.BattleReplayDataList), which the lobby lists and the HTTP end serves.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -16,16 +21,29 @@ namespace GameServer
     {
         readonly UdpClient udp;
         readonly RendarenSerializer serializer = new RendarenSerializer();
-        readonly Dictionary<string, Dictionary<int, Member>> rooms = new Dictionary<string, Dictionary<int, Member>>();
+        readonly Dictionary<string, Room> rooms = new Dictionary<string, Room>();
         readonly Timer liveness;
+
+        /// <summary>The last recording of each battle id, newest last. Lock on it to read.</summary>
+        public readonly Dictionary<string, Recording> Recordings = new Dictionary<string, Recording>();
 
         /// <summary>Seconds without a datagram after which a member counts as gone.</summary>
         const double SilenceSeconds = 10;
 
+        /// <summary>Players a room holds, bots included: two teams of three.</summary>
+        const int Capacity = 6;
+
         sealed class Member
         {
             public IPEndPoint endPoint;
-            public DateTime seen;
+            public DateTime seen, answered;
+            public bool audience;
+        }
+
+        sealed class Room
+        {
+            public readonly Dictionary<int, Member> members = new Dictionary<int, Member>();
+            public Recording recording;
         }
 
         public Relay(int port)
@@ -34,15 +52,24 @@ namespace GameServer
             liveness = new Timer(_ => DropSilent(), null, Timeout.Infinite, Timeout.Infinite);
         }
 
+        public int Port { get { return ((IPEndPoint)udp.Client.LocalEndPoint).Port; } }
+
         public void Start()
         {
             udp.BeginReceive(Received, null);
             liveness.Change(1000, 1000);
         }
 
+        /// <summary>The server stops: every room is lost to its members.</summary>
         public void Dispose()
         {
             liveness.Dispose();
+            var notices = new List<Tuple<IPEndPoint, datagram.Header, datagram.Data>>();
+            lock (rooms)
+                foreach (var room in rooms)
+                    foreach (var m in room.Value.members)
+                        notices.Add(Tuple.Create(m.Value.endPoint, new datagram.Header { battleId = room.Key, userId = m.Key }, GameLost()));
+            Notify(notices);
             udp.Dispose();
         }
 
@@ -65,22 +92,90 @@ namespace GameServer
                 gd = serializer.Deserialize(ms, null, typeof(datagram.GameData)) as datagram.GameData;
             if (gd == null || gd.header == null || gd.data == null) return;
             var h = gd.header;
+            var d = gd.data;
             var key = h.battleId ?? "";
-            List<IPEndPoint> targets = new List<IPEndPoint>();
+            var targets = new List<IPEndPoint>();
+            datagram.Data answer = null;
             lock (rooms)
             {
-                Dictionary<int, Member> room;
-                if (!rooms.TryGetValue(key, out room)) rooms[key] = room = new Dictionary<int, Member>();
-                if (h.userId != 0) room[h.userId] = new Member { endPoint = from, seen = DateTime.UtcNow };
-                Member to;
-                if (h.toId != 0) { if (room.TryGetValue(h.toId, out to)) targets.Add(to.endPoint); }
-                else foreach (var m in room) if (m.Key != h.userId) targets.Add(m.Value.endPoint);
+                Room room;
+                rooms.TryGetValue(key, out room);
+                Member me;
+                if (d.reqJoinGame != null) answer = Join(key, h, d.reqJoinGame, from);
+                else if (d.reqJoinGameAudience != null)
+                {
+                    if (room == null) answer = GameLost();
+                    else
+                    {
+                        room.members[h.userId] = new Member { endPoint = from, seen = DateTime.UtcNow, audience = true };
+                        answer = new datagram.Data { protocolId = 10108, resJoinGameAudience = new message.ResJoinGameAudience() };
+                    }
+                }
+                else if (room != null && room.members.TryGetValue(h.userId, out me))
+                {
+                    var now = DateTime.UtcNow;
+                    me.seen = now;
+                    Member to;
+                    if (h.toId != 0) { if (room.members.TryGetValue(h.toId, out to)) targets.Add(to.endPoint); }
+                    else foreach (var m in room.members) if (m.Key != h.userId) targets.Add(m.Value.endPoint);
+                    if (d.reqCheckRoomAlive != null)
+                        answer = new datagram.Data { protocolId = 10110, resCheckRoomAlive = new message.ResCheckRoomAlive() };
+                    else if (room.members.Count == 1 && (now - me.answered).TotalSeconds >= 1)
+                    {
+                        me.answered = now;
+                        answer = new datagram.Data { protocolId = 40101, mltHeartbeat = new message.MltHeartbeat() };
+                    }
+                    if (d.mltHeartbeat == null && d.ntfReceived == null && d.reqCheckRoomAlive == null && !me.audience)
+                        room.recording.Add(h, Bytes(d));
+                }
             }
-            if (gd.data.reqJoinGame != null)
-                Answer(from, h, new datagram.Data { protocolId = 10102, resJoinGame = new message.ResJoinGame { result = message.ResJoinGame.ResultType.SUCCESS } });
-            else if (gd.data.reqJoinGameAudience != null)
-                Answer(from, h, new datagram.Data { protocolId = 10108, resJoinGameAudience = new message.ResJoinGameAudience() });
+            if (answer != null) Answer(from, h, answer);
             foreach (var t in targets) udp.Send(bytes, bytes.Length, t);
+        }
+
+        /// <summary>
+        /// A member joining again (a resend, or a return from another socket) is let in; a new player
+        /// while the room has a seat too, and its player and bots go into the recording. A player who
+        /// comes back after losing the seat, or finds the room full, gets PshGameLost. A lone member
+        /// joining from a new socket without returning starts the battle of that id anew.
+        /// </summary>
+        datagram.Data Join(string key, datagram.Header h, message.ReqJoinGame req, IPEndPoint from)
+        {
+            Room room;
+            rooms.TryGetValue(key, out room);
+            Member me = null;
+            if (room != null && room.members.TryGetValue(h.userId, out me) && !me.endPoint.Equals(from) && !req.isReturnFromSuspend && room.members.Count == 1)
+                room = null;
+            if (me == null || room == null)
+            {
+                if (req.isReturnFromSuspend) return GameLost();
+                if (room == null)
+                {
+                    rooms[key] = room = new Room { recording = new Recording(key, h) };
+                    lock (Recordings) { Recordings.Remove(key); Recordings[key] = room.recording; }
+                }
+                var joining = new List<structure.BattleRoomPlayer> { req.player };
+                joining.AddRange(req.botPlayer);
+                if (!room.recording.Seat(joining, Capacity)) return GameLost();
+                room.members[h.userId] = me = new Member();
+            }
+            me.endPoint = from;
+            me.seen = DateTime.UtcNow;
+            return new datagram.Data { protocolId = 10102, resJoinGame = new message.ResJoinGame { result = message.ResJoinGame.ResultType.SUCCESS } };
+        }
+
+        static datagram.Data GameLost()
+        {
+            return new datagram.Data { protocolId = 20304, pshGameLost = new message.PshGameLost() };
+        }
+
+        byte[] Bytes(datagram.Data d)
+        {
+            using (var ms = new MemoryStream())
+            {
+                serializer.Serialize(ms, d);
+                return ms.ToArray();
+            }
         }
 
         /// <summary>Drops the members silent for too long and tells the rest of their room.</summary>
@@ -90,9 +185,9 @@ namespace GameServer
             lock (rooms)
             {
                 var now = DateTime.UtcNow;
-                foreach (var kv in new List<KeyValuePair<string, Dictionary<int, Member>>>(rooms))
+                foreach (var kv in new List<KeyValuePair<string, Room>>(rooms))
                 {
-                    var room = kv.Value;
+                    var room = kv.Value.members;
                     var gone = new List<int>();
                     foreach (var m in room) if ((now - m.Value.seen).TotalSeconds > SilenceSeconds) gone.Add(m.Key);
                     if (gone.Count == 0) continue;
@@ -103,11 +198,16 @@ namespace GameServer
                         foreach (var id in gone)
                             notices.Add(Tuple.Create(m.Value.endPoint, h, new datagram.Data { protocolId = 20301, pshPlayerTimeOut = new message.PshPlayerTimeOut { userId = id } }));
                         if (room.Count == 1)
-                            notices.Add(Tuple.Create(m.Value.endPoint, h, new datagram.Data { protocolId = 20304, pshGameLost = new message.PshGameLost() }));
+                            notices.Add(Tuple.Create(m.Value.endPoint, h, GameLost()));
                     }
                     if (room.Count == 0) rooms.Remove(kv.Key);
                 }
             }
+            Notify(notices);
+        }
+
+        void Notify(List<Tuple<IPEndPoint, datagram.Header, datagram.Data>> notices)
+        {
             foreach (var n in notices)
             {
                 try { Answer(n.Item1, n.Item2, n.Item3); }
@@ -131,6 +231,101 @@ namespace GameServer
                 bytes = LcAes.EncryptWithIV(ms.ToArray());
             }
             udp.Send(bytes, bytes.Length, to);
+        }
+    }
+
+    /// <summary>
+    /// One battle as the relay passed it on: its players (from the joins), what its finish request
+    /// reported (stage, lands), and each datagram its players sent, timed from the room's start.
+    /// </summary>
+    public sealed class Recording
+    {
+        public readonly structure.BattleReplayInfo Info;
+        readonly structure.BattleReplayDataList data = new structure.BattleReplayDataList();
+        readonly DateTime start = DateTime.UtcNow;
+
+        /// <summary>A finish request (ReqFinishBattle) reported the battle's stage and lands.</summary>
+        public bool Finished;
+
+        public Recording(string battleId, datagram.Header h)
+        {
+            Info = new structure.BattleReplayInfo
+            {
+                battleId = battleId, battleType = h.battleType, isCustom = h.isCustomBattle,
+                date = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+            };
+        }
+
+        /// <summary>Seats the joining players (and bots) not yet seated, if the room holds them all.</summary>
+        public bool Seat(List<structure.BattleRoomPlayer> joining, int capacity)
+        {
+            lock (this)
+            {
+                var fresh = joining.Where(p => p != null && p.user != null && !Info.players.Any(q => q.userId == p.user.userId)).ToList();
+                if (Info.players.Count + fresh.Count > capacity) return false;
+                foreach (var p in fresh)
+                {
+                    var player = new structure.BattleReplayPlayer
+                    {
+                        userId = p.user.userId, name = p.user.name, battleRank = p.user.battleRank, iconId = p.user.iconNo, deckInfo = p.battleDeckInfo,
+                        groupId = p.groupId, groupIndex = p.groupIndex, playerIndex = p.playerIndex, isCpu = p.isBot,
+                        heroId = p.heroInfo != null ? p.heroInfo.heroId : 0, costumeNo = p.heroInfo != null ? p.heroInfo.costumeNo : 0,
+                    };
+                    if (p.heroInfo != null) player.medalList.AddRange(p.heroInfo.medalList);
+                    Info.players.Add(player);
+                }
+                return true;
+            }
+        }
+
+        public void Add(datagram.Header h, byte[] packets)
+        {
+            lock (this)
+                data.list.Add(new structure.BattleReplayData
+                {
+                    header = new structure.BattleReplayHeader
+                    {
+                        timeDiff = (int)(DateTime.UtcNow - start).TotalMilliseconds, userId = h.userId, senderId = h.senderId, packetId = h.packetId,
+                        toId = h.toId, isGuarantee = h.isGuarantee, publishStatus = structure.BattleReplayHeader.PublishStatus.PUBLIC,
+                    },
+                    packets = packets,
+                });
+        }
+
+        public int Count { get { lock (this) return data.list.Count; } }
+
+        /// <summary>The path the client fetches it at: the day it began (as the client formats it), its type's folder, its id.</summary>
+        public string Path
+        {
+            get
+            {
+                string folder;
+                switch (Info.battleType)
+                {
+                    case common.BattleType.RANK:
+                    case common.BattleType.EVENT:
+                    case common.BattleType.COMPE:
+                        folder = "/cps_rank_replay_info/";
+                        break;
+                    case common.BattleType.CUSTOM:
+                        folder = "/cps_custom_replay_info/";
+                        break;
+                    default:
+                        folder = "/cps_unknown_replay_info/";
+                        break;
+                }
+                return "/" + Network.WebSocket.ServerDateTime.FromUnixTime(Info.date).ToString("yyyyMMdd") + folder + Info.battleId + ".zip";
+            }
+        }
+
+        /// <summary>The replay file: gzip of the serialized BattleReplayDataList.</summary>
+        public byte[] Zip()
+        {
+            var zipped = new MemoryStream();
+            using (var gzip = new System.IO.Compression.GZipStream(zipped, System.IO.Compression.CompressionMode.Compress))
+            lock (this)
+                new CpsSerializer().Serialize(gzip, data);
+            return zipped.ToArray();
         }
     }
 }

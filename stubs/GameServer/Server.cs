@@ -1,6 +1,11 @@
-// Stand-in game server: starts the lobby and the relay on 127.0.0.1.
+// Stand-in game server: starts the lobby, the relay and the replay files' HTTP end on 127.0.0.1.
+// The HTTP end stands in for the replay CDN (the network text table's replay host): GET
+// /<yyyyMMdd>/<type folder>/<battle id>.zip answers the relay's recording of that battle.
 using System;
+using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using WebSocketSharp.Server;
 
 namespace GameServer
@@ -9,27 +14,62 @@ namespace GameServer
     {
         readonly WebSocketServer lobby;
         readonly Relay relay;
+        readonly HttpListener http = new HttpListener();
         public readonly State State = new State();
+        public readonly int HttpPort;
 
-        Server(int wsPort, int udpPort)
+        Server(int wsPort, int udpPort, int httpPort)
         {
             lobby = new WebSocketServer(IPAddress.Loopback, wsPort);
             lobby.AddWebSocketService<Lobby>("/Laputa", l => l.State = State);
             relay = new Relay(udpPort);
+            State.Relay = relay;
+            if (httpPort == 0)
+            {
+                var free = new TcpListener(IPAddress.Loopback, 0);
+                free.Start();
+                httpPort = ((IPEndPoint)free.LocalEndpoint).Port;
+                free.Stop();
+            }
+            HttpPort = httpPort;
+            http.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
         }
 
-        public static Server Start(int wsPort, int udpPort)
+        /// <summary>Starts the three ends; an HTTP port of 0 takes a free one.</summary>
+        public static Server Start(int wsPort, int udpPort, int httpPort = 0)
         {
-            var s = new Server(wsPort, udpPort);
+            var s = new Server(wsPort, udpPort, httpPort);
             s.lobby.Start();
             s.relay.Start();
+            s.http.Start();
+            new Thread(s.ServeReplays) { IsBackground = true }.Start();
             return s;
+        }
+
+        public int UdpPort { get { return relay.Port; } }
+
+        void ServeReplays()
+        {
+            while (http.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = http.GetContext(); }
+                catch (Exception) { return; }
+                Recording recording;
+                lock (relay.Recordings) recording = relay.Recordings.Values.LastOrDefault(r => r.Path == context.Request.Url.AbsolutePath);
+                var bytes = recording != null ? recording.Zip() : new byte[0];
+                context.Response.StatusCode = recording != null ? 200 : 404;
+                Console.WriteLine("GameServer: GET " + context.Request.Url.AbsolutePath + " -> " + (recording != null ? recording.Count + " datagrams" : "404"));
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
         }
 
         public void Dispose()
         {
-            lobby.Stop();
             relay.Dispose();
+            http.Close();
+            lobby.Stop();
         }
     }
 }

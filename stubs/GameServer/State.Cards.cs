@@ -218,6 +218,7 @@ namespace GameServer
         {
             var a = Me(client);
             var res = new message.ResFinishBattle { user = a.user, rankResult = message.ResFinishBattle.RankResult.LOSE };
+            FinishReplay(req);
             if (req.isAudience) return res;
             if (req.score != null) a.battleScores.Add(req.score);
             if (req.isUpdateMainDeckHero)
@@ -293,11 +294,39 @@ namespace GameServer
             return res;
         }
 
-        /// <summary>No replays are recorded by this server: the lists are empty.</summary>
+        // ---- replays: the relay's recordings of the battles that reported their finish ----
+
+        /// <summary>The battle relay, whose recordings are the replays.</summary>
+        public Relay Relay;
+
+        /// <summary>
+        /// The latest finished battles, newest first; featured: ranked and custom ones apart, the most
+        /// lands captured first.
+        /// </summary>
         public message.ResGetReplay GetReplay(message.ReqGetReplay req, Lobby client)
         {
             Me(client);
-            return new message.ResGetReplay();
+            List<structure.BattleReplayInfo> finished;
+            lock (Relay.Recordings)
+                finished = Relay.Recordings.Values.Where(r => r.Finished && r.Count > 0).Select(r => r.Info).OrderByDescending(i => i.date).ToList();
+            var featured = finished.OrderByDescending(i => i.blueTeamLandCount + i.redTeamLandCount).ToList();
+            var res = new message.ResGetReplay();
+            res.featuredRankReplays.AddRange(featured.Where(i => !i.isCustom).Take(req.featuredCount));
+            res.featuredCustomReplays.AddRange(featured.Where(i => i.isCustom).Take(req.featuredCount));
+            res.latestReplays.AddRange(finished.Take(req.latestCount));
+            return res;
+        }
+
+        /// <summary>A player's finish request names the battle's stage and the lands each team held.</summary>
+        void FinishReplay(message.ReqFinishBattle req)
+        {
+            Recording recording;
+            lock (Relay.Recordings)
+                if (req.isAudience || req.roomId == null || !Relay.Recordings.TryGetValue(req.roomId, out recording)) return;
+            recording.Info.stageId = req.stageId;
+            recording.Info.blueTeamLandCount = req.blueTeamLandCount;
+            recording.Info.redTeamLandCount = req.redTeamLandCount;
+            recording.Finished = true;
         }
     }
 }

@@ -1,0 +1,83 @@
+using System.IO;
+using UniRx;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Replays and the battle connection, as README's user types them: Boot's multi battle (a room of
+// one) through the stand-in relay, which records it; Boot's Replay plays that recording back from the
+// server's replay files; the relay keeps a lone room alive and tells it when the server stops.
+[Collection("Engine")]
+public class ReplayTests
+{
+	/// <summary>Points the battle relay and the replay host (the network text) at this session's server.</summary>
+	static void UseServer(Play play)
+	{
+		Singleton<AcGameStatus>.Instance.GameServerPort = play.Server.UdpPort;
+		Play.Until(() => AcMasterDataText.IsTextReady(TEXT_GROUP_INDEX.NETWORK), "the network texts");
+		var texts = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "MasterData", "cps_Text_Network_jp.json"));
+		Singleton<AcMasterDataText>.Instance.ParseTextFromJson(TEXT_GROUP_INDEX.NETWORK, texts.Replace("127.0.0.1:1444", "127.0.0.1:" + play.Server.HttpPort)).Subscribe();
+		Play.Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
+	}
+
+	static void StartMulti()
+	{
+		Play.Run("tap Game");
+		Play.Until(() => AcBattleController.IsGameRunning, "the multi battle running", 60);
+	}
+
+	[Fact]
+	public void MultiBattleFromBootIsReplayedFromBoot()
+	{
+		using (var play = new Play())
+		{
+			UseServer(play);
+			StartMulti();
+			Play.Run("wait 3");
+			Play.Run("call AcConfigMenueWindow AcConfigMenueWindow.OnExit");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Main", "back in Main");
+
+			SceneManager.LoadScene("Boot");
+			Play.Run("step 2");
+			Play.Run("tap Replay");
+			Play.Until(() => AcBattleController.IsGameStarted, "the replay started", 60);
+			Assert.IsType<AcBattleManagerReplay>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
+			Assert.Contains("GET /", play.Log);
+			Assert.Equal(1, AcBattleController.GetAllPlayer().Count);
+			Play.Run("tap AcBattleGuiReplaySpeedButton");
+			Assert.Contains("×2.0", Play.Run("show /Game/AcBattleGuiBattleWatch/Other/AcBattleGuiReplaySpeedButton/Text Text"));
+		}
+	}
+
+	[Fact]
+	public void LoneMultiBattleOutlivesTheTimeOut()
+	{
+		using (var play = new Play())
+		{
+			UseServer(play);
+			StartMulti();
+			Play.Run("wait 12");
+			Assert.Contains("False", Play.Run("call Game AcNetworkManager.IsHeartbeatOver"));
+			Assert.True(AcBattleController.IsGameRunning);
+		}
+	}
+
+	[Fact]
+	public void LeavingMultiBattlesKeepsThePlayer()
+	{
+		using (var play = new Play())
+		{
+			UseServer(play);
+			for (int i = 0; i < 5; i++)
+			{
+				StartMulti();
+				Play.Run("call AcConfigMenueWindow AcConfigMenueWindow.OnExit");
+				Play.Until(() => SceneManager.GetActiveScene().name == "Main", "back in Main");
+				Play.Run("wait 1");
+				SceneManager.LoadScene("Boot");
+				Play.Run("step 2");
+				Play.Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
+			}
+		}
+	}
+}
