@@ -131,6 +131,7 @@ public class HomeJobTests
 			Run("tap btnMission");
 			const string row = "/Main/FooterMenu/missionView/MissionPanel/Container/DefaultItem(Clone)/";
 			Until(() => Find(row + "btnTake") != null && Find(row + "btnTake").activeInHierarchy, "the completed mission's take button");
+			Run("wait 0.5");
 			Run("tap " + row + "btnTake");
 			Opened("SimpleRewardGet");
 			Assert.Contains("ReqTakeMissionReward -> ResTakeMissionReward", play.Log);
