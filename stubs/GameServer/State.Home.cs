@@ -197,7 +197,8 @@ namespace GameServer
 
         /// <summary>
         /// Opens a slot: when it is not due yet the client pays useMoney (at least REWARD_DATA_OPEN_MONEY
-        /// per minute left). The reward is a card of the card table; the slot is freed.
+        /// per minute left). The reward is a card of the card table; the slot is freed and answered as
+        /// an empty (initial) one.
         /// </summary>
         public message.ResOpenTimeReward OpenTimeReward(message.ReqOpenTimeReward req, Lobby client)
         {
