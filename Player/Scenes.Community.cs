@@ -1,5 +1,6 @@
-// The Main scene's community and shop parts: the follow and guild windows, and the shop view with
-// its age and charge-limit dialogs. The engine gives the rest of each window's fields blanks.
+// The Main scene's community and shop parts: the community views and their player lists, the follow
+// and guild windows, the guild timeline's list, and the shop view with its age and charge-limit
+// dialogs. The engine gives the rest of each view's and window's fields blanks.
 using System.Linq;
 using Main.CacheData;
 using Main.Common;
@@ -13,14 +14,33 @@ public static partial class Scenes
     static partial void MainCommunity(GameObject main, Component footer, Component windows)
     {
         if (windows == null) return;
-        // A player's profile window: its card panel opens with a scale tween that drives its layout height.
-        var follow = Once(windows, "Main.Windows.FollowWindow");
-        if (follow != null)
+        // The community views the SNS view control names (follows, followers, player search,
+        // friend invite), each with its own lists: a player's row has its follow and favourite
+        // toggles, a recommendation its follow toggle.
+        var sns = Once(main.transform, "Main.Sns.SNSViewControl");
+        if (sns != null)
         {
-            var cardParam = Child(follow.gameObject, "Main.Common.CardParamPanel");
+            var follow = CommunityView(sns, "m_Follow", "Main.Community.User.FollowListView");
+            var follower = CommunityView(sns, "m_Follower", "Main.Community.User.FollowerListView");
+            var search = CommunityView(sns, "m_SearchUser", "Main.Community.User.SearchUserView");
+            foreach (var view in new[] { follow, follower, search })
+            {
+                var list = Child(view.gameObject, "Main.Community.ProfileList");
+                Set(view, "profileList", list);
+                var row = Template(list, "Main.Community.ProfileComponent");
+                Set(row, "tglFollow", ToggleButton(row, "tglFollow"));
+                Set(row, "tglFavorite", ToggleButton(row, "tglFavorite"));
+            }
+            Recommendations(search);
+        }
+        // A player's profile window: its card panel opens with a scale tween that drives its layout height.
+        var profile = Once(windows, "Main.Windows.FollowWindow");
+        if (profile != null)
+        {
+            var cardParam = Child(profile.gameObject, "Main.Common.CardParamPanel");
             cardParam.gameObject.AddComponent<uTools.uTweenScaleExt>();
             cardParam.gameObject.AddComponent<LayoutElement>();
-            Set(follow, "cardParam", cardParam);
+            Set(profile, "cardParam", cardParam);
         }
         foreach (var window in new[] { "LimitFollower", "TweetInput", "InviteBattleRoom", "GuildConfirmSelectPost", "AgeCheckDialog" })
             Once(windows, "Main.Windows." + window);
@@ -36,11 +56,14 @@ public static partial class Scenes
             Set(admin, "m_btnOk", ok);
             Set(admin, "m_longPress", ok.gameObject.AddComponent<EventHelperLongPressConfirm>());
         }
-        // The timeline rows' follow button (a poster's profile, whence a report), and the guild
-        // timeline's own list, whose posts and replies go to the guild.
+        // The timeline's recommendations (shown while it is empty), its rows' follow button (a
+        // poster's profile, whence a report), and the guild timeline's own list, whose posts and
+        // replies go to the guild.
         var timeLine = footer == null ? null : footer.GetComponentInChildren(GameAssembly.GetType("Main.Sns.Follow.TimeLineView"), true);
         if (timeLine != null)
         {
+            var panel = timeLine.GetComponentInChildren(GameAssembly.GetType("Main.Sns.Follow.FollowPanel"), true);
+            if (panel != null) Recommendations(panel);
             var personal = timeLine.GetComponentInChildren(GameAssembly.GetType("Main.Sns.Follow.SNSTweetComponent"), true);
             if (personal != null) Set(personal, "btnFollows", new System.Collections.Generic.List<Button> { Child<Button>(personal.gameObject, "btnFollow") });
             var guild = Once(timeLine, "Main.Sns.Follow.GuildTimeLinePanel");
@@ -68,6 +91,32 @@ public static partial class Scenes
             var gacha = footer == null ? null : footer.GetComponentInChildren(GameAssembly.GetType("Main.Zalvaza.MenuListView"), true);
             if (gacha != null) Set(gacha, "viewShop", shop);
         }
+    }
+
+    /// <summary>A view's list of recommended players (its recommendList), a row's follow toggle on each.</summary>
+    static void Recommendations(Component view)
+    {
+        var list = Child(view.gameObject, "Main.Community.RecommendList");
+        Set(view, "recommendList", list);
+        var row = Template(list, "Main.Community.RecommendComponent");
+        Set(row, "tglFollow", ToggleButton(row, "tglFollow"));
+    }
+
+    /// <summary>A row's on/off button (Main.Util.ToggleButton) of that name.</summary>
+    static Component ToggleButton(Component row, string name)
+    {
+        var toggle = Child(row.gameObject, "Main.Util.ToggleButton");
+        toggle.gameObject.name = name;
+        return toggle;
+    }
+
+    /// <summary>A view of the SNS view control, set as the field of that name and named so.</summary>
+    static Component CommunityView(Component sns, string field, string script)
+    {
+        var view = Child(sns.gameObject, script);
+        view.gameObject.name = field;
+        Set(sns, field, view);
+        return view;
     }
 
     /// <summary>

@@ -793,11 +793,12 @@ namespace GameServer
             return res;
         }
 
-        /// <summary>A post to the guild, or a reply when tweetId names one of its posts (by seq).</summary>
+        /// <summary>A post to the guild, or a reply when tweetId names one of its posts (by seq); an empty text is refused.</summary>
         public message.ResGuildTweet GuildTweet(message.ReqGuildTweet req, Lobby client)
         {
             var a = Me(client);
             var g = GuildOf(a, req.guildId);
+            if (string.IsNullOrWhiteSpace(req.message)) throw new ServerError(packet.Result.ERROR);
             if (req.tweetId != 0)
             {
                 var t = g.tweets.FirstOrDefault(x => x.seq == req.tweetId);

@@ -9,7 +9,8 @@ using static Play;
 public class CommunityTests
 {
 	const string Windows = "/Main/WindowsManager/";
-	const string Tabs = "/Main/sNSViewControl/m_TimeLine/m_timeLineView/m_tabList/Container/DefaultItem(Clone)#";
+	const string Sns = "/Main/SNSViewControl/";
+	const string TimeLine = "/Main/FooterMenu/timeLineView/";
 
 	/// <summary>The server's answer to a request of that player, as their connection would get it.</summary>
 	static R As<R>(Play play, string sno, System.Func<GameServer.State, GameServer.Lobby, R> request)
@@ -21,11 +22,104 @@ public class CommunityTests
 		}
 	}
 
+	/// <summary>Opens the timeline page from home and its second tab, the guild's.</summary>
+	static void GuildTimeLine(Play play)
+	{
+		Run("tap btnTimeLine");
+		Run("wait 2");
+		Run("tap " + TimeLine + "TimeLineTabList/Container/DefaultItem(Clone)#2/m_btnTab");
+		Until(() => play.Log.Contains("ReqGetGuildTweet -> ResGetGuildTweet"), "the guild timeline");
+		Run("wait 1");
+	}
+
 	static void Hold(string window)
 	{
 		Run("press " + Windows + window + "/m_btnOk 0,0");
 		Run("wait 2");
 		Run("release");
+	}
+
+	[Fact]
+	public void PlayerIsFollowedFromARecommendationUnfollowedAndReported()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			play.Login("PLAYER02");
+			Run("tap m_ButtonSearchUser");
+			Run("wait 2");
+			Run("tap " + Sns + "m_SearchUser/RecommendList/Container/DefaultItem(Clone)/tglFollow/bunnton");
+			Run("wait 2");
+			Run("tap " + Windows + "FollowWindow/btnFollow");
+			Until(() => ObservableUserData.Follow.Get(2) != null, "the follow");
+			Run("tap m_ButtonFollow");
+			Run("wait 2");
+			Run("tap " + Sns + "m_Follow/ProfileList/Container/DefaultItem(Clone)/tglFollow/bunnton");
+			Run("wait 2");
+			Run("tap " + Windows + "FollowWindow/btnFollow");
+			Until(() => play.Log.Contains("ReqRemoveFollow -> ResRemoveFollow"), "the unfollow");
+			Assert.Empty(As(play, "PLAYER02", (s, l) => s.GetFollowList(new message.ReqGetFollowList(), l)).userFollowProfile);
+			// PLAYER03's post on the timeline: its poster's profile reports them.
+			As(play, "PLAYER03", (s, l) => s.Tweet(new message.ReqTweet { message = "hello" }, l));
+			Run("tap btnHome");
+			Run("wait 2");
+			Run("tap btnTimeLine");
+			Until(() => play.Log.Contains("ReqGetTweet -> ResGetTweet"), "the timeline");
+			Run("wait 1");
+			Run("tap " + TimeLine + "FollowPanel/FollowList/Container/DefaultItem(Clone)/btnFollow");
+			Run("wait 2");
+			Run("tap " + Windows + "FollowWindow/m_ButtonBadReputation");
+			Run("wait 1");
+			Run("tap okButton");
+			Until(() => play.Log.Contains("[Dialog] Information: 不信報告を受け付けました。"), "the report's dialog");
+		}
+	}
+
+	[Fact]
+	public void FollowPastTheLimitShowsTheLimitWindow()
+	{
+		var others = Enumerable.Range(10, 50).Select(i => "PLAYER" + i).ToArray();
+		using (var play = new Play(new[] { "PLAYER02", "PLAYER03" }.Concat(others).ToArray()))
+		{
+			foreach (var sno in others)
+			{
+				var id = As(play, sno, (s, l) => l.UserId);
+				As(play, "PLAYER02", (s, l) => s.Follow(new message.ReqFollow { userId = (int)id }, l));
+			}
+			// The server holds to the same limit (50 follows with no followers).
+			Assert.Throws<GameServer.ServerError>(() => As(play, "PLAYER02", (s, l) => s.Follow(new message.ReqFollow { userId = 2 }, l)));
+			play.Login("PLAYER02");
+			Run("tap m_ButtonSearchUser");
+			Run("wait 2");
+			Run("tap " + Sns + "m_SearchUser/RecommendList/Container/DefaultItem(Clone)/tglFollow/bunnton");
+			Run("wait 2");
+			Run("tap " + Windows + "FollowWindow/btnFollow");
+			Until(() => Find(Windows + "LimitFollower").activeSelf, "the limit window");
+			Assert.Equal("あと10人フォロワーが増えるとフォロー上限が増えます。", Find(Windows + "LimitFollower/txtSlotText01").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.DoesNotContain("ReqFollow ->", play.Log);
+		}
+	}
+
+	[Fact]
+	public void FollowedPlayerIsFoundAndMarkedFavourite()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			As(play, "PLAYER02", (s, l) => s.Follow(new message.ReqFollow { userId = 2 }, l));
+			play.Login("PLAYER02");
+			Run("tap m_ButtonSearchUser");
+			Run("wait 2");
+			Run("type " + Sns + "m_SearchUser/nameField NOBODY");
+			Run("tap " + Sns + "m_SearchUser/btnSearch");
+			Until(() => play.Log.Contains("プレイヤーが見つかりませんでした。"), "the not-found dialog");
+			Run("wait 1");
+			Run("tap okButton");
+			Run("type " + Sns + "m_SearchUser/nameField PLAYER03");
+			Run("tap " + Sns + "m_SearchUser/btnSearch");
+			Run("wait 2");
+			Run("tap " + Sns + "m_SearchUser/ProfileList/Container/DefaultItem(Clone)/tglFavorite/bunnton");
+			Until(() => ObservableUserData.Follow.Get(2).favoriteFlg, "the favourite");
+			Assert.True(As(play, "PLAYER02", (s, l) => s.GetFollowList(new message.ReqGetFollowList(), l)).userFollowProfile.Single().favoriteFlg);
+		}
 	}
 
 	[Fact]
@@ -44,7 +138,11 @@ public class CommunityTests
 			Run("type m_InputFieldFriendCode 00000001");
 			Run("tap m_ButtonSubmit");
 			Until(() => play.Log.Contains("お互いにフォローしました。"), "the invite's dialog");
-			Assert.NotNull(ObservableUserData.Follow.Get(1));
+			Run("wait 1");
+			Run("tap okButton");
+			Run("tap m_ButtonFollower");
+			Run("wait 2");
+			Assert.Equal("PLAYER02", Find(Sns + "m_Follower/ProfileList/Container/DefaultItem(Clone)/txtName").GetComponent<UnityEngine.UI.Text>().text);
 			var followers = As(play, "PLAYER02", (s, l) => s.GetFollowerList(new message.ReqGetFollowerList(), l)).profile;
 			var follows = As(play, "PLAYER02", (s, l) => s.GetFollowList(new message.ReqGetFollowList(), l)).userFollowProfile;
 			Assert.Equal("PLAYER03", followers.Single().name);
@@ -58,21 +156,44 @@ public class CommunityTests
 		using (var play = new Play("PLAYER02", "PLAYER03"))
 		{
 			lock (play.Server.State) play.Server.State.AddGuild("Alpha", "PLAYER02", "PLAYER03");
-			As(play, "PLAYER02", (s, l) => s.GuildTweet(new message.ReqGuildTweet { guildId = 1 }, l));
+			As(play, "PLAYER02", (s, l) => s.GuildTweet(new message.ReqGuildTweet { guildId = 1, message = "hello" }, l));
 			play.Login("PLAYER03");
-			Run("call m_timeLineView TimeLineView.Show");
-			Run("wait 2");
-			Run("tap " + Tabs + "2/m_btnTab");
-			Until(() => play.Log.Contains("ReqGetGuildTweet -> ResGetGuildTweet"), "the guild timeline");
-			Run("wait 1");
+			GuildTimeLine(play);
 			Assert.Equal("Alpha", Find("m_txtGuildName").GetComponent<UnityEngine.UI.Text>().text);
-			Run("tap /Main/sNSViewControl/m_GuildTimeLine/m_TweetButton");
+			Assert.Equal(1, Find(TimeLine + "GuildTimeLinePanel/FollowList/Container").transform.childCount);
+			Run("tap " + TimeLine + "GuildTimeLinePanel/m_TweetButton");
 			Run("wait 1");
 			Run("type " + Windows + "TweetInput/inputTweet よろしく");
 			Run("tap " + Windows + "TweetInput/btnTweet");
-			Until(() => play.Log.Contains("ReqGuildTweet -> ResGuildTweet"), "the post");
+			Until(() => Find(TimeLine + "GuildTimeLinePanel/FollowList/Container").transform.childCount == 2, "the post on the timeline");
 			var tweets = As(play, "PLAYER02", (s, l) => s.GetGuildTweet(new message.ReqGetGuildTweet { guildId = 1 }, l)).tweetInfo;
 			Assert.Equal(new[] { 2, 1 }, tweets.Select(t => t.userId));
+		}
+	}
+
+	[Fact]
+	public void RoomInviteToTheGuildShowsOnItsTimeline()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			lock (play.Server.State) play.Server.State.AddGuild("Alpha", "PLAYER02", "PLAYER03");
+			play.Login("PLAYER02");
+			Run("tap btnBattle");
+			Run("wait 2");
+			Run("tap btnCreateCustomRoom");
+			Run("wait 2");
+			Run("tap btnRandomStage");
+			Until(() => play.Log.Contains("ReqCreateCustomRoom -> ResCreateCustomRoom"), "the custom room");
+			Run("wait 1");
+			Run("tap /Main/FooterMenu/customRoomView/btnGame");
+			Run("wait 1");
+			Run("type " + Windows + "InviteBattleRoom/inputTweet 一緒に遊ぼう");
+			Run("tap " + Windows + "InviteBattleRoom/btnSubmitGuild");
+			Run("wait 2");
+			Run("tap " + Windows + "GuildConfirmSelectPost/m_guildList/Container/DefaultItem(Clone)/m_button");
+			Until(() => play.Log.Contains("ReqInviteCustomRoomGuild -> ResInviteCustomRoomGuild"), "the invite");
+			var rooms = As(play, "PLAYER03", (s, l) => s.GetGuildTweet(new message.ReqGetGuildTweet { guildId = 1 }, l)).customRoom;
+			Assert.Equal("一緒に遊ぼう", rooms.Single().userMessage);
 		}
 	}
 
