@@ -188,6 +188,38 @@ public static partial class Scenes
             });
         }
         Set(menu, "m_tabs", tabs.ToArray());
+        // The result effect's animator: its win states' clips call the effect's steps (their events).
+        var result = Child(top.gameObject, "Main.Competition.CompeTopResultEffect");
+        Set(top, "m_resultEffect", result);
+        var animator = Child<Animator>(result.gameObject, "m_animator");
+        Set(result, "m_animator", animator);
+        var clips = animator.gameObject.AddComponent<ClipEvents>();
+        clips.animator = animator;
+        clips.receiver = result;
+        clips.triggers = new[] { "BlueTeamWin", "RedTeamWin" };
+        clips.events = new[] { "PlayEffectKeyWinLose", "IncreasePoint", "PlayEffectSnowstorm", "PlayEffectTextWinLose" };
+    }
+
+    /// <summary>
+    /// The events an animator's clips call (the controller is an asset, not shipped): when one of
+    /// the triggers is set, the state it starts plays and calls the receiver's event methods in order.
+    /// </summary>
+    public sealed class ClipEvents : MonoBehaviour
+    {
+        public Animator animator;
+        public Component receiver;
+        public string[] triggers;
+        public string[] events;
+
+        void Update()
+        {
+            foreach (var trigger in triggers)
+            {
+                if (!animator.GetBool(trigger)) continue;
+                animator.ResetTrigger(trigger);
+                foreach (var e in events) receiver.GetType().GetMethod(e).Invoke(receiver, null);
+            }
+        }
     }
 
     /// <summary>A screen of the battle menu under the footer, named as the menu's fields name it.</summary>

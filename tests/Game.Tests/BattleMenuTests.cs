@@ -11,12 +11,32 @@ using static Play;
 // The battle menu's and the competitions' jobs as a user types them; the other players of a room
 // are driven through sockets of their own (Peer).
 [Collection("Engine")]
-public class BattleMenuTests
+public class BattleMenuTests : IDisposable
 {
+	/// <summary>The competitions joined stay cached for the process (as the game keeps them): each test starts without.</summary>
+	public void Dispose()
+	{
+		((IList)typeof(Main.CacheData.ObservableUserData).GetField("joinCompeList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+	}
+
 	/// <summary>Waits for the view, then for its coming in (taps wait for the transition as a user does).</summary>
 	static void ViewIs(string name, double seconds = 20)
 	{
-		Until(() => MainControl.instance != null && MainControl.instance.CurrentView != null && MainControl.instance.CurrentView.name == name, "the view " + name, seconds);
+		Func<string> now = () => MainControl.instance == null || MainControl.instance.CurrentView == null ? null : MainControl.instance.CurrentView.name;
+		try { Until(() => now() == name, "the view " + name, seconds); }
+		catch (Xunit.Sdk.XunitException) { Assert.Equal(name, now()); }
+		Run("wait 1");
+	}
+
+	/// <summary>Once the dialog with that text (title: message) has opened, taps its OK.</summary>
+	static void Ok(Play play, string text)
+	{
+		Until(() => play.Log.Contains("[Dialog] " + text), "the dialog " + text);
+		Run("wait 1");
+		var dialog = UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>().Last(t => t.name.EndsWith("Dialog(Clone)") && t.gameObject.activeInHierarchy);
+		var path = "";
+		for (var t = dialog.GetComponentsInChildren<UnityEngine.Transform>().First(c => c.name == "okButton"); t != null; t = t.parent) path = "/" + t.name + path;
+		Run("tap " + path);
 		Run("wait 1");
 	}
 
@@ -79,6 +99,45 @@ public class BattleMenuTests
 				((common.CompetitionRoom)c.GetType().GetField("room").GetValue(c)).competitionStartTime -= seconds;
 	}
 
+	/// <summary>A competition the peer makes (it joins it), with the basic prize: its room id.</summary>
+	static int Compe(Peer owner, string password = "", int startAfter = 5)
+	{
+		var room = new common.CompetitionRoom { name = "Cup", password = password, isNeedPassword = password != "", capacity = 10, isJoinHost = true, competitionTermMinutes = 5 };
+		room.rewardList.Add(new common.CompetitionReward { id = 1 });
+		return owner.Send(new packet.Rpc { reqCreateCompetition = new message.ReqCreateCompetition { room = room, startAfterMinutes = startAfter } }).rpc.resCreateCompetition.roomId;
+	}
+
+	const string Rows = "/Main/CompeMenuManager/m_viewList/m_compeInfoList/Container";
+
+	/// <summary>The Battle tab's competitions, then a competition's top (its row's button, with its password if it has one).</summary>
+	static void OpenTop(string password = null)
+	{
+		Run("wait 1");
+		if (MainControl.instance.CurrentView.name != "m_viewList")
+		{
+			Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Run("tap btnCompe");
+			ViewIs("m_viewList");
+		}
+		Until(() => Count(Rows) == 1, "the competition listed");
+		Run("tap " + Rows + "/DefaultItem(Clone)/m_btnTop");
+		if (password != null)
+		{
+			Run("wait 1");
+			foreach (var key in password) Run("tap m_btnInput" + key);
+			Run("tap /Main/WindowsManager/InputPassword/m_btnSubmit");
+		}
+	}
+
+	static void Join(Play play)
+	{
+		ViewIs("m_viewTop");
+		Run("tap /Main/CompeMenuManager/m_viewTop/m_mainButton/m_btnAction");
+		Ok(play, "お知らせ: 大会に参加しました。");
+		Run("tap tabMember");
+	}
+
 	[Fact]
 	public void RankedAndCasualMatchingTimeOutWithTheirDialogAndCancelGoesBackOnce()
 	{
@@ -119,8 +178,8 @@ public class BattleMenuTests
 				ViewIs("battleRoomIdView");
 				foreach (var key in "0999") Run("tap btnInput" + key);
 				Run("tap btnSubmit");
-				Until(() => play.Log.Contains("ReqJoinArenaRoom -> ERROR") && play.Log.Contains("[Dialog] Information"), "the wrong room's dialog");
-				Run("tap okButton");
+				Ok(play, "Information: 処理できませんでした。");
+				Assert.Contains("ReqJoinArenaRoom -> ERROR", play.Log);
 				Assert.Equal("battleRoomIdView", MainControl.instance.CurrentView.name);
 				Run("tap btnClear");
 				foreach (var key in "0001") Run("tap btnInput" + key);
@@ -234,6 +293,155 @@ public class BattleMenuTests
 			Run("tap btnReplay");
 			ViewIs("replayView");
 			Assert.Contains("ReqGetReplay -> ResGetReplay", play.Log);
+		}
+	}
+
+	[Fact]
+	public void CompetitionsAreListedFoundBySearchAndShownInDetail()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			play.Login("PLAYER02");
+			using (var owner = new Peer(play, "PLAYER03"))
+			{
+				Compe(owner);
+				Run("tap btnBattle");
+				ViewIs("topViewBattle");
+				Run("tap btnCompe");
+				ViewIs("m_viewList");
+				Until(() => Count(Rows) == 1, "the competition listed");
+				foreach (var search in new[] { "zzz", "Cup" })
+				{
+					Run("tap m_btnSearch");
+					Run("wait 1");
+					Run("type m_inputSearch " + search);
+					Run("tap /Main/WindowsManager/CompeSearch/m_btnSubmit");
+					Until(() => Count(Rows) == (search == "Cup" ? 1 : 0), "the rows found for " + search);
+				}
+				OpenTop();
+				ViewIs("m_viewTop");
+				Run("tap m_btnDetail");
+				ViewIs("m_viewDetail");
+				Assert.Equal("Cup", Find("/Main/CompeMenuManager/m_viewDetail/m_txtName").GetComponent<UnityEngine.UI.Text>().text);
+			}
+		}
+	}
+
+	[Fact]
+	public void CompetitionIsCreatedAfterAnEmptyNameIsRefused()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Run("tap btnCompe");
+			ViewIs("m_viewList");
+			Run("tap m_btnCreate");
+			ViewIs("m_viewCreate");
+			Run("tap /Main/CompeMenuManager/m_viewCreate/m_btnCreate");
+			Ok(play, "入力エラー: 大会名を入力してください。");
+			Run("type m_inputName Cup");
+			Run("tap /Main/CompeMenuManager/m_viewCreate/m_btnCreate");
+			Ok(play, "大会作成: 所持ミッテン");
+			Ok(play, "お知らせ: 大会を作成しました。");
+			ViewIs("m_viewTop");
+			Assert.Equal("Cup", Find("/Main/CompeMenuManager/m_viewTop/m_txtCompeName").GetComponent<UnityEngine.UI.Text>().text);
+		}
+	}
+
+	[Fact]
+	public void CompetitionIsJoinedWithItsPasswordAfterAWrongOneIsRefused()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			play.Login("PLAYER02");
+			using (var owner = new Peer(play, "PLAYER03"))
+			{
+				Compe(owner, "1234");
+				OpenTop("9999");
+				Ok(play, "Information: 処理できませんでした。");
+				Assert.Contains("ReqCheckCompetitionPassword -> ERROR", play.Log);
+				OpenTop("1234");
+				Join(play);
+				Assert.Contains("ReqJoinCompetition -> ResJoinCompetition", play.Log);
+				Until(() => Count("/Main/CompeMenuManager/m_viewTop/CompeTopTabMenu/contentsMember/CompeMemberList/Container") == 2, "the two members");
+			}
+		}
+	}
+
+	[Fact]
+	public void CompetitionTopShowsItsMembersAndChatLive()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03", "PLAYER04"))
+		{
+			play.Login("PLAYER02");
+			using (var owner = new Peer(play, "PLAYER03"))
+			using (var member = new Peer(play, "PLAYER04"))
+			{
+				int room = Compe(owner);
+				OpenTop();
+				Join(play);
+				const string members = "/Main/CompeMenuManager/m_viewTop/CompeTopTabMenu/contentsMember/CompeMemberList/Container";
+				member.Send(new packet.Rpc { reqJoinCompetition = new message.ReqJoinCompetition { roomId = room } });
+				Until(() => Count(members) == 3, "the member who joined");
+				owner.Send(new packet.Rpc { reqGetCompetitionInfo = new message.ReqGetCompetitionInfo { roomId = room } });
+				owner.Send(new packet.Rpc { reqSendChat = new message.ReqSendChat { roomId = room, chatMessage = "よろしく" } });
+				Run("tap tabChat");
+				Until(() => Play.Find("/Main/CompeMenuManager/m_viewTop/CompeTopTabMenu/contentsChat/CompeChatList/Container").GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == "よろしく"), "the chat message");
+				Run("type m_inputChat がんばろう");
+				Run("tap m_btnSubmitChat");
+				Until(() => owner.Got(p => p.pshSendChat != null && p.pshSendChat.chatMessageList[0].chatMessage == "がんばろう"), "the chat sent");
+			}
+		}
+	}
+
+	[Fact]
+	public void CompetitionMatchStartsACompetitionBattle()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			play.Login("PLAYER02");
+			using (var owner = new Peer(play, "PLAYER03"))
+			{
+				int room = Compe(owner, startAfter: 1);
+				OpenTop();
+				Join(play);
+				Run("tap /Main/CompeMenuManager/m_viewTop/m_btnClose");
+				ViewIs("m_viewList");
+				Earlier(play, 60);
+				OpenTop();
+				Until(() => play.Log.Contains("ReqEntryCompeBattle -> ResEntryCompeBattle"), "the player entered for a match");
+				owner.Send(new packet.Rpc { reqEntryCompeBattle = new message.ReqEntryCompeBattle { compeRoomId = room, heroId = owner.User.mainHeroId } });
+				Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game", "the battle scene");
+				Assert.Equal(common.BattleType.COMPETITION, Singleton<AcGameStatus>.Instance.battleRoom.battleType);
+				Assert.Equal(room, Singleton<AcGameStatus>.Instance.battleRoom.eventId);
+			}
+		}
+	}
+
+	[Fact]
+	public void CompetitionResultsShowThePrizeWinners()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03"))
+		{
+			play.Login("PLAYER02");
+			using (var owner = new Peer(play, "PLAYER03"))
+			{
+				int room = Compe(owner, startAfter: 1);
+				OpenTop();
+				Join(play);
+				Run("tap /Main/CompeMenuManager/m_viewTop/m_btnClose");
+				ViewIs("m_viewList");
+				var result = new message.ReqFinishBattle { battleType = common.BattleType.COMPETITION, isHost = true, eventId = room, blueTeamLandCount = 2, redTeamLandCount = 1 };
+				result.winMember.Add(new message.ReqFinishBattle.Member { userId = owner.User.userId, mainHeroId = owner.User.mainHeroId });
+				owner.Send(new packet.Rpc { reqFinishBattle = result });
+				Earlier(play, 60 * 7);
+				OpenTop();
+				ViewIs("m_viewPrizeWinners", 60);
+				Assert.Contains("ReqGetCompetitionResult -> ResGetCompetitionResult", play.Log);
+				Assert.True(Play.Find("/Main/CompeMenuManager/m_viewPrizeWinners").GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == "青チーム"));
+			}
 		}
 	}
 }
