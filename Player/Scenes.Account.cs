@@ -2,7 +2,6 @@
 // phrases, level perks, battle analysis, records, hero report), the Hero and Card tabs, the hero
 // profile with its medal slots, the gacha result views and the card image the card results show,
 // and the deck change, card filter and medal windows.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,10 +12,10 @@ public static partial class Scenes
     {
         if (footer == null || windows == null) return;
         Child(main, "Main.World.CardImageControl");
-        var changeDeck = ChangeDeckCardWindow(windows);
+        ChangeDeckCardWindow(windows);
         CardFilterWindow(windows);
         MedalChangeWindow(windows);
-        CardTab(footer, changeDeck);
+        CardTab(footer);
         HeroTab(main, footer);
         GachaResults(main, footer);
         AccountViews(main, footer);
@@ -112,7 +111,6 @@ public static partial class Scenes
         var icons = Blank(scroll.gameObject, "m_ItemParent");
         icons.AddComponent<RectTransform>();
         var costume = Blank(costumes, "m_DefaultItem");
-        costume.SetActive(false);
         var variation = costume.AddComponent<HeroVariationIcon>();
         variation.m_Button = Child<Button>(costume, "m_Button");
         variation.m_FaceIcon = Child<Image>(costume, "m_FaceIcon");
@@ -146,7 +144,7 @@ public static partial class Scenes
     /// the edit window under its row (its parameter panel grows with a tween), whose buttons put the
     /// card into a deck or try it. The display setting sorts the list; the filter button opens the filter.
     /// </summary>
-    static void CardTab(Component footer, Component changeDeck)
+    static void CardTab(Component footer)
     {
         var tab = Child(footer.gameObject, "Main.Account.DeckEdit.EditDeckView2");
         tab.name = "topViewCard";
@@ -214,7 +212,9 @@ public static partial class Scenes
         if (gacha == null || single == null) return;
         var multi = Child(main, "Main.Zalvaza.CardGacha.MultipleGachaResultView");
         var cards = Child(multi.gameObject, "Main.Zalvaza.CardGacha.MultipleGachaCardPanel");
-        Set(Template(cards, "Main.Zalvaza.CardGacha.MultipleGachaCardComponent"), "cardGachaResultView", single);
+        var card = Template(cards, "Main.Zalvaza.CardGacha.MultipleGachaCardComponent");
+        Set(card, "cardGachaResultView", single);
+        Set(card, "txtLimitBreak", Child<Text>(Blank(card.gameObject, "limitBreak"), "txtLimitBreak"));   // shown with its badge
         Set(multi, "panel", cards);
         var hero = Child(main, "Main.Zalvaza.HeroGacha.GachaResultView");
         foreach (var view in new Component[] { gacha, multi })
@@ -253,7 +253,7 @@ public static partial class Scenes
     /// card's preview, and per parameter (attack, guard, life) four bars, the last two markers under
     /// one parent; the up and down colours.
     /// </summary>
-    static Component ChangeDeckCardWindow(Component windows)
+    static void ChangeDeckCardWindow(Component windows)
     {
         var window = Once(windows, "Main.Windows.ChangeDeckCard");
         var decks = Child(window.gameObject, "Main.Windows.ChangeDeckCard_DeckButtonList");
@@ -284,7 +284,6 @@ public static partial class Scenes
         for (int i = 0; i < skills.Length; i++) skills[i] = Child<Text>(window.gameObject, "txtSkillName" + i);
         Set(window, "txtSkillName", skills);
         Set(window, "btnSubmit", Child<Button>(window.gameObject, "btnSubmit"));
-        return window;
     }
 
     static void CardFilterWindow(Component windows)
@@ -309,15 +308,6 @@ public static partial class Scenes
     }
 
     // ---- helpers ----
-
-    /// <summary>A list's item template (DefaultItem), a child of the list named as the scene names it.</summary>
-    static Component Template(Component list, string script)
-    {
-        var item = Child(list.gameObject, script);
-        item.name = "DefaultItem";
-        Set(list, "DefaultItem", item);
-        return item;
-    }
 
     /// <summary>A button under parent that shows the view.</summary>
     static void Open(GameObject parent, string button, Component view)

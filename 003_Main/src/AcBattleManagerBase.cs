@@ -483,8 +483,14 @@ public class AcBattleManagerBase : LcMonoBehaviour
 			heroObject.transform.rotation = spawn.rotation;
 		}
 
-		AcBattlePlayerManager.RegistPlayer(aPlayerInfo, aUserType, ctrl);
+		AcBattlePlayer battlePlayer = AcBattlePlayerManager.RegistPlayer(aPlayerInfo, aUserType, ctrl);
 		ctrl.Initialize();
+		// The owner's deck and hero go to the battle GUI's deck.
+		if (aUserType == EUserType.Owner && battlePlayer != null)
+		{
+			AcBattleDeckCardManager.SetDeck(battlePlayer.CardDeckLink);
+			AcBattleDeckHeroManager.SetBattlePlayer(battlePlayer);
+		}
 
 		// Heroes run here get a behaviour tree: CPU players run it, the owner's is the auto-play
 		// switched on from the GUI. Remote heroes follow their sync.
@@ -508,7 +514,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	/// The hero prefab is the hero's model prefab (the home screen and the hero gacha show the same
 	/// one: tap handler, LcLinkModel and its model). The battle adds its own parts: the damage
 	/// collider, the named children the control wires (DischageArea, AttackArea, Shadow with its
-	/// target marker, the NavMeshAgent), the skill range's Area, and the param, effect and control
+	/// target marker, the NavMeshAgent), the skill range's Area with its images, and the param, effect and control
 	/// scripts, wired as the editor's Reset wires them. The object stays inactive meanwhile, so the
 	/// scripts awake only once wired.
 	/// </summary>
@@ -520,8 +526,15 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		{
 			aHero.AddComponent<CapsuleCollider>();
 		}
-		AddHeroChild(aHero, "DischageArea").AddComponent<CapsuleCollider>();
-		AddHeroChild(aHero, "AttackArea").AddComponent<CapsuleCollider>();
+		// The hero is a battle object (skills find it on that layer); its body moves by the
+		// velocity the hero sets, and the hero applies its own gravity.
+		aHero.layer = LayerMask.NameToLayer("BattleObj");
+		Rigidbody body = aHero.AddComponent<Rigidbody>();
+		body.useGravity = false;
+		body.freezeRotation = true;
+		// The discharge and attack areas are triggers on their own layers (the control tells them apart by layer).
+		AddHeroArea(aHero, "DischageArea", "DischargeArea", 1f);
+		AddHeroArea(aHero, "AttackArea", "Attack", 1f);
 
 		// The target marker: its search range and the target arrow with its line.
 		GameObject shadow = AddHeroChild(aHero, "Shadow");
@@ -540,7 +553,10 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		AcBattleHeroTargetUI targetUi = shadow.AddComponent<AcBattleHeroTargetUI>();
 
 		UnityEngine.AI.NavMeshAgent agent = AddHeroChild(aHero, "NavMeshAgent").AddComponent<UnityEngine.AI.NavMeshAgent>();
-		AddHeroChild(aHero, "Area");
+		// The skill range marker: its circle and box images.
+		GameObject area = AddHeroChild(aHero, "Area");
+		AddHeroChild(area, "ImageCircle").AddComponent<UnityEngine.UI.Image>();
+		AddHeroChild(area, "ImageBox").AddComponent<UnityEngine.UI.Image>();
 
 		aHero.AddComponent<AcBattleHeroParam>();
 		aHero.AddComponent<AcBattleHeroEffect>();
@@ -551,6 +567,15 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		SetSerializedField(ctrl, "m_agent", agent);
 		aHero.SetActive(isActive);
 		return ctrl;
+	}
+
+	private static void AddHeroArea(GameObject aHero, string aName, string aLayer, float aRadius)
+	{
+		GameObject area = AddHeroChild(aHero, aName);
+		area.layer = LayerMask.NameToLayer(aLayer);
+		CapsuleCollider collider = area.AddComponent<CapsuleCollider>();
+		collider.isTrigger = true;
+		collider.radius = aRadius;
 	}
 
 	private static GameObject AddHeroChild(GameObject aParent, string aName)

@@ -202,6 +202,25 @@ namespace BehaviorDesigner.Runtime.Tasks
 			return RunChildren(TaskStatus.Success);
 		}
 	}
+
+	/// <summary>Runs the tree of another asset in its place (its root and variables are taken in when the tree is built).</summary>
+	public class BehaviorTreeReference : Action
+	{
+		public ExternalBehavior[] externalBehaviors;
+	}
+
+	/// <summary>Runs its one child again each tick after it ends, for ever (the tree keeps running).</summary>
+	public class Repeater : ParentTask
+	{
+		internal override TaskStatus Execute()
+		{
+			if (Children.Count > 0)
+			{
+				Children[0].Tick();
+			}
+			return TaskStatus.Running;
+		}
+	}
 }
 
 namespace BehaviorDesigner.Runtime.Tasks.Unity.UnityGameObject
