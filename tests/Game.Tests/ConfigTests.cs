@@ -16,6 +16,11 @@ public class ConfigTests
 		return Find(path).GetComponent<Text>().text;
 	}
 
+	static string Text(TEXT_ID_MAIN id)
+	{
+		return AcMasterDataText.GetText(id);
+	}
+
 	static void OpenWindow()
 	{
 		Run("tap AcBattleGuiMenuButton");
@@ -105,6 +110,55 @@ public class ConfigTests
 			Until(() => Label(W + "/TransferForm/TransferIssue/mTextCode") != "", "the issued code");
 			string code = Label(W + "/TransferForm/TransferIssue/mTextCode");
 			Assert.Equal("PLAYER02", Label(W + "/TransferForm/TransferIssue/mTextName"));
+
+			// A second Player, PLAYER03, takes the account over: a wrong code, then the right one.
+			Scenes.Start();
+			Network.WebSocket.ObservableSocket.Destroy();
+			Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
+			Run("type m_Sno PLAYER03");
+			Run("tap Main");
+			Until(() => Main.CacheData.ObservableUserData.User != null && Main.CacheData.ObservableUserData.User.name == "PLAYER03", "home as PLAYER03", 30);
+			Run("wait 3");
+			OpenWindow();
+			const string input = W + "/TransferForm/TransferInput";
+			Run("tap " + W + "/TransferLink/btnTransfer");
+			Run("tap " + W + "/TransferForm/btnInput");
+			Run("type " + input + "/codeField 1" + code);
+			Run("type " + input + "/nameField PLAYER02");
+			Run("tap " + input + "/btnTransfer");
+			Run("wait 1");
+			Run("tap okButton");
+			Until(() => play.Log.Contains("ReqTransferAccount -> ERROR_TRANSFER_NOT_FOUND"), "the wrong code's answer");
+			Run("wait 1");
+			Assert.Contains("[Dialog] " + Text(TEXT_ID_MAIN.TX_HOME_COMMON_ERROR) + ": " + Text(TEXT_ID_MAIN.TX_ERROR_TRANSFER_NOT_FOUND) + " [", play.Log);
+			Run("tap okButton");
+			Run("type " + input + "/codeField " + code);
+			Run("tap " + input + "/btnTransfer");
+			Run("wait 1");
+			Run("tap okButton");
+			Until(() => Main.CacheData.ObservableUserData.User != null && Main.CacheData.ObservableUserData.User.name == "PLAYER02"
+				&& Main.MainControl.instance != null && Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView, "Main reloaded as PLAYER02", 30);
+			Assert.Equal("PLAYER03", Main.CacheData.ObservableUserData.User.sno);
+		}
+	}
+
+	[Fact]
+	public void ClearCacheAsksClearsAndSaysSoAndCancelLeavesIt()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			OpenWindow();
+			string ok = Text(TEXT_ID_MAIN.TX_HOME_COMMON_OK);
+			string done = "[Dialog] " + Text(TEXT_ID_MAIN.TX_HOME_CASH_CLEAR_FINISH_TITLE00) + ": " + Text(TEXT_ID_MAIN.TX_HOME_CASH_CLEAR_FINISH_TEXT00) + " [" + ok + "]";
+			Run("tap " + W + "/ClearAssetCache/btnClearCache");
+			Assert.Contains("[Dialog] " + Text(TEXT_ID_MAIN.TX_HOME_CASH_CLEAR_TITLE00) + ": " + Text(TEXT_ID_MAIN.TX_HOME_CASH_CLEAR_TEXT00) + " [", play.Log);
+			Run("tap " + Text(TEXT_ID_MAIN.TX_MAIN_COMMON_CANCEL_EN));
+			Run("wait 1");
+			Assert.DoesNotContain(done, play.Log);
+			Run("tap " + W + "/ClearAssetCache/btnClearCache");
+			Run("tap " + ok);
+			Until(() => play.Log.Contains(done), "the cache cleared dialog");
 		}
 	}
 
