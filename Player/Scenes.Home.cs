@@ -16,10 +16,7 @@ public static partial class Scenes
         var control = main.GetComponent<global::Main.MainControl>();
         if (control != null) Set(control, "sNSViewControl", sns);
 
-        // The pages the home's buttons open. (Until the engine stand-in gives every null field an
-        // object of its own, views' unset MainContentView fields point at the scene's first plain
-        // MainContentView: this empty one, made first, so that it is not the mission page.)
-        Child(footer.gameObject, "Main.Common.MainContentView").gameObject.name = "noBanner";
+        // The pages the home's buttons open.
         var highlight = HighlightPage(footer);
         var timeLine = TimeLinePage(footer, sns);
         var missionView = Child(footer.gameObject, "Main.Common.MainContentView");
