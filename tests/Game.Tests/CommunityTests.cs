@@ -183,6 +183,8 @@ public class CommunityTests
 			Run("tap btnCreateCustomRoom");
 			Run("wait 2");
 			Run("tap btnRandomStage");
+			Run("wait 2");
+			Run("tap /Main/FooterMenu/regulationView/btnStart");
 			Until(() => play.Log.Contains("ReqCreateCustomRoom -> ResCreateCustomRoom"), "the custom room");
 			Run("wait 1");
 			Run("tap /Main/FooterMenu/customRoomView/btnGame");
