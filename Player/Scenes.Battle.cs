@@ -50,6 +50,11 @@ public static partial class Scenes
         ai.gameObject.AddComponent<Button>().onClick.AddListener(Handler(ai, "OnButtonAi"));
 
         Chat(game);
+
+        // The end of the battle: the single challenge's result (retry or close) and the result root's steps.
+        var gui = game.GetComponentInChildren(GameAssembly.GetType("AcBattleGuiController"), true);
+        Set(gui, "m_pfbChallengeResult", Resources.Load<GameObject>("Scene/ChallengeResult"));
+        Child(game, "AcBattleGuiResultRoot");
     }
 
     /// <summary>

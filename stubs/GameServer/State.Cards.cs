@@ -242,9 +242,18 @@ namespace GameServer
             if (req.score != null) a.battleScores.Add(req.score);
             var board = a.singleBoards.FirstOrDefault(b => b.heroId == req.heroId);
             if (board == null) a.singleBoards.Add(board = new structure.SingleBoard { heroId = req.heroId });
-            var ch = board.challengeList.FirstOrDefault(c => c.challengeNo == req.challengeNo);
-            if (ch == null) board.challengeList.Add(ch = new structure.SingleChallenge { challengeNo = req.challengeNo, state = structure.SingleChallenge.State.OPEN });
-            if (req.isChallengeSuccess) ch.state = structure.SingleChallenge.State.CLEAR;
+            // The board lists the hero's challenges in order (challenge n at index n-1) up to the one after
+            // this one, which a success opens.
+            while (board.challengeList.Count <= req.challengeNo)
+                board.challengeList.Add(new structure.SingleChallenge { challengeNo = board.challengeList.Count + 1, state = structure.SingleChallenge.State.LOCK });
+            var ch = board.challengeList[Math.Max(req.challengeNo, 1) - 1];
+            if (ch.state == structure.SingleChallenge.State.LOCK) ch.state = structure.SingleChallenge.State.OPEN;
+            if (req.isChallengeSuccess)
+            {
+                ch.state = structure.SingleChallenge.State.CLEAR;
+                var next = board.challengeList[req.challengeNo];
+                if (next.state == structure.SingleChallenge.State.LOCK) next.state = structure.SingleChallenge.State.OPEN;
+            }
             return new message.ResFinishSingleBattle { newSingleBoard = board, user = a.user };
         }
 

@@ -1,6 +1,8 @@
-// Stand-in for the engine (UnityEngine): UnityEngine.Events — UnityEvent/UnityAction with real listener lists.
+// Stand-in for the engine (UnityEngine): UnityEngine.Events — UnityEvent/UnityAction with real listener lists,
+// and the persistent listeners a scene or prefab holds (kept across Instantiate, their targets remapped).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -21,6 +23,30 @@ namespace UnityEngine.Events
         protected Delegate[] Snapshot() { return listeners.ToArray(); }
 
         public void RemoveAllListeners() { listeners.Clear(); }
+
+        [Serializable]
+        class PersistentCall { public Object target; public string method; }
+        List<PersistentCall> persistentCalls = new List<PersistentCall>();
+
+        /// <summary>
+        /// A listener as a scene or prefab file holds it: a target object and the name of its public
+        /// method (the editor's UnityEventTools.AddPersistentListener; the host's builders use it).
+        /// </summary>
+        public void AddPersistentListener(Object target, string methodName)
+        {
+            persistentCalls.Add(new PersistentCall { target = target, method = methodName });
+        }
+
+        protected void InvokePersistent(object[] args)
+        {
+            foreach (PersistentCall call in persistentCalls.ToArray())
+            {
+                if (!call.target) continue;
+                MethodInfo m = Array.Find(call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == call.method && x.GetParameters().Length == args.Length);
+                try { m.Invoke(call.target, args); }
+                catch (TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); }
+            }
+        }
     }
 
     [Serializable]
@@ -30,6 +56,7 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) { Remove(call); }
         public void Invoke()
         {
+            InvokePersistent(new object[0]);
             foreach (var d in Snapshot()) ((UnityAction)d)();
         }
     }
@@ -41,6 +68,7 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call) { Remove(call); }
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(new object[] { arg0 });
             foreach (var d in Snapshot()) ((UnityAction<T0>)d)(arg0);
         }
     }
