@@ -51,6 +51,19 @@ public static partial class Scenes
 
         Chat(game);
 
+        // The result window's next, like-all and follow-all buttons, and each row's follow, good and bad.
+        var result = game.GetComponentInChildren(GameAssembly.GetType("AcBattleGuiResultInfo"), true);
+        foreach (var button in new[] { "m_btnResultNext:OnClickNext", "m_btnResultLikeIt:OnClickLikeIt", "m_btnResultFollow:OnClickFollow" })
+        {
+            var names = button.Split(':');
+            var tap = Child<Button>(result.gameObject, names[0]);
+            tap.onClick.AddListener(Handler(result, names[1]));
+            Set(result, names[0], tap);
+        }
+        foreach (var row in result.GetComponentsInChildren(GameAssembly.GetType("AcBattleGuiResultInfoPlayer"), true))
+            foreach (var honor in new[] { "Follow", "Good", "Bad" })
+                row.transform.Find(honor).GetComponent<Button>().onClick.AddListener(Handler(row, "OnButton" + honor));
+
         // The end of the battle: the single challenge's result (retry or close) and the result root's steps.
         var gui = game.GetComponentInChildren(GameAssembly.GetType("AcBattleGuiController"), true);
         Set(gui, "m_pfbChallengeResult", Resources.Load<GameObject>("Scene/ChallengeResult"));

@@ -16,7 +16,7 @@ using Xunit;
 public sealed class Play : IDisposable
 {
 	public readonly GameServer.Server Server;
-	public readonly int Port;
+	public readonly int Port, UdpPort;
 	readonly string oldDir;
 	readonly TextWriter oldOut;
 	readonly StringWriter log = new StringWriter();
@@ -28,10 +28,11 @@ public sealed class Play : IDisposable
 		oldOut = Console.Out;
 		Console.SetOut(TextWriter.Synchronized(new Tee(oldOut, log)));
 		Port = FreePort();
-		Server = GameServer.Server.Start(Port, FreePort());
+		Server = GameServer.Server.Start(Port, UdpPort = FreePort());
 		lock (Server.State)
 			foreach (var sno in players) Server.State.AddPlayer(sno, sno, 100, 1000, 3000);
 		Scenes.Start();
+		Singleton<AcGameStatus>.Instance.GameServerPort = UdpPort;
 		Network.WebSocket.ObservableSocket.Destroy();
 	}
 
