@@ -6,13 +6,14 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Commands
 {
     public const string Help =
         "ls [obj]                      objects and their components (below obj)\n" +
-        "tap obj                       tap the Button on obj\n" +
+        "tap obj                       tap the Button on obj (or what takes a pointer click)\n" +
         "type obj text...              type into the InputField on obj and end the edit\n" +
         "toggle obj on|off             set the Toggle on obj\n" +
         "press obj x,y                 put a finger on obj at screen point x,y (drag x,y moves it, release lifts it)\n" +
@@ -21,7 +22,7 @@ public static class Commands
         "step [n]                      run n frames (default 1)\n" +
         "wait seconds                  let the game run that long before the next command\n" +
         "quit\n" +
-        "obj is a path from a root (/Boot/Main) or the name of an object anywhere.";
+        "obj is a path from a root (/Boot/Main) or the name of an object anywhere (a shown one first).";
 
     /// <summary>Runs one command line; returns the seconds the game should run before the next one.</summary>
     public static double Execute(string line, TextWriter o)
@@ -44,6 +45,8 @@ public static class Commands
                     {
                         var go = Find(words[1]);
                         var button = go.GetComponent<Button>();
+                        // An object without a Button (a 3D model) takes the tap as a pointer click.
+                        if (button == null && ExecuteEvents.Execute(go, new PointerEventData(), ExecuteEvents.pointerClickHandler)) return 0;
                         if (button == null) throw new ArgumentException(words[1] + " has no Button");
                         if (!go.activeInHierarchy || !button.interactable) { o.WriteLine(words[1] + " can't be tapped now"); return 0; }
                         button.onClick.Invoke();
@@ -91,18 +94,26 @@ public static class Commands
         {
             var names = path.Substring(1).Split('/');
             var root = roots.FirstOrDefault(r => r.name == names[0]);
-            var t = root == null ? null : (names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names.Skip(1))));
+            var t = root == null ? null : root.transform;
+            // A part "name#n" is the n-th child of that name (a list's rows share their name).
+            foreach (var part in names.Skip(1))
+                if (t != null) t = Enumerable.Range(0, t.childCount).Select(t.GetChild)
+                    .Where(c => c.name == part.Split('#')[0]).Skip(part.Contains('#') ? int.Parse(part.Split('#')[1]) - 1 : 0).FirstOrDefault();
             if (t != null) return t.gameObject;
         }
         else
         {
+            // A shown object goes before a hidden one of the same name (a dialog's template).
+            GameObject hidden = null;
             var queue = new Queue<Transform>(roots.Select(r => r.transform));
             while (queue.Count > 0)
             {
                 var t = queue.Dequeue();
-                if (t.name == path) return t.gameObject;
+                if (t.name == path && t.gameObject.activeInHierarchy) return t.gameObject;
+                if (t.name == path && hidden == null) hidden = t.gameObject;
                 for (int i = 0; i < t.childCount; i++) queue.Enqueue(t.GetChild(i));
             }
+            if (hidden != null) return hidden;
         }
         throw new ArgumentException("no object " + path);
     }
