@@ -11,7 +11,7 @@ public static partial class Scenes
     {
         // The hero state and move tables, held with the other battle tables (kept across scenes).
         var tables = GameObject.Find("AcStaticSystem").transform.Find("MasterData").gameObject;
-        foreach (var table in new[] { "AcMasterDataHeroState", "AcMasterDataHeroMove" })
+        foreach (var table in new[] { "AcMasterDataHeroState", "AcMasterDataHeroMove", "AcMasterDataExItemMessage" })
             if (UnityEngine.Object.FindObjectOfType(GameAssembly.GetType(table)) == null) Add(tables, table);
 
         // The compass's zoom steps and its lines (none).
@@ -71,14 +71,17 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The chat: a trigger (tab) per phrase page opens the stamp window of phrase elements; tapping
-    /// one posts it, and the message manager shows it as a floating comment (its prefab: a message
-    /// with its tween group, texts and root).
+    /// The chat: a trigger (tab) per phrase page opens the stamp window of phrase elements (the
+    /// phrase table and its texts); tapping one posts it, and the message manager shows it as a
+    /// floating comment (its prefab: a message with its tween group, texts and root).
     /// </summary>
     static void Chat(GameObject game)
     {
         var chat = Child(game, "AcBattleGuiChat");
         if (chat == null) return;
+        // The phrases' texts.
+        var texts = Child(chat.gameObject, "AcMasterDataTextLoader");
+        Set(texts, "m_loadingTextGroup", TEXT_GROUP_INDEX.EXITEM);
         var window = Blank(chat.gameObject, "StampWindow");
         Set(chat, "m_goStampWindow", window);
         Set(chat, "m_twGroup", Group(window, "TweenStamp"));
@@ -106,14 +109,7 @@ public static partial class Scenes
         Set(chat, "m_chatTrigger", triggers);
 
         var messages = Child(game, "AcBattleGuiNicoChatMessageManager");
-        var message = new GameObject("ChatMessage");
-        message.SetActive(false);
-        message.transform.SetParent(messages.transform, false);
-        var comment = Add(message, "AcBattleGuiNicoChatMessage");
-        var groups = message.AddComponent(GameAssembly.GetType("AcUguiTweenGroupList"));
-        Set(groups, "TweenGroupList", GroupArray(message, "TweenRemark"));
-        Set(comment, "m_twGroupList", groups);
-        Set(messages, "m_pfbChatMessage", message);
+        Set(messages, "m_pfbChatMessage", Resources.Load<GameObject>("Scene/ChatMessage"));
         Set(messages, "m_posOffsetYCenterList", new[] { 100f, 0f, -100f });
     }
 
@@ -146,13 +142,5 @@ public static partial class Scenes
         group.name = name;
         Set(group, "TweenList", Tweens(group.gameObject, "Tween"));
         return group;
-    }
-
-    /// <summary>The groups of a tween group list: open (0) and close (1).</summary>
-    static Array GroupArray(GameObject parent, string name)
-    {
-        var groups = Array.CreateInstance(GameAssembly.GetType("AcUguiTweenGroup"), 2);
-        for (int i = 0; i < groups.Length; i++) groups.SetValue(Group(parent, name + i), i);
-        return groups;
     }
 }
