@@ -11,7 +11,7 @@ public static partial class Scenes
     {
         // The hero state and move tables, held with the other battle tables (kept across scenes).
         var tables = GameObject.Find("AcStaticSystem").transform.Find("MasterData").gameObject;
-        foreach (var table in new[] { "AcMasterDataHeroState", "AcMasterDataHeroMove" })
+        foreach (var table in new[] { "AcMasterDataHeroState", "AcMasterDataHeroMove", "AcMasterDataExItemMessage" })
             if (UnityEngine.Object.FindObjectOfType(GameAssembly.GetType(table)) == null) Add(tables, table);
 
         // The compass's zoom steps and its lines (none).
@@ -50,17 +50,38 @@ public static partial class Scenes
         ai.gameObject.AddComponent<Button>().onClick.AddListener(Handler(ai, "OnButtonAi"));
 
         Chat(game);
+
+        // The result window's next, like-all and follow-all buttons, and each row's follow, good and bad.
+        var result = game.GetComponentInChildren(GameAssembly.GetType("AcBattleGuiResultInfo"), true);
+        foreach (var button in new[] { "m_btnResultNext:OnClickNext", "m_btnResultLikeIt:OnClickLikeIt", "m_btnResultFollow:OnClickFollow" })
+        {
+            var names = button.Split(':');
+            var tap = Child<Button>(result.gameObject, names[0]);
+            tap.onClick.AddListener(Handler(result, names[1]));
+            Set(result, names[0], tap);
+        }
+        foreach (var row in result.GetComponentsInChildren(GameAssembly.GetType("AcBattleGuiResultInfoPlayer"), true))
+            foreach (var honor in new[] { "Follow", "Good", "Bad" })
+                row.transform.Find(honor).GetComponent<Button>().onClick.AddListener(Handler(row, "OnButton" + honor));
+
+        // The end of the battle: the single challenge's result (retry or close) and the result root's steps.
+        var gui = game.GetComponentInChildren(GameAssembly.GetType("AcBattleGuiController"), true);
+        Set(gui, "m_pfbChallengeResult", Resources.Load<GameObject>("Scene/ChallengeResult"));
+        Child(game, "AcBattleGuiResultRoot");
     }
 
     /// <summary>
-    /// The chat: a trigger (tab) per phrase page opens the stamp window of phrase elements; tapping
-    /// one posts it, and the message manager shows it as a floating comment (its prefab: a message
-    /// with its tween group, texts and root).
+    /// The chat: a trigger (tab) per phrase page opens the stamp window of phrase elements (the
+    /// phrase table and its texts); tapping one posts it, and the message manager shows it as a
+    /// floating comment (its prefab: a message with its tween group, texts and root).
     /// </summary>
     static void Chat(GameObject game)
     {
         var chat = Child(game, "AcBattleGuiChat");
         if (chat == null) return;
+        // The phrases' texts.
+        var texts = Child(chat.gameObject, "AcMasterDataTextLoader");
+        Set(texts, "m_loadingTextGroup", TEXT_GROUP_INDEX.EXITEM);
         var window = Blank(chat.gameObject, "StampWindow");
         Set(chat, "m_goStampWindow", window);
         Set(chat, "m_twGroup", Group(window, "TweenStamp"));
@@ -88,14 +109,7 @@ public static partial class Scenes
         Set(chat, "m_chatTrigger", triggers);
 
         var messages = Child(game, "AcBattleGuiNicoChatMessageManager");
-        var message = new GameObject("ChatMessage");
-        message.SetActive(false);
-        message.transform.SetParent(messages.transform, false);
-        var comment = Add(message, "AcBattleGuiNicoChatMessage");
-        var groups = message.AddComponent(GameAssembly.GetType("AcUguiTweenGroupList"));
-        Set(groups, "TweenGroupList", GroupArray(message, "TweenRemark"));
-        Set(comment, "m_twGroupList", groups);
-        Set(messages, "m_pfbChatMessage", message);
+        Set(messages, "m_pfbChatMessage", Resources.Load<GameObject>("Scene/ChatMessage"));
         Set(messages, "m_posOffsetYCenterList", new[] { 100f, 0f, -100f });
     }
 
@@ -128,13 +142,5 @@ public static partial class Scenes
         group.name = name;
         Set(group, "TweenList", Tweens(group.gameObject, "Tween"));
         return group;
-    }
-
-    /// <summary>The groups of a tween group list: open (0) and close (1).</summary>
-    static Array GroupArray(GameObject parent, string name)
-    {
-        var groups = Array.CreateInstance(GameAssembly.GetType("AcUguiTweenGroup"), 2);
-        for (int i = 0; i < groups.Length; i++) groups.SetValue(Group(parent, name + i), i);
-        return groups;
     }
 }
