@@ -48,7 +48,7 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void ProfileIsSavedWithANewNameAndAnEmptyNameCannotBeSent()
+	public void ProfileIsSavedWithANewNameAndIconAndAnEmptyNameCannotBeSent()
 	{
 		using (var play = new Play("PLAYER02"))
 		{
@@ -57,9 +57,11 @@ public class AccountTests
 			Run("type /Main/ProfileView/nameField");
 			Assert.Contains("can't be tapped now", Run("tap /Main/ProfileView/btnSubmit"));
 			Run("type /Main/ProfileView/nameField Bob");
+			Tap("/Main/ProfileView/ProfileIconList/Container/DefaultItem(Clone)#2/btnSelect");
 			Run("tap /Main/ProfileView/btnSubmit");
 			Until(() => play.Log.Contains("プロフィールを保存しました。"), "the saved dialog");
 			Assert.Equal("Bob", ObservableUserData.User.name);
+			Assert.Equal(2, ObservableUserData.User.iconNo);
 			Assert.Contains("ReqUpdateProfile", play.Log);
 		}
 	}
