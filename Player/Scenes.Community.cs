@@ -26,6 +26,7 @@ public static partial class Scenes
             foreach (var view in new[] { follow, follower, search })
             {
                 var list = Child(view.gameObject, "Main.Community.ProfileList");
+                list.gameObject.name = "profileList";
                 Set(view, "profileList", list);
                 var row = Template(list, "Main.Community.ProfileComponent");
                 Set(row, "tglFollow", ToggleButton(row, "tglFollow"));
@@ -97,6 +98,7 @@ public static partial class Scenes
     static void Recommendations(Component view)
     {
         var list = Child(view.gameObject, "Main.Community.RecommendList");
+        list.gameObject.name = "recommendList";
         Set(view, "recommendList", list);
         var row = Template(list, "Main.Community.RecommendComponent");
         Set(row, "tglFollow", ToggleButton(row, "tglFollow"));

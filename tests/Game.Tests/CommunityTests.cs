@@ -47,13 +47,13 @@ public class CommunityTests
 			play.Login("PLAYER02");
 			Run("tap m_ButtonSearchUser");
 			Run("wait 2");
-			Run("tap " + Sns + "m_SearchUser/RecommendList/Container/DefaultItem(Clone)/tglFollow/bunnton");
+			Run("tap " + Sns + "m_SearchUser/recommendList/Container/DefaultItem(Clone)/tglFollow/bunnton");
 			Run("wait 2");
 			Run("tap " + Windows + "FollowWindow/btnFollow");
 			Until(() => ObservableUserData.Follow.Get(2) != null, "the follow");
 			Run("tap m_ButtonFollow");
 			Run("wait 2");
-			Run("tap " + Sns + "m_Follow/ProfileList/Container/DefaultItem(Clone)/tglFollow/bunnton");
+			Run("tap " + Sns + "m_Follow/profileList/Container/DefaultItem(Clone)/tglFollow/bunnton");
 			Run("wait 2");
 			Run("tap " + Windows + "FollowWindow/btnFollow");
 			Until(() => play.Log.Contains("ReqRemoveFollow -> ResRemoveFollow"), "the unfollow");
@@ -90,7 +90,7 @@ public class CommunityTests
 			play.Login("PLAYER02");
 			Run("tap m_ButtonSearchUser");
 			Run("wait 2");
-			Run("tap " + Sns + "m_SearchUser/RecommendList/Container/DefaultItem(Clone)/tglFollow/bunnton");
+			Run("tap " + Sns + "m_SearchUser/recommendList/Container/DefaultItem(Clone)/tglFollow/bunnton");
 			Run("wait 2");
 			Run("tap " + Windows + "FollowWindow/btnFollow");
 			Until(() => Find(Windows + "LimitFollower").activeSelf, "the limit window");
@@ -116,7 +116,7 @@ public class CommunityTests
 			Run("type " + Sns + "m_SearchUser/nameField PLAYER03");
 			Run("tap " + Sns + "m_SearchUser/btnSearch");
 			Run("wait 2");
-			Run("tap " + Sns + "m_SearchUser/ProfileList/Container/DefaultItem(Clone)/tglFavorite/bunnton");
+			Run("tap " + Sns + "m_SearchUser/profileList/Container/DefaultItem(Clone)/tglFavorite/bunnton");
 			Until(() => ObservableUserData.Follow.Get(2).favoriteFlg, "the favourite");
 			Assert.True(As(play, "PLAYER02", (s, l) => s.GetFollowList(new message.ReqGetFollowList(), l)).userFollowProfile.Single().favoriteFlg);
 		}
@@ -142,7 +142,7 @@ public class CommunityTests
 			Run("tap okButton");
 			Run("tap m_ButtonFollower");
 			Run("wait 2");
-			Assert.Equal("PLAYER02", Find(Sns + "m_Follower/ProfileList/Container/DefaultItem(Clone)/txtName").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("PLAYER02", Find(Sns + "m_Follower/profileList/Container/DefaultItem(Clone)/txtName").GetComponent<UnityEngine.UI.Text>().text);
 			var followers = As(play, "PLAYER02", (s, l) => s.GetFollowerList(new message.ReqGetFollowerList(), l)).profile;
 			var follows = As(play, "PLAYER02", (s, l) => s.GetFollowList(new message.ReqGetFollowList(), l)).userFollowProfile;
 			Assert.Equal("PLAYER03", followers.Single().name);
