@@ -136,7 +136,14 @@ public static partial class Scenes
                     var players = Child(replay.gameObject, "Main.Battle.Replay.PlayerList");
                     players.gameObject.name = team;
                     Set(replay, team, players);
-                    Template(players, "Main.Battle.Replay.PlayerComponent");
+                    // A player: hero, name and cards in groups an empty slot hides; a colour per team.
+                    var player = Template(players, "Main.Battle.Replay.PlayerComponent");
+                    Part(player, Blank(player.gameObject, "hero"), "imgHero");
+                    Part(player, Blank(player.gameObject, "name"), "txtUserName");
+                    var cards = Blank(player.gameObject, "cards");
+                    for (int i = 1; i <= 4; i++) Part(player, cards, "imgCard0" + i);
+                    foreach (var colours in new[] { "teamFont", "background", "backgroundLine" })
+                        Set(player, colours, new[] { Color.blue, Color.red });
                 }
             }
         }

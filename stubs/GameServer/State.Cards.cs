@@ -277,7 +277,7 @@ namespace GameServer
             var res = new message.ResFinishBattle { user = a.user, rankResult = message.ResFinishBattle.RankResult.LOSE };
             FinishReplay(req);
             if (req.isAudience) return res;
-            CompeBattleFinished(req, a);
+            RoomBattleFinished(req, a);
             if (req.score != null) a.battleScores.Add(req.score);
             if (req.isUpdateMainDeckHero)
             {

@@ -13,6 +13,7 @@ namespace GameServer
         sealed class Room
         {
             public int roomId, hostId, created, stageId, maxAudienceNum, changeTeamId, arenaId;
+            public List<float> ruleValue = new List<float>();
             public structure.ArenaType arenaType;
             public common.BattleRegulationList regulationList;
             public List<structure.Player> players = new List<structure.Player>();
@@ -41,6 +42,7 @@ namespace GameServer
         readonly Dictionary<int, Compe> compes = new Dictionary<int, Compe>();
         readonly Dictionary<int, int> compeViewers = new Dictionary<int, int>();   // userId -> competition room on screen
         readonly List<Waiting> rankQueue = new List<Waiting>();
+        readonly Dictionary<string, List<float>> battleRules = new Dictionary<string, List<float>>();   // a custom battle's rule values
         int nextRoomId = 1, nextBattleId = 1;
 
         /// <summary>Players in a battle room (AcMasterDataUtility.BATTLE_ROOM_MEMBER_NUM): two teams of three.</summary>
@@ -139,6 +141,7 @@ namespace GameServer
             r.stageId = req.stageId;
             r.maxAudienceNum = req.maxAudienceNum;
             r.regulationList = req.regulationList;
+            r.ruleValue.AddRange(req.ruleValue);
             r.players.Add(p);
             Renumber(r);
             PushCustom(r, message.PshCustomRoom.EventType.CREATE, a.user.userId);
@@ -275,6 +278,7 @@ namespace GameServer
             psh.bgmId = HeroBgm(r.players[0].heroInfo.heroId);
             if (!r.players.Any(p => p.user.userId == r.hostId)) psh.hostId = r.players[0].user.userId;
             customRooms.Remove(r.roomId);
+            battleRules[psh.battleId] = r.ruleValue;
             Push(Members(r), new packet.Rpc { pshCustomRoom = psh });
             return new message.ResFinishCustomRoom();
         }
@@ -644,11 +648,17 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A competition battle's host reports its end (ReqFinishBattle, eventId the competition): the
-        /// battle goes into the room's log with its winners, and the room's screens get the log.
+        /// A room's battle reports its end (ReqFinishBattle): a custom battle's recording keeps the
+        /// room's rule values (its replay plays by them). A competition battle's host (eventId the
+        /// competition): the battle goes into the room's log with its winners, and the room's screens get the log.
         /// </summary>
-        void CompeBattleFinished(message.ReqFinishBattle req, Account a)
+        void RoomBattleFinished(message.ReqFinishBattle req, Account a)
         {
+            List<float> rules;
+            Recording recording;
+            if (req.roomId != null && battleRules.TryGetValue(req.roomId, out rules))
+                lock (Relay.Recordings)
+                    if (Relay.Recordings.TryGetValue(req.roomId, out recording) && recording.Info.ruleValues.Count == 0) recording.Info.ruleValues.AddRange(rules);
             Compe c;
             if (req.battleType != common.BattleType.COMPETITION || !req.isHost || !compes.TryGetValue(req.eventId, out c)) return;
             var log = new common.CompeBattleLog { blueTeamLandCount = req.blueTeamLandCount, redTeamLandCount = req.redTeamLandCount };
