@@ -698,6 +698,7 @@ namespace GameServer
                 var psh = new message.PshCompeBattle
                 {
                     type = message.PshCompeBattle.EventType.FIGHT, battleRoomId = nextBattleId++, hostId = c.entries[0].user.userId,
+                    stageId = Master("Arena_Stage_Info").Select(x => IntOf(x, "id")).FirstOrDefault(),
                     bgmId = HeroBgm(c.entries[0].heroInfo.heroId), regulationList = c.room.regulationList,
                 };
                 psh.team1.AddRange(team1);
