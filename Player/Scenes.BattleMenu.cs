@@ -138,7 +138,9 @@ public static partial class Scenes
                     var players = Child(replay.gameObject, "Main.Battle.Replay.PlayerList");
                     players.gameObject.name = team;
                     Set(replay, team, players);
-                    Template(players, "Main.Battle.Replay.PlayerComponent");
+                    // A player row's colours: blue team, red team.
+                    var row = Template(players, "Main.Battle.Replay.PlayerComponent");
+                    foreach (var colours in new[] { "teamFont", "background", "backgroundLine" }) Set(row, colours, new Color[2]);
                 }
             }
         }

@@ -1,6 +1,7 @@
 // The Game scene's replay and spectate parts: the watch screen (team rows, camera toggles, UI
-// button, hero details), the watch panel with every player's info, the replay's speed and camera
-// buttons, and the word table the replay checks its players' names with.
+// button, hero details) with its panel of every player's info, the replay's speed and camera
+// buttons, the result window's next-replay button, the main camera, and the word table the replay
+// checks its players' names with.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -61,8 +62,18 @@ public static partial class Scenes
             Set(cameraButton, "m_txtCameraType", Child<Text>(cameraButton.gameObject, "Text"));
         }
 
-        // The panel slides open and closed; the footer fades the other way.
-        var panelObject = Blank(game, "AcBattleGuiBattleWatchPanel");
+        // The result window's replay part: the next replay's button and its countdown.
+        var result = game.GetComponentInChildren(GameAssembly.GetType("AcBattleGuiResultInfo"), true);
+        if (result != null)
+        {
+            var window = Blank(result.gameObject, "m_goReplayWindow");
+            Set(result, "m_goReplayWindow", window);
+            Child<Button>(window, "btnAutoReplay").onClick.AddListener(Handler(result, "OnButtonAutoReplay"));
+            Set(result, "m_imgAutoReplayDelay", Child<Image>(window, "m_imgAutoReplayDelay"));
+        }
+
+        // The panel (shown with the watch screen) slides open and closed; the footer fades the other way.
+        var panelObject = Blank(watch != null ? watch.gameObject : game, "AcBattleGuiBattleWatchPanel");
         panelObject.AddComponent<uTools.uTweenAnchoredPosition>();
         var panel = Add(panelObject, "AcBattleGuiBattleWatchPanel");
         if (panel != null)

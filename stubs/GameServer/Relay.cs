@@ -3,7 +3,7 @@
 // endpoint): ReqJoinGame/ReqJoinGameAudience make a member, and a join is answered from the room's
 // members and its capacity. Every other datagram of a member is passed on unchanged: to header.toId,
 // or to every other member of the room when toId is 0; a member alone in its room gets the server's
-// own answers instead (a heartbeat at most once a second, and ResCheckRoomAlive). A member silent for
+// heartbeat in answer instead, and ReqCheckRoomAlive is answered. A member silent for
 // 10 s leaves the room: the others get PshPlayerTimeOut, and a last one left alone gets PshGameLost;
 // when the server stops, every member gets PshGameLost. Each room's datagrams are recorded as the
 // battle's replay (structure.BattleReplayDataList), which the lobby lists and the HTTP end serves.
@@ -36,7 +36,7 @@ namespace GameServer
         sealed class Member
         {
             public IPEndPoint endPoint;
-            public DateTime seen, answered;
+            public DateTime seen;
             public bool audience;
         }
 
@@ -113,18 +113,14 @@ namespace GameServer
                 }
                 else if (room != null && room.members.TryGetValue(h.userId, out me))
                 {
-                    var now = DateTime.UtcNow;
-                    me.seen = now;
+                    me.seen = DateTime.UtcNow;
                     Member to;
                     if (h.toId != 0) { if (room.members.TryGetValue(h.toId, out to)) targets.Add(to.endPoint); }
                     else foreach (var m in room.members) if (m.Key != h.userId) targets.Add(m.Value.endPoint);
                     if (d.reqCheckRoomAlive != null)
                         answer = new datagram.Data { protocolId = 10110, resCheckRoomAlive = new message.ResCheckRoomAlive() };
-                    else if (room.members.Count == 1 && (now - me.answered).TotalSeconds >= 1)
-                    {
-                        me.answered = now;
+                    else if (room.members.Count == 1)
                         answer = new datagram.Data { protocolId = 40101, mltHeartbeat = new message.MltHeartbeat() };
-                    }
                     if (d.mltHeartbeat == null && d.ntfReceived == null && d.reqCheckRoomAlive == null && !me.audience)
                         room.recording.Add(h, Bytes(d));
                 }

@@ -368,10 +368,24 @@ namespace GameServer
                 finished = Relay.Recordings.Values.Where(r => r.Finished && r.Count > 0).Select(r => r.Info).OrderByDescending(i => i.date).ToList();
             var featured = finished.OrderByDescending(i => i.blueTeamLandCount + i.redTeamLandCount).ToList();
             var res = new message.ResGetReplay();
-            res.featuredRankReplays.AddRange(featured.Where(i => !i.isCustom).Take(req.featuredCount));
-            res.featuredCustomReplays.AddRange(featured.Where(i => i.isCustom).Take(req.featuredCount));
+            Func<structure.BattleReplayInfo, bool> custom = i => i.isCustom || i.battleType == common.BattleType.CUSTOM;
+            res.featuredRankReplays.AddRange(featured.Where(i => !custom(i)).Take(req.featuredCount));
+            res.featuredCustomReplays.AddRange(featured.Where(custom).Take(req.featuredCount));
             res.latestReplays.AddRange(finished.Take(req.latestCount));
             return res;
+        }
+
+        /// <summary>The rule values (by regulation type) of the custom battles begun, by battle id.</summary>
+        readonly Dictionary<string, List<float>> battleRules = new Dictionary<string, List<float>>();
+
+        /// <summary>A custom battle begins: its rule values, as its players take them from the regulations.</summary>
+        void BattleRules(string battleId, common.BattleRegulationList regulations)
+        {
+            var values = new float[11];
+            if (regulations != null)
+                foreach (var r in regulations.regulations.Where(r => (int)r.type < values.Length))
+                    values[(int)r.type] = r.enabled ? r.ToFloatValue() : 0;
+            battleRules[battleId] = values.ToList();
         }
 
         /// <summary>A player's finish request names the battle's stage and the lands each team held.</summary>
@@ -380,6 +394,8 @@ namespace GameServer
             Recording recording;
             lock (Relay.Recordings)
                 if (req.isAudience || req.roomId == null || !Relay.Recordings.TryGetValue(req.roomId, out recording)) return;
+            List<float> rules;
+            if (battleRules.TryGetValue(req.roomId, out rules) && recording.Info.ruleValues.Count == 0) recording.Info.ruleValues.AddRange(rules);
             recording.Info.stageId = req.stageId;
             recording.Info.blueTeamLandCount = req.blueTeamLandCount;
             recording.Info.redTeamLandCount = req.redTeamLandCount;

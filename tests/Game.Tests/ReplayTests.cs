@@ -20,6 +20,12 @@ public class ReplayTests
 		Play.Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
 	}
 
+	static void ViewIs(string name)
+	{
+		Play.Until(() => Main.MainControl.instance != null && Main.MainControl.instance.CurrentView != null && Main.MainControl.instance.CurrentView.name == name, "the view " + name, 20);
+		Play.Run("wait 1");
+	}
+
 	static void StartMulti()
 	{
 		Play.Run("tap Game");
@@ -50,7 +56,38 @@ public class ReplayTests
 	}
 
 	[Fact]
-	public void LoneMultiBattleOutlivesTheTimeOut()
+	public void FinishedCustomBattleIsReplayedFromMainsReplayView()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			UseServer(play);
+			Play.Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Play.Run("tap btnCreateCustomRoom");
+			ViewIs("stageListView");
+			Play.Run("tap /Main/FooterMenu/stageListView/StagePanel/Container/DefaultItem(Clone)/btnSelect");
+			ViewIs("customRoomView");
+			Play.Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (!play.Log.Contains("ReqFinishBattle -> ResFinishBattle") && clock.Elapsed.TotalSeconds < 120) EngineHost.Step();
+			Assert.True(play.Log.Contains("ReqFinishBattle -> ResFinishBattle"), "the battle's end");
+			Play.Run("call AcConfigMenueWindow AcConfigMenueWindow.OnExit");
+			Play.Until(() => Main.MainControl.instance != null && Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView, "home", 30);
+
+			Play.Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Play.Run("tap btnReplay");
+			ViewIs("replayView");
+			Play.Run("tap /Main/FooterMenu/replayView/latestList/Container/DefaultItem(Clone)/btnReplay");
+			Play.Until(() => AcBattleController.IsGameStarted, "the replay started", 60);
+			Assert.Contains("cps_custom_replay_info/custom-1.zip", play.Log);
+			Assert.IsType<AcBattleManagerReplay>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
+		}
+	}
+
+	[Fact]
+	public void LoneMultiBattleOutlivesTheTimeOutAndIsLostWhenTheServerStops()
 	{
 		using (var play = new Play())
 		{
@@ -59,6 +96,9 @@ public class ReplayTests
 			Play.Run("wait 12");
 			Assert.Contains("False", Play.Run("call Game AcNetworkManager.IsHeartbeatOver"));
 			Assert.True(AcBattleController.IsGameRunning);
+
+			play.Server.Dispose();
+			Play.Until(() => play.Log.Contains("[Dialog] ゲーム再開不能"), "the room-lost dialog");
 		}
 	}
 
