@@ -385,27 +385,12 @@ namespace GameServer
             return res;
         }
 
-        /// <summary>The rule values (by regulation type) of the custom battles begun, by battle id.</summary>
-        readonly Dictionary<string, List<float>> battleRules = new Dictionary<string, List<float>>();
-
-        /// <summary>A custom battle begins: its rule values, as its players take them from the regulations.</summary>
-        void BattleRules(string battleId, common.BattleRegulationList regulations)
-        {
-            var values = new float[11];
-            if (regulations != null)
-                foreach (var r in regulations.regulations.Where(r => (int)r.type < values.Length))
-                    values[(int)r.type] = r.enabled ? r.ToFloatValue() : 0;
-            battleRules[battleId] = values.ToList();
-        }
-
         /// <summary>A player's finish request names the battle's stage and the lands each team held.</summary>
         void FinishReplay(message.ReqFinishBattle req)
         {
             Recording recording;
             lock (Relay.Recordings)
                 if (req.isAudience || req.roomId == null || !Relay.Recordings.TryGetValue(req.roomId, out recording)) return;
-            List<float> rules;
-            if (battleRules.TryGetValue(req.roomId, out rules) && recording.Info.ruleValues.Count == 0) recording.Info.ruleValues.AddRange(rules);
             recording.Info.stageId = req.stageId;
             recording.Info.blueTeamLandCount = req.blueTeamLandCount;
             recording.Info.redTeamLandCount = req.redTeamLandCount;

@@ -275,7 +275,6 @@ namespace GameServer
             if (r.hostId != a.user.userId || r.players.Count == 0) throw new ServerError(packet.Result.ERROR);
             var psh = CustomPush(r, message.PshCustomRoom.EventType.FINISH, a.user.userId);
             psh.battleId = "custom-" + nextBattleId++;
-            BattleRules(psh.battleId, r.regulationList);
             psh.bgmId = HeroBgm(r.players[0].heroInfo.heroId);
             if (!r.players.Any(p => p.user.userId == r.hostId)) psh.hostId = r.players[0].user.userId;
             customRooms.Remove(r.roomId);
