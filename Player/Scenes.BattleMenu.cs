@@ -188,6 +188,17 @@ public static partial class Scenes
             });
         }
         Set(menu, "m_tabs", tabs.ToArray());
+        // The top's parts, which the others name (the push manager updates the tab menu's lists).
+        var parts = new List<Component> { menu };
+        foreach (var part in new[] { "m_pushManager:CompeTopPushManager", "m_matchingManager:CompeTopMatchingManager", "m_entryCircle:CompeTopEntryCircle",
+            "m_justJoinList:CompeTopJustJoinList", "m_mainButton:CompeTopMainButton", "m_btnExpansion:CompeTopBtnExpansion", "m_compeEnvironment:CompeTopEnvironment" })
+        {
+            var names = part.Split(':');
+            var component = Child(top.gameObject, "Main.Competition." + names[1]);
+            component.name = names[0];
+            if (names[0] != "m_btnExpansion") Set(top, names[0], component);
+            parts.Add(component);
+        }
         // The result effect's animator: its win states' clips call the effect's steps (their events).
         var result = Child(top.gameObject, "Main.Competition.CompeTopResultEffect");
         Set(top, "m_resultEffect", result);
@@ -198,6 +209,7 @@ public static partial class Scenes
         clips.receiver = result;
         clips.triggers = new[] { "BlueTeamWin", "RedTeamWin" };
         clips.events = new[] { "PlayEffectKeyWinLose", "IncreasePoint", "PlayEffectSnowstorm", "PlayEffectTextWinLose" };
+        WireTo(top.gameObject, parts.ToArray());
     }
 
     /// <summary>

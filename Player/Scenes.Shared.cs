@@ -1,13 +1,33 @@
 // The host's scene builders, shared parts: the dialogs every screen opens (Main's four dialogs, the
 // battle and config menus' dialog manager).
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>The dialog manager of the battle and config menus, with its (inactive) dialog template.</summary>
+    /// <summary>
+    /// The texts every screen reads (common, home, network; loaded at once and kept), and the dialog
+    /// manager of the battle and config menus with its (inactive) dialog template.
+    /// </summary>
     static partial void StaticsShared(GameObject root)
     {
+        foreach (var group in new[] { TEXT_GROUP_INDEX.COMMON, TEXT_GROUP_INDEX.MAIN, TEXT_GROUP_INDEX.NETWORK })
+        {
+            var loader = Child(root, "AcMasterDataTextLoader");
+            if (loader == null) break;
+            loader.name = "TextLoader" + group;
+            Set(loader, "m_loadingTextGroup", group);
+        }
+        // The socket's error dialog shows the error's message as its content.
+        var socketDialog = root.GetComponentInChildren<UIWidgets.Dialog>(true);
+        var socketHelper = socketDialog == null ? null : socketDialog.GetComponent("ObservableSocketDialogHelper");
+        if (socketHelper != null)
+        {
+            socketDialog.ContentText = Child<Text>(socketDialog.gameObject, "errorMsgText");
+            Set(socketHelper, "errorMsgText", socketDialog.ContentText);
+        }
         var manager = Child(root, "CommonDialogManager");
         if (manager == null) return;
         var go = Blank(manager.gameObject, "CommonDialog");
@@ -51,5 +71,34 @@ public static partial class Scenes
         }
         dialog.gameObject.SetActive(false);
         return dialog;
+    }
+
+    /// <summary>
+    /// A scene wires each reference to one of its screens to the screen: every serialized field
+    /// still null whose class is that of a view the scene holds once points at that view.
+    /// </summary>
+    static void WireScreens(GameObject root)
+    {
+        var viewType = GameAssembly.GetType("Main.Common.MainContentView");
+        if (viewType != null)
+            WireTo(root, root.GetComponentsInChildren(viewType, true).GroupBy(v => v.GetType()).Where(g => g.Count() == 1).Select(g => g.First()).ToArray());
+    }
+
+    /// <summary>
+    /// Points every serialized field still null under root whose class is that of one of the given
+    /// objects at that object, as a scene wires the parts of a screen to its one manager or part.
+    /// </summary>
+    static void WireTo(GameObject root, params Component[] ones)
+    {
+        var byType = ones.Where(o => o != null).ToDictionary(o => o.GetType());
+        foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true))
+            for (var t = c.GetType(); t != null && t.Assembly == GameAssembly; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Component one;
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && byType.TryGetValue(f.FieldType, out one)
+                        && one != c && f.GetValue(c) == null)
+                        f.SetValue(c, one);
+                }
     }
 }

@@ -169,7 +169,8 @@ namespace UIWidgets
 			var names = new List<string>();
 			if (buttons != null) names.AddRange(buttons.Keys);
 			else foreach (Button b in GetComponentsInChildren<Button>()) names.Add(b.name);
-			Debug.Log("[Dialog] " + title + ": " + message + (names.Count > 0 ? " [" + string.Join(" | ", names) + "]" : ""));
+			Debug.Log("[Dialog] " + (TitleText != null ? TitleText.text : title) + ": " + (ContentText != null ? ContentText.text : message)
+				+ (names.Count > 0 ? " [" + string.Join(" | ", names) + "]" : ""));
 		}
 
 		/// <summary>Hides the dialog; one made from a template goes back to be reused.</summary>

@@ -44,8 +44,20 @@ public class DialogTests
 			Run("tap okButton");
 			Run("type nameField PLAYER");
 			Run("tap btnSearch");
-			Until(() => Shown("/Main/SNSViewControl/m_SearchUser/profileList/Container/DefaultItem(Clone)"), "the players found");
-			Assert.Equal("PLAYER03", Find("/Main/SNSViewControl/m_SearchUser/profileList/Container/DefaultItem(Clone)/txtName").GetComponent<UnityEngine.UI.Text>().text);
+			Until(() => Shown("/Main/SNSViewControl/m_SearchUser/ProfileList/Container/DefaultItem(Clone)"), "the players found");
+			Assert.Equal("PLAYER03", Find("/Main/SNSViewControl/m_SearchUser/ProfileList/Container/DefaultItem(Clone)/txtName").GetComponent<UnityEngine.UI.Text>().text);
+		}
+	}
+
+	[Fact]
+	public void ConnectionErrorDialogShowsItsMessage()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			Run("type m_ifServerAddress 127.0.0.1:" + FreePort());
+			Run("type m_Sno PLAYER02");
+			Run("tap Main");
+			Until(() => play.Log.Contains("[Dialog] Connection error: 処理できませんでした。"), "the connection error's dialog with its message", 20);
 		}
 	}
 }
