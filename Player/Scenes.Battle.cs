@@ -14,6 +14,10 @@ public static partial class Scenes
         foreach (var table in new[] { "AcMasterDataHeroState", "AcMasterDataHeroMove", "AcMasterDataExItemMessage" })
             if (UnityEngine.Object.FindObjectOfType(GameAssembly.GetType(table)) == null) Add(tables, table);
 
+        // The stick reads the drag area beside it.
+        Set(game.GetComponentInChildren(GameAssembly.GetType("AcBattleStickInput"), true), "m_dragArea",
+            game.GetComponentInChildren(GameAssembly.GetType("AcBattleStickDragArea"), true));
+
         // The compass's zoom steps and its lines (none).
         var compass = game.GetComponentInChildren(GameAssembly.GetType("AcBattleCompass"), true);
         Set(compass, "m_miniMapScaleList", new[] { new MinimapScaleInfo { map_scale = 1f, icon_scale = 1f } });

@@ -458,10 +458,12 @@ public class AcBattleManagerBase : LcMonoBehaviour
 			Debug.LogError(e);
 			isLoaded = true;
 		}).AddTo(this);
-		while (!isLoaded)
+		// The prefab's load completes on a later frame (asset loads are asynchronous).
+		do
 		{
 			yield return null;
 		}
+		while (!isLoaded);
 
 		GameObject heroObject = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject(fileName);
 		heroObject.name = "Hero_" + aPlayerInfo.user.userId;
