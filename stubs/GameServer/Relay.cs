@@ -56,8 +56,15 @@ namespace GameServer
 
         public void Start()
         {
-            udp.BeginReceive(Received, null);
+            Listen();
             liveness.Change(1000, 1000);
+        }
+
+        /// <summary>Receives the next datagram, unless the relay has stopped.</summary>
+        void Listen()
+        {
+            try { udp.BeginReceive(Received, null); }
+            catch (ObjectDisposedException) { }
         }
 
         /// <summary>The server stops: every room is lost to its members.</summary>
@@ -79,10 +86,10 @@ namespace GameServer
             byte[] bytes;
             try { bytes = udp.EndReceive(ar, ref from); }
             catch (ObjectDisposedException) { return; }
-            catch (SocketException) { udp.BeginReceive(Received, null); return; }
+            catch (SocketException) { Listen(); return; }
             try { Handle(bytes, from); }
             catch (Exception ex) { Console.WriteLine("GameServer relay: " + ex.Message); }
-            udp.BeginReceive(Received, null);
+            Listen();
         }
 
         void Handle(byte[] bytes, IPEndPoint from)

@@ -60,8 +60,8 @@ public class ReplayTests
 	{
 		using (var play = new Play("PLAYER02"))
 		{
-			play.Login("PLAYER02");
 			UseServer(play);
+			play.Login("PLAYER02");
 			Play.Run("tap btnBattle");
 			ViewIs("topViewBattle");
 			Play.Run("tap btnCreateCustomRoom");
