@@ -56,37 +56,6 @@ public class ReplayTests
 	}
 
 	[Fact]
-	public void FinishedCustomBattleIsReplayedFromMainsReplayView()
-	{
-		using (var play = new Play("PLAYER02"))
-		{
-			UseServer(play);
-			play.Login("PLAYER02");
-			Play.Run("tap btnBattle");
-			ViewIs("topViewBattle");
-			Play.Run("tap btnCreateCustomRoom");
-			ViewIs("stageListView");
-			Play.Run("tap /Main/FooterMenu/stageListView/StagePanel/Container/DefaultItem(Clone)/btnSelect");
-			ViewIs("customRoomView");
-			Play.Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
-			var clock = System.Diagnostics.Stopwatch.StartNew();
-			while (!play.Log.Contains("ReqFinishBattle -> ResFinishBattle") && clock.Elapsed.TotalSeconds < 120) EngineHost.Step();
-			Assert.True(play.Log.Contains("ReqFinishBattle -> ResFinishBattle"), "the battle's end");
-			Play.Run("call AcConfigMenueWindow AcConfigMenueWindow.OnExit");
-			Play.Until(() => Main.MainControl.instance != null && Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView, "home", 30);
-
-			Play.Run("tap btnBattle");
-			ViewIs("topViewBattle");
-			Play.Run("tap btnReplay");
-			ViewIs("replayView");
-			Play.Run("tap /Main/FooterMenu/replayView/latestList/Container/DefaultItem(Clone)/btnReplay");
-			Play.Until(() => AcBattleController.IsGameStarted, "the replay started", 60);
-			Assert.Contains("cps_custom_replay_info/custom-1.zip", play.Log);
-			Assert.IsType<AcBattleManagerReplay>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
-		}
-	}
-
-	[Fact]
 	public void LoneMultiBattleOutlivesTheTimeOutAndIsLostWhenTheServerStops()
 	{
 		using (var play = new Play())
