@@ -44,8 +44,8 @@ public class DialogTests
 			Run("tap okButton");
 			Run("type nameField PLAYER");
 			Run("tap btnSearch");
-			Until(() => Shown("/Main/SNSViewControl/m_SearchUser/ProfileList/Container/DefaultItem(Clone)"), "the players found");
-			Assert.Equal("PLAYER03", Find("/Main/SNSViewControl/m_SearchUser/ProfileList/Container/DefaultItem(Clone)/txtName").GetComponent<UnityEngine.UI.Text>().text);
+			Until(() => Shown("/Main/SNSViewControl/m_SearchUser/profileList/Container/DefaultItem(Clone)"), "the players found");
+			Assert.Equal("PLAYER03", Find("/Main/SNSViewControl/m_SearchUser/profileList/Container/DefaultItem(Clone)/txtName").GetComponent<UnityEngine.UI.Text>().text);
 		}
 	}
 
