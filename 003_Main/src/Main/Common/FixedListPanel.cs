@@ -162,6 +162,11 @@ namespace Main.Common
 	public class CustomTileView<TComponent, TItem> : CustomListView<TComponent, TItem>
 		where TComponent : CustomListViewItem<TItem>
 	{
+		protected override void SetData(TComponent component, TItem item)
+		{
+			component.SetData(item);
+		}
+
 		/// <summary>How many items fit across the view.</summary>
 		public int ItemsPerBlock()
 		{
