@@ -20,6 +20,12 @@ public class ReplayTests
 		Play.Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
 	}
 
+	static void ViewIs(string name)
+	{
+		Play.Until(() => Main.MainControl.instance != null && Main.MainControl.instance.CurrentView != null && Main.MainControl.instance.CurrentView.name == name, "the view " + name, 20);
+		Play.Run("wait 1");
+	}
+
 	static void StartMulti()
 	{
 		Play.Run("tap Game");
@@ -50,7 +56,7 @@ public class ReplayTests
 	}
 
 	[Fact]
-	public void LoneMultiBattleOutlivesTheTimeOut()
+	public void LoneMultiBattleOutlivesTheTimeOutAndIsLostWhenTheServerStops()
 	{
 		using (var play = new Play())
 		{
@@ -59,6 +65,9 @@ public class ReplayTests
 			Play.Run("wait 12");
 			Assert.Contains("False", Play.Run("call Game AcNetworkManager.IsHeartbeatOver"));
 			Assert.True(AcBattleController.IsGameRunning);
+
+			play.Server.Dispose();
+			Play.Until(() => play.Log.Contains("[Dialog] ゲーム再開不能"), "the room-lost dialog");
 		}
 	}
 
