@@ -14,12 +14,16 @@ public static partial class Scenes
         var menu = footer.transform.Find("topViewBattle");
         Child(main, "AcMiniGameManager");
         Child(main, "Main.Competition.CompeEffectManager");
-        Screen(footer, "Main.Battle.Rank.WaitingRankMatch", "waitingRankMatch");
-        Screen(footer, "Main.Battle.Common.BattleRoomIdView", "battleRoomIdView");
+        var waiting = Screen(footer, "Main.Battle.Rank.WaitingRankMatch", "waitingRankMatch");
+        var roomId = Screen(footer, "Main.Battle.Common.BattleRoomIdView", "battleRoomIdView");
 
         // The arena room: its members (one team of three) in slots; a waiting slot hides the hero group.
         var arena = Screen(footer, "Main.Battle.Rank.ArenaRoomView", "arenaRoomView");
-        if (arena != null) Set(arena, "friendDeckListPanel", Slots(arena.gameObject, "friendDeckListPanel", "Main.Battle.Rank.FriendDeckListPanel", "Main.Battle.Rank.FriendDeckListComponent", "txtHeroName"));
+        if (arena != null)
+        {
+            Set(arena, "friendDeckListPanel", Slots(arena.gameObject, "friendDeckListPanel", "Main.Battle.Rank.FriendDeckListPanel", "Main.Battle.Rank.FriendDeckListComponent", "txtHeroName"));
+            Set(arena, "waitingRankMatch", waiting);
+        }
 
         // The custom room: a panel for each team (a waiting slot hides its select and change marks),
         // and its rule editor (a screen of its own).
@@ -44,7 +48,16 @@ public static partial class Scenes
         // The battle regulations (the player's own or the official ones, a tab each), shown before
         // a custom room is made (its start buttons go on to the room) and for a competition's rules.
         var regulations = Screen(footer, "Main.Battle.Common.RegulationView", "regulationView");
-        if (regulations != null) Set(regulations, "btnTab", Tabs(regulations, 2));
+        if (regulations != null)
+        {
+            Set(regulations, "btnTab", Tabs(regulations, 2));
+            Set(regulations, "custoRoomView", custom);
+        }
+        if (roomId != null)
+        {
+            Set(roomId, "arenaRoomView", arena);
+            Set(roomId, "custoRoomView", custom);
+        }
 
         // The stage list: choosing a stage (or a random one) goes on to the regulations of a custom
         // room (RegulationView.Show(Custom)); its rule button opens the rule editor.
@@ -83,6 +96,7 @@ public static partial class Scenes
             var decks = Child(helpers.gameObject, "Main.Battle.Single.FriendDeckListPanel");
             Set(helpers, "friendDeckListPanel", decks);
             var deck = Template(decks, "Main.Battle.Single.FriendDeckListComponent");
+            Set(deck, "friendDeckListView", helpers);
             Part(deck, Blank(deck.gameObject, "level"), "txtUserLevel");
             Part(deck, Blank(deck.gameObject, "prime"), "imgPrime");
         }
@@ -151,7 +165,15 @@ public static partial class Scenes
         var camera = main.transform.Find("mainCamera");
         if (camera != null) camera.gameObject.tag = "MainCamera";
         var compe = main.GetComponentInChildren<Main.Competition.CompeMenuManager>(true);
-        if (compe != null) CompeTop(compe);
+        if (compe != null)
+        {
+            CompeTop(compe);
+            // Making a competition: its rules are the battle regulations' screen.
+            var create = Child(compe.gameObject, "Main.Competition.CompeCreateView");
+            create.gameObject.name = "m_viewCreate";
+            Set(compe, "m_viewCreate", create);
+            Set(create, "m_viewCustom", regulations);
+        }
         if (windows != null)
             foreach (var window in new[] { "Main.Windows.InviteBattleRoom", "Main.Windows.CompeSearch", "Main.Windows.CompeSelectPrize", "Main.Windows.InputPassword", "Main.Windows.InputComment" })
                 Once(windows, window);
@@ -165,6 +187,10 @@ public static partial class Scenes
         }
         if (menu != null)
         {
+            // The menu's buttons open these screens (the custom room's join takes the same room-id keypad).
+            var fields = new Dictionary<string, Component> { { "menuInputRoomId", roomId }, { "battleRoomIdView", roomId }, { "arenaRoomView", arena },
+                { "waitingRankMatch", waiting }, { "menuCustomStage", stages }, { "menuChallengePanel00", heroes }, { "singleBattleView", board } };
+            foreach (var field in fields) Set(menu.GetComponent(GameAssembly.GetType("Main.Battle.MenuListView")), field.Key, field.Value);
             if (ranking != null) Child<Button>(menu.gameObject, "btnRanking").onClick.AddListener(Handler(ranking, "Show"));
             if (replays != null) Child<Button>(menu.gameObject, "btnReplay").onClick.AddListener(Handler(replays, "Show"));
         }
@@ -195,9 +221,32 @@ public static partial class Scenes
             });
         }
         Set(menu, "m_tabs", tabs.ToArray());
+        // The top's parts that refer to each other: the main button drives entry and matching, the
+        // matching manager updates the button, the push manager the tab menu, entry circle and newcomers;
+        // one expand button for the tab menu, its lists and the result.
+        var parts = new Dictionary<string, Component>();
+        foreach (var part in new[] { "m_pushManager:CompeTopPushManager", "m_matchingManager:CompeTopMatchingManager", "m_compeEnvironment:CompeTopEnvironment",
+            "m_entryCircle:CompeTopEntryCircle", "m_justJoinList:CompeTopJustJoinList", "m_mainButton:CompeTopMainButton" })
+        {
+            var names = part.Split(':');
+            parts[names[0]] = Child(top.gameObject, "Main.Competition." + names[1]);
+            parts[names[0]].gameObject.name = names[0];
+            Set(top, names[0], parts[names[0]]);
+        }
+        foreach (var field in new[] { "m_pushManager", "m_matchingManager", "m_entryCircle" }) Set(parts["m_mainButton"], field, parts[field]);
+        Set(parts["m_mainButton"], "m_tabMenu", menu);
+        foreach (var field in new[] { "m_entryCircle", "m_justJoinList" }) Set(parts["m_pushManager"], field, parts[field]);
+        Set(parts["m_pushManager"], "m_tabMenu", menu);
+        Set(parts["m_matchingManager"], "m_compeMainButton", parts["m_mainButton"]);
+        var expansion = Child(menu.gameObject, "Main.Competition.CompeTopBtnExpansion");
+        foreach (var owner in new Component[] { menu, menu.GetComponentInChildren<Main.Competition.CompeBattleLogList>(true), menu.GetComponentInChildren<Main.Competition.CompeChatList>(true),
+            menu.GetComponentInChildren<Main.Competition.CompeMemberList>(true), menu.GetComponentInChildren<Main.Competition.CompeMissionList>(true) })
+            Set(owner, "m_btnExpansion", expansion);
         // The result effect's animator: its win states' clips call the effect's steps (their events).
         var result = Child(top.gameObject, "Main.Competition.CompeTopResultEffect");
         Set(top, "m_resultEffect", result);
+        Set(result, "m_compeEnvironment", parts["m_compeEnvironment"]);
+        Set(result, "m_btnExpansion", expansion);
         var animator = Child<Animator>(result.gameObject, "m_animator");
         Set(result, "m_animator", animator);
         var clips = animator.gameObject.AddComponent<ClipEvents>();
