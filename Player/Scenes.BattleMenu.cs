@@ -151,7 +151,14 @@ public static partial class Scenes
         var camera = main.transform.Find("mainCamera");
         if (camera != null) camera.gameObject.tag = "MainCamera";
         var compe = main.GetComponentInChildren<Main.Competition.CompeMenuManager>(true);
-        if (compe != null) CompeTop(compe);
+        if (compe != null)
+        {
+            CompeTop(compe);
+            // Making a competition: its rules are the battle regulations' screen.
+            var create = Child(compe.gameObject, "Main.Competition.CompeCreateView");
+            create.gameObject.name = "m_viewCreate";
+            Set(compe, "m_viewCreate", create);
+        }
         if (windows != null)
             foreach (var window in new[] { "Main.Windows.InviteBattleRoom", "Main.Windows.CompeSearch", "Main.Windows.CompeSelectPrize", "Main.Windows.InputPassword", "Main.Windows.InputComment" })
                 Once(windows, window);
