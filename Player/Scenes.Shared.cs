@@ -75,13 +75,15 @@ public static partial class Scenes
 
     /// <summary>
     /// A scene wires each reference to one of its screens to the screen: every serialized field
-    /// still null whose class is that of a view the scene holds once points at that view.
+    /// still null whose class is that of a view the scene holds once points at that view. A plain
+    /// MainContentView is no screen of its own (a view's banner field is of that class).
     /// </summary>
     static void WireScreens(GameObject root)
     {
         var viewType = GameAssembly.GetType("Main.Common.MainContentView");
         if (viewType != null)
-            WireTo(root, root.GetComponentsInChildren(viewType, true).GroupBy(v => v.GetType()).Where(g => g.Count() == 1).Select(g => g.First()).ToArray());
+            WireTo(root, root.GetComponentsInChildren(viewType, true).Where(v => v.GetType() != viewType)
+                .GroupBy(v => v.GetType()).Where(g => g.Count() == 1).Select(g => g.First()).ToArray());
     }
 
     /// <summary>

@@ -55,8 +55,17 @@ public sealed class Play : IDisposable
 		Until(() => Log.Contains("OnViewComplateProc Finished") || Main.Windows.WindowsManager.Instance.IsActiveWindow(), "the home's popups");
 		if (!Log.Contains("Is jumped = True")) return;
 		Until(() => !home(), "the page the home opened");
+		int shown = Count("OnViewComplateProc Finished");
 		Run("tap btnHome");
-		Until(home, "the home screen again");
+		Until(() => home() && Count("OnViewComplateProc Finished") > shown, "the home screen again");
+	}
+
+	int Count(string printed)
+	{
+		var log = Log;
+		int n = 0;
+		for (int i = log.IndexOf(printed); i >= 0; i = log.IndexOf(printed, i + 1)) n++;
+		return n;
 	}
 
 	/// <summary>One typed command, then the game runs for the seconds it asks; returns what it printed.</summary>
