@@ -179,11 +179,28 @@ public static class Commands
         if (method.ReturnType != typeof(void)) o.WriteLine(result);
     }
 
+    // What a scene's wiring hands a window: a number, text, null, a tuple of values (a,b), or an
+    // object the game holds, by its path from a static member (ObservableUserData.User.guildList[0]).
     static object Convert(string s, Type type)
     {
         if (type == typeof(string)) return s;
+        if (s == "null" && !type.IsValueType) return null;
         if (type.IsEnum) return Enum.Parse(type, s);
-        return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+        if (type.IsGenericType && type.Name.StartsWith("Tuple`"))
+            return Activator.CreateInstance(type, s.Split(',').Select((part, i) => Convert(part, type.GetGenericArguments()[i])).ToArray());
+        if (!type.IsClass) return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+        var path = s.Split('.');
+        var owner = typeof(CpsSerializer).Assembly.GetTypes().FirstOrDefault(t => t.Name == path[0]);
+        if (owner == null) throw new ArgumentException("no type " + path[0]);
+        object value = null;
+        foreach (var part in path.Skip(1))
+        {
+            var member = owner.GetMember(part.Split('[')[0]).FirstOrDefault() ?? throw new ArgumentException(owner.Name + " has no " + part);
+            value = member is FieldInfo f ? f.GetValue(value) : ((PropertyInfo)member).GetValue(value);
+            if (part.Contains('[')) value = ((System.Collections.IList)value)[int.Parse(part.Split('[', ']')[1])];
+            owner = value?.GetType();
+        }
+        return value;
     }
 
     static void Show(Component c, TextWriter o)

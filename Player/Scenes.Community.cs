@@ -1,11 +1,7 @@
 // The Main scene's community and shop parts: the community views and their player lists, the follow
 // and guild windows, the guild timeline's list, and the shop view with its age and charge-limit
 // dialogs. The engine gives the rest of each view's and window's fields blanks.
-using System.Linq;
-using Main.CacheData;
 using Main.Common;
-using Main.Windows;
-using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -45,14 +41,11 @@ public static partial class Scenes
         }
         foreach (var window in new[] { "LimitFollower", "TweetInput", "InviteBattleRoom", "GuildConfirmSelectPost", "AgeCheckDialog" })
             Once(windows, "Main.Windows." + window);
-        // The guild's admin windows, opened as the guild screens' buttons would (GuildWindowOpener).
-        // The confirmations are held down on OK: the hold is on the OK button itself.
+        // The guild's admin windows. The confirmations are held down on OK: the hold is on the OK button itself.
         foreach (var window in new[] { "GuildCommentInput", "GuildConfirmLeave", "GuildConfirmDissolve", "GuildConfirmForceLeave", "GuildConfirmMigration" })
         {
             var admin = Once(windows, "Main.Windows." + window);
-            if (admin == null) continue;
-            admin.gameObject.AddComponent<GuildWindowOpener>();
-            if (window == "GuildCommentInput") continue;
+            if (admin == null || window == "GuildCommentInput") continue;
             var ok = Child<Button>(admin.gameObject, "m_btnOk");
             Set(admin, "m_btnOk", ok);
             Set(admin, "m_longPress", ok.gameObject.AddComponent<EventHelperLongPressConfirm>());
@@ -119,38 +112,5 @@ public static partial class Scenes
         view.gameObject.name = field;
         Set(sns, field, view);
         return view;
-    }
-
-    /// <summary>
-    /// The guild screens' buttons that open the admin windows (comment, leave, dissolve, kick, hand
-    /// over): the guild's top view, which holds them, is not in the scripts, so the host opens the
-    /// window this sits on for one of the user's guilds (by id; a member by user id), with the
-    /// guild's detail fetched first as that view shows it.
-    /// </summary>
-    public class GuildWindowOpener : MonoBehaviour
-    {
-        public void Open(int guildId)
-        {
-            Open(guildId, 0);
-        }
-
-        public void Open(int guildId, int userId)
-        {
-            var guild = ObservableUserData.User.guildList.FirstOrDefault(g => g.guildId == guildId);
-            if (guild == null) { Debug.LogError("not in guild " + guildId); return; }
-            Observable.WhenAll(ObservableMasterData.LoadText(TEXT_GROUP_INDEX.MAIN), ObservableMasterData.Load<AcMasterDataNgword>(),
-                ObservableUserData.GetGuildInfo(guild).Select(_ => Unit.Default)).Subscribe(_ =>
-            {
-                guild = ObservableUserData.User.guildList.First(g => g.guildId == guildId);
-                var member = guild.members.FirstOrDefault(p => p.userId == userId);
-                var windows = Singleton<WindowsManager>.Instance;
-                if (GetComponent<GuildCommentInput>() != null)
-                    windows.Show<GuildCommentInput, Tuple<structure.Guild, string>, string>(Tuple.Create(guild, ""), null);
-                else if (GetComponent<GuildConfirmLeave>() != null) windows.Show<GuildConfirmLeave, structure.Guild>(guild);
-                else if (GetComponent<GuildConfirmDissolve>() != null) windows.Show<GuildConfirmDissolve, structure.Guild>(guild);
-                else if (GetComponent<GuildConfirmForceLeave>() != null) windows.Show<GuildConfirmForceLeave, Tuple<structure.Guild, structure.Profile>>(Tuple.Create(guild, member));
-                else windows.Show<GuildConfirmMigration, Tuple<structure.Guild, structure.Profile>>(Tuple.Create(guild, member));
-            });
-        }
     }
 }

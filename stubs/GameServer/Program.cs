@@ -16,6 +16,7 @@ public static class Program
         var players = new List<string>();
         int money = 0, tickets = 0, loginDays = 0, dueRewards = 0;
         var guilds = new List<string[]>();
+        var follows = new List<string[]>();
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--ws-port") wsPort = int.Parse(args[i + 1]);
@@ -26,12 +27,13 @@ public static class Program
             else if (args[i] == "--login-days") loginDays = int.Parse(args[i + 1]);
             else if (args[i] == "--due-rewards") dueRewards = int.Parse(args[i + 1]);
             else if (args[i] == "--tickets") tickets = int.Parse(args[i + 1]);
-            else if (args[i] == "--guild")
+            else if (args[i] == "--guild" || args[i] == "--follow")
             {
-                // A guild's name and its players' SNOs, as many as follow (the first is the master).
+                // A guild's name and its players' SNOs (the first is the master), or a player's SNO
+                // and those they follow: as many as follow.
                 int end = i + 1;
                 while (end + 1 < args.Length && !args[end + 1].StartsWith("--")) end++;
-                guilds.Add(args.Skip(i + 1).Take(end - i).ToArray());
+                (args[i] == "--guild" ? guilds : follows).Add(args.Skip(i + 1).Take(end - i).ToArray());
                 i = end - 1;
             }
         }
@@ -47,7 +49,10 @@ public static class Program
                     server.State.GiveDueRewards(id, dueRewards);
                 }
             lock (server.State)
+            {
                 foreach (var guild in guilds) server.State.AddGuild(guild[0], guild.Skip(1).ToArray());
+                foreach (var follow in follows) server.State.AddFollows(follow[0], follow.Skip(1).ToArray());
+            }
             Console.WriteLine("GameServer: lobby ws://127.0.0.1:" + wsPort + "/Laputa, battle relay udp 127.0.0.1:" + udpPort + ", replays http://127.0.0.1:" + httpPort + "/");
             var stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };

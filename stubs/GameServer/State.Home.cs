@@ -46,6 +46,12 @@ namespace GameServer
             return FollowProfile(a, userId);
         }
 
+        /// <summary>A fixture (tests, --follow): the first player (by SNO) follows the others.</summary>
+        public void AddFollows(string sno, params string[] snos)
+        {
+            foreach (var other in snos) Follow(Find(userIdBySno[sno]), userIdBySno[other]);
+        }
+
         public message.ResFollow Follow(message.ReqFollow req, Lobby client)
         {
             return new message.ResFollow { userFollowProfile = Follow(Me(client), req.userId) };

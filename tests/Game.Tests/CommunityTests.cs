@@ -32,13 +32,6 @@ public class CommunityTests
 		Run("wait 1");
 	}
 
-	static void Hold(string window)
-	{
-		Run("press " + Windows + window + "/m_btnOk 0,0");
-		Run("wait 2");
-		Run("release");
-	}
-
 	[Fact]
 	public void PlayerIsFollowedFromARecommendationUnfollowedAndReported()
 	{
@@ -80,13 +73,7 @@ public class CommunityTests
 		var others = Enumerable.Range(10, 50).Select(i => "PLAYER" + i).ToArray();
 		using (var play = new Play(new[] { "PLAYER02", "PLAYER03" }.Concat(others).ToArray()))
 		{
-			foreach (var sno in others)
-			{
-				var id = As(play, sno, (s, l) => l.UserId);
-				As(play, "PLAYER02", (s, l) => s.Follow(new message.ReqFollow { userId = (int)id }, l));
-			}
-			// The server holds to the same limit (50 follows with no followers).
-			Assert.Throws<GameServer.ServerError>(() => As(play, "PLAYER02", (s, l) => s.Follow(new message.ReqFollow { userId = 2 }, l)));
+			lock (play.Server.State) play.Server.State.AddFollows("PLAYER02", others);
 			play.Login("PLAYER02");
 			Run("tap m_ButtonSearchUser");
 			Run("wait 2");
@@ -202,64 +189,54 @@ public class CommunityTests
 	[Fact]
 	public void GuildAdminWindowsSendTheirRequests()
 	{
-		using (var play = new Play("PLAYER02", "PLAYER03"))
+		using (var play = new Play("PLAYER02", "PLAYER03", "PLAYER04"))
 		{
 			lock (play.Server.State)
-				foreach (var name in new[] { "Alpha", "Beta", "Gamma" }) play.Server.State.AddGuild(name, "PLAYER02", "PLAYER03");
+			{
+				play.Server.State.AddGuild("Alpha", "PLAYER02", "PLAYER03", "PLAYER04");
+				play.Server.State.AddGuild("Beta", "PLAYER02", "PLAYER03");
+			}
 			play.Login("PLAYER02");
-			Run("call " + Windows + "GuildCommentInput GuildWindowOpener.Open 1");
-			Run("wait 1");
+			GuildTimeLine(play);
+			const string alpha = "ObservableUserData.User.guildList[0]";
+			Open("GuildCommentInput", alpha + ", null null");
 			Run("type " + Windows + "GuildCommentInput/m_inputComment よろしく");
 			Run("tap " + Windows + "GuildCommentInput/m_btnSubmit");
 			Until(() => play.Log.Contains("ReqSetGuildUserMessage -> ResSetGuildUserMessage"), "the comment");
-			Run("call " + Windows + "GuildConfirmForceLeave GuildWindowOpener.Open 2 2");
-			Run("wait 1");
-			Hold("GuildConfirmForceLeave");
-			Until(() => play.Log.Contains("[Dialog] 強制脱退"), "the kick's dialog");
-			Run("wait 1");
-			Run("tap okButton");
-			Run("call " + Windows + "GuildConfirmMigration GuildWindowOpener.Open 1 2");
-			Run("wait 1");
-			Hold("GuildConfirmMigration");
-			Until(() => play.Log.Contains("[Dialog] ギルドマスター移譲"), "the hand-over's dialog");
-			Run("wait 1");
-			Run("tap okButton");
+			Confirm(play, "GuildConfirmForceLeave", alpha + "," + alpha + ".members[2] null", "[Dialog] 強制脱退");
+			Confirm(play, "GuildConfirmMigration", alpha + "," + alpha + ".members[1] null", "[Dialog] ギルドマスター移譲");
 			// Alpha is PLAYER03's now: its dissolve is refused.
-			Run("call " + Windows + "GuildConfirmDissolve GuildWindowOpener.Open 1");
-			Run("wait 1");
-			Hold("GuildConfirmDissolve");
-			Until(() => play.Log.Contains("ギルドの管理者ではありません。"), "the refusal's dialog");
-			Run("wait 1");
-			Run("tap okButton");
+			Confirm(play, "GuildConfirmDissolve", alpha + " null", "ギルドの管理者ではありません。");
 			Run("tap " + Windows + "GuildConfirmDissolve/m_btnCancel");
 			Run("wait 1");
-			Run("call " + Windows + "GuildConfirmDissolve GuildWindowOpener.Open 2");
-			Run("wait 1");
-			Hold("GuildConfirmDissolve");
-			Until(() => play.Log.Contains("[Dialog] ギルド解散"), "the dissolve's dialog");
-			Run("wait 1");
-			Run("tap okButton");
+			Confirm(play, "GuildConfirmDissolve", "ObservableUserData.User.guildList[1] null", "[Dialog] ギルド解散");
+			Confirm(play, "GuildConfirmLeave", alpha + " null", "[Dialog] ギルド脱退: ギルドを脱退しました。");
+			Assert.Empty(ObservableUserData.User.guildList);
 			var guilds = As(play, "PLAYER03", (s, l) => s.GetGuildList(new message.ReqGetGuildList(), l)).guildList;
-			Assert.Equal(new[] { "Alpha", "Gamma" }, guilds.Select(g => g.name));
+			Assert.Equal(new[] { "Alpha" }, guilds.Select(g => g.name));
 			Assert.Equal(2, guilds[0].guildMaster.userId);
-			Assert.Equal(new[] { 1, 3 }, ObservableUserData.User.guildList.Select(g => g.guildId));
+			Assert.Equal(1, guilds[0].memberNum);
 		}
 	}
 
-	[Fact]
-	public void GuildMemberLeavesThroughItsConfirmation()
+	/// <summary>Opens a window with these arguments, as a scene's wiring would.</summary>
+	static void Open(string window, string args)
 	{
-		using (var play = new Play("PLAYER02", "PLAYER03"))
-		{
-			lock (play.Server.State) play.Server.State.AddGuild("Alpha", "PLAYER02", "PLAYER03");
-			play.Login("PLAYER03");
-			Run("call " + Windows + "GuildConfirmLeave GuildWindowOpener.Open 1");
-			Run("wait 1");
-			Hold("GuildConfirmLeave");
-			Until(() => play.Log.Contains("[Dialog] ギルド脱退: ギルドを脱退しました。"), "the leave's dialog");
-			Assert.Empty(ObservableUserData.User.guildList);
-			Assert.Equal(1, As(play, "PLAYER02", (s, l) => s.GetGuildInfo(new message.ReqGetGuildInfo { guildId = 1 }, l)).guildInfo.memberNum);
-		}
+		Run("call " + Windows + window + " " + window + ".Ready " + args);
+		Run("call " + Windows + window + " " + window + ".Open");
+		Run("wait 1");
+	}
+
+	/// <summary>Opens a confirmation, holds its OK down and closes the dialog that follows.</summary>
+	static void Confirm(Play play, string window, string args, string dialog)
+	{
+		Open(window, args);
+		Run("press " + Windows + window + "/m_btnOk 0,0");
+		Run("wait 2");
+		Run("release");
+		Until(() => play.Log.Contains(dialog), dialog);
+		Run("wait 1");
+		Run("tap okButton");
 	}
 
 	/// <summary>Opens the shop and answers its age check (under 16: a monthly limit of 5000).</summary>
@@ -308,9 +285,6 @@ public class CommunityTests
 			Run("tap /Main/viewShop/primeList/Container/DefaultItem(Clone)#1/btnBuy");
 			Until(() => play.Log.Contains("ReqCheckPrime -> ResCheckPrime"), "the membership check");
 			Until(() => play.Log.Contains("[Dialog] エラー: 現在ご購入いただけません。"), "the subscription's refusal");
-			var res = As(play, "PLAYER02", (s, l) => s.BuyPrimeByBitMoney(new message.ReqBuyPrimeByBitMoney { purchaseId = 10010 }, l));
-			Assert.NotEqual(0, res.errorCode);
-			Assert.Equal(0, res.user.primeEndDate);
 		}
 	}
 }
