@@ -19,6 +19,9 @@ public static class Commands
         "press obj x,y                 put a finger on obj at screen point x,y (drag x,y moves it, release lifts it)\n" +
         "call obj Component.Method [args...]  call a public handler, as a scene's button wiring would\n" +
         "show obj [Component]          print a component's fields\n" +
+        "key name                      press and release a key (Escape: the phone's back key)\n" +
+        "focus on|off                  the app gets or loses the focus\n" +
+        "pause on|off                  the app is paused (sent to the background) or resumed\n" +
         "step [n]                      run n frames (default 1)\n" +
         "wait seconds                  let the game run that long before the next command\n" +
         "quit\n" +
@@ -43,7 +46,7 @@ public static class Commands
                     return 0;
                 case "tap":
                     {
-                        var go = Find(words[1]);
+                        var go = Find(string.Join(" ", words.Skip(1)));   // a button's label may hold spaces
                         var button = go.GetComponent<Button>();
                         // An object without a Button (a 3D model) takes the tap as a pointer click.
                         if (button == null && ExecuteEvents.Execute(go, new PointerEventData(), ExecuteEvents.pointerClickHandler)) return 0;
@@ -69,6 +72,15 @@ public static class Commands
                         return 0;
                     }
                 case "press": case "drag": case "release": Touch(words, o); return 0;
+                case "key":
+                    {
+                        var key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+                        Input.SetKey(key, true);
+                        Input.SetKey(key, false);
+                        return 0;
+                    }
+                case "focus": EngineHost.Focus(words.Length < 2 || words[1] == "on"); return 0;
+                case "pause": EngineHost.Pause(words.Length < 2 || words[1] == "on"); return 0;
                 case "call": Call(Find(words[1]), words[2], words.Skip(3).ToArray(), o); return 0;
                 case "show":
                     foreach (var c in Find(words[1]).GetComponents<Component>())

@@ -39,7 +39,8 @@ namespace UnityEngine
             }
         }
         public static string version { get { return "1.0.0"; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        // The phone the game was made for (its back key is Escape); the device's own SDK calls fail as they would without it.
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
         public static bool isShowingSplashScreen { get { return false; } }

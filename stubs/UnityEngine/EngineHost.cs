@@ -83,8 +83,8 @@ namespace UnityEngine
         }
 
         // Sends OnApplicationPause(paused) / OnApplicationFocus(focus) to the active behaviours.
-        public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
-        public static void Focus(bool focus) { Engine.Broadcast("OnApplicationFocus", focus); }
+        public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", (object)paused); }
+        public static void Focus(bool focus) { Engine.Broadcast("OnApplicationFocus", (object)focus); }
 
         // Quits as the engine does: OnApplicationQuit to the active behaviours.
         public static void Quit()

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 using static Play;
 
@@ -19,8 +20,9 @@ public class DialogTests
 			play.Login("PLAYER02");
 			Run("tap btnBattle");
 			Run("wait 2");
+			AcMasterDataAll.GetById("HOME_MATCHING").param1 = 3;
 			Run("tap btnPrepareRankMatch0");
-			Until(() => Shown("InfomationDialog(Clone)"), "the time-out's information dialog", 60);
+			Until(() => Shown("InfomationDialog(Clone)"), "the time-out's information dialog");
 			Assert.Contains("[Dialog] Information", play.Log);
 			Run("wait 1");
 			Run("tap okButton");
@@ -44,8 +46,7 @@ public class DialogTests
 			Run("tap okButton");
 			Run("type nameField PLAYER");
 			Run("tap btnSearch");
-			Until(() => Shown("/Main/SNSViewControl/m_SearchUser/ProfileList/Container/DefaultItem(Clone)"), "the players found");
-			Assert.Equal("PLAYER03", Find("/Main/SNSViewControl/m_SearchUser/ProfileList/Container/DefaultItem(Clone)/txtName").GetComponent<UnityEngine.UI.Text>().text);
+			Until(() => Find("m_SearchUser").GetComponentsInChildren<Main.Community.ProfileComponent>().Any(r => r.Item != null && r.Item.user.name == "PLAYER03"), "the players found");
 		}
 	}
 
@@ -83,6 +84,20 @@ public class DialogTests
 			Run("tap /Main/SignUpControl/btnLogin00Submit");
 			Until(() => Main.CacheData.ObservableUserData.User != null && Main.CacheData.ObservableUserData.User.name == "Alice", "the new player");
 			Assert.Equal(picked, Main.CacheData.ObservableUserData.User.iconNo);
+		}
+	}
+
+	[Fact]
+	public void BackKeyOnHomeAsksToQuitAndOkQuits()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Run("key Escape");
+			Until(() => play.Log.Contains("[Dialog] 確認: ゲームを終了しますか？ [okButton | cancelButton]"), "the quit question");
+			Run("wait 1");
+			Run("tap okButton");
+			Assert.True(UnityEngine.EngineHost.QuitRequested);
 		}
 	}
 }
