@@ -1,12 +1,13 @@
 // Stand-in game server: the UDP battle relay. Every datagram is a datagram.GameData (the game's
 // RendarenSerializer behind LcAes). The relay keeps each room's members (header.battleId, userId,
 // endpoint): ReqJoinGame/ReqJoinGameAudience make a member, and a join is answered from the room's
-// members and its capacity. Every other datagram of a member is passed on unchanged: to header.toId,
-// or to every other member of the room when toId is 0; a member alone in its room gets the server's
-// heartbeat in answer instead, and ReqCheckRoomAlive is answered. A member silent for
-// 10 s leaves the room: the others get PshPlayerTimeOut, and a last one left alone gets PshGameLost;
-// when the server stops, every member gets PshGameLost. Each room's datagrams are recorded as the
-// battle's replay (structure.BattleReplayDataList), which the lobby lists and the HTTP end serves.
+// members and its capacity (an audience waits for a player to open the room). Every other datagram
+// of a member is passed on unchanged: to header.toId, or to every other member of the room when
+// toId is 0; a player with no other player in its room gets the server's heartbeat in answer, and
+// ReqCheckRoomAlive is answered. A member silent for 10 s leaves the room: the others get
+// PshPlayerTimeOut, and a last one left alone gets PshGameLost; when the server stops, every member
+// gets PshGameLost. Each room's datagrams are recorded as the battle's replay
+// (structure.BattleReplayDataList), which the lobby lists and the HTTP end serves.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -109,14 +110,10 @@ namespace GameServer
                 rooms.TryGetValue(key, out room);
                 Member me;
                 if (d.reqJoinGame != null) answer = Join(key, h, d.reqJoinGame, from);
-                else if (d.reqJoinGameAudience != null)
+                else if (d.reqJoinGameAudience != null && room != null)
                 {
-                    if (room == null) answer = GameLost();
-                    else
-                    {
-                        room.members[h.userId] = new Member { endPoint = from, seen = DateTime.UtcNow, audience = true };
-                        answer = new datagram.Data { protocolId = 10108, resJoinGameAudience = new message.ResJoinGameAudience() };
-                    }
+                    room.members[h.userId] = new Member { endPoint = from, seen = DateTime.UtcNow, audience = true };
+                    answer = new datagram.Data { protocolId = 10108, resJoinGameAudience = new message.ResJoinGameAudience() };
                 }
                 else if (room != null && room.members.TryGetValue(h.userId, out me))
                 {
@@ -126,7 +123,7 @@ namespace GameServer
                     else foreach (var m in room.members) if (m.Key != h.userId) targets.Add(m.Value.endPoint);
                     if (d.reqCheckRoomAlive != null)
                         answer = new datagram.Data { protocolId = 10110, resCheckRoomAlive = new message.ResCheckRoomAlive() };
-                    else if (room.members.Count == 1)
+                    else if (!room.members.Any(m => m.Key != h.userId && !m.Value.audience))
                         answer = new datagram.Data { protocolId = 40101, mltHeartbeat = new message.MltHeartbeat() };
                     if (d.mltHeartbeat == null && d.ntfReceived == null && d.reqCheckRoomAlive == null && !me.audience)
                         room.recording.Add(h, Bytes(d));
