@@ -53,8 +53,6 @@ namespace GameServer
             liveness = new Timer(_ => DropSilent(), null, Timeout.Infinite, Timeout.Infinite);
         }
 
-        public int Port { get { return ((IPEndPoint)udp.Client.LocalEndPoint).Port; } }
-
         public void Start()
         {
             Listen();

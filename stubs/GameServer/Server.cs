@@ -46,8 +46,6 @@ namespace GameServer
             return s;
         }
 
-        public int UdpPort { get { return relay.Port; } }
-
         void ServeReplays()
         {
             while (http.IsListening)

@@ -10,10 +10,9 @@ using Xunit;
 [Collection("Engine")]
 public class ReplayTests
 {
-	/// <summary>Points the battle relay and the replay host (the network text) at this session's server.</summary>
+	/// <summary>Points the replay host (the network text) at this session's server.</summary>
 	static void UseServer(Play play)
 	{
-		Singleton<AcGameStatus>.Instance.GameServerPort = play.Server.UdpPort;
 		Play.Until(() => AcMasterDataText.IsTextReady(TEXT_GROUP_INDEX.NETWORK), "the network texts");
 		var texts = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "MasterData", "cps_Text_Network_jp.json"));
 		Singleton<AcMasterDataText>.Instance.ParseTextFromJson(TEXT_GROUP_INDEX.NETWORK, texts.Replace("127.0.0.1:1444", "127.0.0.1:" + play.Server.HttpPort)).Subscribe();
@@ -52,6 +51,40 @@ public class ReplayTests
 			Assert.Equal(1, AcBattleController.GetAllPlayer().Count);
 			Play.Run("tap AcBattleGuiReplaySpeedButton");
 			Assert.Contains("×2.0", Play.Run("show /Game/AcBattleGuiBattleWatch/Other/AcBattleGuiReplaySpeedButton/Text Text"));
+		}
+	}
+
+	[Fact]
+	public void FinishedCustomBattleIsReplayedFromMainsReplayView()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			UseServer(play);
+			play.Login("PLAYER02");
+			Play.Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Play.Run("tap btnCreateCustomRoom");
+			ViewIs("stageListView");
+			Play.Run("tap /Main/FooterMenu/stageListView/StagePanel/Container/DefaultItem(Clone)/btnSelect");
+			ViewIs("regulationView");
+			Play.Run("tap /Main/FooterMenu/regulationView/btnStart");
+			ViewIs("customRoomView");
+			Play.Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
+			// The battle runs at the frames' pace (the relay answers a lone player each datagram).
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (!play.Log.Contains("ReqFinishBattle -> ResFinishBattle") && clock.Elapsed.TotalSeconds < 120) EngineHost.Step();
+			Assert.True(play.Log.Contains("ReqFinishBattle -> ResFinishBattle"), "the battle's end");
+			Play.Run("call AcConfigMenueWindow AcConfigMenueWindow.OnExit");
+			Play.Until(() => Main.MainControl.instance != null && Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView, "home", 30);
+
+			Play.Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Play.Run("tap btnReplay");
+			ViewIs("replayView");
+			Play.Run("tap /Main/FooterMenu/replayView/latestList/Container/DefaultItem(Clone)/btnReplay");
+			Play.Until(() => AcBattleController.IsGameStarted, "the replay started", 60);
+			Assert.Contains("cps_custom_replay_info/custom-1.zip", play.Log);
+			Assert.IsType<AcBattleManagerReplay>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
 		}
 	}
 
