@@ -77,7 +77,7 @@ namespace GameServer
             foreach (var g in r.players.GroupBy(p => p.groupId))
             {
                 int i = 0;
-                foreach (var p in g) p.groupIndex = i++;
+                foreach (var p in g) p.groupIndex = ++i;   // from 1, as the stage's respawn points count
             }
             for (int i = 0; i < r.players.Count; i++) r.players[i].playerIndex = i;
         }
