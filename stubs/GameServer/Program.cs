@@ -14,7 +14,7 @@ public static class Program
     {
         int wsPort = 1443, udpPort = 10011, httpPort = 1444;
         var players = new List<string>();
-        int money = 0, tickets = 0, loginDays = 0, dueRewards = 0;
+        int money = 0, tickets = 0, loginDays = 0, dueRewards = 0, rankingReward = 0;
         var guilds = new List<string[]>();
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
@@ -25,6 +25,7 @@ public static class Program
             else if (args[i] == "--http-port") httpPort = int.Parse(args[i + 1]);
             else if (args[i] == "--login-days") loginDays = int.Parse(args[i + 1]);
             else if (args[i] == "--due-rewards") dueRewards = int.Parse(args[i + 1]);
+            else if (args[i] == "--ranking-reward") rankingReward = int.Parse(args[i + 1]);
             else if (args[i] == "--tickets") tickets = int.Parse(args[i + 1]);
             else if (args[i] == "--guild")
             {
@@ -45,6 +46,7 @@ public static class Program
                     server.State.GiveTickets(id, tickets);
                     server.State.GiveLoginStreak(id, loginDays);
                     server.State.GiveDueRewards(id, dueRewards);
+                    server.State.GiveRankingReward(id, rankingReward);
                 }
             lock (server.State)
                 foreach (var guild in guilds) server.State.AddGuild(guild[0], guild.Skip(1).ToArray());

@@ -302,6 +302,18 @@ namespace GameServer
 
         // ---- highlight, missions ----
 
+        /// <summary>Per player, the ranking rewards (cps_Param_Reward ids) not received yet.</summary>
+        readonly Dictionary<int, List<int>> rankingRewards = new Dictionary<int, List<int>>();
+
+        /// <summary>A fixture (--ranking-reward): a season's ranking reward that the player has not received yet.</summary>
+        public void GiveRankingReward(int userId, int rewardId)
+        {
+            if (rewardId <= 0) return;
+            List<int> list;
+            if (!rankingRewards.TryGetValue(userId, out list)) rankingRewards[userId] = list = new List<int>();
+            list.Add(rewardId);
+        }
+
         /// <summary>The news and banner tables' version: the client is sent them while it has an older one.</summary>
         const int InfomationUpdate = 1;
 
@@ -311,8 +323,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The home's counts and news: missions new and achieved, due time rewards, the followed players'
-        /// tweets, the login streaks (today's as a copy marked isToday while it is due) and the news and
+        /// The home's counts and news: missions new and achieved, due time rewards, the ranking rewards
+        /// not received yet (given as they are sent), the followed players' tweets, the login streaks (today's as a copy marked isToday while it is due) and the news and
         /// banner tables when the client's are older.
         /// </summary>
         public message.ResGetHighlight GetHighlight(message.ReqGetHighlight req, Lobby client)
@@ -326,6 +338,13 @@ namespace GameServer
                 newMissionCnt = missions.Count(m => m.isNew), achievedMissionCnt = missions.Count(m => m.isCompleted),
                 rewardCnt = a.timeRewards.Count(t => ServerDue(t)),
             };
+            List<int> ranking;
+            if (rankingRewards.TryGetValue(a.user.userId, out ranking))
+            {
+                foreach (var id in ranking) GiveReward(a, id);
+                res.rankingRewardList.AddRange(ranking);
+                rankingRewards.Remove(a.user.userId);
+            }
             var followed = new HashSet<int>(a.follows.Keys) { a.user.userId };
             res.tweetInfo.AddRange(tweets.Where(t => followed.Contains(t.userId)).OrderByDescending(t => t.id).Take(20));
             foreach (var record in Master("Reward_Login_Straight"))

@@ -48,11 +48,11 @@ public class HomeJobTests
 	}
 
 	[Fact]
-	public void TodaysLoginRewardIsTakenWithTheNextDaysChoiceAndNotShownAgain()
+	public void TodaysLoginRewardAndARankingRewardAreTakenAndNotShownAgain()
 	{
 		using (var play = new Play("PLAYER02"))
 		{
-			lock (play.Server.State) play.Server.State.GiveLoginStreak(1, 3);
+			lock (play.Server.State) { play.Server.State.GiveLoginStreak(1, 3); play.Server.State.GiveRankingReward(1, 2); }
 			play.Login("PLAYER02");
 			Opened("LoginRewardGet");
 			Run("toggle /Main/WindowsManager/LoginRewardGet/tglSelect0 off");
@@ -61,6 +61,9 @@ public class HomeJobTests
 			Until(() => !IsOpen("LoginRewardGet"), "the window closed after the choice");
 			Assert.Contains("ReqReserveLoginReward -> ResReserveLoginReward", play.Log);
 			Assert.Equal(2, ObservableUserData.Highlight.rewardLoginStraightList.Single().reserveRewardId);
+			Opened("SimpleRewardGet");
+			Assert.Equal("300 BM", Find("/Main/WindowsManager/SimpleRewardGet/txtRewardName").GetComponent<UnityEngine.UI.Text>().text);
+			Run("tap /Main/WindowsManager/SimpleRewardGet/btnClose");
 
 			Run("tap btnBattle");
 			Until(() => ViewName() == "topViewBattle", "the Battle tab");
@@ -68,7 +71,7 @@ public class HomeJobTests
 			Run("tap btnHome");
 			Until(() => Count(play, "OnViewComplateProc Finished") == visits + 1, "the next home visit's popups");
 			Assert.Equal(2, Count(play, "ReqGetHighlight ->"));
-			Assert.False(IsOpen("LoginRewardGet"));
+			Assert.False(IsOpen("LoginRewardGet") || IsOpen("SimpleRewardGet"));
 		}
 	}
 

@@ -22,12 +22,6 @@ namespace Main.Sns.Follow
 		private readonly HashSet<int> m_newGuildIds = new HashSet<int>();
 		private bool m_isNewPrivate = false;
 
-		/// <summary>The guild whose timeline is selected; null for the private timeline.</summary>
-		public structure.Guild TargetGuild
-		{
-			get { return m_targetGuild; }
-		}
-
 		/// <summary>Selects the tab of aGuild (null: the private timeline) for the next display.</summary>
 		public void ReadyGuildTimeLine(structure.Guild aGuild)
 		{
