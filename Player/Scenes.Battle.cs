@@ -14,6 +14,19 @@ public static partial class Scenes
         foreach (var table in new[] { "AcMasterDataHeroState", "AcMasterDataHeroMove", "AcMasterDataExItemMessage" })
             if (UnityEngine.Object.FindObjectOfType(GameAssembly.GetType(table)) == null) Add(tables, table);
 
+        // The lands' team colour materials, one per group id (a land held by neither group is Free).
+        var landColors = new AcStageLandFxKeyColorMaterials();
+        foreach (var set in new[] { "m_TeamColorMaterials", "m_TeamColorMaterialsNonBloom" })
+        {
+            var materials = new Material[(int)EGroupId.Free + 1];
+            for (int i = 0; i < materials.Length; i++) materials[i] = new Material((Shader)null);
+            Set(landColors, set, materials);
+        }
+        Set(game.GetComponentInChildren(GameAssembly.GetType("AcStageLandFxManager"), true), "m_KeyColorMaterials", landColors);
+
+        // The tutorial windows' texts.
+        Set(Child(game, "AcMasterDataTextLoader"), "m_loadingTextGroup", TEXT_GROUP_INDEX.TUTORIAL);
+
         // The stick reads the drag area beside it.
         Set(game.GetComponentInChildren(GameAssembly.GetType("AcBattleStickInput"), true), "m_dragArea",
             game.GetComponentInChildren(GameAssembly.GetType("AcBattleStickDragArea"), true));
@@ -68,10 +81,12 @@ public static partial class Scenes
             foreach (var honor in new[] { "Follow", "Good", "Bad" })
                 row.transform.Find(honor).GetComponent<Button>().onClick.AddListener(Handler(row, "OnButton" + honor));
 
-        // The end of the battle: the single challenge's result (retry or close) and the result root's steps.
+        // The end of the battle: the calls (finish, win or lose, rewards), the single challenge's result
+        // (retry or close) and the result root's steps.
         var gui = game.GetComponentInChildren(GameAssembly.GetType("AcBattleGuiController"), true);
         Set(gui, "m_pfbChallengeResult", Resources.Load<GameObject>("Scene/ChallengeResult"));
         Child(game, "AcBattleGuiResultRoot");
+        Child(game, "AcBattleGuiGameCallManager");
     }
 
     /// <summary>

@@ -509,6 +509,8 @@ public class AcBattleController : Singleton<AcBattleController>
 		{
 			return;
 		}
+		// The hero is dead until it respawns (its respawn timer runs from now).
+		aDead.Dead();
 		battle.DEATH_REASON reason = AcBattlePlayerManager.OnDeath(aDead.Hero, ref aAttackParam, aIsWeak);
 		AcBattleHero killerHero = aAttackParam.owner as AcBattleHero;
 		AcBattleHeroControl killer = killerHero != null ? GetPlayerHero(killerHero.Id) : null;
@@ -521,9 +523,31 @@ public class AcBattleController : Singleton<AcBattleController>
 		}
 	}
 
+	/// <summary>
+	/// The local hero comes back, once its respawn time is over (at its group's respawn point, in its
+	/// respawn state; the others are told online) or revived by a hero action (where it stands); the
+	/// player camera follows it.
+	/// </summary>
 	public static void NotifyRespawnPlayer(AcBattleHeroControl aHero, bool aIsAction)
 	{
-		if (aHero != null && IsPlayerCameraOwner(aHero))
+		if (aHero == null)
+		{
+			return;
+		}
+		Transform point = aIsAction ? aHero.Hero.trans : GetRespawnPoint(aHero.Hero.GroupId, aHero.RespawnPointId);
+		if (point != null)
+		{
+			aHero.Respawn(point);
+		}
+		if (!aIsAction)
+		{
+			aHero.RespawnState();
+			if (IsOnline())
+			{
+				AcNetworkController.SendActionRespawnState(aHero.UserId);
+			}
+		}
+		if (IsPlayerCameraOwner(aHero))
 		{
 			SetPlayerCamera(aHero.Hero.trans);
 		}
@@ -610,9 +634,14 @@ public class AcBattleController : Singleton<AcBattleController>
 		}
 	}
 
+	/// <summary>A special attack starts: it lasts its skill's effect time, then the hero ends it.</summary>
 	public static void BeginSpecialAttack(AcBattleHeroControl aHero)
 	{
 		if (IsValid) { Instance.m_specialAttacker = aHero; }
+		if (aHero != null && aHero.BattlePlayer != null && aHero.BattlePlayer.BattleHeroReal.HeroSpecialParamGrowth != null)
+		{
+			aHero.SetSpecialAttackEndTime(aHero.BattlePlayer.BattleHeroReal.HeroSpecialParamGrowth.SkillParamLink.effect_time, 0f);
+		}
 		if (aHero != null && IsManualPlayer(aHero) && Manager != null)
 		{
 			Manager.AddSpSkillUseCount();
@@ -755,12 +784,19 @@ public class AcBattleController : Singleton<AcBattleController>
 	{
 	}
 
-	/// <summary>A land was captured (host): the capturing player and the first capture are counted.</summary>
+	/// <summary>
+	/// A land was captured (host): it goes to the capturer's group (synced to the clients), and the
+	/// capturing player and the first capture are counted.
+	/// </summary>
 	public static void NotifyCompleteCapture(AcStageLand aLand, AcBattleHeroControl aCapturer)
 	{
 		if (aLand == null || Manager == null)
 		{
 			return;
+		}
+		if (aCapturer != null)
+		{
+			aLand.CaptureLand(aCapturer);
 		}
 		Manager.NotifyFirstLandCapture(aLand.GroupId);
 		if (aCapturer != null && IsManualPlayer(aCapturer))

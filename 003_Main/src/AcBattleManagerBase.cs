@@ -458,12 +458,10 @@ public class AcBattleManagerBase : LcMonoBehaviour
 			Debug.LogError(e);
 			isLoaded = true;
 		}).AddTo(this);
-		// The prefab's load completes on a later frame (asset loads are asynchronous).
-		do
+		while (!isLoaded)
 		{
 			yield return null;
 		}
-		while (!isLoaded);
 
 		GameObject heroObject = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject(fileName);
 		heroObject.name = "Hero_" + aPlayerInfo.user.userId;

@@ -117,7 +117,8 @@ namespace UnityEngine
                 if (y is WaitForFixedUpdate) { co.m_kind = Wait.Fixed; return; }
                 if (y is Coroutine other)
                 {
-                    if (other.m_done) continue;
+                    // A coroutine that has already finished still suspends its caller until the next frame.
+                    if (other.m_done) { co.m_kind = Wait.Frame; return; }
                     co.m_kind = Wait.Routine; co.m_wait = other; return;
                 }
                 if (y is AsyncOperation op) { co.m_kind = Wait.Operation; co.m_wait = op; return; }
