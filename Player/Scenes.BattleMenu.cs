@@ -136,7 +136,14 @@ public static partial class Scenes
                     var players = Child(replay.gameObject, "Main.Battle.Replay.PlayerList");
                     players.gameObject.name = team;
                     Set(replay, team, players);
-                    Template(players, "Main.Battle.Replay.PlayerComponent");
+                    // A player: hero, name and cards in groups an empty slot hides; a colour per team.
+                    var player = Template(players, "Main.Battle.Replay.PlayerComponent");
+                    Part(player, Blank(player.gameObject, "hero"), "imgHero");
+                    Part(player, Blank(player.gameObject, "name"), "txtUserName");
+                    var cards = Blank(player.gameObject, "cards");
+                    for (int i = 1; i <= 4; i++) Part(player, cards, "imgCard0" + i);
+                    foreach (var colours in new[] { "teamFont", "background", "backgroundLine" })
+                        Set(player, colours, new[] { Color.blue, Color.red });
                 }
             }
         }
@@ -144,7 +151,14 @@ public static partial class Scenes
         var camera = main.transform.Find("mainCamera");
         if (camera != null) camera.gameObject.tag = "MainCamera";
         var compe = main.GetComponentInChildren<Main.Competition.CompeMenuManager>(true);
-        if (compe != null) CompeTop(compe);
+        if (compe != null)
+        {
+            CompeTop(compe);
+            // Making a competition: its rules are the battle regulations' screen.
+            var create = Child(compe.gameObject, "Main.Competition.CompeCreateView");
+            create.gameObject.name = "m_viewCreate";
+            Set(compe, "m_viewCreate", create);
+        }
         if (windows != null)
             foreach (var window in new[] { "Main.Windows.InviteBattleRoom", "Main.Windows.CompeSearch", "Main.Windows.CompeSelectPrize", "Main.Windows.InputPassword", "Main.Windows.InputComment" })
                 Once(windows, window);
@@ -188,6 +202,17 @@ public static partial class Scenes
             });
         }
         Set(menu, "m_tabs", tabs.ToArray());
+        // The top's parts, which the others name (the push manager updates the tab menu's lists).
+        var parts = new List<Component> { menu };
+        foreach (var part in new[] { "m_pushManager:CompeTopPushManager", "m_matchingManager:CompeTopMatchingManager", "m_entryCircle:CompeTopEntryCircle",
+            "m_justJoinList:CompeTopJustJoinList", "m_mainButton:CompeTopMainButton", "m_btnExpansion:CompeTopBtnExpansion", "m_compeEnvironment:CompeTopEnvironment" })
+        {
+            var names = part.Split(':');
+            var component = Child(top.gameObject, "Main.Competition." + names[1]);
+            component.name = names[0];
+            if (names[0] != "m_btnExpansion") Set(top, names[0], component);
+            parts.Add(component);
+        }
         // The result effect's animator: its win states' clips call the effect's steps (their events).
         var result = Child(top.gameObject, "Main.Competition.CompeTopResultEffect");
         Set(top, "m_resultEffect", result);
@@ -198,6 +223,7 @@ public static partial class Scenes
         clips.receiver = result;
         clips.triggers = new[] { "BlueTeamWin", "RedTeamWin" };
         clips.events = new[] { "PlayEffectKeyWinLose", "IncreasePoint", "PlayEffectSnowstorm", "PlayEffectTextWinLose" };
+        WireTo(top.gameObject, parts.ToArray());
     }
 
     /// <summary>

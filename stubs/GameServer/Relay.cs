@@ -1,12 +1,13 @@
 // Stand-in game server: the UDP battle relay. Every datagram is a datagram.GameData (the game's
 // RendarenSerializer behind LcAes). The relay keeps each room's members (header.battleId, userId,
 // endpoint): ReqJoinGame/ReqJoinGameAudience make a member, and a join is answered from the room's
-// members and its capacity. Every other datagram of a member is passed on unchanged: to header.toId,
-// or to every other member of the room when toId is 0; a member alone in its room gets the server's
-// own answers instead (a heartbeat at most once a second, and ResCheckRoomAlive). A member silent for
-// 10 s leaves the room: the others get PshPlayerTimeOut, and a last one left alone gets PshGameLost;
-// when the server stops, every member gets PshGameLost. Each room's datagrams are recorded as the
-// battle's replay (structure.BattleReplayDataList), which the lobby lists and the HTTP end serves.
+// members and its capacity (an audience waits for a player to open the room). Every other datagram
+// of a member is passed on unchanged: to header.toId, or to every other member of the room when
+// toId is 0; a player with no other player in its room gets the server's heartbeat in answer, and
+// ReqCheckRoomAlive is answered. A member silent for 10 s leaves the room: the others get
+// PshPlayerTimeOut, and a last one left alone gets PshGameLost; when the server stops, every member
+// gets PshGameLost. Each room's datagrams are recorded as the battle's replay
+// (structure.BattleReplayDataList), which the lobby lists and the HTTP end serves.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,7 +37,7 @@ namespace GameServer
         sealed class Member
         {
             public IPEndPoint endPoint;
-            public DateTime seen, answered;
+            public DateTime seen;
             public bool audience;
         }
 
@@ -52,12 +53,17 @@ namespace GameServer
             liveness = new Timer(_ => DropSilent(), null, Timeout.Infinite, Timeout.Infinite);
         }
 
-        public int Port { get { return ((IPEndPoint)udp.Client.LocalEndPoint).Port; } }
-
         public void Start()
         {
-            udp.BeginReceive(Received, null);
+            Listen();
             liveness.Change(1000, 1000);
+        }
+
+        /// <summary>Receives the next datagram, unless the relay has stopped.</summary>
+        void Listen()
+        {
+            try { udp.BeginReceive(Received, null); }
+            catch (ObjectDisposedException) { }
         }
 
         /// <summary>The server stops: every room is lost to its members.</summary>
@@ -79,10 +85,10 @@ namespace GameServer
             byte[] bytes;
             try { bytes = udp.EndReceive(ar, ref from); }
             catch (ObjectDisposedException) { return; }
-            catch (SocketException) { udp.BeginReceive(Received, null); return; }
+            catch (SocketException) { Listen(); return; }
             try { Handle(bytes, from); }
             catch (Exception ex) { Console.WriteLine("GameServer relay: " + ex.Message); }
-            udp.BeginReceive(Received, null);
+            Listen();
         }
 
         void Handle(byte[] bytes, IPEndPoint from)
@@ -102,29 +108,21 @@ namespace GameServer
                 rooms.TryGetValue(key, out room);
                 Member me;
                 if (d.reqJoinGame != null) answer = Join(key, h, d.reqJoinGame, from);
-                else if (d.reqJoinGameAudience != null)
+                else if (d.reqJoinGameAudience != null && room != null)
                 {
-                    if (room == null) answer = GameLost();
-                    else
-                    {
-                        room.members[h.userId] = new Member { endPoint = from, seen = DateTime.UtcNow, audience = true };
-                        answer = new datagram.Data { protocolId = 10108, resJoinGameAudience = new message.ResJoinGameAudience() };
-                    }
+                    room.members[h.userId] = new Member { endPoint = from, seen = DateTime.UtcNow, audience = true };
+                    answer = new datagram.Data { protocolId = 10108, resJoinGameAudience = new message.ResJoinGameAudience() };
                 }
                 else if (room != null && room.members.TryGetValue(h.userId, out me))
                 {
-                    var now = DateTime.UtcNow;
-                    me.seen = now;
+                    me.seen = DateTime.UtcNow;
                     Member to;
                     if (h.toId != 0) { if (room.members.TryGetValue(h.toId, out to)) targets.Add(to.endPoint); }
                     else foreach (var m in room.members) if (m.Key != h.userId) targets.Add(m.Value.endPoint);
                     if (d.reqCheckRoomAlive != null)
                         answer = new datagram.Data { protocolId = 10110, resCheckRoomAlive = new message.ResCheckRoomAlive() };
-                    else if (room.members.Count == 1 && (now - me.answered).TotalSeconds >= 1)
-                    {
-                        me.answered = now;
+                    else if (!room.members.Any(m => m.Key != h.userId && !m.Value.audience))
                         answer = new datagram.Data { protocolId = 40101, mltHeartbeat = new message.MltHeartbeat() };
-                    }
                     if (d.mltHeartbeat == null && d.ntfReceived == null && d.reqCheckRoomAlive == null && !me.audience)
                         room.recording.Add(h, Bytes(d));
                 }

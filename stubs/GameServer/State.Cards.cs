@@ -277,7 +277,7 @@ namespace GameServer
             var res = new message.ResFinishBattle { user = a.user, rankResult = message.ResFinishBattle.RankResult.LOSE };
             FinishReplay(req);
             if (req.isAudience) return res;
-            CompeBattleFinished(req, a);
+            RoomBattleFinished(req, a);
             if (req.score != null) a.battleScores.Add(req.score);
             if (req.isUpdateMainDeckHero)
             {
@@ -378,8 +378,9 @@ namespace GameServer
                 finished = Relay.Recordings.Values.Where(r => r.Finished && r.Count > 0).Select(r => r.Info).OrderByDescending(i => i.date).ToList();
             var featured = finished.OrderByDescending(i => i.blueTeamLandCount + i.redTeamLandCount).ToList();
             var res = new message.ResGetReplay();
-            res.featuredRankReplays.AddRange(featured.Where(i => !i.isCustom).Take(req.featuredCount));
-            res.featuredCustomReplays.AddRange(featured.Where(i => i.isCustom).Take(req.featuredCount));
+            Func<structure.BattleReplayInfo, bool> custom = i => i.isCustom || i.battleType == common.BattleType.CUSTOM;
+            res.featuredRankReplays.AddRange(featured.Where(i => !custom(i)).Take(req.featuredCount));
+            res.featuredCustomReplays.AddRange(featured.Where(custom).Take(req.featuredCount));
             res.latestReplays.AddRange(finished.Take(req.latestCount));
             return res;
         }
