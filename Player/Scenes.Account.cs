@@ -44,11 +44,14 @@ public static partial class Scenes
         {
             var list = Child(phrases.gameObject, "Main.Account.Phrase.PhraseSlot");
             list.name = slotList;
-            Set(Template(list, "Main.Account.Phrase.PhraseSlotComponent"), "PhraseSlotView", phrases);
+            var slot = Template(list, "Main.Account.Phrase.PhraseSlotComponent");
+            Set(slot, "PhraseSlotView", phrases);
+            var select = Child<Button>(slot.gameObject, "btnSelect");
+            select.onClick.AddPersistentListener(phraseList, "Show");   // a slot opens the phrases to pick from
+            Set(slot, "btnSelect", select);
             Set(phrases, slotList, list);
         }
         Set(phrases, "tabButtonPanel", Tabs(phrases.gameObject, 2));   // two pages of slots
-        Open(phrases.gameObject, "btnPhraseList", phraseList);   // the list of phrases for the slot picked
         var picks = Child(phraseList.gameObject, "Main.Account.Phrase.PhraseList");
         Template(picks, "Main.Account.Phrase.PhraseListComponent");
         Set(phraseList, "phraseList", picks);
@@ -125,11 +128,19 @@ public static partial class Scenes
         for (int i = 0; i < 4; i++)
         {
             var slot = Child<Button>(profile.gameObject, "medal" + i);
+            var animator = slot.gameObject.AddComponent<Animator>();
+            var events = slot.gameObject.AddComponent<Main.Zalvaza.MedalAnimationEvent>();
+            // The medal animation's clip ends with its event that sets the new medal's image.
+            var clips = slot.gameObject.AddComponent<ClipEvents>();
+            clips.animator = animator;
+            clips.receiver = events;
+            clips.triggers = new[] { "Go To Play" };
+            clips.events = new[] { "SetupImage" };
             medals.Add(new Main.Zalvaza.HeroProfileView.Medal.Item
             {
                 m_Button = slot, m_ImageBG = Child<Image>(slot.gameObject, "m_ImageBG"), m_ImageIcon = Child<Image>(slot.gameObject, "m_ImageIcon"),
                 m_ImageLevelBase = Child<Image>(slot.gameObject, "m_ImageLevelBase"), m_TextLevel = Child<Text>(slot.gameObject, "m_TextLevel"),
-                m_Animator = slot.gameObject.AddComponent<Animator>(), m_AnimationEvent = slot.gameObject.AddComponent<Main.Zalvaza.MedalAnimationEvent>(),
+                m_Animator = animator, m_AnimationEvent = events,
                 m_AnimatorSameColor = Child<Animator>(slot.gameObject, "m_AnimatorSameColor"),
             });
         }

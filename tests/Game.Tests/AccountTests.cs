@@ -74,8 +74,7 @@ public class AccountTests
 			play.Login("PLAYER02");
 			Show("btnPhrase", "PhraseSlotView");
 			Assert.Equal(new[] { 1, 2, 3, 4, 11, 12, 13, 14 }, ObservableUserData.PhraseList.List());
-			Run("tap /Main/PhraseSlotView/phraseAllSlot/Container/DefaultItem(Clone)/btnSelect");
-			Show("btnPhraseList", "PhraseListView");
+			Show("/Main/PhraseSlotView/phraseAllSlot/Container/DefaultItem(Clone)/btnSelect", "PhraseListView");
 			Run("tap /Main/PhraseListView/TabButtonPanel/tab1");
 			Run("tap /Main/PhraseListView/PhraseList/Container/DefaultItem(Clone)/btnSelect");
 			Until(() => View() == "PhraseSlotView", "the slots again");
@@ -192,7 +191,7 @@ public class AccountTests
 			Tap("okButton");
 			Until(() => play.Log.Contains("ReqSetHeroMedal -> ResSetHeroMedal"), "the medal set");
 			Assert.Single(ObservableUserData.Hero.Get(10).medalList);
-			Run("call medal0 MedalAnimationEvent.SetupImage");   // the medal animation's end
+			Run("wait 1");   // the medal animation ends
 			Run("call Main MainControl.OnClickBackButton");
 			Until(() => ObservableUserData.User.mainHeroId == 10, "the main hero set");
 			Assert.Contains("ReqSetHeroList", play.Log);

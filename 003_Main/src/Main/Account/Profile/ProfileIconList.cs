@@ -15,11 +15,6 @@ namespace Main.Account.Profile
 			base.Start();
 		}
 
-		protected override void SetData(ProfileIconComponent component, ProfileIconItem item)
-		{
-			component.SetData(item);
-		}
-
 		public void SetData()
 		{
 			DataSource.BeginUpdate();
