@@ -30,10 +30,10 @@ public class AcMasterDataCustomRuleRecord
 		return values;
 	}
 
-	/// <summary>The value at default_idx (0 when the rule has no such value).</summary>
+	/// <summary>The value at default_idx, the first for a rule not shown (the room's audience cap); 0 when there is none.</summary>
 	public float DefaultValue()
 	{
-		return _valueAt(default_idx);
+		return _valueAt(Math.Max(0, default_idx));
 	}
 
 	public bool HasCompetitionValue()

@@ -221,6 +221,7 @@ public class BattleMenuTests : IDisposable
 				player.Send(new packet.Rpc { reqJoinCustomRoom = new message.ReqJoinCustomRoom { roomId = 1, heroId = player.User.mainHeroId } });
 				audience.Send(new packet.Rpc { reqJoinCustomRoomAsAudience = new message.ReqJoinCustomRoomAsAudience { roomId = 1 } });
 				Until(() => Find("/Main/FooterMenu/customRoomView/txtAudienceNum").GetComponent<UnityEngine.UI.Text>().text == "1", "the spectator counted");
+				Assert.Equal("10", Find("/Main/FooterMenu/customRoomView/txtMaxAudienceNum").GetComponent<UnityEngine.UI.Text>().text);
 				Run("tap /Main/FooterMenu/customRoomView/btnChangeTeamReq");
 				Until(() => player.Got(p => p.pshCustomRoom != null && p.pshCustomRoom.type == message.PshCustomRoom.EventType.CHANGE_TEAM_REQUEST), "the host asking to change teams");
 				player.Send(new packet.Rpc { reqChangeCustomUserState = new message.ReqChangeCustomUserState { roomId = 1, changeTeam = true } });

@@ -115,8 +115,8 @@ namespace common
 			COST_LIMIT = 0,
 			[global::ProtoBuf.ProtoEnum(Name=@"CPS_ETHICAL_RACE", Value=1)]
 			CPS_ETHICAL_RACE = 1,
-			[global::ProtoBuf.ProtoEnum(Name=@"CUSTOM_AUDIENCE", Value=2)]
-			CUSTOM_AUDIENCE = 2,
+			[global::ProtoBuf.ProtoEnum(Name=@"CUSTOM_AUDIENCE", Value=21)]
+			CUSTOM_AUDIENCE = 21,
 			[global::ProtoBuf.ProtoEnum(Name=@"DETERMINE_WINNER", Value=3)]
 			DETERMINE_WINNER = 3,
 			[global::ProtoBuf.ProtoEnum(Name=@"DUPLICATE_ONLY_LY08", Value=4)]
@@ -153,8 +153,8 @@ namespace common
 			STAGE_ID = 19,
 			[global::ProtoBuf.ProtoEnum(Name=@"TIME_LIMIT", Value=20)]
 			TIME_LIMIT = 20,
-			[global::ProtoBuf.ProtoEnum(Name=@"TURN_LIMIT", Value=21)]
-			TURN_LIMIT = 21,
+			[global::ProtoBuf.ProtoEnum(Name=@"TURN_LIMIT", Value=2)]
+			TURN_LIMIT = 2,
 			[global::ProtoBuf.ProtoEnum(Name=@"WINNER_AWARD", Value=22)]
 			WINNER_AWARD = 22,
 		}
