@@ -99,26 +99,18 @@ public static partial class Scenes
         SceneFlags(cache.gameObject, true);
 
         var achievement = Row(panel, "Achievement", null);
-        Set(achievement, "m_IconAndroid", Child<Image>(achievement.gameObject, "m_IconAndroid"));
-        Set(achievement, "m_IconIOS", Child<Image>(achievement.gameObject, "m_IconIOS"));
         ConfigButton(achievement, achievement.gameObject, "btnAchievement", "OnButton");
 
         var link = Child(panel, "AcConfigMenuContentAccountLink");
         link.name = "AccountLink";
         Set(link, "m_txtValue", Child<Text>(link.gameObject, "m_txtValue"));
-        Set(link, "m_txtValueFacebook", Child<Text>(link.gameObject, "m_txtValueFacebook"));
         Set(link, "m_NormalLinkButton", ConfigButton(link, link.gameObject, "m_NormalLinkButton", "OpenMapping").gameObject);
-        Set(link, "m_FacebookLinkButton", Blank(link.gameObject, "m_FacebookLinkButton"));
-        Set(link, "m_GameCenterIcon", Blank(link.gameObject, "m_GameCenterIcon"));
-        Set(link, "m_GooglePlayIcon", Blank(link.gameObject, "m_GooglePlayIcon"));
         Set(link, "achievement", achievement);
         SceneFlags(link.gameObject, true);
 
         TransferRows(panel);
 
-        var live = Row(panel, "NicoNico", null);
-        Set(live, "m_NicoNicoConfigPublishButton", Child<Button>(live.gameObject, "m_NicoNicoConfigPublishButton"));
-        Set(live, "m_NicoNicoConfigPublishEditButton", Child<Button>(live.gameObject, "m_NicoNicoConfigPublishEditButton"));
+        Row(panel, "NicoNico", null);
 
         // The developers' rows: each removes itself when it starts (AcConfigMenuDebugContent).
         foreach (var debug in new[] { "DebugSessionInfo:OnButtonClick", "DebugCopySocketLog:OnButtonClick", "DebugDeviceInfo:Show",
@@ -195,8 +187,8 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// A panel that a tween target shows and hides, with its open/close tween group (a fade on
-    /// the panel's canvas group).
+    /// A panel, hidden until opened, that a tween target shows and hides, with its open/close tween
+    /// group (a fade on the panel's canvas group).
     /// </summary>
     static GameObject TweenPanel(Component owner, string name)
     {
@@ -207,6 +199,7 @@ public static partial class Scenes
         fade.duration = 0.2f;
         Set(Add(panel, "AcTweenTarget"), "m_goTarget", panel);
         Set(Add(panel, "AcUguiTweenGroup"), "TweenList", new uTools.uTweener[] { fade });
+        panel.SetActive(false);
         return panel;
     }
 

@@ -2,8 +2,9 @@ using UnityEngine;
 using uTools;
 
 /// <summary>
-/// The object a GUI tween moves (m_goTarget) with its initial position tweens: Initialize sets
-/// it shown or hidden, SetIsTargetActive switches it.
+/// The object a GUI tween moves (m_goTarget) with its initial position tweens: Initialize(false)
+/// hides it, Initialize(true) leaves it as the scene holds it (its owner shows it when it plays),
+/// SetIsTargetActive switches it.
 /// </summary>
 public class AcTweenTarget : MonoBehaviour
 {
@@ -17,7 +18,10 @@ public class AcTweenTarget : MonoBehaviour
 		{
 			m_goTarget = gameObject;
 		}
-		SetIsTargetActive(isActiveAtStart);
+		if (!isActiveAtStart)
+		{
+			SetIsTargetActive(false);
+		}
 	}
 
 	public void SetIsTargetActive(bool aIsActive)

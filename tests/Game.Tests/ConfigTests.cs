@@ -25,6 +25,7 @@ public class ConfigTests
 	{
 		Run("tap AcBattleGuiMenuButton");
 		Until(() => AcConfigMenueWindow.IsOpen() && Find(W).activeSelf, "the settings window");
+		Run("step"); // the rows start on the frame after the panel shows
 	}
 
 	[Fact]
@@ -33,6 +34,7 @@ public class ConfigTests
 		using (var play = new Play("PLAYER02"))
 		{
 			play.Login("PLAYER02");
+			Assert.False(Find(W).activeSelf);
 			OpenWindow();
 			Run("tap " + W + "/SoundVolume/BGM/m_ButtonDown");
 			Run("tap " + W + "/SoundVolume/BGM/m_ButtonDown");
