@@ -19,6 +19,9 @@ public static class Commands
         "press obj x,y                 put a finger on obj at screen point x,y (drag x,y moves it, release lifts it)\n" +
         "call obj Component.Method [args...]  call a public handler, as a scene's button wiring would\n" +
         "show obj [Component]          print a component's fields\n" +
+        "key name                      press and release a key (Escape: the phone's back key)\n" +
+        "focus on|off                  the app gets or loses the focus\n" +
+        "pause on|off                  the app is paused (sent to the background) or resumed\n" +
         "step [n]                      run n frames (default 1)\n" +
         "wait seconds                  let the game run that long before the next command\n" +
         "quit\n" +
@@ -43,7 +46,7 @@ public static class Commands
                     return 0;
                 case "tap":
                     {
-                        var go = Find(words[1]);
+                        var go = Find(string.Join(" ", words.Skip(1)));   // a button's label may hold spaces
                         var button = go.GetComponent<Button>();
                         // An object without a Button (a 3D model) takes the tap as a pointer click.
                         if (button == null && ExecuteEvents.Execute(go, new PointerEventData(), ExecuteEvents.pointerClickHandler)) return 0;
@@ -69,6 +72,15 @@ public static class Commands
                         return 0;
                     }
                 case "press": case "drag": case "release": Touch(words, o); return 0;
+                case "key":
+                    {
+                        var key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+                        Input.SetKey(key, true);
+                        Input.SetKey(key, false);
+                        return 0;
+                    }
+                case "focus": EngineHost.Focus(words.Length < 2 || words[1] == "on"); return 0;
+                case "pause": EngineHost.Pause(words.Length < 2 || words[1] == "on"); return 0;
                 case "call": Call(Find(words[1]), words[2], words.Skip(3).ToArray(), o); return 0;
                 case "show":
                     foreach (var c in Find(words[1]).GetComponents<Component>())
@@ -179,11 +191,28 @@ public static class Commands
         if (method.ReturnType != typeof(void)) o.WriteLine(result);
     }
 
+    // What a scene's wiring hands a window: a number, text, null, a tuple of values (a,b), or an
+    // object the game holds, by its path from a static member (ObservableUserData.User.guildList[0]).
     static object Convert(string s, Type type)
     {
         if (type == typeof(string)) return s;
+        if (s == "null" && !type.IsValueType) return null;
         if (type.IsEnum) return Enum.Parse(type, s);
-        return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+        if (type.IsGenericType && type.Name.StartsWith("Tuple`"))
+            return Activator.CreateInstance(type, s.Split(',').Select((part, i) => Convert(part, type.GetGenericArguments()[i])).ToArray());
+        if (!type.IsClass) return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+        var path = s.Split('.');
+        var owner = typeof(CpsSerializer).Assembly.GetTypes().FirstOrDefault(t => t.Name == path[0]);
+        if (owner == null) throw new ArgumentException("no type " + path[0]);
+        object value = null;
+        foreach (var part in path.Skip(1))
+        {
+            var member = owner.GetMember(part.Split('[')[0]).FirstOrDefault() ?? throw new ArgumentException(owner.Name + " has no " + part);
+            value = member is FieldInfo f ? f.GetValue(value) : ((PropertyInfo)member).GetValue(value);
+            if (part.Contains('[')) value = ((System.Collections.IList)value)[int.Parse(part.Split('[', ']')[1])];
+            owner = value?.GetType();
+        }
+        return value;
     }
 
     static void Show(Component c, TextWriter o)

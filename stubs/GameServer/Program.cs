@@ -14,8 +14,9 @@ public static class Program
     {
         int wsPort = 1443, udpPort = 10011, httpPort = 1444;
         var players = new List<string>();
-        int money = 0, tickets = 0, loginDays = 0, dueRewards = 0;
+        int money = 0, tickets = 0, loginDays = 0, dueRewards = 0, rankingReward = 0;
         var guilds = new List<string[]>();
+        var follows = new List<string[]>();
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--ws-port") wsPort = int.Parse(args[i + 1]);
@@ -25,13 +26,15 @@ public static class Program
             else if (args[i] == "--http-port") httpPort = int.Parse(args[i + 1]);
             else if (args[i] == "--login-days") loginDays = int.Parse(args[i + 1]);
             else if (args[i] == "--due-rewards") dueRewards = int.Parse(args[i + 1]);
+            else if (args[i] == "--ranking-reward") rankingReward = int.Parse(args[i + 1]);
             else if (args[i] == "--tickets") tickets = int.Parse(args[i + 1]);
-            else if (args[i] == "--guild")
+            else if (args[i] == "--guild" || args[i] == "--follow")
             {
-                // A guild's name and its players' SNOs, as many as follow (the first is the master).
+                // A guild's name and its players' SNOs (the first is the master), or a player's SNO
+                // and those they follow: as many as follow.
                 int end = i + 1;
                 while (end + 1 < args.Length && !args[end + 1].StartsWith("--")) end++;
-                guilds.Add(args.Skip(i + 1).Take(end - i).ToArray());
+                (args[i] == "--guild" ? guilds : follows).Add(args.Skip(i + 1).Take(end - i).ToArray());
                 i = end - 1;
             }
         }
@@ -45,9 +48,13 @@ public static class Program
                     server.State.GiveTickets(id, tickets);
                     server.State.GiveLoginStreak(id, loginDays);
                     server.State.GiveDueRewards(id, dueRewards);
+                    server.State.GiveRankingReward(id, rankingReward);
                 }
             lock (server.State)
+            {
                 foreach (var guild in guilds) server.State.AddGuild(guild[0], guild.Skip(1).ToArray());
+                foreach (var follow in follows) server.State.AddFollows(follow[0], follow.Skip(1).ToArray());
+            }
             Console.WriteLine("GameServer: lobby ws://127.0.0.1:" + wsPort + "/Laputa, battle relay udp 127.0.0.1:" + udpPort + ", replays http://127.0.0.1:" + httpPort + "/");
             var stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
