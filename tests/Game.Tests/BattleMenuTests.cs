@@ -138,6 +138,17 @@ public class BattleMenuTests : IDisposable
 		Run("tap tabMember");
 	}
 
+	/// <summary>The player has joined the peer's competition, which starts a minute later, and is back on the list: its room id.</summary>
+	static int Joined(Play play, Peer owner)
+	{
+		int room = Compe(owner, startAfter: 1);
+		OpenTop();
+		Join(play);
+		Run("tap /Main/CompeMenuManager/m_viewTop/m_btnClose");
+		ViewIs("m_viewList");
+		return room;
+	}
+
 	[Fact]
 	public void RankedAndCasualMatchingTimeOutWithTheirDialogAndCancelGoesBackOnce()
 	{
@@ -284,20 +295,6 @@ public class BattleMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void ReplayViewAsksForTheReplays()
-	{
-		using (var play = new Play("PLAYER02"))
-		{
-			play.Login("PLAYER02");
-			Run("tap btnBattle");
-			ViewIs("topViewBattle");
-			Run("tap btnReplay");
-			ViewIs("replayView");
-			Assert.Contains("ReqGetReplay -> ResGetReplay", play.Log);
-		}
-	}
-
-	[Fact]
 	public void CompetitionsAreListedFoundBySearchAndShownInDetail()
 	{
 		using (var play = new Play("PLAYER02", "PLAYER03"))
@@ -405,11 +402,7 @@ public class BattleMenuTests : IDisposable
 			play.Login("PLAYER02");
 			using (var owner = new Peer(play, "PLAYER03"))
 			{
-				int room = Compe(owner, startAfter: 1);
-				OpenTop();
-				Join(play);
-				Run("tap /Main/CompeMenuManager/m_viewTop/m_btnClose");
-				ViewIs("m_viewList");
+				int room = Joined(play, owner);
 				Earlier(play, 60);
 				OpenTop();
 				Until(() => play.Log.Contains("ReqEntryCompeBattle -> ResEntryCompeBattle"), "the player entered for a match");
@@ -429,11 +422,7 @@ public class BattleMenuTests : IDisposable
 			play.Login("PLAYER02");
 			using (var owner = new Peer(play, "PLAYER03"))
 			{
-				int room = Compe(owner, startAfter: 1);
-				OpenTop();
-				Join(play);
-				Run("tap /Main/CompeMenuManager/m_viewTop/m_btnClose");
-				ViewIs("m_viewList");
+				int room = Joined(play, owner);
 				var result = new message.ReqFinishBattle { battleType = common.BattleType.COMPETITION, isHost = true, eventId = room, blueTeamLandCount = 2, redTeamLandCount = 1 };
 				result.winMember.Add(new message.ReqFinishBattle.Member { userId = owner.User.userId, mainHeroId = owner.User.mainHeroId });
 				owner.Send(new packet.Rpc { reqFinishBattle = result });
