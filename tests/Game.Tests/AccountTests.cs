@@ -165,7 +165,7 @@ public class AccountTests
 			Tap(HeroGacha + "/btnPlay1");
 			Tap("okButton");
 			Until(() => View() == "GachaResultView", "the hero's result");
-			Assert.Equal("Hero 10", Find("/Main/GachaResultView/txt00HeroName").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("ヒーロー10", Find("/Main/GachaResultView/txt00HeroName").GetComponent<UnityEngine.UI.Text>().text);
 			Run("call Main MainControl.OnClickBackButton");
 			Until(() => View() == "topViewGacha", "the gacha tab");
 			Tap(HeroGacha + "/btnPlay1");   // no money left

@@ -158,7 +158,7 @@ public class BattleMenuTests : IDisposable
 			Assert.Contains("ReqLeaveRankMatching -> ResLeaveRankMatching", play.Log);
 			Run("tap btnEnjoyMatch");
 			ViewIs("waitingRankMatch");
-			Until(() => play.Log.Contains("[Dialog] Information: 対戦相手が見つかりませんでした。"), "the casual wait's time-out");
+			Until(() => play.Log.Contains("[Dialog] お知らせ: 対戦相手が見つかりませんでした。"), "the casual wait's time-out");
 			ViewIs("topViewBattle");
 		}
 	}
@@ -178,7 +178,7 @@ public class BattleMenuTests : IDisposable
 				ViewIs("battleRoomIdView");
 				foreach (var key in "0999") Run("tap btnInput" + key);
 				Run("tap btnSubmit");
-				Ok(play, "Information: 処理できませんでした。");
+				Ok(play, "お知らせ: 処理できませんでした。");
 				Assert.Contains("ReqJoinArenaRoom -> ERROR", play.Log);
 				Assert.Equal("battleRoomIdView", MainControl.instance.CurrentView.name);
 				Run("tap btnClear");
@@ -360,7 +360,7 @@ public class BattleMenuTests : IDisposable
 			{
 				Compe(owner, "1234");
 				OpenTop("9999");
-				Ok(play, "Information: 処理できませんでした。");
+				Ok(play, "お知らせ: 処理できませんでした。");
 				Assert.Contains("ReqCheckCompetitionPassword -> ERROR", play.Log);
 				OpenTop("1234");
 				Join(play);

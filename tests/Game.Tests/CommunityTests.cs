@@ -63,7 +63,7 @@ public class CommunityTests
 			Run("tap " + Windows + "FollowWindow/m_ButtonBadReputation");
 			Run("wait 1");
 			Run("tap okButton");
-			Until(() => play.Log.Contains("[Dialog] Information: 不信報告を受け付けました。"), "the report's dialog");
+			Until(() => play.Log.Contains("[Dialog] お知らせ: 不信報告を受け付けました。"), "the report's dialog");
 		}
 	}
 

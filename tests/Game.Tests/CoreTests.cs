@@ -39,7 +39,7 @@ public class CoreTests
 		AcMasterDataText.RequestLoad(TEXT_GROUP_INDEX.NETWORK);
 		StepUntil(() => AcMasterDataText.IsTextReady(TEXT_GROUP_INDEX.NETWORK));
 
-		Assert.Equal("Retry", AcMasterDataText.GetText(TEXT_ID_NETWORK.TX_NETWORK_DIALOG_RETRY));
+		Assert.Equal("リトライ", AcMasterDataText.GetText(TEXT_ID_NETWORK.TX_NETWORK_DIALOG_RETRY));
 	}
 
 }

@@ -23,7 +23,7 @@ public class DialogTests
 			AcMasterDataAll.GetById("HOME_MATCHING").param1 = 3;
 			Run("tap btnPrepareRankMatch0");
 			Until(() => Shown("InfomationDialog(Clone)"), "the time-out's information dialog");
-			Assert.Contains("[Dialog] Information", play.Log);
+			Assert.Contains("[Dialog] お知らせ", play.Log);
 			Run("wait 1");
 			Run("tap okButton");
 			Run("wait 1");
@@ -58,7 +58,7 @@ public class DialogTests
 			Run("type m_ifServerAddress 127.0.0.1:" + FreePort());
 			Run("type m_Sno PLAYER02");
 			Run("tap Main");
-			Until(() => play.Log.Contains("[Dialog] Connection error: 処理できませんでした。"), "the connection error's dialog with its message", 20);
+			Until(() => play.Log.Contains("[Dialog] 通信エラー: 処理できませんでした。"), "the connection error's dialog with its message", 20);
 		}
 	}
 
