@@ -53,7 +53,8 @@ public static partial class Scenes
 
     /// <summary>
     /// A dialog of Main: title and message, its helper's buttons (each with its label) and the
-    /// close tween. The first button is the one the dialog shows again after Show (DefaultButton).
+    /// close tween (a cancel button starts it, as the scene wires it). The first button is the one
+    /// the dialog shows again after Show (DefaultButton).
     /// </summary>
     static UIWidgets.Dialog MainDialog(GameObject main, string name, string helperScript, params string[] buttons)
     {
@@ -61,13 +62,14 @@ public static partial class Scenes
         dialog.TitleText = Child<Text>(dialog.gameObject, "TitleText");
         dialog.ContentText = Child<Text>(dialog.gameObject, "ContentText");
         var helper = Add(dialog.gameObject, helperScript);
-        Add(dialog.gameObject, "Main.Common.DialogTween");
+        var tween = Add(dialog.gameObject, "Main.Common.DialogTween");
         foreach (var b in buttons)
         {
             var button = Child<Button>(dialog.gameObject, b + "Button");
             Set(helper, b + "Button", button);
             Set(helper, b + "Text", Child<Text>(button.gameObject, b + "Text"));
             if (dialog.DefaultButton == null) dialog.DefaultButton = button;
+            if (b == "cancel") button.onClick.AddPersistentListener(tween, "HideStart");
         }
         dialog.gameObject.SetActive(false);
         return dialog;

@@ -88,13 +88,18 @@ public class DialogTests
 	}
 
 	[Fact]
-	public void BackKeyOnHomeAsksToQuitAndOkQuits()
+	public void BackKeyOnHomeAsksToQuitCancelStaysAndOkQuits()
 	{
 		using (var play = new Play("PLAYER02"))
 		{
 			play.Login("PLAYER02");
 			Run("key Escape");
 			Until(() => play.Log.Contains("[Dialog] 確認: ゲームを終了しますか？ [okButton | cancelButton]"), "the quit question");
+			Run("wait 1");
+			Run("tap cancelButton");
+			Assert.False(Main.MainControl.instance.IsOpenedModalDialog());
+			Assert.False(UnityEngine.EngineHost.QuitRequested);
+			Run("key Escape");
 			Run("wait 1");
 			Run("tap okButton");
 			Assert.True(UnityEngine.EngineHost.QuitRequested);
