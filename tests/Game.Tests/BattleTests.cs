@@ -118,4 +118,94 @@ public class BattleTests
 			}
 		}
 	}
+
+	// The trial as README's user plays it: Boot's Trial, then the stick, the deck, the AI button and
+	// the menu, through the Player's typed input (a game second is 30 steps).
+	static AcBattleHeroControl StartTrial()
+	{
+		Play.Run("tap Trial");
+		Play.Until(() => AcBattleController.IsGameRunning, "the trial running", 60);
+		return AcBattleController.GetManualPlayer();
+	}
+
+	[Fact]
+	public void TrialHeroIsMovedByADragAndDashesAfterALongPress()
+	{
+		using (var play = new Play())
+		{
+			var hero = StartTrial();
+			float z = hero.transform.position.z;
+			// A finger that moves at once is a move, not a dash.
+			Play.Run("press AcBattleStickDragArea 300,200");
+			Play.Run("drag 300,300");
+			Play.Run("step 30");
+			Assert.False(hero.IsInputDash);
+			Assert.True(hero.transform.position.z > z + 3, "moved forward");
+			Play.Run("release");
+
+			Play.Run("press AcBattleStickDragArea 300,200");
+			Play.Run("step 15");
+			Assert.True(hero.IsInputDash);
+			z = hero.transform.position.z;
+			Play.Run("drag 340,200");
+			Play.Run("step 30");
+			Assert.True(hero.transform.position.z > z + 8, "dashed forward");
+			Play.Run("release");
+		}
+	}
+
+	[Fact]
+	public void TrialCardDraggedUpFiresItsSkill()
+	{
+		using (var play = new Play())
+		{
+			StartTrial();
+			const string cooldown = "show /Game/AcBattleDeckCardManager/DeckCard0/m_txtCdTime Text";
+			// Not far enough up: nothing fires.
+			Play.Run("press DeckCard0 100,50");
+			Play.Run("drag 100,60");
+			Play.Run("release");
+			Play.Run("step 30");
+			Assert.Contains("text = \n", Play.Run(cooldown).Replace("\r", ""));
+
+			Play.Run("press DeckCard0 100,50");
+			Play.Run("drag 100,120");
+			Play.Run("release");
+			Play.Run("step 30");
+			Assert.Contains("text = 8.9", Play.Run(cooldown));
+		}
+	}
+
+	[Fact]
+	public void TrialAiButtonMakesTheHeroActAlone()
+	{
+		using (var play = new Play())
+		{
+			var hero = StartTrial();
+			var start = hero.transform.position;
+			Play.Run("step 60");
+			Assert.Equal(start, hero.transform.position);
+			Play.Run("tap AcBattleGuiAiButton");
+			Play.Run("step 150");
+			Assert.True(Vector3.Distance(start, hero.transform.position) > 10, "the hero went on its own");
+		}
+	}
+
+	[Fact]
+	public void TrialMenusExitReturnsToBoot()
+	{
+		using (var play = new Play())
+		{
+			StartTrial();
+			Play.Run("tap AcBattleGuiMenuButton");
+			Play.Run("step 30");
+			Play.Run("tap btnClose");
+			Play.Run("step 30");
+			Assert.Equal("Game", SceneManager.GetActiveScene().name);
+			Play.Run("tap AcBattleGuiMenuButton");
+			Play.Run("step 30");
+			Play.Run("tap btnExit");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Boot" && Play.Find("Trial") != null, "the boot screen");
+		}
+	}
 }
