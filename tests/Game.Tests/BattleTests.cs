@@ -208,4 +208,107 @@ public class BattleTests
 			Play.Until(() => SceneManager.GetActiveScene().name == "Boot" && Play.Find("Trial") != null, "the boot screen");
 		}
 	}
+
+	[Fact]
+	public void ChatStampShowsInALoggedInPlayersBattle()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			// A custom room of one (the player's phrases are the login's).
+			play.Login("PLAYER02");
+			foreach (var tap in new[] { "btnBattle", "btnCreateCustomRoom", "/Main/FooterMenu/stageListView/StagePanel/Container/DefaultItem(Clone)/btnSelect",
+				"/Main/FooterMenu/regulationView/btnStart", "/Main/FooterMenu/customRoomView/btnStartForce" })
+			{
+				Play.Until(() => Play.Find(tap) != null && Play.Find(tap).activeInHierarchy, tap, 20);
+				Play.Run("wait 1");
+				Play.Run("tap " + tap);
+			}
+			Play.Until(() => AcBattleController.IsGameRunning, "the battle running", 60);
+
+			Play.Run("tap ChatTab0");
+			Play.Run("step 30");
+			Assert.Contains("よろしく！", Play.Run("show /Game/AcBattleGuiChat/StampWindow/Phrase0/m_txtComment Text"));
+			Play.Run("tap Phrase0");
+			Play.Run("step 5");
+			Assert.Contains("よろしく！", Play.Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtMessage Text"));
+			Assert.Contains("PLAYER02", Play.Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtName Text"));
+		}
+	}
+
+	/// <summary>Taps the tutorial's window of that kind n times, each once it shows; returns the last one's message.</summary>
+	static string Next(string window, int n = 1)
+	{
+		string message = null;
+		for (int i = 0; i < n; i++)
+		{
+			Play.Until(() => Play.Find(window) != null && Play.Find(window).activeInHierarchy, window, 30);
+			message = Play.Find(window).transform.Find("Message").GetComponent<UnityEngine.UI.Text>().text;
+			Play.Run("tap " + window);
+			Play.Run("step 30");
+		}
+		return message;
+	}
+
+	[Fact]
+	public void FirstTutorialIsPlayedStepByStepToItsEnd()
+	{
+		using (var play = new Play())
+		{
+			Play.Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
+			Play.Run("type m_Sno PLAYER01");
+			Play.Run("tap Main");
+			Play.Until(() => Play.Find("SignUpControl") != null && Play.Find("SignUpControl").activeInHierarchy, "the sign-up screen", 30);
+			Play.Run("wait 1");
+			Play.Run("type /Main/SignUpControl/nameField Alice");
+			Play.Run("tap /Main/SignUpControl/btnSignUp10Submit");
+			Play.Run("wait 3");
+			Play.Run("tap /Main/SignUpControl/btnLogin00Submit");
+			Play.Until(() => UnityEngine.Object.FindObjectOfType<AcBattleSkillTutorial>() != null && !UnityEngine.Object.FindObjectOfType<AcBattleStickInput>().IsIgnoreInput, "the tutorial's first step", 60);
+
+			// The skill: once the bots stand on the lands, walk up to the enemy on the left one and stop,
+			// then drag the first card up (the others are blocked, the held window stays on a tap).
+			Play.Run("step 300");
+			Play.Run("press AcBattleStickDragArea 300,200");
+			Play.Run("drag 244,300");
+			var hero = AcBattleController.GetManualPlayer();
+			Play.Until(() => AcBattleController.GetAllPlayer().Exists(h => h.Hero.GroupId != hero.Hero.GroupId
+				&& Vector3.Distance(h.transform.position, hero.transform.position) < 5), "the enemy reached", 30);
+			Play.Run("release");
+			Assert.Equal("カードを上にドラッグして離すと、スキルが発動します。", Next("TutorialWindowTop", 5));
+			Play.Run("press DeckCard1 100,50");
+			Play.Run("drag 100,120");
+			Play.Run("release");
+			Play.Run("step 30");
+			Assert.NotNull(Play.Find("TutorialWindowTop"));
+			Play.Run("press DeckCard0 100,50");
+			Play.Run("drag 100,120");
+			Play.Run("release");
+			Play.Run("step 90");
+			Assert.Equal("スキルが発動しました！", Next("TutorialWindowTop"));
+			Next("TutorialWindowTop", 4);
+
+			// The special: hold the middle land, then drag the hero's card up once its gauge is full.
+			Play.Run("press AcBattleStickDragArea 300,200");
+			Play.Run("drag 397,224");
+			Play.Run("step 90");
+			Play.Run("release");
+			Next("TutorialWindowTop", 4);
+			Play.Run("step 60");
+			Play.Run("press DeckHero 100,50");
+			Play.Run("drag 100,120");
+			Play.Run("release");
+			Play.Run("step 90");
+			Assert.Equal("スペシャルスキルが発動しました！", Next("TutorialWindowTop"));
+			Next("TutorialWindowTop", 2);
+
+			// The rest of the battle runs out (60 s), then the data chip's windows and the result.
+			for (int i = 0; i < 2400 && !play.Log.Contains("ReqFinishTutorialBattle"); i++) EngineHost.Step();
+			Next("TutorialWindowTop", 6);
+			Assert.Equal("これでチュートリアルは終わりです。", Next("TutorialWindowFull", 2));
+			Assert.Contains(1000, Singleton<AcGameStatus>.Instance.tutorials);
+			Play.Until(() => AcBattleGuiResultInfo.IsOpen(), "the result window");
+			Play.Run("tap m_btnResultExit");
+			Play.Until(() => Main.MainControl.instance != null && Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView, "home", 30);
+		}
+	}
 }
