@@ -78,8 +78,24 @@ public static partial class Scenes
             Set(result, names[0], tap);
         }
         foreach (var row in result.GetComponentsInChildren(GameAssembly.GetType("AcBattleGuiResultInfoPlayer"), true))
+        {
             foreach (var honor in new[] { "Follow", "Good", "Bad" })
                 row.transform.Find(honor).GetComponent<Button>().onClick.AddListener(Handler(row, "OnButton" + honor));
+            // The buttons' images switch when pushed: good, bad, follow.
+            var images = new[] { "Good", "Bad", "Follow" };
+            var switches = Array.CreateInstance(GameAssembly.GetType("AcUguiImageSwitch"), images.Length);
+            for (int i = 0; i < images.Length; i++)
+                switches.SetValue(row.transform.Find(images[i]).gameObject.AddComponent(GameAssembly.GetType("AcUguiImageSwitch")), i);
+            Set(row, "m_imgSwitchList", switches);
+        }
+
+        // The follow limit's warning, hidden until the follows pushed pass the limit.
+        var limit = Child(result.gameObject, "AcTweenTarget");
+        limit.name = "FollowLimit";
+        var warning = Blank(limit.gameObject, "Warning");
+        warning.SetActive(false);
+        Set(limit, "m_goTarget", warning);
+        Set(result, "m_twtgtFollowLimit", limit);
 
         // The end of the battle: the calls (finish, win or lose, rewards), the single challenge's result
         // (retry or close) and the result root's steps.

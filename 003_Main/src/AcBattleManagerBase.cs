@@ -735,6 +735,10 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		m_gameRule.bgmId = aRoom.bgmId;
 		AcMasterDataAllRecord timeRecord = AcMasterDataAll.GetById("BATTLE_TIME");
 		m_gameRule.time = timeRecord != null ? timeRecord.param1 : 180f;
+		// A custom room's rule (its regulations) sets the battle time and speed, as its replay does.
+		AcGameStatus.CustomRule customRule = aRoom.battleType == common.BattleType.CUSTOM ? Singleton<AcGameStatus>.Instance.customRule : null;
+		if (customRule != null && customRule.battleTime > 0) m_gameRule.time = customRule.battleTime;
+		if (customRule != null && customRule.gameSpeed > 0f) Singleton<AcBattleTimeScaleManager>.Instance.SetCustomRuleSpeedRatio(customRule.gameSpeed);
 		m_syncGame = new structure.SyncGame();
 		m_syncGame.time = m_gameRule.time;
 		m_pshSyncGame.syncGame = m_syncGame;
