@@ -1,0 +1,96 @@
+using System;
+using Main;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static Play;
+
+// A battle played to its end from Main as a user types it: the finish request, then the result
+// screens back to Main.
+[Collection("Engine")]
+public class BattleResultTests
+{
+	static void ViewIs(string name)
+	{
+		Until(() => MainControl.instance != null && MainControl.instance.CurrentView != null && MainControl.instance.CurrentView.name == name, "the view " + name, 30);
+		Run("wait 1");
+	}
+
+	static void Shown(string name, double seconds = 30)
+	{
+		Until(() => Find(name) != null && Find(name).activeInHierarchy, name, seconds);
+		Run("wait 1");
+	}
+
+	[Fact]
+	public void SingleChallengePlaysToItsEndAndItsResultClosesToMain()
+	{
+		using (var play = new Play("PLAYER02", "PLAYER03", "PLAYER04"))
+		{
+			lock (play.Server.State) play.Server.State.AddFollows("PLAYER02", "PLAYER03", "PLAYER04");
+			play.Login("PLAYER02");
+			Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Run("tap btnSelectSingleHero");
+			ViewIs("singleMenuView");
+			Run("tap /Main/FooterMenu/singleMenuView/HeroListPanel/Container/DefaultItem(Clone)#4/selectButton");
+			ViewIs("singleBattleView");
+			Run("tap /Main/FooterMenu/singleBattleView/ChallengeList/Container/DefaultItem(Clone)#1/btnSubmit");
+			Shown("/Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#2/btnUse");
+			Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#1/btnUse");
+			Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#2/btnUse");
+			Run("tap /Main/FooterMenu/friendDeckListView/btnStart");
+			Shown("ChallengeStart(Clone)");
+			Run("call ChallengeStart(Clone) AcBattleGuiChallengeStart.Close");
+			// The challenge's 180 s, then its finish request and its result (failed: no lands taken).
+			Until(() => play.Log.Contains("ReqFinishSingleBattle -> ResFinishSingleBattle"), "the finish request", 300);
+			Shown("ChallengeResult(Clone)");
+			Assert.True(Find("ChallengeResult(Clone)").transform.Find("m_goFail").gameObject.activeSelf);
+			// Close, then Retry too late: the first choice wins, back on the battle menu.
+			Run("tap ChallengeClose");
+			Run("tap ChallengeRetry");
+			ViewIs("topViewBattle");
+			Assert.Equal("Main", SceneManager.GetActiveScene().name);
+		}
+	}
+
+	[Fact]
+	public void CustomRoomBattleOfItsRegulationsTimeWalksTheResultStepsToARematch()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Run("tap btnBattle");
+			ViewIs("topViewBattle");
+			Run("tap btnCreateCustomRoom");
+			ViewIs("stageListView");
+			Run("tap /Main/FooterMenu/stageListView/StagePanel/Container/DefaultItem(Clone)/btnSelect");
+			ViewIs("regulationView");
+			// The battle time regulation down from 180 s to 60 s.
+			var time = "/Main/FooterMenu/regulationView/panel/Container/DefaultItem(Clone)#1/";
+			Run("toggle " + time + "tglAvailable on");
+			Run("tap " + time + "btnDown");
+			Run("tap " + time + "btnDown");
+			Run("tap /Main/FooterMenu/regulationView/btnStart");
+			ViewIs("customRoomView");
+			Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
+			Until(() => SceneManager.GetActiveScene().name == "Game", "the battle scene");
+			Until(() => play.Log.Contains("ReqFinishBattle -> ResFinishBattle"), "the finish request", 150);
+			// The result window: scores, then honors (Next), then Next sends them.
+			Until(AcBattleGuiResultInfo.IsOpen, "the result window");
+			Run("tap m_btnResultNext");
+			Run("wait 1");
+			Run("tap m_btnResultNext");
+			Until(() => play.Log.Contains("ReqRegistHonor -> ResRegistHonor"), "the honors sent");
+			Shown("RankNext");
+			Run("tap RankNext");
+			Shown("RadarRematch");
+			Run("tap RadarRematch");
+			Shown("RewardRematch");
+			Run("tap RewardRematch");
+			// A multi battle's rematch is a new match: Main opens on the battle menu.
+			Until(() => SceneManager.GetActiveScene().name == "Main", "Main");
+			ViewIs("topViewBattle");
+			Assert.False(Singleton<AcGameStatus>.Instance.IsRequestRematch());
+		}
+	}
+}
