@@ -231,19 +231,9 @@ public class AcBattleHeroBase : AcBattleObject
 		if (animator != null) { animator.SetTrigger(s_trg_back_step); }
 	}
 
-	public void Resettrg_back_step()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_back_step); }
-	}
-
 	public void trg_capture()
 	{
 		if (animator != null) { animator.SetTrigger(s_trg_capture); }
-	}
-
-	public void Resettrg_capture()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_capture); }
 	}
 
 	public void trg_capture_fail()
@@ -271,19 +261,9 @@ public class AcBattleHeroBase : AcBattleObject
 		if (animator != null) { animator.SetTrigger(s_trg_damage); }
 	}
 
-	public void Resettrg_damage()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_damage); }
-	}
-
 	public void trg_dash_attack()
 	{
 		if (animator != null) { animator.SetTrigger(s_trg_dash_attack); }
-	}
-
-	public void Resettrg_dash_attack()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_dash_attack); }
 	}
 
 	public void trg_dash_damage()
@@ -291,19 +271,9 @@ public class AcBattleHeroBase : AcBattleObject
 		if (animator != null) { animator.SetTrigger(s_trg_dash_damage); }
 	}
 
-	public void Resettrg_dash_damage()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_dash_damage); }
-	}
-
 	public void trg_dash_skilljump()
 	{
 		if (animator != null) { animator.SetTrigger(s_trg_dash_skilljump); }
-	}
-
-	public void Resettrg_dash_skilljump()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_dash_skilljump); }
 	}
 
 	public void trg_gamestart_event_back()
@@ -311,19 +281,9 @@ public class AcBattleHeroBase : AcBattleObject
 		if (animator != null) { animator.SetTrigger(s_trg_gamestart_event_back); }
 	}
 
-	public void Resettrg_gamestart_event_back()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_gamestart_event_back); }
-	}
-
 	public void trg_gamewin1st()
 	{
 		if (animator != null) { animator.SetTrigger(s_trg_gamewin1st); }
-	}
-
-	public void Resettrg_gamewin1st()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_gamewin1st); }
 	}
 
 	public void trg_gamewin2nd()
@@ -331,19 +291,9 @@ public class AcBattleHeroBase : AcBattleObject
 		if (animator != null) { animator.SetTrigger(s_trg_gamewin2nd); }
 	}
 
-	public void Resettrg_gamewin2nd()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_gamewin2nd); }
-	}
-
 	public void trg_gamewin3rd()
 	{
 		if (animator != null) { animator.SetTrigger(s_trg_gamewin3rd); }
-	}
-
-	public void Resettrg_gamewin3rd()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_gamewin3rd); }
 	}
 
 	public void trg_ganestart_event()
@@ -351,19 +301,9 @@ public class AcBattleHeroBase : AcBattleObject
 		if (animator != null) { animator.SetTrigger(s_trg_ganestart_event); }
 	}
 
-	public void Resettrg_ganestart_event()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_ganestart_event); }
-	}
-
 	public void trg_hero_action_after()
 	{
 		if (animator != null) { animator.SetTrigger(s_trg_hero_action_after); }
-	}
-
-	public void Resettrg_hero_action_after()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_hero_action_after); }
 	}
 
 	public void trg_hero_action_after_end()
@@ -411,11 +351,6 @@ public class AcBattleHeroBase : AcBattleObject
 		if (animator != null) { animator.SetTrigger(s_trg_respawn); }
 	}
 
-	public void Resettrg_respawn()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_respawn); }
-	}
-
 	public void trg_skill()
 	{
 		if (animator != null) { animator.SetTrigger(s_trg_skill); }
@@ -431,19 +366,9 @@ public class AcBattleHeroBase : AcBattleObject
 		if (animator != null) { animator.SetTrigger(s_trg_sp_skill); }
 	}
 
-	public void Resettrg_sp_skill()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_sp_skill); }
-	}
-
 	public void trg_sp_skill_end()
 	{
 		if (animator != null) { animator.SetTrigger(s_trg_sp_skill_end); }
-	}
-
-	public void Resettrg_sp_skill_end()
-	{
-		if (animator != null) { animator.ResetTrigger(s_trg_sp_skill_end); }
 	}
 
 	public void trg_taunt()

@@ -28,7 +28,6 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	protected float m_countdownTimer;
 	protected bool m_isTeamAppearance;
 	protected float m_teamAppearanceTimer;
-	protected bool m_isReady;
 	protected bool m_isReceivedGameEnd;
 	protected bool m_isResultCutting;
 	protected bool m_isResultCutEnded;
@@ -92,15 +91,11 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	public bool IsGameResultCutting { get { return m_isResultCutting; } }
 	public bool IsGameResultCutEnded { get { return m_isResultCutEnded; } }
 	public bool IsGameExit { get { return m_isExitBattle; } }
-	public bool IsLoadingCompleted { get { return m_isLoadingCompleted; } }
 	public int WinnerGroupId { get { return m_winnerGroupId; } }
 	public int FirstLandCaptureGroupId { get { return m_firstLandCaptureGroupId; } }
 	public string RoomId { get { return m_BattleId; } }
-	public int RoomHostId { get { return m_RoomHostId; } }
 	public structure.PlayMode PlayMode { get { return m_playMode; } }
 	public AcBattleHeroControl Player { get { return m_player; } }
-	public List<AcBattleHeroControl> AllPlayerList { get { return m_allPlayerList; } }
-	public List<AcBattleSkillRange> SkillRangeObjectList { get { return m_listSkillRangeObject; } }
 	public int killCountMyTeam() { return m_killCountMyTeam; }
 	public int killCountOtherTeam() { return m_killCountOtherTeam; }
 
@@ -985,7 +980,6 @@ public class AcBattleManagerBase : LcMonoBehaviour
 
 	protected void OnPshGameReadyCallback(PshGameReady aData)
 	{
-		m_isReady = true;
 	}
 
 	protected void OnPshGameTeamAppearanceCallback(PshGameTeamAppearance aData)
