@@ -36,8 +36,6 @@ namespace UnityEngine.UI.Extensions
 	{
 		private readonly List<float> m_values = new List<float>();
 
-		public int Length { get { return m_values.Count; } }
-
 		public float this[int index]
 		{
 			get { return index < m_values.Count ? m_values[index] : 0f; }

@@ -396,12 +396,6 @@ namespace UnityEngine
             }
         }
 
-        public bool IsPlaying(string name)
-        {
-            AnimationState s = this[name];
-            return s != null && s.Running;
-        }
-
         public void AddClip(AnimationClip clip, string newName)
         {
             AnimationState s = this[newName];

@@ -45,14 +45,6 @@ namespace UnityEngine
             Sort();
             return m_keys.IndexOf(key);
         }
-        public int MoveKey(int index, Keyframe key)
-        {
-            m_keys.RemoveAt(index);
-            m_keys.Add(key);
-            Sort();
-            return m_keys.IndexOf(key);
-        }
-        public void RemoveKey(int index) { m_keys.RemoveAt(index); }
 
         public float Evaluate(float time)
         {
@@ -87,14 +79,6 @@ namespace UnityEngine
         {
             float tangent = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, value, 0f, 0f), new Keyframe(timeEnd, value, 0f, 0f));
         }
     }
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
         LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
     }
 
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-
     public static class Application
     {
         internal static bool s_quitRequested;
@@ -27,25 +25,13 @@ namespace UnityEngine
                 return dir;
             }
         }
-        public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar); } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static string temporaryCachePath
-        {
-            get
-            {
-                string dir = Path.Combine(persistentDataPath, "Cache");
-                Directory.CreateDirectory(dir);
-                return dir;
-            }
-        }
         public static string version { get { return "1.0.0"; } }
         // The phone the game was made for (its back key is Escape); the device's own SDK calls fail as they would without it.
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static bool isShowingSplashScreen { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
         public static void Quit() { s_quitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }

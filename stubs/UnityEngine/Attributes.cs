@@ -38,7 +38,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public abstract class PropertyAttribute : Attribute
     {
-        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
@@ -71,8 +70,6 @@ namespace UnityEngine.Serialization
     // The game imports this namespace without using a type from it.
     public class FormerlySerializedAsAttribute : System.Attribute
     {
-        readonly string m_oldName;
-        public FormerlySerializedAsAttribute(string oldName) { m_oldName = oldName; }
-        public string oldName { get { return m_oldName; } }
+        public FormerlySerializedAsAttribute(string oldName) { }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the engine (UnityEngine): the coroutine scheduler and Invoke timers behind MonoBehaviour.
+// Stand-in for the engine (UnityEngine): the coroutine scheduler behind MonoBehaviour.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -151,49 +151,6 @@ namespace UnityEngine
                 MonoBehaviour o = co.m_owner;
                 if (o.m_destroyed || o.m_gameObject == null || !o.m_gameObject.activeInHierarchy) { Finish(co); continue; }
                 if (Ready(co, phase)) Advance(co);
-            }
-        }
-    }
-
-    internal static class Invokes
-    {
-        sealed class Entry { public MonoBehaviour owner; public string name; public double time; public float repeat; }
-        static readonly List<Entry> s_all = new List<Entry>();
-
-        internal static void Reset() { s_all.Clear(); }
-
-        internal static void Add(MonoBehaviour owner, string name, float time, float repeat)
-        {
-            if (repeat == 0f) repeat = Time.fixedDeltaTime;
-            s_all.Add(new Entry { owner = owner, name = name, time = Time.s_time + Math.Max(0f, time), repeat = repeat });
-        }
-
-        internal static void Cancel(MonoBehaviour owner, string name)
-        {
-            s_all.RemoveAll(e => e.owner == (object)owner && (name == null || e.name == name));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            return s_all.Exists(e => e.owner == (object)owner && (name == null || e.name == name));
-        }
-
-        internal static void Run()
-        {
-            foreach (Entry e in s_all.ToArray())
-            {
-                if (!s_all.Contains(e)) continue;
-                if (e.owner.m_destroyed) { s_all.Remove(e); continue; }
-                if (Time.s_time + 1e-6 < e.time) continue;
-                if (e.repeat > 0f) e.time += e.repeat; else s_all.Remove(e);
-                MethodInfo m = Engine.FindMethod(e.owner.GetType(), e.name, 0);
-                if (m == null)
-                {
-                    Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.name + " couldn't be called.");
-                    s_all.Remove(e);
-                    continue;
-                }
-                Engine.Invoke(e.owner, m, new object[0]);
             }
         }
     }

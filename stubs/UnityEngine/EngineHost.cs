@@ -22,7 +22,6 @@ namespace UnityEngine
             Engine.Reset();
             Engine.ClearDestroyQueue();
             Coroutines.Reset();
-            Invokes.Reset();
             SceneLoader.Reset();
             Time.Reset();
             PlayerPrefs.Reset();
@@ -48,7 +47,7 @@ namespace UnityEngine
 
         public static bool QuitRequested { get { return Application.s_quitRequested; } }
 
-        // Runs frames: pending scene loads, Start, FixedUpdate (fixed steps due), Update, Invoke timers,
+        // Runs frames: pending scene loads, Start, FixedUpdate (fixed steps due), Update,
         // coroutines, LateUpdate, end-of-frame yields, then the objects destroyed this frame.
         public static void Step(int frames = 1)
         {
@@ -72,7 +71,6 @@ namespace UnityEngine
                 }
                 Engine.RunStarts();
                 Engine.Broadcast("Update", true);
-                Invokes.Run();
                 Coroutines.Run(Coroutines.Wait.Frame);
                 Animator.UpdateAll();
                 Engine.Broadcast("LateUpdate", true);

@@ -10,7 +10,6 @@ namespace UnityEngine
         public int right { get; set; }
         public int top { get; set; }
         public int bottom { get; set; }
-        public int horizontal { get { return left + right; } }
         public int vertical { get { return top + bottom; } }
     }
 

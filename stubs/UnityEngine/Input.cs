@@ -15,7 +15,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Key and pointer state as the host sets it (SetKey, SetMouseButton, SetMousePosition,
+    /// Key and pointer state as the host sets it (SetKey,
     /// SetTouchCount). A press shows in GetKeyDown/GetMouseButtonDown through the first frame in
     /// which the game asks about it.
     /// </summary>
@@ -51,8 +51,6 @@ namespace UnityEngine
 
         // ---- the host's side ----
         public static void SetKey(KeyCode key, bool down) { Set(Key(key), down); }
-        public static void SetMouseButton(int button, bool down) { Set(Mouse(button), down); }
-        public static void SetMousePosition(Vector3 position) { s_mousePosition = position; }
         public static void SetTouchCount(int count) { s_touchCount = Math.Max(0, count); }
         /// <summary>Back to nothing pressed (for tests).</summary>
         public static void ResetState() { s_keys.Clear(); s_mouse.Clear(); s_mousePosition = Vector3.zero; s_touchCount = 0; }

@@ -8,7 +8,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         static readonly string[] s_names = new string[32];
-        int m_Mask;
 
         static LayerMask() { Reset(); }
 
@@ -21,13 +20,6 @@ namespace UnityEngine
             s_names[4] = "Water";
             s_names[5] = "UI";
         }
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
-
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? (s_names[layer] ?? "") : ""; }
 
         public static int NameToLayer(string layerName)
         {

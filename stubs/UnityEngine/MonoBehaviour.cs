@@ -1,4 +1,4 @@
-// Stand-in for the engine (UnityEngine): MonoBehaviour (messages by reflection, Invoke, coroutines) and the yield instructions.
+// Stand-in for the engine (UnityEngine): MonoBehaviour (messages by reflection, coroutines) and the yield instructions.
 using System;
 using System.Collections;
 
@@ -14,14 +14,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
         public void StopCoroutine(string methodName) { Coroutines.StopByName(this, methodName); }
         public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
-        // ---- Invoke ----
-        public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Invokes.Cancel(this, null); }
-        public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-        public bool IsInvoking() { return Invokes.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Invokes.IsInvoking(this, methodName); }
     }
 
     public class YieldInstruction { }
@@ -58,24 +50,6 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float m_until = -1f;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_until < 0f) m_until = Time.realtimeSinceStartup + waitTime;
-                if (Time.realtimeSinceStartup < m_until) return true;
-                m_until = -1f;
-                return false;
-            }
-        }
-        public override void Reset() { m_until = -1f; }
-    }
-
     public sealed class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> m_predicate;
@@ -83,35 +57,15 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !m_predicate(); } }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting { get { return m_predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_isDone;
-        internal float m_progress;
 
         public bool isDone { get { return m_isDone; } }
-        public float progress { get { return m_progress; } }
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed
-        {
-            add { if (m_isDone) value(this); else m_completed += value; }
-            remove { m_completed -= value; }
-        }
-        Action<AsyncOperation> m_completed;
         internal void Complete()
         {
-            m_progress = 1f;
             m_isDone = true;
-            Action<AsyncOperation> c = m_completed;
-            m_completed = null;
-            if (c != null) c(this);
         }
     }
 }

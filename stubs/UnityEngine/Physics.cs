@@ -51,8 +51,6 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collider2D collider { get; internal set; }
-        public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
         public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
     }
 
@@ -92,7 +90,6 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public int direction { get; set; } = 1;
         public override Bounds bounds
         {
             get

@@ -113,9 +113,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, int> s_ids = new Dictionary<string, int>();
 
-        /// <summary>A shader of that name (no shader code exists here).</summary>
-        public static Shader Find(string name) { return new Shader { name = name }; }
-
         /// <summary>The same id for the same name in this run.</summary>
         public static int PropertyToID(string name)
         {
@@ -274,13 +271,11 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         public bool updateWhenOffscreen { get; set; }
-        public Mesh sharedMesh { get; set; }
     }
 
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public sealed class TrailRenderer : Renderer
@@ -313,7 +308,6 @@ namespace UnityEngine
             public MinMaxCurve(float constant) { constantMin = constantMax = constant; }
             public float constantMin { get; set; }
             public float constantMax { get; set; }
-            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
         }
 
         public struct MinMaxGradient
@@ -369,7 +363,6 @@ namespace UnityEngine
         {
             foreach (ParticleSystem p in Systems(withChildren)) p.m_playing = false;
         }
-        public void Clear(bool withChildren = true) { }
     }
 
     public static class RenderSettings

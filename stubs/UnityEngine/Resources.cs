@@ -28,8 +28,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(m_bytes, start, m_bytes.Length - start);
             }
         }
-        public byte[] bytes { get { return m_bytes; } }
-        public long dataSize { get { return m_bytes.LongLength; } }
         public override string ToString() { return text; }
     }
 
@@ -197,7 +195,6 @@ namespace UnityEngine
     public class AssetBundleCreateRequest : AsyncOperation
     {
         internal AssetBundle m_bundle;
-        public AssetBundle assetBundle { get { return m_bundle; } }
     }
 
     public class AssetBundleRequest : AsyncOperation
@@ -255,7 +252,6 @@ namespace UnityEngine
             return r;
         }
 
-
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
         public Object LoadAsset(string name, Type type)
@@ -297,14 +293,6 @@ namespace UnityEngine
             r.m_asset = r.m_all.Length > 0 ? r.m_all[0] : null;
             r.Complete();
             return r;
-        }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            if (unloadAllLoadedObjects)
-                foreach (Object o in m_cache.Values) Engine.DestroyNow(o);
-            m_cache.Clear();
-            m_destroyed = true;
         }
     }
 }

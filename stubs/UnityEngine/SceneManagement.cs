@@ -15,18 +15,7 @@ namespace UnityEngine.SceneManagement
         Engine.SceneData Data { get { return Engine.GetScene(m_handle); } }
 
         public string name { get { Engine.SceneData d = Data; return d == null ? null : d.name; } }
-        public string path { get { Engine.SceneData d = Data; return d == null ? null : d.path; } }
         public int buildIndex { get { Engine.SceneData d = Data; return d == null ? -1 : d.buildIndex; } }
-        public bool isLoaded { get { Engine.SceneData d = Data; return d != null && d.isLoaded; } }
-        public bool IsValid() { return Data != null; }
-        public GameObject[] GetRootGameObjects()
-        {
-            Engine.SceneData d = Data;
-            if (d == null) return new GameObject[0];
-            List<GameObject> l = new List<GameObject>();
-            foreach (GameObject g in d.roots) if (!g.m_destroyed) l.Add(g);
-            return l.ToArray();
-        }
 
         public static bool operator ==(Scene lhs, Scene rhs) { return lhs.m_handle == rhs.m_handle; }
         public static bool operator !=(Scene lhs, Scene rhs) { return lhs.m_handle != rhs.m_handle; }
@@ -84,7 +73,6 @@ namespace UnityEngine.SceneManagement
                     Debug.LogError("Scene with build index: " + buildIndex + " couldn't be loaded because it has not been added to the build settings.\nTo add a scene to the build settings use the menu File->Build Settings...");
                 return false;
             }
-            if (op != null) op.m_progress = 0.9f;
             s_pending.Add(new Pending { scene = found, mode = mode, op = op });
             return true;
         }

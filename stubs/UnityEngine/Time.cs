@@ -35,7 +35,6 @@ namespace UnityEngine
 
         public static float time { get { return s_inFixedStep ? (float)s_fixedTime : (float)s_time; } }
         public static float deltaTime { get { return s_inFixedStep ? fixedDeltaTime : s_deltaTime; } }
-        public static float unscaledTime { get { return (float)s_unscaledTime; } }
         public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return (float)s_unscaledTime; } }
         public static float fixedDeltaTime { get { return s_fixedDeltaTime; } set { s_fixedDeltaTime = value > 0.0001f ? value : 0.0001f; } }
