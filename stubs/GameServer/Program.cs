@@ -14,7 +14,7 @@ public static class Program
     {
         int wsPort = 1443, udpPort = 10011, httpPort = 1444;
         var players = new List<string>();
-        int money = 0, tickets = 0, loginDays = 0, dueRewards = 0, rankingReward = 0;
+        int money = 0, tickets = 0, loginDays = 0, dueRewards = 0, rankingReward = 0, matching = 0, compeStart = 0;
         var guilds = new List<string[]>();
         var follows = new List<string[]>();
         for (int i = 0; i + 1 < args.Length; i += 2)
@@ -28,6 +28,8 @@ public static class Program
             else if (args[i] == "--due-rewards") dueRewards = int.Parse(args[i + 1]);
             else if (args[i] == "--ranking-reward") rankingReward = int.Parse(args[i + 1]);
             else if (args[i] == "--tickets") tickets = int.Parse(args[i + 1]);
+            else if (args[i] == "--matching-seconds") matching = int.Parse(args[i + 1]);
+            else if (args[i] == "--compe-start-seconds") compeStart = int.Parse(args[i + 1]);
             else if (args[i] == "--guild" || args[i] == "--follow")
             {
                 // A guild's name and its players' SNOs (the first is the master), or a player's SNO
@@ -52,6 +54,8 @@ public static class Program
                 }
             lock (server.State)
             {
+                server.State.MatchingSeconds = matching;
+                server.State.CompeStartSeconds = compeStart;
                 foreach (var guild in guilds) server.State.AddGuild(guild[0], guild.Skip(1).ToArray());
                 foreach (var follow in follows) server.State.AddFollows(follow[0], follow.Skip(1).ToArray());
             }

@@ -406,9 +406,13 @@ namespace GameServer
             return new message.ResJoinRankMatching();
         }
 
+        /// <summary>The rank matching's time-out for every wait, in seconds (--matching-seconds); 0: the client's.</summary>
+        public int MatchingSeconds;
+
         /// <summary>Queues the player; after the seconds given (none: no time-out) the wait ends with WAITING_TIMEOUT.</summary>
         void Wait(Account a, structure.ArenaType arenaType, int arenaId, int seconds)
         {
+            if (MatchingSeconds > 0) seconds = MatchingSeconds;
             var wait = new Waiting { account = a, arenaType = arenaType, arenaId = arenaId };
             rankQueue.Add(wait);
             if (seconds <= 0) return;
@@ -472,6 +476,9 @@ namespace GameServer
             return row.ValueKind == System.Text.Json.JsonValueKind.Undefined ? 0 : row.GetProperty("param1").GetDouble();
         }
 
+        /// <summary>A new competition starts that many seconds after it is made (--compe-start-seconds); 0: after its minutes.</summary>
+        public int CompeStartSeconds;
+
         public message.ResCreateCompetition CreateCompetition(message.ReqCreateCompetition req, Lobby client)
         {
             var a = Me(client);
@@ -481,7 +488,7 @@ namespace GameServer
             c.room.searchId = c.room.roomId.ToString("D6");
             c.room.createUserId = a.user.userId;
             c.room.sponsorUserName = a.user.name;
-            c.room.competitionStartTime = UnixNow() + Math.Max(0, req.startAfterMinutes) * 60;
+            c.room.competitionStartTime = UnixNow() + (CompeStartSeconds > 0 ? CompeStartSeconds : Math.Max(0, req.startAfterMinutes) * 60);
             c.room.regulationList = req.regulationList;
             c.room.isNeedPassword = !string.IsNullOrEmpty(c.room.password);
             compes[c.room.roomId] = c;

@@ -138,17 +138,6 @@ public class BattleMenuTests : IDisposable
 		Run("tap tabMember");
 	}
 
-	/// <summary>The player has joined the peer's competition, which starts a minute later, and is back on the list: its room id.</summary>
-	static int Joined(Play play, Peer owner)
-	{
-		int room = Compe(owner, startAfter: 1);
-		OpenTop();
-		Join(play);
-		Run("tap /Main/CompeMenuManager/m_viewTop/m_btnClose");
-		ViewIs("m_viewList");
-		return room;
-	}
-
 	[Fact]
 	public void RankedAndCasualMatchingTimeOutWithTheirDialogAndCancelGoesBackOnce()
 	{
@@ -157,7 +146,7 @@ public class BattleMenuTests : IDisposable
 			play.Login("PLAYER02");
 			Run("tap btnBattle");
 			ViewIs("topViewBattle");
-			AcMasterDataAll.GetById("HOME_MATCHING").param1 = 3;
+			play.Server.State.MatchingSeconds = 3; // as --matching-seconds 3
 			Run("tap btnPrepareRankMatch0");
 			ViewIs("waitingRankMatch");
 			Until(() => play.Log.Contains("ReqJoinRankMatching"), "the ranked wait");
@@ -179,6 +168,7 @@ public class BattleMenuTests : IDisposable
 	{
 		using (var play = new Play("PLAYER02", "PLAYER03"))
 		{
+			play.Server.State.MatchingSeconds = 3;
 			play.Login("PLAYER02");
 			using (var host = new Peer(play, "PLAYER03"))
 			{
@@ -204,7 +194,7 @@ public class BattleMenuTests : IDisposable
 				Until(() => play.Log.Contains("ReqInviteArenaRoom -> ResInviteArenaRoom"), "the invitation");
 				host.Send(new packet.Rpc { reqFinishArenaRoom = new message.ReqFinishArenaRoom { roomId = 1 } });
 				ViewIs("waitingRankMatch");
-				Until(() => host.Got(p => p.pshRankMatch != null && p.pshRankMatch.type == message.PshRankMatch.EventType.WAITING_TIMEOUT), "the team's matching time-out", 40);
+				Until(() => host.Got(p => p.pshRankMatch != null && p.pshRankMatch.type == message.PshRankMatch.EventType.WAITING_TIMEOUT), "the team's matching time-out");
 			}
 		}
 	}
@@ -402,10 +392,11 @@ public class BattleMenuTests : IDisposable
 			play.Login("PLAYER02");
 			using (var owner = new Peer(play, "PLAYER03"))
 			{
-				int room = Joined(play, owner);
-				Earlier(play, 60);
+				play.Server.State.CompeStartSeconds = 15; // as --compe-start-seconds 15
+				int room = Compe(owner);
 				OpenTop();
-				Until(() => play.Log.Contains("ReqEntryCompeBattle -> ResEntryCompeBattle"), "the player entered for a match");
+				Join(play);
+				Until(() => play.Log.Contains("ReqEntryCompeBattle -> ResEntryCompeBattle"), "the player entered for a match at the start", 30);
 				owner.Send(new packet.Rpc { reqEntryCompeBattle = new message.ReqEntryCompeBattle { compeRoomId = room, heroId = owner.User.mainHeroId } });
 				Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game", "the battle scene");
 				Assert.Equal(common.BattleType.COMPETITION, Singleton<AcGameStatus>.Instance.battleRoom.battleType);
@@ -422,7 +413,11 @@ public class BattleMenuTests : IDisposable
 			play.Login("PLAYER02");
 			using (var owner = new Peer(play, "PLAYER03"))
 			{
-				int room = Joined(play, owner);
+				int room = Compe(owner, startAfter: 1);
+				OpenTop();
+				Join(play);
+				Run("tap /Main/CompeMenuManager/m_viewTop/m_btnClose");
+				ViewIs("m_viewList");
 				var result = new message.ReqFinishBattle { battleType = common.BattleType.COMPETITION, isHost = true, eventId = room, blueTeamLandCount = 2, redTeamLandCount = 1 };
 				result.winMember.Add(new message.ReqFinishBattle.Member { userId = owner.User.userId, mainHeroId = owner.User.mainHeroId });
 				owner.Send(new packet.Rpc { reqFinishBattle = result });
