@@ -35,12 +35,10 @@ public class AcBattleController : Singleton<AcBattleController>
 	private bool m_isEnableDashInput = true;
 	private bool m_isEnableStickInput = true;
 	private bool m_isVisibleMiniMap = true;
-	private AcBattleObject m_compassTarget;
 	private AcBattleHeroControl m_playerCameraOwner;
 	private AcBattleHeroControl m_cutinCameraOwner;
 	private AcBattleHeroControl m_specialAttacker;
 	private Coroutine m_liveCameraCoroutine;
-	private List<AcStageLand> m_enteredLandBuffer = new List<AcStageLand>();
 
 	public AcCameraManager CameraManager { get { return m_cameraManager; } }
 
@@ -902,8 +900,6 @@ public class AcBattleController : Singleton<AcBattleController>
 	public static void DisableMoveInput() { if (IsValid) { Instance.m_isEnableMoveInput = false; } }
 	public static void EnableDashInput() { if (IsValid) { Instance.m_isEnableDashInput = true; } }
 	public static void DisableDashInput() { if (IsValid) { Instance.m_isEnableDashInput = false; } }
-	public static bool IsEnableMoveInput() { return IsValid && Instance.m_isEnableMoveInput; }
-	public static bool IsEnableDashInput() { return IsValid && Instance.m_isEnableDashInput; }
 
 	//----------------------------
 	// Compass and minimap
@@ -911,7 +907,6 @@ public class AcBattleController : Singleton<AcBattleController>
 	public static void SetCompassTarget(AcBattleHeroControl aHero, AcBattleObject aTarget)
 	{
 		if (!IsValid || !IsManualPlayer(aHero)) { return; }
-		Instance.m_compassTarget = aTarget;
 		if (Instance.m_compass != null) { Instance.m_compass.SetTarget(aTarget); }
 	}
 
