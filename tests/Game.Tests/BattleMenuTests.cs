@@ -239,6 +239,24 @@ public class BattleMenuTests : IDisposable
 		}
 	}
 
+	/// <summary>From home, the single challenge board's first cell with the two followed players' decks, started.</summary>
+	internal static void StartSingleChallenge()
+	{
+		Run("tap btnBattle");
+		ViewIs("topViewBattle");
+		Run("tap btnSelectSingleHero");
+		ViewIs("singleMenuView");
+		Run("tap /Main/FooterMenu/singleMenuView/HeroListPanel/Container/DefaultItem(Clone)#4/selectButton");
+		ViewIs("singleBattleView");
+		Assert.Equal(16, Count("/Main/FooterMenu/singleBattleView/ChallengeList/Container"));
+		Run("tap /Main/FooterMenu/singleBattleView/ChallengeList/Container/DefaultItem(Clone)#1/btnSubmit");
+		ViewIs("friendDeckListView");
+		Until(() => Count("/Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container") == 2, "the two friends' decks");
+		Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#1/btnUse");
+		Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#2/btnUse");
+		Run("tap /Main/FooterMenu/friendDeckListView/btnStart");
+	}
+
 	[Fact]
 	public void SingleChallengeBoardCellWithTwoFriendDecksStartsTheSingleBattle()
 	{
@@ -248,19 +266,7 @@ public class BattleMenuTests : IDisposable
 				foreach (var friend in new[] { 2, 3 })
 					me.Send(new packet.Rpc { reqFollow = new message.ReqFollow { userId = friend } });
 			play.Login("PLAYER02");
-			Run("tap btnBattle");
-			ViewIs("topViewBattle");
-			Run("tap btnSelectSingleHero");
-			ViewIs("singleMenuView");
-			Run("tap /Main/FooterMenu/singleMenuView/HeroListPanel/Container/DefaultItem(Clone)#4/selectButton");
-			ViewIs("singleBattleView");
-			Assert.Equal(16, Count("/Main/FooterMenu/singleBattleView/ChallengeList/Container"));
-			Run("tap /Main/FooterMenu/singleBattleView/ChallengeList/Container/DefaultItem(Clone)#1/btnSubmit");
-			ViewIs("friendDeckListView");
-			Until(() => Count("/Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container") == 2, "the two friends' decks");
-			Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#1/btnUse");
-			Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#2/btnUse");
-			Run("tap /Main/FooterMenu/friendDeckListView/btnStart");
+			StartSingleChallenge();
 			Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game", "the battle scene");
 			var status = Singleton<AcGameStatus>.Instance;
 			Assert.Equal(AcGameStatus.EBattleMode.Single, status.battleMode);

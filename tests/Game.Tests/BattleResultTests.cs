@@ -28,17 +28,7 @@ public class BattleResultTests
 		{
 			lock (play.Server.State) play.Server.State.AddFollows("PLAYER02", "PLAYER03", "PLAYER04");
 			play.Login("PLAYER02");
-			Run("tap btnBattle");
-			ViewIs("topViewBattle");
-			Run("tap btnSelectSingleHero");
-			ViewIs("singleMenuView");
-			Run("tap /Main/FooterMenu/singleMenuView/HeroListPanel/Container/DefaultItem(Clone)#4/selectButton");
-			ViewIs("singleBattleView");
-			Run("tap /Main/FooterMenu/singleBattleView/ChallengeList/Container/DefaultItem(Clone)#1/btnSubmit");
-			Shown("/Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#2/btnUse");
-			Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#1/btnUse");
-			Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#2/btnUse");
-			Run("tap /Main/FooterMenu/friendDeckListView/btnStart");
+			BattleMenuTests.StartSingleChallenge();
 			Shown("ChallengeStart(Clone)");
 			Run("call ChallengeStart(Clone) AcBattleGuiChallengeStart.Close");
 			// The challenge's 180 s, then its finish request and its result (failed: no lands taken).
