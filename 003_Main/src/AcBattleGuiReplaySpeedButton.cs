@@ -30,13 +30,7 @@ public class AcBattleGuiReplaySpeedButton : MonoBehaviour
 
     private void _initialize()
     {
-        // Shown with its ratios in a replay only: a spectator watches at the live game's speed.
-        if (!AcBattleController.IsReplay())
-        {
-            gameObject.SetActive(false);
-            return;
-        }
-        StartCoroutine(SetupSpeedRatio());
+        gameObject.SetActive(false);
     }
 
     IEnumerator SetupSpeedRatio()

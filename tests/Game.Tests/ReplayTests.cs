@@ -49,8 +49,6 @@ public class ReplayTests
 			Assert.IsType<AcBattleManagerReplay>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
 			Assert.Contains("GET /", play.Log);
 			Assert.Equal(1, AcBattleController.GetAllPlayer().Count);
-			Play.Run("tap AcBattleGuiReplaySpeedButton");
-			Assert.Contains("×2.0", Play.Run("show /Game/AcBattleGuiBattleWatch/Other/AcBattleGuiReplaySpeedButton/Text Text"));
 		}
 	}
 
