@@ -110,8 +110,10 @@ public class AccountTests
 		{
 			play.Login("PLAYER02");
 			Show("btnGacha", "topViewGacha");
+			int before = ObservableUserData.Card.List().Sum(c => c.count);
 			Tap(CardGacha + "/btnPlay1");   // the card the player lacks
 			Until(() => View() == "CardGachaResultView", "the card drawn");
+			Assert.Equal(before + 1, ObservableUserData.Card.List().Sum(c => c.count));
 			Run("wait 2");
 			Show("btnCard", "topViewCard");
 			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)/btnSelect");

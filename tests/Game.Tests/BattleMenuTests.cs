@@ -158,7 +158,8 @@ public class BattleMenuTests : IDisposable
 			Assert.Contains("ReqLeaveRankMatching -> ResLeaveRankMatching", play.Log);
 			Run("tap btnEnjoyMatch");
 			ViewIs("waitingRankMatch");
-			Until(() => play.Log.Contains("[Dialog] お知らせ: 対戦相手が見つかりませんでした。"), "the casual wait's time-out");
+			Ok(play, "お知らせ: 対戦相手が見つかりませんでした。");
+			Assert.False(MainControl.instance.IsOpenedModalDialog());
 			ViewIs("topViewBattle");
 		}
 	}
@@ -255,23 +256,6 @@ public class BattleMenuTests : IDisposable
 		Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#1/btnUse");
 		Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#2/btnUse");
 		Run("tap /Main/FooterMenu/friendDeckListView/btnStart");
-	}
-
-	[Fact]
-	public void SingleChallengeBoardCellWithTwoFriendDecksStartsTheSingleBattle()
-	{
-		using (var play = new Play("PLAYER02", "PLAYER03", "PLAYER04"))
-		{
-			using (var me = new Peer(play, "PLAYER02"))
-				foreach (var friend in new[] { 2, 3 })
-					me.Send(new packet.Rpc { reqFollow = new message.ReqFollow { userId = friend } });
-			play.Login("PLAYER02");
-			StartSingleChallenge();
-			Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game", "the battle scene");
-			var status = Singleton<AcGameStatus>.Instance;
-			Assert.Equal(AcGameStatus.EBattleMode.Single, status.battleMode);
-			Assert.Equal(2, status.singleGame.friendList.Count);
-		}
 	}
 
 	[Fact]

@@ -29,6 +29,9 @@ public class BattleResultTests
 			lock (play.Server.State) play.Server.State.AddFollows("PLAYER02", "PLAYER03", "PLAYER04");
 			play.Login("PLAYER02");
 			BattleMenuTests.StartSingleChallenge();
+			Until(() => SceneManager.GetActiveScene().name == "Game", "the battle scene");
+			Assert.Equal(AcGameStatus.EBattleMode.Single, Singleton<AcGameStatus>.Instance.battleMode);
+			Assert.Equal(2, Singleton<AcGameStatus>.Instance.singleGame.friendList.Count);
 			Shown("ChallengeStart(Clone)");
 			Run("call ChallengeStart(Clone) AcBattleGuiChallengeStart.Close");
 			// The challenge's 180 s, then its finish request and its result (failed: no lands taken).
@@ -48,6 +51,7 @@ public class BattleResultTests
 	{
 		using (var play = new Play("PLAYER02"))
 		{
+			ReplayTests.UseServer(play);
 			play.Login("PLAYER02");
 			Run("tap btnBattle");
 			ViewIs("topViewBattle");
@@ -81,6 +85,13 @@ public class BattleResultTests
 			Until(() => SceneManager.GetActiveScene().name == "Main", "Main");
 			ViewIs("topViewBattle");
 			Assert.False(Singleton<AcGameStatus>.Instance.IsRequestRematch());
+			// The battle that ended is listed in the battle menu's replays and plays back.
+			Run("tap btnReplay");
+			ViewIs("replayView");
+			Run("tap /Main/FooterMenu/replayView/latestList/Container/DefaultItem(Clone)/btnReplay");
+			Until(() => AcBattleController.IsGameStarted, "the replay started", 60);
+			Assert.Contains("cps_custom_replay_info/custom-1.zip", play.Log);
+			Assert.IsType<AcBattleManagerReplay>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
 		}
 	}
 }

@@ -199,6 +199,7 @@ public class BattleTests
 			StartTrial();
 			Play.Run("tap AcBattleGuiMenuButton");
 			Play.Run("step 30");
+			Assert.True(AcConfigMenueWindow.IsOpen());
 			Play.Run("tap btnClose");
 			Play.Run("step 30");
 			Assert.Equal("Game", SceneManager.GetActiveScene().name);

@@ -102,6 +102,7 @@ public class CommunityTests
 			Run("tap okButton");
 			Run("type " + Sns + "m_SearchUser/nameField PLAYER03");
 			Run("tap " + Sns + "m_SearchUser/btnSearch");
+			Until(() => Find(Sns + "m_SearchUser").GetComponentsInChildren<Main.Community.ProfileComponent>().Any(r => r.Item != null && r.Item.user.name == "PLAYER03"), "the player found");
 			Run("wait 2");
 			Run("tap " + Sns + "m_SearchUser/profileList/Container/DefaultItem(Clone)/tglFavorite/bunnton");
 			Until(() => ObservableUserData.Follow.Get(2).favoriteFlg, "the favourite");

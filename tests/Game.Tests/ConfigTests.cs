@@ -1,11 +1,10 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// The config menu (settings window) as a user opens it from the home screen's and the battle's
-// menu button, through the Player's scenes and typed input.
+// The config menu (settings window) as a user opens it from the home screen's menu button, through
+// the Player's scenes and typed input (the battle's menu: BattleTests).
 [Collection("Engine")]
 public class ConfigTests
 {
@@ -161,20 +160,6 @@ public class ConfigTests
 			Run("tap " + W + "/ClearAssetCache/btnClearCache");
 			Run("tap " + ok);
 			Until(() => play.Log.Contains(done), "the cache cleared dialog");
-		}
-	}
-
-	[Fact]
-	public void TrialMenuExitReturnsToBoot()
-	{
-		using (var play = new Play())
-		{
-			Run("tap Trial");
-			Until(() => SceneManager.GetActiveScene().name == "Game" && AcBattleController.IsGameStarted, "the trial battle", 60);
-			Run("tap AcBattleGuiMenuButton");
-			Until(() => AcConfigMenueWindow.IsOpen(), "the settings window");
-			Run("tap /Game/AcConfigMenueWindow/Panel/btnExit");
-			Until(() => SceneManager.GetActiveScene().name == "Boot", "back on the boot screen", 30);
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 using static Play;
 
@@ -6,50 +5,6 @@ using static Play;
 [Collection("Engine")]
 public class DialogTests
 {
-	static bool Shown(string name)
-	{
-		var go = Find(name);
-		return go != null && go.activeInHierarchy;
-	}
-
-	[Fact]
-	public void RankMatchLeftToTimeOutShowsItsInformationDialogAndOkClosesIt()
-	{
-		using (var play = new Play("PLAYER02", "PLAYER03"))
-		{
-			play.Login("PLAYER02");
-			Run("tap btnBattle");
-			Run("wait 2");
-			AcMasterDataAll.GetById("HOME_MATCHING").param1 = 3;
-			Run("tap btnPrepareRankMatch0");
-			Until(() => Shown("InfomationDialog(Clone)"), "the time-out's information dialog");
-			Assert.Contains("[Dialog] お知らせ", play.Log);
-			Run("wait 1");
-			Run("tap okButton");
-			Run("wait 1");
-			Assert.False(Main.MainControl.instance.IsOpenedModalDialog());
-			Assert.Equal("topViewBattle", Main.MainControl.instance.CurrentView.name);
-		}
-	}
-
-	[Fact]
-	public void EmptyUserSearchShowsItsDialogAndASecondSearchListsPlayers()
-	{
-		using (var play = new Play("PLAYER02", "PLAYER03"))
-		{
-			play.Login("PLAYER02");
-			Run("tap m_ButtonSearchUser");
-			Run("wait 2");
-			Run("tap btnSearch");
-			Until(() => Shown("InfomationDialog(Clone)"), "the empty search's dialog");
-			Run("wait 1");
-			Run("tap okButton");
-			Run("type nameField PLAYER");
-			Run("tap btnSearch");
-			Until(() => Find("m_SearchUser").GetComponentsInChildren<Main.Community.ProfileComponent>().Any(r => r.Item != null && r.Item.user.name == "PLAYER03"), "the players found");
-		}
-	}
-
 	[Fact]
 	public void ConnectionErrorDialogShowsItsMessage()
 	{

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
@@ -59,25 +58,6 @@ public class PlayerTests
 			var battle = Commands.Find("topViewBattle").GetComponent<Main.Common.MainContentView>();
 			Until(() => Main.MainControl.instance.CurrentView == battle && battle.gameObject.activeSelf, "the Battle tab's view");
 			Assert.False(home.gameObject.activeSelf);
-		}
-	}
-
-	[Fact]
-	public void RegisteredPlayerDrawsACardFromTheGachaTab()
-	{
-		using (var play = new Play("PLAYER03"))
-		{
-			play.Login("PLAYER03");
-			// The free card gacha of the master data: one draw adds a card and opens the result view.
-			Run("tap btnGacha");
-			Until(() => Main.MainControl.instance.CurrentView is Main.Zalvaza.MenuListView, "the Gacha tab's view");
-			int before = Main.CacheData.ObservableUserData.Card.List().Sum(c => c.count);
-			const string play1 = "/Main/FooterMenu/topViewGacha/cardGachaList/Container/DefaultItem(Clone)/btnPlay1";
-			Until(() => Find(play1) != null, "the card gacha's play button");
-			Run("wait 1");
-			Run("tap " + play1);
-			Until(() => Main.MainControl.instance.CurrentView.GetType().Name == "CardGachaResultView", "the draw's result view");
-			Assert.Equal(before + 1, Main.CacheData.ObservableUserData.Card.List().Sum(c => c.count));
 		}
 	}
 }

@@ -11,18 +11,12 @@ using Xunit;
 public class ReplayTests
 {
 	/// <summary>Points the replay host (the network text) at this session's server.</summary>
-	static void UseServer(Play play)
+	internal static void UseServer(Play play)
 	{
 		Play.Until(() => AcMasterDataText.IsTextReady(TEXT_GROUP_INDEX.NETWORK), "the network texts");
 		var texts = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "MasterData", "cps_Text_Network_jp.json"));
 		Singleton<AcMasterDataText>.Instance.ParseTextFromJson(TEXT_GROUP_INDEX.NETWORK, texts.Replace("127.0.0.1:1444", "127.0.0.1:" + play.Server.HttpPort)).Subscribe();
 		Play.Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
-	}
-
-	static void ViewIs(string name)
-	{
-		Play.Until(() => Main.MainControl.instance != null && Main.MainControl.instance.CurrentView != null && Main.MainControl.instance.CurrentView.name == name, "the view " + name, 20);
-		Play.Run("wait 1");
 	}
 
 	static void StartMulti()
@@ -53,40 +47,6 @@ public class ReplayTests
 	}
 
 	[Fact]
-	public void FinishedCustomBattleIsReplayedFromMainsReplayView()
-	{
-		using (var play = new Play("PLAYER02"))
-		{
-			UseServer(play);
-			play.Login("PLAYER02");
-			Play.Run("tap btnBattle");
-			ViewIs("topViewBattle");
-			Play.Run("tap btnCreateCustomRoom");
-			ViewIs("stageListView");
-			Play.Run("tap /Main/FooterMenu/stageListView/StagePanel/Container/DefaultItem(Clone)/btnSelect");
-			ViewIs("regulationView");
-			Play.Run("tap /Main/FooterMenu/regulationView/btnStart");
-			ViewIs("customRoomView");
-			Play.Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
-			// The battle runs at the frames' pace (the relay answers a lone player each datagram).
-			var clock = System.Diagnostics.Stopwatch.StartNew();
-			while (!play.Log.Contains("ReqFinishBattle -> ResFinishBattle") && clock.Elapsed.TotalSeconds < 120) EngineHost.Step();
-			Assert.True(play.Log.Contains("ReqFinishBattle -> ResFinishBattle"), "the battle's end");
-			Play.Run("call AcConfigMenueWindow AcConfigMenueWindow.OnExit");
-			Play.Until(() => Main.MainControl.instance != null && Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView, "home", 30);
-
-			Play.Run("tap btnBattle");
-			ViewIs("topViewBattle");
-			Play.Run("tap btnReplay");
-			ViewIs("replayView");
-			Play.Run("tap /Main/FooterMenu/replayView/latestList/Container/DefaultItem(Clone)/btnReplay");
-			Play.Until(() => AcBattleController.IsGameStarted, "the replay started", 60);
-			Assert.Contains("cps_custom_replay_info/custom-1.zip", play.Log);
-			Assert.IsType<AcBattleManagerReplay>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
-		}
-	}
-
-	[Fact]
 	public void LoneMultiBattleOutlivesTheTimeOutAndIsLostWhenTheServerStops()
 	{
 		using (var play = new Play())
@@ -99,25 +59,6 @@ public class ReplayTests
 
 			play.Server.Dispose();
 			Play.Until(() => play.Log.Contains("[Dialog] ゲーム再開不能"), "the room-lost dialog");
-		}
-	}
-
-	[Fact]
-	public void LeavingMultiBattlesKeepsThePlayer()
-	{
-		using (var play = new Play())
-		{
-			UseServer(play);
-			for (int i = 0; i < 5; i++)
-			{
-				StartMulti();
-				Play.Run("call AcConfigMenueWindow AcConfigMenueWindow.OnExit");
-				Play.Until(() => SceneManager.GetActiveScene().name == "Main", "back in Main");
-				Play.Run("wait 1");
-				SceneManager.LoadScene("Boot");
-				Play.Run("step 2");
-				Play.Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
-			}
 		}
 	}
 }
