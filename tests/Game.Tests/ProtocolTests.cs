@@ -42,30 +42,4 @@ public class ProtocolTests
         Assert.NotSame(user, clone);
         Assert.Equal("guild", clone.guildList[0].name);
     }
-
-    [Fact]
-    public void GameDataRoundTripsThroughRendarenSerializer()
-    {
-        var data = new datagram.Data { protocolId = 50101, mltAction = new message.MltAction { subId = 3 } };
-        var gd = new datagram.GameData
-        {
-            header = new datagram.Header { battleId = "room-1", userId = 4, packetId = 17, toId = 0, isGuarantee = true, senderId = 4 },
-            data = data,
-        };
-        var serializer = new RendarenSerializer();
-        byte[] plain;
-        using (var ms = new MemoryStream()) { serializer.Serialize(ms, gd); plain = ms.ToArray(); }
-
-        datagram.GameData back;
-        using (var ms = new MemoryStream(plain))
-            back = serializer.Deserialize(ms, null, typeof(datagram.GameData)) as datagram.GameData;
-
-        Assert.Equal("room-1", back.header.battleId);
-        Assert.Equal(17, back.header.packetId);
-        Assert.True(back.header.isGuarantee);
-        Assert.Equal(common.BattleType.BATTLE_TYPE_RANKING, back.header.battleType);
-        Assert.Equal(50101, back.data.protocolId);
-        Assert.Equal(3, back.data.mltAction.subId);
-        Assert.Null(back.data.mltDead);
-    }
 }

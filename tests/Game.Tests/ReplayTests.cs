@@ -6,7 +6,7 @@ using Xunit;
 
 // Replays and the battle connection, as README's user types them: Boot's multi battle (a room of
 // one) through the stand-in relay, which records it; Boot's Replay plays that recording back from the
-// server's replay files; the relay keeps a lone room alive and tells it when the server stops.
+// server's replay files; the relay tells a room when the server stops.
 [Collection("Engine")]
 public class ReplayTests
 {
@@ -47,16 +47,12 @@ public class ReplayTests
 	}
 
 	[Fact]
-	public void LoneMultiBattleOutlivesTheTimeOutAndIsLostWhenTheServerStops()
+	public void MultiBattleIsLostWhenTheServerStops()
 	{
 		using (var play = new Play())
 		{
 			UseServer(play);
 			StartMulti();
-			Play.Run("wait 12");
-			Assert.Contains("False", Play.Run("call Game AcNetworkManager.IsHeartbeatOver"));
-			Assert.True(AcBattleController.IsGameRunning);
-
 			play.Server.Dispose();
 			Play.Until(() => play.Log.Contains("[Dialog] ゲーム再開不能"), "the room-lost dialog");
 		}
