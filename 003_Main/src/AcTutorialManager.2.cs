@@ -61,9 +61,8 @@ public partial class AcTutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Asks the server for the tutorial progress (ReqGetTutorial) and emits once it has answered.
-	/// The answer carries no list as the protocol stands, so AcGameStatus.tutorials keeps the
-	/// tutorials this client has finished.
+	/// Asks the server for the tutorial progress (ReqGetTutorial) and emits once it has answered:
+	/// the answer's finished tutorials become AcGameStatus.tutorials.
 	/// </summary>
 	public UniRx.IObservable<Unit> GetTutorialProgress()
 	{
