@@ -5,7 +5,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
 
-// The account and gacha jobs (A1-A4, G1-G4) and Boot's hero pick (B2), typed as README's user types them.
+// The account jobs (name and icon, chat phrases, stats, decks), the gacha jobs (card and hero draws,
+// main hero and costume, hero medals) and Boot's hero pick, typed as README's user types them.
 [Collection("Engine")]
 public class AccountTests
 {

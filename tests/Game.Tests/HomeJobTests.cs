@@ -6,8 +6,9 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The home jobs (H1-H5, D1) as README's user types them, from the boot screen as PLAYER02 (the
-// server's first player, user id 1).
+// The home jobs (the home's popups, the login reward's choice, the time-reward slots, the timeline,
+// the missions, the user data the views load) as README's user types them, from the boot screen as
+// PLAYER02 (the server's first player, user id 1).
 [Collection("Engine")]
 public class HomeJobTests
 {
