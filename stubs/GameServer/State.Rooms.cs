@@ -855,10 +855,14 @@ namespace GameServer
             {
                 var t = g.tweets.FirstOrDefault(x => x.seq == req.tweetId);
                 if (t == null) throw new ServerError(packet.Result.ERROR);
-                t.reply.Add(new structure.GuildTweetInfo.GuildTweetReply { date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId });
-                return new message.ResGuildTweet { tweetInfo = t };
+                var reply = new structure.GuildTweetInfo.GuildTweetReply { date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, message = req.message };
+                t.reply.Add(reply);
+                // The answer carries the post with the new reply only, as the client adds reply[0].
+                var answer = new structure.GuildTweetInfo { seq = t.seq, guildId = t.guildId, date = t.date, icon = t.icon, userId = t.userId, message = t.message };
+                answer.reply.Add(reply);
+                return new message.ResGuildTweet { tweetInfo = answer };
             }
-            var tw = new structure.GuildTweetInfo { seq = g.tweets.Count + 1, guildId = g.guildId, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId };
+            var tw = new structure.GuildTweetInfo { seq = g.tweets.Count + 1, guildId = g.guildId, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, message = req.message };
             g.tweets.Add(tw);
             return new message.ResGuildTweet { tweetInfo = tw };
         }

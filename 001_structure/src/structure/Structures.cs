@@ -1744,6 +1744,15 @@ namespace structure
 			set { _userId = value; }
 		}
 		
+		private string _message = "";
+		[global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"message", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		[global::System.ComponentModel.DefaultValue("")]
+		public string message
+		{
+			get { return _message; }
+			set { _message = value; }
+		}
+		
 		[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"GuildTweetReply")]
 		public class GuildTweetReply : global::ProtoBuf.IExtensible
 		{
@@ -1774,6 +1783,15 @@ namespace structure
 			{
 				get { return _userId; }
 				set { _userId = value; }
+			}
+			
+			private string _message = "";
+			[global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"message", DataFormat = global::ProtoBuf.DataFormat.Default)]
+			[global::System.ComponentModel.DefaultValue("")]
+			public string message
+			{
+				get { return _message; }
+				set { _message = value; }
 			}
 			private global::ProtoBuf.IExtension extensionObject;
 			global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
