@@ -204,7 +204,8 @@ public static class CompeMemberProfile_Extensions
 
 /// <summary>
 /// Helpers on timeline posts. A post carries its author's id, its text and the ids of its tags: the
-/// name is the author's as the client knows it (the user, or a followed player), the message the
+/// name is the author's as the client knows it (the user, a followed player, or a member of the user's
+/// guilds as their details were loaded), the message the
 /// post's text with banned words masked (the rows add the tags' texts themselves).
 /// </summary>
 public static class TweetInfo_Extensions
@@ -215,7 +216,8 @@ public static class TweetInfo_Extensions
 		if (user != null && user.userId == aUserId) return user.Name();
 		var follow = Main.CacheData.ObservableUserData.Follow.Get(aUserId);
 		if (follow != null && follow.profile != null) return follow.profile.Name();
-		return string.Empty;
+		var member = (user != null) ? user.guildList.SelectMany(g => g.members).FirstOrDefault(m => m.userId == aUserId) : null;
+		return (member != null) ? member.Name() : string.Empty;
 	}
 
 	public static string Name(this TweetInfo aTweet) { return (aTweet != null) ? AuthorName(aTweet.userId) : string.Empty; }
@@ -223,9 +225,9 @@ public static class TweetInfo_Extensions
 	public static string Name(this TweetInfo.Reply aReply) { return (aReply != null) ? AuthorName(aReply.userId) : string.Empty; }
 	public static string Message(this TweetInfo.Reply aReply) { return (aReply != null) ? UserEx.NgChecked(aReply.message) : string.Empty; }
 	public static string Name(this GuildTweetInfo aTweet) { return (aTweet != null) ? AuthorName(aTweet.userId) : string.Empty; }
-	public static string Message(this GuildTweetInfo aTweet) { return string.Empty; }
+	public static string Message(this GuildTweetInfo aTweet) { return (aTweet != null) ? UserEx.NgChecked(aTweet.message) : string.Empty; }
 	public static string Name(this GuildTweetInfo.GuildTweetReply aReply) { return (aReply != null) ? AuthorName(aReply.userId) : string.Empty; }
-	public static string Message(this GuildTweetInfo.GuildTweetReply aReply) { return string.Empty; }
+	public static string Message(this GuildTweetInfo.GuildTweetReply aReply) { return (aReply != null) ? UserEx.NgChecked(aReply.message) : string.Empty; }
 }
 
 /// <summary>Helpers on a deck (structure.DeckInfo).</summary>
