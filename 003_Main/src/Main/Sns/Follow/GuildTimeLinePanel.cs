@@ -131,9 +131,9 @@ namespace Main.Sns.Follow
                             return Observable.Throw<Unit>(new Exception("not joined target guild"));
                         }
 
-                        // Only an accepted membership counts. Any other join status falls back to
+                        // Only a joined membership counts. Any other join status falls back to
                         // the main guild, and with no main guild targetGuild stays null.
-                        targetGuild = ObservableUserData.User.guildList.FirstOrDefault(x => x.guildId == m_targetGuildId && x.joinStatus == structure.Guild.JoinStatus.ACCEPTED);
+                        targetGuild = ObservableUserData.User.guildList.FirstOrDefault(x => x.guildId == m_targetGuildId && x.joinStatus == structure.Guild.JoinStatus.JOINED);
 
                         if (targetGuild == null) {
                             // 加入済みでない場合はメインギルドのタイムラインを表示する
