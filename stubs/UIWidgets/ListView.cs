@@ -580,10 +580,10 @@ namespace UIWidgets
 			component.gameObject.SetActive(false);
 		}
 
-		/// <summary>Destroys a component's object.</summary>
+		/// <summary>Destroys a component's object at once, so a list rebuilt in the same frame makes new ones.</summary>
 		protected void Free(TComponent component)
 		{
-			Destroy(component.gameObject);
+			DestroyImmediate(component.gameObject);
 		}
 
 		protected int GetComponentIndex(TComponent component)
