@@ -15,6 +15,10 @@ public static partial class Scenes
         var sns = Once(main.transform, "Main.Sns.SNSViewControl");
         var control = main.GetComponent<global::Main.MainControl>();
         if (control != null) Set(control, "sNSViewControl", sns);
+        // The on-air button: hidden, MainControl shows it while a broadcast is live.
+        var onAir = Child<Button>(main, "m_NicoNicoOnAir");
+        onAir.gameObject.SetActive(false);
+        if (control != null) Set(control, "m_NicoNicoOnAir", onAir);
 
         // The pages the home's buttons open.
         var highlight = HighlightPage(footer);
@@ -37,6 +41,7 @@ public static partial class Scenes
         home.m_Mission = new SNSHomeView.Mission { m_Button = Child<Button>(home.gameObject, "btnMission") };
         home.m_Mission.m_Button.onClick.AddListener(Handler(missionView, "Show"));
         home.m_Mission.m_Button.onClick.AddListener(() => ((global::Main.Sns.Mission.MissionPanel)missions).SetVisible(true));
+        home.m_NicoNico = new SNSHomeView.NicoNico { m_Button = Child<Button>(home.gameObject, "btnNicoNico") };   // the live stream's terms, then its menu
         // The rotation banners: a page per banner, made from the banner prefab under the banner root (a
         // layer of the scene's own, as the home builds the pages before it is shown); and the effect
         // played per new time reward. Prefabs sit under an inactive holder.
@@ -137,7 +142,7 @@ public static partial class Scenes
     /// <summary>
     /// The windows the home opens (they register themselves with the manager on Start): the popups of
     /// the first visit, the login-reward choice, the time-reward slots and what opening one shows, the
-    /// post window, the mission reward and the maintenance dialog.
+    /// post window, the mission reward, the maintenance dialog and the live stream's terms and menu.
     /// </summary>
     static void HomeWindows(Component windows)
     {
@@ -145,6 +150,8 @@ public static partial class Scenes
             "FollowLimitUp", "SimpleRewardGet", "PrimeReminder", "TweetInput", "TimeRewardOpen", "TimeRewardCardGet", "LvUpRewardGet",
             "RecommendPrime", "MaintenanceDialog" })
             Once(windows, "Main.Windows." + window);
+        foreach (var window in new[] { "NicoNicoTermDialog", "NicoNicoDialog" })
+            Once(windows, "Main.Common.UI." + window);
         // The login-streak choice: each option's text sits in the option's frame, hidden when empty.
         var change = Once(windows, "Main.Windows.LoginRewardChange");
         for (int i = 0; i < 3; i++)
