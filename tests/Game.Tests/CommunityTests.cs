@@ -22,12 +22,12 @@ public class CommunityTests
 		}
 	}
 
-	/// <summary>Opens the timeline page from home and its second tab, the guild's.</summary>
-	static void GuildTimeLine(Play play)
+	/// <summary>Opens the timeline page from home and a guild's tab (the second, the first guild's, by default).</summary>
+	static void GuildTimeLine(Play play, int tab = 2)
 	{
 		Run("tap btnTimeLine");
 		Run("wait 2");
-		Run("tap " + TimeLine + "TimeLineTabList/Container/DefaultItem(Clone)#2/m_btnTab");
+		Run("tap " + TimeLine + "TimeLineTabList/Container/DefaultItem(Clone)#" + tab + "/m_btnTab");
 		Until(() => play.Log.Contains("ReqGetGuildTweet -> ResGetGuildTweet"), "the guild timeline");
 		Run("wait 1");
 	}
@@ -137,24 +137,72 @@ public class CommunityTests
 		}
 	}
 
+	/// <summary>The guild timeline's rows: each row's author name and text.</summary>
+	static string[] GuildRows()
+	{
+		return Find(TimeLine + "GuildTimeLinePanel/FollowList/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>()
+			.Select(r => r.transform.Find("textName0").GetComponent<UnityEngine.UI.Text>().text + ":" + r.transform.Find("textComment").GetComponent<UnityEngine.UI.Text>().text).ToArray();
+	}
+
 	[Fact]
 	public void GuildMemberReadsAndPostsOnTheGuildTimeline()
 	{
 		using (var play = new Play("PLAYER02", "PLAYER03"))
 		{
-			lock (play.Server.State) play.Server.State.AddGuild("Alpha", "PLAYER02", "PLAYER03");
-			As(play, "PLAYER02", (s, l) => s.GuildTweet(new message.ReqGuildTweet { guildId = 1, message = "hello" }, l));
+			lock (play.Server.State)
+			{
+				play.Server.State.AddGuild("Alpha", "PLAYER02", "PLAYER03");
+				play.Server.State.AddGuild("Delta", "PLAYER02", "PLAYER03");
+			}
+			As(play, "PLAYER02", (s, l) => s.GuildTweet(new message.ReqGuildTweet { guildId = 2, message = "hello ばか" }, l));
 			play.Login("PLAYER03");
-			GuildTimeLine(play);
-			Assert.Equal("Alpha", Find("m_txtGuildName").GetComponent<UnityEngine.UI.Text>().text);
-			Assert.Equal(1, Find(TimeLine + "GuildTimeLinePanel/FollowList/Container").transform.childCount);
+			GuildTimeLine(play, 3);
+			Assert.Equal("Delta", Find("m_txtGuildName").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal(new[] { "PLAYER02:hello*" }, GuildRows());
 			Run("tap " + TimeLine + "GuildTimeLinePanel/m_TweetButton");
 			Run("wait 1");
 			Run("type " + Windows + "TweetInput/inputTweet よろしく");
 			Run("tap " + Windows + "TweetInput/btnTweet");
-			Until(() => Find(TimeLine + "GuildTimeLinePanel/FollowList/Container").transform.childCount == 2, "the post on the timeline");
-			var tweets = As(play, "PLAYER02", (s, l) => s.GetGuildTweet(new message.ReqGetGuildTweet { guildId = 1 }, l)).tweetInfo;
-			Assert.Equal(new[] { 2, 1 }, tweets.Select(t => t.userId));
+			Until(() => GuildRows().Length == 2, "the post on the timeline");
+			Assert.Equal("PLAYER03:よろしく", GuildRows()[0]);
+			var tweets = As(play, "PLAYER02", (s, l) => s.GetGuildTweet(new message.ReqGetGuildTweet { guildId = 2 }, l)).tweetInfo;
+			Assert.Equal(new[] { "よろしく", "hello ばか" }, tweets.Select(t => t.message));
+			// Back home and to the timeline again reloads the guild's posts: the rows stay.
+			Run("tap btnHome");
+			Run("wait 2");
+			Run("tap btnTimeLine");
+			Until(() => play.Log.Split("ReqGetGuildTweet ->").Length == 3, "the reload");
+			Run("wait 1");
+			Assert.Equal(new[] { "PLAYER03:よろしく", "PLAYER02:hello*" }, GuildRows());
+		}
+	}
+
+	[Fact]
+	public void LiveStreamTermsAgreedOpenThePublishMenuAndTheSettingsRow()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Assert.False(Find("m_NicoNicoOnAir").activeSelf);
+			Run("tap btnNicoNico");
+			Until(() => Find(Windows + "NicoNicoTermDialog").activeSelf, "the terms");
+			Run("tap " + Windows + "NicoNicoTermDialog/btnClose");
+			Run("wait 1");
+			Assert.False(Find(Windows + "NicoNicoDialog").activeSelf);
+			Run("tap btnNicoNico");
+			Until(() => Find(Windows + "NicoNicoTermDialog").activeSelf, "the terms again");
+			Run("tap " + Windows + "NicoNicoTermDialog/m_ButtonDecide");
+			Until(() => Find(Windows + "NicoNicoDialog").activeSelf, "the publish menu");
+			Run("wait 0.5");
+			Run("tap " + Windows + "NicoNicoDialog/startPublishButton");
+			Until(() => play.Log.Contains("the publish view does not open"), "the publish view's request");
+			Run("wait 1");
+			Assert.False(Find(Windows + "NicoNicoDialog").activeSelf);
+			Assert.False(Find("m_NicoNicoOnAir").activeSelf);
+			Run("tap AcBattleGuiMenuButton");
+			Until(() => Find("/Main/AcConfigMenueWindow/Panel").activeSelf, "the settings window");
+			Run("step");
+			Assert.True(Find("/Main/AcConfigMenueWindow/Panel/NicoNico").activeSelf);
 		}
 	}
 
