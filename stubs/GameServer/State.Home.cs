@@ -260,6 +260,29 @@ namespace GameServer
             return JstDay(r.lastDate) < JstDay(UnixNow());
         }
 
+        /// <summary>
+        /// At login: each streak whose reward is due gives it (the reward reserved for today) and counts
+        /// the day, so the user answered carries it; a copy marked isToday is kept for the highlight
+        /// until the next day's reward is chosen.
+        /// </summary>
+        void GiveLoginRewards(Account a)
+        {
+            foreach (var record in Master("Reward_Login_Straight"))
+            {
+                var r = LoginStreak(a, record);
+                if (!LoginRewardDue(r)) continue;
+                GiveReward(a, r.reserveRewardId);
+                r.count++;
+                r.lastDate = UnixNow();
+                a.loginRewardsToday.RemoveAll(x => x.rewardLoginStraightId == r.rewardLoginStraightId);
+                a.loginRewardsToday.Add(new structure.RewardLoginStraight
+                {
+                    rewardLoginStraightId = r.rewardLoginStraightId, count = r.count, isToday = true, lastDate = r.lastDate,
+                    reserveRewardId = r.reserveRewardId, reserveDate = r.reserveDate,
+                });
+            }
+        }
+
         /// <summary>A fixture (--login-days): each streak has run for that many days, the last one yesterday, so today's is due.</summary>
         public void GiveLoginStreak(int userId, int days)
         {
@@ -275,7 +298,7 @@ namespace GameServer
 
         /// <summary>
         /// Reserves the reward the player picked (its id, from the record's column of that index) for the
-        /// next day; a reward due today is given and counted first.
+        /// next day; today's reward (given at login) is no longer shown.
         /// </summary>
         public message.ResReserveLoginReward ReserveLoginReward(message.ReqReserveLoginReward req, Lobby client)
         {
@@ -283,12 +306,7 @@ namespace GameServer
             var record = Master("Reward_Login_Straight").Where(x => IntOf(x, "id") == req.rewardLoginStraightId).ToList();
             if (record.Count == 0 || req.rewardIndex < 0 || req.rewardIndex > 2) throw new ServerError(packet.Result.ERROR);
             var r = LoginStreak(a, record[0]);
-            if (LoginRewardDue(r))
-            {
-                GiveReward(a, r.reserveRewardId);
-                r.count++;
-                r.lastDate = UnixNow();
-            }
+            a.loginRewardsToday.RemoveAll(x => x.rewardLoginStraightId == r.rewardLoginStraightId);
             r.reserveRewardId = IntOf(record[0], "rewardId0" + req.rewardIndex);
             r.reserveDate = UnixNow();
             var res = new message.ResReserveLoginReward();
@@ -308,13 +326,14 @@ namespace GameServer
 
         // ---- highlight, missions ----
 
-        /// <summary>Per player, the ranking rewards (cps_Param_Reward ids) not received yet.</summary>
+        /// <summary>Per player, the ranking rewards (cps_Param_Reward ids) given and not shown yet.</summary>
         readonly Dictionary<int, List<int>> rankingRewards = new Dictionary<int, List<int>>();
 
-        /// <summary>A fixture (--ranking-reward): a season's ranking reward that the player has not received yet.</summary>
+        /// <summary>A fixture (--ranking-reward): a season's ranking reward, given to the player and not shown to them yet.</summary>
         public void GiveRankingReward(int userId, int rewardId)
         {
             if (rewardId <= 0) return;
+            GiveReward(Find(userId), rewardId);
             List<int> list;
             if (!rankingRewards.TryGetValue(userId, out list)) rankingRewards[userId] = list = new List<int>();
             list.Add(rewardId);
@@ -330,7 +349,7 @@ namespace GameServer
 
         /// <summary>
         /// The home's counts and news: missions new and achieved, due time rewards, the ranking rewards
-        /// not received yet (given as they are sent), the followed players' tweets, the login streaks (today's as a copy marked isToday while it is due) and the news and
+        /// not shown yet (once), the followed players' tweets, the login streaks (today's given at login as a copy marked isToday until the next is chosen) and the news and
         /// banner tables when the client's are older.
         /// </summary>
         public message.ResGetHighlight GetHighlight(message.ReqGetHighlight req, Lobby client)
@@ -347,23 +366,13 @@ namespace GameServer
             List<int> ranking;
             if (rankingRewards.TryGetValue(a.user.userId, out ranking))
             {
-                foreach (var id in ranking) GiveReward(a, id);
                 res.rankingRewardList.AddRange(ranking);
                 rankingRewards.Remove(a.user.userId);
             }
             var followed = new HashSet<int>(a.follows.Keys) { a.user.userId };
             res.tweetInfo.AddRange(tweets.Where(t => followed.Contains(t.userId)).OrderByDescending(t => t.id).Take(20));
-            foreach (var record in Master("Reward_Login_Straight"))
-            {
-                var r = LoginStreak(a, record);
-                if (LoginRewardDue(r))
-                    res.rewardLoginStraightList.Add(new structure.RewardLoginStraight
-                    {
-                        rewardLoginStraightId = r.rewardLoginStraightId, count = r.count + 1, isToday = true, lastDate = UnixNow(),
-                        reserveRewardId = r.reserveRewardId, reserveDate = r.reserveDate,
-                    });
-                res.rewardLoginStraightList.Add(r);
-            }
+            res.rewardLoginStraightList.AddRange(a.loginRewardsToday);
+            foreach (var record in Master("Reward_Login_Straight")) res.rewardLoginStraightList.Add(LoginStreak(a, record));
             if (req.lastUpdateDate < InfomationUpdate)
                 res.infomation = new message.ResGetHighlight.InfomationJson
                 {
@@ -419,7 +428,10 @@ namespace GameServer
             return res;
         }
 
-        /// <summary>Takes a completed mission: its reward (reward00) is given and the mission is answered back, gone from the list.</summary>
+        /// <summary>
+        /// Takes a completed mission: its reward (reward00) is given and the mission is answered back, gone
+        /// from the list, with the user's money and exp after the reward (rewardOverwrite).
+        /// </summary>
         public message.ResTakeMissionReward TakeMissionReward(message.ReqTakeMissionReward req, Lobby client)
         {
             var a = Me(client);
@@ -427,7 +439,7 @@ namespace GameServer
             if (m == null || !m.isCompleted) throw new ServerError(packet.Result.ERROR);
             a.missions.Remove(m);
             foreach (var row in Master("Mission").Where(r => IntOf(r, "id") == m.missionId)) GiveReward(a, IntOf(row, "reward00"));
-            var res = new message.ResTakeMissionReward();
+            var res = new message.ResTakeMissionReward { rewardOverwrite = new structure.RewardOverwrite { moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree, totalUserExp = a.user.exp } };
             res.mission.Add(m);
             return res;
         }

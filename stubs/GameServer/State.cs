@@ -35,6 +35,7 @@ namespace GameServer
             public List<structure.SingleBoard> singleBoards = new List<structure.SingleBoard>();
             public List<structure.UserMedalInfo> userMedals = new List<structure.UserMedalInfo>();
             public List<structure.RewardLoginStraight> loginRewards = new List<structure.RewardLoginStraight>();
+            public List<structure.RewardLoginStraight> loginRewardsToday = new List<structure.RewardLoginStraight>();
             public List<int> completedChallenges = new List<int>();
             public int good, bad;
             public Lobby client;
@@ -158,6 +159,7 @@ namespace GameServer
             a.client = client;
             client.UserId = req.userId;
             a.user.lastLogin = UnixNow();
+            GiveLoginRewards(a);
             return new message.ResLogin { user = a.user, isMaintenance = false, assetBundleServerUrl = "" };
         }
 

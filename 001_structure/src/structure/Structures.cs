@@ -2563,6 +2563,33 @@ namespace structure
 	public class RewardOverwrite : global::ProtoBuf.IExtensible
 	{
 		public RewardOverwrite() {}
+		
+		private int _moneyCharge = default(int);
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"moneyCharge", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int moneyCharge
+		{
+			get { return _moneyCharge; }
+			set { _moneyCharge = value; }
+		}
+		
+		private int _moneyFree = default(int);
+		[global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"moneyFree", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int moneyFree
+		{
+			get { return _moneyFree; }
+			set { _moneyFree = value; }
+		}
+		
+		private int _totalUserExp = default(int);
+		[global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"totalUserExp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+		[global::System.ComponentModel.DefaultValue(default(int))]
+		public int totalUserExp
+		{
+			get { return _totalUserExp; }
+			set { _totalUserExp = value; }
+		}
 		private global::ProtoBuf.IExtension extensionObject;
 		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -88,11 +88,19 @@ namespace Main.Sns.RewardBox
 	public class RewardBoxView : MainContentView
 	{
 		/// <summary>
-		/// Shows the rewards received, one page per reward id (SimpleRewardGet). aOverwrite carries
-		/// what the server replaced; with no ids nothing is shown.
+		/// Takes the user's money and exp that the server replaced (aOverwrite) into the cached user
+		/// and the header, then shows the rewards received, one page per reward id (SimpleRewardGet);
+		/// with no ids nothing is shown.
 		/// </summary>
 		public static void GetReward(structure.RewardOverwrite aOverwrite, List<int> aRewardIdList)
 		{
+			if (aOverwrite != null)
+			{
+				Main.CacheData.ObservableUserData.User.moneyCharge = aOverwrite.moneyCharge;
+				Main.CacheData.ObservableUserData.User.moneyFree = aOverwrite.moneyFree;
+				Main.CacheData.ObservableUserData.User.exp = aOverwrite.totalUserExp;
+				Singleton<MainControl>.Instance.PlayerInfo().UpdateView();
+			}
 			if (aRewardIdList == null || aRewardIdList.Count == 0)
 			{
 				return;
