@@ -145,6 +145,10 @@ public static partial class Scenes
             "FollowLimitUp", "SimpleRewardGet", "PrimeReminder", "TweetInput", "TimeRewardOpen", "TimeRewardCardGet", "LvUpRewardGet",
             "RecommendPrime", "MaintenanceDialog" })
             Once(windows, "Main.Windows." + window);
+        // The level-up window: each reward's text sits in its row, hidden when empty.
+        var lvUp = Once(windows, "Main.Windows.LvUpRewardGet");
+        foreach (var reward in new[] { "Nomal", "Prime" })
+            Set(lvUp, "txtReward" + reward, Child<Text>(Blank(lvUp.gameObject, "reward" + reward), "txtReward" + reward));
         // The login-streak choice: each option's text sits in the option's frame, hidden when empty.
         var change = Once(windows, "Main.Windows.LoginRewardChange");
         for (int i = 0; i < 3; i++)

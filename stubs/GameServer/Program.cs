@@ -14,7 +14,7 @@ public static class Program
     {
         int wsPort = 1443, udpPort = 10011, httpPort = 1444;
         var players = new List<string>();
-        int money = 0, tickets = 0, loginDays = 0, dueRewards = 0, rankingReward = 0, matching = 0, compeStart = 0;
+        int money = 0, exp = 0, tickets = 0, loginDays = 0, dueRewards = 0, rankingReward = 0, matching = 0, compeStart = 0;
         var guilds = new List<string[]>();
         var follows = new List<string[]>();
         for (int i = 0; i + 1 < args.Length; i += 2)
@@ -23,6 +23,7 @@ public static class Program
             else if (args[i] == "--udp-port") udpPort = int.Parse(args[i + 1]);
             else if (args[i] == "--player") players.Add(args[i + 1]);
             else if (args[i] == "--money") money = int.Parse(args[i + 1]);
+            else if (args[i] == "--exp") exp = int.Parse(args[i + 1]);
             else if (args[i] == "--http-port") httpPort = int.Parse(args[i + 1]);
             else if (args[i] == "--login-days") loginDays = int.Parse(args[i + 1]);
             else if (args[i] == "--due-rewards") dueRewards = int.Parse(args[i + 1]);
@@ -47,6 +48,7 @@ public static class Program
                 {
                     int id = server.State.AddPlayer(player, player, 100, 1000, 3000);
                     server.State.GiveMoney(id, money);
+                    server.State.GiveExp(id, exp);
                     server.State.GiveTickets(id, tickets);
                     server.State.GiveLoginStreak(id, loginDays);
                     server.State.GiveDueRewards(id, dueRewards);

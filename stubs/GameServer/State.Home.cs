@@ -144,16 +144,28 @@ namespace GameServer
             return utc.AddHours(9).ToString("yyyy-MM-dd HH:mm:ss");
         }
 
+        /// <summary>The slots the time-reward window shows; those past the player's own are locked.</summary>
         const int TimeRewardSlots = 4;
 
         /// <summary>
-        /// A new time reward in the first free slot (4 slots): its countdown is the minutes of its type
+        /// The slots the player may fill, as the client counts them (AcMasterDataAccount.TimeRewardSlot):
+        /// ACCOUNT_INIT_PARAM01's param1, and for a member the tm_slot of their level's cps_Param_Account row.
+        /// </summary>
+        int PlayerSlots(Account a)
+        {
+            int slots = (int)AllParam("ACCOUNT_INIT_PARAM01");
+            if (a.user.primeEndDate > UnixNow()) slots += IntOf(Master("Account").Last(r => IntOf(r, "exp") <= a.user.exp), "tm_slot");
+            return slots;
+        }
+
+        /// <summary>
+        /// A new time reward in the player's first free slot: its countdown is the minutes of its type
         /// in REWARD_DATA_OPEN_MINUTES (param1 for type 0, param2 for type 1, ...; 60 without the
-        /// table); none when all slots are taken.
+        /// table); none when all their slots are taken.
         /// </summary>
         structure.TimeReward NewTimeReward(Account a)
         {
-            int index = Enumerable.Range(0, TimeRewardSlots).FirstOrDefault(i => !a.timeRewards.Any(t => t.index == i), -1);
+            int index = Enumerable.Range(0, PlayerSlots(a)).FirstOrDefault(i => !a.timeRewards.Any(t => t.index == i), -1);
             if (index < 0) return null;
             var type = (structure.TimeReward.Type)random.Next(0, 4);
             var tr = new structure.TimeReward
@@ -170,6 +182,12 @@ namespace GameServer
         {
             var v = AllParam("REWARD_DATA_OPEN_MINUTES", (int)type + 1);
             return v > 0 ? v : 60;
+        }
+
+        /// <summary>A fixture (--exp): account exp the player has.</summary>
+        public void GiveExp(int userId, int exp)
+        {
+            Find(userId).user.exp += exp;
         }
 
         /// <summary>A fixture (--due-rewards): time rewards in the free slots that are already due.</summary>
@@ -203,8 +221,9 @@ namespace GameServer
 
         /// <summary>
         /// Opens a slot: when it is not due yet the client pays useMoney (at least REWARD_DATA_OPEN_MONEY
-        /// per minute left). The reward is a card of the card table; the slot is freed and answered as
-        /// an empty (initial) one.
+        /// per minute left). The reward is a card of the card table and exp; the slot is freed and
+        /// answered as an empty (initial) one. The cps_Param_Account levels the exp passed are listed,
+        /// each giving its reward (a member also its member reward).
         /// </summary>
         public message.ResOpenTimeReward OpenTimeReward(message.ReqOpenTimeReward req, Lobby client)
         {
@@ -223,14 +242,21 @@ namespace GameServer
             a.timeRewards.Remove(tr);
             var card = AddCard(a, DrawCard());
             int exp = 10 * ((int)tr.type + 1);
+            var levels = Master("Account").Where(r => IntOf(r, "exp") > a.user.exp && IntOf(r, "exp") <= a.user.exp + exp).ToList();
             a.user.exp += exp;
             a.user.battleExp += exp;
+            foreach (var row in levels)
+            {
+                GiveReward(a, IntOf(row, "reward_id_normal"));
+                if (a.user.primeEndDate > UnixNow()) GiveReward(a, IntOf(row, "reward_id_prime"));
+            }
             var res = new message.ResOpenTimeReward
             {
                 cardInfo = card, timeReward = new structure.TimeReward { index = tr.index, state = structure.TimeReward.State.initial }, addCnt = 1, addUserExp = exp, addBattleExp = exp,
                 totalUserExp = a.user.exp, totalBattleExp = a.user.battleExp, moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree,
                 nowNewRewardCnt = a.timeRewards.Count,
             };
+            res.levels.AddRange(levels.Select(r => IntOf(r, "level")));
             return res;
         }
 
