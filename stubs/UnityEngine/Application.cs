@@ -1,4 +1,5 @@
-// Stand-in for the engine (UnityEngine): Application (paths, version, platform, quit request to the host).
+// Stand-in for the engine (UnityEngine): Application (paths, version, platform, quit request to the host,
+// the log callback).
 using System;
 using System.IO;
 
@@ -32,6 +33,19 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static bool isShowingSplashScreen { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        // Told each Debug log made on the engine's loop thread; EngineHost.Reset drops its listeners.
+        public static event LogCallback logMessageReceived;
+
+        internal static void Log(string condition, string stackTrace, LogType type)
+        {
+            var listeners = logMessageReceived;
+            if (listeners != null) listeners(condition, stackTrace, type);
+        }
+
+        internal static void ResetLog() { logMessageReceived = null; }
 
         public static void Quit() { s_quitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }

@@ -1,4 +1,5 @@
-// Stand-in for the engine (UnityEngine): Debug (log to the console; lines are not drawn).
+// Stand-in for the engine (UnityEngine): Debug (log to the console and to Application.logMessageReceived;
+// lines are not drawn).
 using System;
 using System.Diagnostics;
 
@@ -14,6 +15,9 @@ namespace UnityEngine
             string prefix = type == LogType.Log ? "" : (type == LogType.Warning ? "[Warning] " : (type == LogType.Exception ? "[Exception] " : "[Error] "));
             if (type == LogType.Log) Console.Out.WriteLine(prefix + text);
             else Console.Error.WriteLine(prefix + text);
+            var ex = message as Exception;
+            if (System.Threading.Thread.CurrentThread.ManagedThreadId == EngineHost.s_loopThread)
+                Application.Log(ex != null ? ex.GetType().Name + ": " + ex.Message : text, ex != null ? ex.StackTrace ?? "" : "", type);
         }
 
         public static void Log(object message) { Write(LogType.Log, message, null); }

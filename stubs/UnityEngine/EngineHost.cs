@@ -31,6 +31,7 @@ namespace UnityEngine
             Random.InitState(0);
             LayerMask.Reset();
             Application.s_quitRequested = false;
+            Application.ResetLog();
             s_quitSent = false;
         }
 

@@ -5,13 +5,34 @@ using UniRx;
 namespace Main
 {
 	/// <summary>
-	/// Keeps the errors met while offline or before login (CacheError) and reports them to the
+	/// Keeps the exceptions the engine logs (Application.logMessageReceived) and reports them to the
 	/// server (ReqSendErrorReport) once MainControl is logged in and calls TrySendCachedErrorReport.
+	/// It lives with the system objects kept across scenes.
 	/// </summary>
 	public class GlobalExceptionHandler : Singleton<GlobalExceptionHandler>
 	{
 		private readonly List<string> m_cachedErrors = new List<string>();
 		private bool m_sending = false;
+
+		protected override void Awake()
+		{
+			base.Awake();
+			Application.logMessageReceived += OnLogMessageReceived;
+		}
+
+		protected override void OnDestroy()
+		{
+			Application.logMessageReceived -= OnLogMessageReceived;
+			base.OnDestroy();
+		}
+
+		private void OnLogMessageReceived(string aCondition, string aStackTrace, LogType aType)
+		{
+			if (aType == LogType.Exception)
+			{
+				CacheError(aCondition + "\n" + aStackTrace);
+			}
+		}
 
 		public void CacheError(string aError)
 		{
