@@ -34,6 +34,11 @@ public class HomeJobTests
 		return Main.MainControl.instance.CurrentView.name;
 	}
 
+	static string HeaderMoney()
+	{
+		return Find("/Main/profileControl/playerInfo/txtMoney").GetComponent<UnityEngine.UI.Text>().text;
+	}
+
 	[Fact]
 	public void HomeShowsTheServersNewsOnceAndItsBannerOpensTheMissions()
 	{
@@ -53,8 +58,13 @@ public class HomeJobTests
 		using (var play = new Play("PLAYER02"))
 		{
 			lock (play.Server.State) { play.Server.State.GiveLoginStreak(1, 3); play.Server.State.GiveRankingReward(1, 2); }
+			// An exception the engine logged before the login is reported by it.
+			Debug.LogException(new System.InvalidOperationException("before login"));
 			play.Login("PLAYER02");
+			Until(() => play.Log.Contains("ReqSendErrorReport -> ResSendErrorReport"), "the error report sent after login");
 			Opened("LoginRewardGet");
+			// Today's 100 BM and the ranking's 300 BM came with the login.
+			Assert.Equal("400", HeaderMoney());
 			Run("toggle /Main/WindowsManager/LoginRewardGet/tglSelect0 off");
 			Run("toggle /Main/WindowsManager/LoginRewardGet/tglSelect1 on");
 			Run("tap /Main/WindowsManager/LoginRewardGet/btnSubmit");
@@ -76,29 +86,35 @@ public class HomeJobTests
 	}
 
 	[Fact]
-	public void ADueTimeRewardOpensAndAWaitingOneWithoutMoneyOffersTheShop()
+	public void ADueTimeRewardOpensWithALevelUpAndAWaitingOneWithoutMoneyOffersTheShop()
 	{
 		using (var play = new Play("PLAYER02"))
 		{
-			lock (play.Server.State) play.Server.State.GiveDueRewards(1, 1);
+			// Due rewards fill the two free slots a non-member has (slot 3 stays locked and empty); 95 exp is 5 short of level 2.
+			lock (play.Server.State) { play.Server.State.GiveDueRewards(1, 3); play.Server.State.GiveExp(1, 95); }
 			play.Login("PLAYER02");
+			Run("tap btnTimeReward");
+			Opened("TimeRewardWindow");
+			Assert.Equal(structure.TimeReward.State.initial, Find("/Main/WindowsManager/TimeRewardWindow/slot3").GetComponent<TimeRewardComponent>().Item.state);
+			Run("tap /Main/WindowsManager/TimeRewardWindow/slot0/btnOpen");
+			Opened("TimeRewardOpen");
+			Run("tap /Main/WindowsManager/TimeRewardOpen/btnOpen");
+			Until(() => play.Log.Contains("ビットマネーが足りません"), "the shop offer");
+			Run("tap cancelButton");
+			Run("tap /Main/WindowsManager/TimeRewardOpen/btnClose");
+			Until(() => !IsOpen("TimeRewardOpen"), "the open window closed");
+
 			Run("tap btnTimeReward");
 			Opened("TimeRewardWindow");
 			var slot1 = Find("/Main/WindowsManager/TimeRewardWindow/slot1").GetComponent<TimeRewardComponent>();
 			Run("tap /Main/WindowsManager/TimeRewardWindow/slot1/btnOpen");
 			Opened("TimeRewardCardGet");
-			Assert.Contains("ReqOpenTimeReward -> ResOpenTimeReward", play.Log);
+			Assert.Equal(1, Count(play, "ReqOpenTimeReward ->"));
 			Assert.Equal(structure.TimeReward.State.initial, slot1.Item.state);
 			Run("tap /Main/WindowsManager/TimeRewardCardGet/btnClose");
-			Until(() => !IsOpen("TimeRewardCardGet"), "the card window closed");
-
-			Run("tap btnTimeReward");
-			Opened("TimeRewardWindow");
-			Run("tap /Main/WindowsManager/TimeRewardWindow/slot0/btnOpen");
-			Opened("TimeRewardOpen");
-			Run("tap /Main/WindowsManager/TimeRewardOpen/btnOpen");
-			Until(() => play.Log.Contains("ビットマネーが足りません"), "the shop offer");
-			Assert.Equal(1, Count(play, "ReqOpenTimeReward ->"));
+			Opened("LvUpRewardGet");
+			Assert.Equal("2", Find("/Main/WindowsManager/LvUpRewardGet/txtLevel").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("2", Find("/Main/profileControl/playerInfo/txtLevel").GetComponent<UnityEngine.UI.Text>().text);
 		}
 	}
 
@@ -141,6 +157,21 @@ public class HomeJobTests
 			Assert.Equal("300 BM", Find("/Main/WindowsManager/SimpleRewardGet/txtRewardName").GetComponent<UnityEngine.UI.Text>().text);
 			Until(() => Find(row + "txtMissionProgress").GetComponent<UnityEngine.UI.Text>().text == "0/3", "the mission left");
 			Assert.Contains("can't be tapped now", Run("tap " + row + "btnTake"));
+			Assert.Equal("300", HeaderMoney());
+
+			// The reward pays for opening the waiting time reward now.
+			Run("tap /Main/WindowsManager/SimpleRewardGet/btnClose");
+			Until(() => !IsOpen("SimpleRewardGet"), "the reward window closed");
+			Run("tap btnHome");
+			Until(() => Main.MainControl.instance.CurrentView is SNSHomeView, "the home screen");
+			Run("wait 1");
+			Run("tap btnTimeReward");
+			Opened("TimeRewardWindow");
+			Run("tap /Main/WindowsManager/TimeRewardWindow/slot0/btnOpen");
+			Opened("TimeRewardOpen");
+			Run("tap /Main/WindowsManager/TimeRewardOpen/btnOpen");
+			Opened("TimeRewardCardGet");
+			Assert.Equal("299", HeaderMoney());
 		}
 	}
 
