@@ -147,9 +147,9 @@ namespace Main.Account.DeckEdit
 			                      {
 				var skill = Singleton<AcMasterDataCardSkill>.Instance.GetRecordById(c.skill_id);
 							
-				bool filterAttr = CacheData.ObservableUserData.FillterAttrType.IsNullOrEmpty() || CacheData.ObservableUserData.FillterAttrType.Contains(c.attr_type);
-				bool filterRare = CacheData.ObservableUserData.FillterRare.IsNullOrEmpty() || CacheData.ObservableUserData.FillterRare.Contains(c.star_max);
-				bool filterSkill = CacheData.ObservableUserData.FillterSkillType.IsNullOrEmpty() || CacheData.ObservableUserData.FillterSkillType.Contains(skill.skill_sort_type);
+				bool filterAttr = CacheData.ObservableUserData.FillterAttrType.IsNullOrEmpty() || !CacheData.ObservableUserData.FillterAttrType.Contains(c.attr_type);
+				bool filterRare = CacheData.ObservableUserData.FillterRare.IsNullOrEmpty() || !CacheData.ObservableUserData.FillterRare.Contains(c.star_max);
+				bool filterSkill = CacheData.ObservableUserData.FillterSkillType.IsNullOrEmpty() || !CacheData.ObservableUserData.FillterSkillType.Contains(skill.skill_sort_type);
 				bool filterDisplay = IsDisplay(c);
 				
 				if (!filterAttr || !filterRare || !filterSkill || !filterDisplay) return false;
