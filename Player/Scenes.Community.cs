@@ -84,6 +84,9 @@ public static partial class Scenes
             Set(control, "viewShop", shop);
             var gacha = footer == null ? null : footer.GetComponentInChildren(GameAssembly.GetType("Main.Zalvaza.MenuListView"), true);
             if (gacha != null) Set(gacha, "viewShop", shop);
+            // The gacha tab's and a multi draw's not-enough-money dialog go to the shop.
+            foreach (var view in main.GetComponentsInChildren<Main.Zalvaza.BasePlayGachaView>(true))
+                Set(view, "onGoShop", Event(shop));
         }
     }
 
