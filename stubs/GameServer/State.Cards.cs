@@ -278,7 +278,7 @@ namespace GameServer
             FinishReplay(req);
             if (req.isAudience) return res;
             RoomBattleFinished(req, a);
-            if (req.score != null) a.battleScores.Add(req.score);
+            AddScore(a, req.score, req.useHeroId);
             if (req.isUpdateMainDeckHero)
             {
                 if (a.heroes.Any(h => h.heroId == req.mainHeroId)) a.user.mainHeroId = req.mainHeroId;
@@ -295,10 +295,19 @@ namespace GameServer
             return res;
         }
 
+        /// <summary>Records a battle's score under the hero that fought it, at the time the battle ends.</summary>
+        void AddScore(Account a, common.BattleScore score, int heroId)
+        {
+            if (score == null) return;
+            score.heroId = heroId;
+            score.timeSeconds = UnixNow();
+            a.battleScores.Add(score);
+        }
+
         public message.ResFinishSingleBattle FinishSingleBattle(message.ReqFinishSingleBattle req, Lobby client)
         {
             var a = Me(client);
-            if (req.score != null) a.battleScores.Add(req.score);
+            AddScore(a, req.score, req.heroId);
             var board = a.singleBoards.FirstOrDefault(b => b.heroId == req.heroId);
             if (board == null) a.singleBoards.Add(board = new structure.SingleBoard { heroId = req.heroId });
             // The board lists the hero's challenges in order (challenge n at index n-1) up to the one after
