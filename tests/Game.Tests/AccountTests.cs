@@ -3,6 +3,7 @@ using Main;
 using Main.CacheData;
 using UnityEngine.SceneManagement;
 using Xunit;
+using UniRx;
 using static Play;
 
 // The account and gacha jobs (A1-A4, G1-G4) and Boot's hero pick (B2), typed as README's user types them.
@@ -85,26 +86,36 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void AccountViewListsLevelPerksAndRecordsShowBattleScores()
+	public void AccountViewListsLevelPerksAndRecordsShowTheHerosBattleScores()
 	{
 		using (var play = new Play("PLAYER02"))
 		{
 			play.Login("PLAYER02");
+			// The end of a single challenge with hero 40, the main hero, as the battle's result sends it.
+			Network.WebSocket.ObservableSocket.Request(new message.ReqFinishSingleBattle { heroId = 40, challengeNo = 1, score = new common.BattleScore { captureCount = 3 } }).Subscribe();
+			Until(() => play.Log.Contains("ReqFinishSingleBattle -> ResFinishSingleBattle"), "the challenge's end");
 			Show("btnAccount", "AccountView");
 			Assert.Equal(10, Find("/Main/AccountView/RightPanel/Container").transform.childCount);
 			Run("call Main MainControl.OnClickBackButton");
 			Until(() => View() == "topViewHome", "home");
 			Show("btnAnalyze", "AnalyzeBattleView");
+			Tap("SRNextPage");   // today's battles
+			Assert.NotEqual("0", Find("txtPtBase").GetComponent<UnityEngine.UI.Text>().text);
+			Show("btnHeroReport", "HeroReportView");
+			Assert.Equal("ヒーロー40", Find("txtHeroName").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("100.00", Find("/Main/HeroReportView/HeroReportPanel/Container/DefaultItem(Clone)/value0/txtValue").GetComponent<UnityEngine.UI.Text>().text);
+			Run("call Main MainControl.OnClickBackButton");
+			Until(() => View() == "AnalyzeBattleView", "the analysis");
 			Show("btnBattleRecord", "BattleRecordView");
 			const string row = "/Main/BattleRecordView/BattleRecordPanel/Container/DefaultItem(Clone)";
 			Assert.Equal("対戦回数", Find(row + "/txtLabel").GetComponent<UnityEngine.UI.Text>().text);
-			Assert.Equal("0", Find(row + "/txtValue").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("1", Find(row + "/txtValue").GetComponent<UnityEngine.UI.Text>().text);
 			Assert.Contains("ReqGetBattleScoreTotal", play.Log);
 		}
 	}
 
 	[Fact]
-	public void CardIsPutIntoADeckAndItsTrialReturnsToTheCardMenu()
+	public void CardFilterHidesUntickedRarityAndACardIsPutIntoADeckAndItsTrialReturnsToTheCardMenu()
 	{
 		using (var play = new Play("PLAYER02"))
 		{
@@ -114,6 +125,14 @@ public class AccountTests
 			Until(() => View() == "CardGachaResultView", "the card drawn");
 			Run("wait 2");
 			Show("btnCard", "topViewCard");
+			Tap("btnFilter");
+			Run("toggle /Main/WindowsManager/CardFilter/tglRare02 off");
+			Tap("/Main/WindowsManager/CardFilter/btnSubmit");
+			var listed = Find("/Main/FooterMenu/topViewCard/CardList").GetComponent<Main.Account.DeckEdit.CardList>().DataSource.SelectMany(r => r.items).Select(c => c.cardId);
+			Assert.Equal(new[] { 100001, 110001, 120001 }, listed.OrderBy(id => id));   // the ★2 cards hidden
+			Tap("btnFilter");
+			Run("toggle /Main/WindowsManager/CardFilter/tglRare02 on");
+			Tap("/Main/WindowsManager/CardFilter/btnSubmit");
 			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)/btnSelect");
 			Tap(FirstCard + "/m_CardEditWindowPrefab(Clone)/btnChange");
 			Assert.Contains("can't be tapped now", Run("tap /Main/WindowsManager/ChangeDeckCard/btnSubmit"));
@@ -156,7 +175,7 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void HeroDrawShowsItsResultAndAPaidDrawWithTooLittleMoneyShowsItsDialog()
+	public void HeroDrawShowsItsResultAndAPaidDrawWithTooLittleMoneyOffersTheShop()
 	{
 		using (var play = Player(300, 0))
 		{
@@ -171,6 +190,7 @@ public class AccountTests
 			Tap(HeroGacha + "/btnPlay1");   // no money left
 			Until(() => play.Log.Contains("メダルが足りません。"), "the too-little-money dialog");
 			Assert.Equal(0, ObservableUserData.User.Money());
+			Show("okButton", "viewShop");
 		}
 	}
 

@@ -35,13 +35,20 @@ public class HomeJobTests
 	}
 
 	[Fact]
-	public void HomeShowsTheServersNewsOnceAndItsBannerOpensTheMissions()
+	public void HomeShowsTheServersNewsOnceItsHeroReactsToATapAndItsBannerOpensTheMissions()
 	{
 		using (var play = new Play("PLAYER02"))
 		{
 			play.Login("PLAYER02");
 			Assert.Contains("Is jumped = True", play.Log);
 			Assert.Equal("運営チーム", Find("/Main/FooterMenu/highlightView/infoList/Container/DefaultItem(Clone)/m_TextName").GetComponent<UnityEngine.UI.Text>().text);
+			Run("tap btnHome");
+			Until(() => ViewName() == "topViewHome", "home");
+			var hero = Main.MainControl.instance.HeroManager;
+			Until(() => hero.HeroAnimator() != null && hero.Animator().IsStateName("Idle00"), "the home hero idle");
+			Run("tap mk00_00_home(Clone)");
+			Run("step 2");
+			Assert.True(hero.Animator().IsStateName("Touch"));
 			Run("tap /Main/homeBanner/images/bannerImage(Clone)");
 			Until(() => ViewName() == "missionView", "the banner's mission page");
 		}
@@ -103,14 +110,14 @@ public class HomeJobTests
 	}
 
 	[Fact]
-	public void TwoPostsAppearOnTheTimelineAndABlankOneCannotBeSent()
+	public void PostsAppearOnTheTimelineAndPageInOnScrollAndABlankOneCannotBeSent()
 	{
 		using (var play = new Play("PLAYER02"))
 		{
 			play.Login("PLAYER02");
 			Run("tap btnTimeLine");
 			Until(() => play.Log.Contains("ReqGetTweet ->"), "the timeline's posts");
-			foreach (var text in new[] { "   ", "はじめまして", "よろしく" })
+			foreach (var text in new[] { "   ", "はじめまして", "よろしく" }.Concat(Enumerable.Range(3, 20).Select(i => "post" + i)))
 			{
 				Run("tap /Main/FooterMenu/timeLineView/FollowPanel/btnTweet");
 				Opened("TweetInput");
@@ -119,9 +126,21 @@ public class HomeJobTests
 				if (text.Trim().Length == 0) { Assert.Contains("can't be tapped now", said); Run("tap /Main/WindowsManager/TweetInput/btnClose"); }
 				Until(() => !IsOpen("TweetInput"), "the post window closed");
 			}
-			Until(() => Count(play, "ReqTweet ->") == 2, "two posts sent");
-			var rows = Find("/Main/FooterMenu/timeLineView/FollowPanel/FollowList/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>();
-			Assert.Equal(new[] { "よろしく", "はじめまして" }, rows.Select(r => r.Item.content));
+			Until(() => Count(play, "ReqTweet ->") == 22, "22 posts sent");
+			const string list = "/Main/FooterMenu/timeLineView/FollowPanel/FollowList";
+			var rows = Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>();
+			Assert.Equal(new[] { "post22", "post21" }, rows.Take(2).Select(r => r.Item.content));
+
+			// Opened again, the timeline shows a page of 20; scrolled to its bottom, it pages in the 2 left.
+			Run("tap btnHome");
+			Until(() => ViewName() == "topViewHome", "home");
+			Run("tap btnTimeLine");
+			Until(() => Count(play, "ReqGetTweet ->") == 2 && Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>().Length == 20, "the first page");
+			Run("call " + list + "/scrollRect ScrollRect.set_verticalNormalizedPosition 1");
+			Run("call " + list + "/scrollRect ScrollRect.set_verticalNormalizedPosition 0");
+			Until(() => Count(play, "ReqGetTweet ->") == 3, "the next page");
+			Until(() => Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>().Length == 22, "22 posts listed");
+			Assert.Equal(new[] { "よろしく", "はじめまして" }, Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>().Skip(20).Select(r => r.Item.content));
 		}
 	}
 
