@@ -1,4 +1,4 @@
-// One Request overload per request of packet.Rpc, so that the response type follows from the
+// One Request overload per request of packet.Rpc that the game sends, so that the response type follows from the
 // request type (the response is the Rpc field right after the request's). Made from Rpc.cs.
 namespace Network.WebSocket
 {
@@ -11,8 +11,6 @@ namespace Network.WebSocket
 		public static UniRx.IObservable<message.ResHeartbeat> Request(message.ReqHeartbeat req) { return Request<message.ResHeartbeat>(req); }
 		public static UniRx.IObservable<message.ResChargeItem> Request(message.ReqChargeItem req) { return Request<message.ResChargeItem>(req); }
 		public static UniRx.IObservable<message.ResReserveLoginReward> Request(message.ReqReserveLoginReward req) { return Request<message.ResReserveLoginReward>(req); }
-		public static UniRx.IObservable<message.ResGetRewardBox> Request(message.ReqGetRewardBox req) { return Request<message.ResGetRewardBox>(req); }
-		public static UniRx.IObservable<message.ResOpenRewardBox> Request(message.ReqOpenRewardBox req) { return Request<message.ResOpenRewardBox>(req); }
 		public static UniRx.IObservable<message.ResUpdateProfile> Request(message.ReqUpdateProfile req) { return Request<message.ResUpdateProfile>(req); }
 		public static UniRx.IObservable<message.ResGetIcon> Request(message.ReqGetIcon req) { return Request<message.ResGetIcon>(req); }
 		public static UniRx.IObservable<message.ResGetPhrase> Request(message.ReqGetPhrase req) { return Request<message.ResGetPhrase>(req); }
@@ -20,7 +18,6 @@ namespace Network.WebSocket
 		public static UniRx.IObservable<message.ResSetTutorial> Request(message.ReqSetTutorial req) { return Request<message.ResSetTutorial>(req); }
 		public static UniRx.IObservable<message.ResGetTicket> Request(message.ReqGetTicket req) { return Request<message.ResGetTicket>(req); }
 		public static UniRx.IObservable<message.ResCheckPrime> Request(message.ReqCheckPrime req) { return Request<message.ResCheckPrime>(req); }
-		public static UniRx.IObservable<message.ResSubScriptionRestore> Request(message.ReqSubScriptionRestore req) { return Request<message.ResSubScriptionRestore>(req); }
 		public static UniRx.IObservable<message.ResBuyPrimeByBitMoney> Request(message.ReqBuyPrimeByBitMoney req) { return Request<message.ResBuyPrimeByBitMoney>(req); }
 		public static UniRx.IObservable<message.ResTransferCodeIssue> Request(message.ReqTransferCodeIssue req) { return Request<message.ResTransferCodeIssue>(req); }
 		public static UniRx.IObservable<message.ResTransferAccount> Request(message.ReqTransferAccount req) { return Request<message.ResTransferAccount>(req); }
@@ -43,7 +40,6 @@ namespace Network.WebSocket
 		public static UniRx.IObservable<message.ResGetBattleRankingList> Request(message.ReqGetBattleRankingList req) { return Request<message.ResGetBattleRankingList>(req); }
 		public static UniRx.IObservable<message.ResGetFriendBattleRankingList> Request(message.ReqGetFriendBattleRankingList req) { return Request<message.ResGetFriendBattleRankingList>(req); }
 		public static UniRx.IObservable<message.ResChangeFavoriteFollow> Request(message.ReqChangeFavoriteFollow req) { return Request<message.ResChangeFavoriteFollow>(req); }
-		public static UniRx.IObservable<message.ResGetFollowerIdList> Request(message.ReqGetFollowerIdList req) { return Request<message.ResGetFollowerIdList>(req); }
 		public static UniRx.IObservable<message.ResGetCardList> Request(message.ReqGetCardList req) { return Request<message.ResGetCardList>(req); }
 		public static UniRx.IObservable<message.ResGetHeroList> Request(message.ReqGetHeroList req) { return Request<message.ResGetHeroList>(req); }
 		public static UniRx.IObservable<message.ResSetHeroList> Request(message.ReqSetHeroList req) { return Request<message.ResSetHeroList>(req); }
@@ -54,71 +50,40 @@ namespace Network.WebSocket
 		public static UniRx.IObservable<message.ResGetUserMedal> Request(message.ReqGetUserMedal req) { return Request<message.ResGetUserMedal>(req); }
 		public static UniRx.IObservable<message.ResSetHeroMedal> Request(message.ReqSetHeroMedal req) { return Request<message.ResSetHeroMedal>(req); }
 		public static UniRx.IObservable<message.ResGetHeroMedal> Request(message.ReqGetHeroMedal req) { return Request<message.ResGetHeroMedal>(req); }
-		public static UniRx.IObservable<message.ResStartBattle> Request(message.ReqStartBattle req) { return Request<message.ResStartBattle>(req); }
 		public static UniRx.IObservable<message.ResFinishBattle> Request(message.ReqFinishBattle req) { return Request<message.ResFinishBattle>(req); }
-		public static UniRx.IObservable<message.ResStartSingleBattle> Request(message.ReqStartSingleBattle req) { return Request<message.ResStartSingleBattle>(req); }
 		public static UniRx.IObservable<message.ResFinishSingleBattle> Request(message.ReqFinishSingleBattle req) { return Request<message.ResFinishSingleBattle>(req); }
 		public static UniRx.IObservable<message.ResFinishTutorialBattle> Request(message.ReqFinishTutorialBattle req) { return Request<message.ResFinishTutorialBattle>(req); }
 		public static UniRx.IObservable<message.ResGetBattleScore> Request(message.ReqGetBattleScore req) { return Request<message.ResGetBattleScore>(req); }
 		public static UniRx.IObservable<message.ResGetBattleScoreTotal> Request(message.ReqGetBattleScoreTotal req) { return Request<message.ResGetBattleScoreTotal>(req); }
 		public static UniRx.IObservable<message.ResGetReplay> Request(message.ReqGetReplay req) { return Request<message.ResGetReplay>(req); }
-		public static UniRx.IObservable<message.ResGetReplayData> Request(message.ReqGetReplayData req) { return Request<message.ResGetReplayData>(req); }
 		public static UniRx.IObservable<message.ResRegistHonor> Request(message.ReqRegistHonor req) { return Request<message.ResRegistHonor>(req); }
 		public static UniRx.IObservable<message.ResFinishHeroChallenge> Request(message.ReqFinishHeroChallenge req) { return Request<message.ResFinishHeroChallenge>(req); }
 		public static UniRx.IObservable<message.ResGetMissionList> Request(message.ReqGetMissionList req) { return Request<message.ResGetMissionList>(req); }
 		public static UniRx.IObservable<message.ResTakeMissionReward> Request(message.ReqTakeMissionReward req) { return Request<message.ResTakeMissionReward>(req); }
-		public static UniRx.IObservable<message.ResChangeRandomMission> Request(message.ReqChangeRandomMission req) { return Request<message.ResChangeRandomMission>(req); }
-		public static UniRx.IObservable<message.ResCreateCustomRoom> Request(message.ReqCreateCustomRoom req) { return Request<message.ResCreateCustomRoom>(req); }
-		public static UniRx.IObservable<message.ResDeleteCustomRoom> Request(message.ReqDeleteCustomRoom req) { return Request<message.ResDeleteCustomRoom>(req); }
-		public static UniRx.IObservable<message.ResJoinCustomRoom> Request(message.ReqJoinCustomRoom req) { return Request<message.ResJoinCustomRoom>(req); }
-		public static UniRx.IObservable<message.ResLeaveCustomRoom> Request(message.ReqLeaveCustomRoom req) { return Request<message.ResLeaveCustomRoom>(req); }
-		public static UniRx.IObservable<message.ResChangeCustomUserState> Request(message.ReqChangeCustomUserState req) { return Request<message.ResChangeCustomUserState>(req); }
-		public static UniRx.IObservable<message.ResInviteCustomRoom> Request(message.ReqInviteCustomRoom req) { return Request<message.ResInviteCustomRoom>(req); }
-		public static UniRx.IObservable<message.ResFinishCustomRoom> Request(message.ReqFinishCustomRoom req) { return Request<message.ResFinishCustomRoom>(req); }
-		public static UniRx.IObservable<message.ResJoinCustomRoomAsAudience> Request(message.ReqJoinCustomRoomAsAudience req) { return Request<message.ResJoinCustomRoomAsAudience>(req); }
-		public static UniRx.IObservable<message.ResLeaveCustomRoomAsAudience> Request(message.ReqLeaveCustomRoomAsAudience req) { return Request<message.ResLeaveCustomRoomAsAudience>(req); }
-		public static UniRx.IObservable<message.ResCreateCustomRoomAsAudience> Request(message.ReqCreateCustomRoomAsAudience req) { return Request<message.ResCreateCustomRoomAsAudience>(req); }
 		public static UniRx.IObservable<message.ResPlayCardGacha> Request(message.ReqPlayCardGacha req) { return Request<message.ResPlayCardGacha>(req); }
-		public static UniRx.IObservable<message.ResReinforceCard> Request(message.ReqReinforceCard req) { return Request<message.ResReinforceCard>(req); }
 		public static UniRx.IObservable<message.ResPlayHeroGacha> Request(message.ReqPlayHeroGacha req) { return Request<message.ResPlayHeroGacha>(req); }
 		public static UniRx.IObservable<message.ResGetTimeReward> Request(message.ReqGetTimeReward req) { return Request<message.ResGetTimeReward>(req); }
-		public static UniRx.IObservable<message.ResStartTimeReward> Request(message.ReqStartTimeReward req) { return Request<message.ResStartTimeReward>(req); }
 		public static UniRx.IObservable<message.ResOpenTimeReward> Request(message.ReqOpenTimeReward req) { return Request<message.ResOpenTimeReward>(req); }
 		public static UniRx.IObservable<message.ResJoinRankMatching> Request(message.ReqJoinRankMatching req) { return Request<message.ResJoinRankMatching>(req); }
 		public static UniRx.IObservable<message.ResLeaveRankMatching> Request(message.ReqLeaveRankMatching req) { return Request<message.ResLeaveRankMatching>(req); }
-		public static UniRx.IObservable<message.ResTerminateRankMatching> Request(message.ReqTerminateRankMatching req) { return Request<message.ResTerminateRankMatching>(req); }
 		public static UniRx.IObservable<message.ResCreateArenaRoom> Request(message.ReqCreateArenaRoom req) { return Request<message.ResCreateArenaRoom>(req); }
-		public static UniRx.IObservable<message.ResDeleteArenaRoom> Request(message.ReqDeleteArenaRoom req) { return Request<message.ResDeleteArenaRoom>(req); }
 		public static UniRx.IObservable<message.ResJoinArenaRoom> Request(message.ReqJoinArenaRoom req) { return Request<message.ResJoinArenaRoom>(req); }
 		public static UniRx.IObservable<message.ResLeaveArenaRoom> Request(message.ReqLeaveArenaRoom req) { return Request<message.ResLeaveArenaRoom>(req); }
-		public static UniRx.IObservable<message.ResInviteArenaRoom> Request(message.ReqInviteArenaRoom req) { return Request<message.ResInviteArenaRoom>(req); }
 		public static UniRx.IObservable<message.ResFinishArenaRoom> Request(message.ReqFinishArenaRoom req) { return Request<message.ResFinishArenaRoom>(req); }
 		public static UniRx.IObservable<message.ResGetSingleBoardList> Request(message.ReqGetSingleBoardList req) { return Request<message.ResGetSingleBoardList>(req); }
 		public static UniRx.IObservable<message.ResGetGuildList> Request(message.ReqGetGuildList req) { return Request<message.ResGetGuildList>(req); }
-		public static UniRx.IObservable<message.ResCreateGuild> Request(message.ReqCreateGuild req) { return Request<message.ResCreateGuild>(req); }
-		public static UniRx.IObservable<message.ResJoinGuild> Request(message.ReqJoinGuild req) { return Request<message.ResJoinGuild>(req); }
-		public static UniRx.IObservable<message.ResEditGuild> Request(message.ReqEditGuild req) { return Request<message.ResEditGuild>(req); }
 		public static UniRx.IObservable<message.ResCloseGuild> Request(message.ReqCloseGuild req) { return Request<message.ResCloseGuild>(req); }
-		public static UniRx.IObservable<message.ResSearchGuild> Request(message.ReqSearchGuild req) { return Request<message.ResSearchGuild>(req); }
 		public static UniRx.IObservable<message.ResGuildMasterMigration> Request(message.ReqGuildMasterMigration req) { return Request<message.ResGuildMasterMigration>(req); }
 		public static UniRx.IObservable<message.ResLeaveGuild> Request(message.ReqLeaveGuild req) { return Request<message.ResLeaveGuild>(req); }
 		public static UniRx.IObservable<message.ResForceLeaveGuild> Request(message.ReqForceLeaveGuild req) { return Request<message.ResForceLeaveGuild>(req); }
-		public static UniRx.IObservable<message.ResSetMainGuild> Request(message.ReqSetMainGuild req) { return Request<message.ResSetMainGuild>(req); }
-		public static UniRx.IObservable<message.ResCancelJoinGuild> Request(message.ReqCancelJoinGuild req) { return Request<message.ResCancelJoinGuild>(req); }
 		public static UniRx.IObservable<message.ResGuildTweet> Request(message.ReqGuildTweet req) { return Request<message.ResGuildTweet>(req); }
 		public static UniRx.IObservable<message.ResGetGuildTweet> Request(message.ReqGetGuildTweet req) { return Request<message.ResGetGuildTweet>(req); }
-		public static UniRx.IObservable<message.ResGetGuildJoinRequest> Request(message.ReqGetGuildJoinRequest req) { return Request<message.ResGetGuildJoinRequest>(req); }
-		public static UniRx.IObservable<message.ResGuildJoinRequestApprove> Request(message.ReqGuildJoinRequestApprove req) { return Request<message.ResGuildJoinRequestApprove>(req); }
-		public static UniRx.IObservable<message.ResNotUsedApi1231> Request(message.ReqNotUsedApi1231 req) { return Request<message.ResNotUsedApi1231>(req); }
 		public static UniRx.IObservable<message.ResInviteArenaRoomGuild> Request(message.ReqInviteArenaRoomGuild req) { return Request<message.ResInviteArenaRoomGuild>(req); }
 		public static UniRx.IObservable<message.ResInviteCustomRoomGuild> Request(message.ReqInviteCustomRoomGuild req) { return Request<message.ResInviteCustomRoomGuild>(req); }
-		public static UniRx.IObservable<message.ResGuildJoinRequestCancel> Request(message.ReqGuildJoinRequestCancel req) { return Request<message.ResGuildJoinRequestCancel>(req); }
-		public static UniRx.IObservable<message.ResGetRecommendGuild> Request(message.ReqGetRecommendGuild req) { return Request<message.ResGetRecommendGuild>(req); }
 		public static UniRx.IObservable<message.ResGetGuildInfo> Request(message.ReqGetGuildInfo req) { return Request<message.ResGetGuildInfo>(req); }
 		public static UniRx.IObservable<message.ResBadReputationTweetUser> Request(message.ReqBadReputationTweetUser req) { return Request<message.ResBadReputationTweetUser>(req); }
 		public static UniRx.IObservable<message.ResSetGuildUserMessage> Request(message.ReqSetGuildUserMessage req) { return Request<message.ResSetGuildUserMessage>(req); }
 		public static UniRx.IObservable<message.ResSendErrorReport> Request(message.ReqSendErrorReport req) { return Request<message.ResSendErrorReport>(req); }
-		public static UniRx.IObservable<message.ResSendPacketArrivalTimeReport> Request(message.ReqSendPacketArrivalTimeReport req) { return Request<message.ResSendPacketArrivalTimeReport>(req); }
 		public static UniRx.IObservable<message.ResSendChat> Request(message.ReqSendChat req) { return Request<message.ResSendChat>(req); }
 		public static UniRx.IObservable<message.ResCreateCompetition> Request(message.ReqCreateCompetition req) { return Request<message.ResCreateCompetition>(req); }
 		public static UniRx.IObservable<message.ResJoinCompetition> Request(message.ReqJoinCompetition req) { return Request<message.ResJoinCompetition>(req); }
@@ -126,33 +91,11 @@ namespace Network.WebSocket
 		public static UniRx.IObservable<message.ResLeaveCompetitionRoom> Request(message.ReqLeaveCompetitionRoom req) { return Request<message.ResLeaveCompetitionRoom>(req); }
 		public static UniRx.IObservable<message.ResGetCompetitionList> Request(message.ReqGetCompetitionList req) { return Request<message.ResGetCompetitionList>(req); }
 		public static UniRx.IObservable<message.ResGetCompetitionInfo> Request(message.ReqGetCompetitionInfo req) { return Request<message.ResGetCompetitionInfo>(req); }
-		public static UniRx.IObservable<message.ResCheckCompetitionPassword> Request(message.ReqCheckCompetitionPassword req) { return Request<message.ResCheckCompetitionPassword>(req); }
 		public static UniRx.IObservable<message.ResGetJoinCompetition> Request(message.ReqGetJoinCompetition req) { return Request<message.ResGetJoinCompetition>(req); }
 		public static UniRx.IObservable<message.ResJoinCancelCompetition> Request(message.ReqJoinCancelCompetition req) { return Request<message.ResJoinCancelCompetition>(req); }
-		public static UniRx.IObservable<message.ResEntryCompeBattle> Request(message.ReqEntryCompeBattle req) { return Request<message.ResEntryCompeBattle>(req); }
 		public static UniRx.IObservable<message.ResLeaveCompeBattle> Request(message.ReqLeaveCompeBattle req) { return Request<message.ResLeaveCompeBattle>(req); }
 		public static UniRx.IObservable<message.ResGetCompetitionResult> Request(message.ReqGetCompetitionResult req) { return Request<message.ResGetCompetitionResult>(req); }
 		public static UniRx.IObservable<message.ResDissolveCompetition> Request(message.ReqDissolveCompetition req) { return Request<message.ResDissolveCompetition>(req); }
 		public static UniRx.IObservable<message.ResSearchCompetition> Request(message.ReqSearchCompetition req) { return Request<message.ResSearchCompetition>(req); }
-		public static UniRx.IObservable<message.ResStartLiveBroadcasting> Request(message.ReqStartLiveBroadcasting req) { return Request<message.ResStartLiveBroadcasting>(req); }
-		public static UniRx.IObservable<message.ResFinishLiveBroadcasting> Request(message.ReqFinishLiveBroadcasting req) { return Request<message.ResFinishLiveBroadcasting>(req); }
-		public static UniRx.IObservable<message.DbgResRankChange> Request(message.DbgReqRankChange req) { return Request<message.DbgResRankChange>(req); }
-		public static UniRx.IObservable<message.DbgResGetEventLogs> Request(message.DbgReqGetEventLogs req) { return Request<message.DbgResGetEventLogs>(req); }
-		public static UniRx.IObservable<message.DbgResGetReplayInfoByBattleId> Request(message.DbgReqGetReplayInfoByBattleId req) { return Request<message.DbgResGetReplayInfoByBattleId>(req); }
-		public static UniRx.IObservable<message.DbgResClearTutorial> Request(message.DbgReqClearTutorial req) { return Request<message.DbgResClearTutorial>(req); }
-		public static UniRx.IObservable<message.DbgResUnlockAllHero> Request(message.DbgReqUnlockAllHero req) { return Request<message.DbgResUnlockAllHero>(req); }
-		public static UniRx.IObservable<message.DbgResUnlockAllCard> Request(message.DbgReqUnlockAllCard req) { return Request<message.DbgResUnlockAllCard>(req); }
-		public static UniRx.IObservable<message.DbgResFinishBattle> Request(message.DbgReqFinishBattle req) { return Request<message.DbgResFinishBattle>(req); }
-		public static UniRx.IObservable<message.DbgResCardLvMax> Request(message.DbgReqCardLvMax req) { return Request<message.DbgResCardLvMax>(req); }
-		public static UniRx.IObservable<message.DbgResAddCardEnergy> Request(message.DbgReqAddCardEnergy req) { return Request<message.DbgResAddCardEnergy>(req); }
-		public static UniRx.IObservable<message.DbgResCardRankMax> Request(message.DbgReqCardRankMax req) { return Request<message.DbgResCardRankMax>(req); }
-		public static UniRx.IObservable<message.DbgResGetHighlight> Request(message.DbgReqGetHighlight req) { return Request<message.DbgResGetHighlight>(req); }
-		public static UniRx.IObservable<message.DbgResTweet> Request(message.DbgReqTweet req) { return Request<message.DbgResTweet>(req); }
-		public static UniRx.IObservable<message.DbgResCreateRoom> Request(message.DbgReqCreateRoom req) { return Request<message.DbgResCreateRoom>(req); }
-		public static UniRx.IObservable<message.DbgResSetAllUserMedal> Request(message.DbgReqSetAllUserMedal req) { return Request<message.DbgResSetAllUserMedal>(req); }
-		public static UniRx.IObservable<message.DbgResClearAllUserMedal> Request(message.DbgReqClearAllUserMedal req) { return Request<message.DbgResClearAllUserMedal>(req); }
-		public static UniRx.IObservable<message.DbgResJoinCompetitionRoom> Request(message.DbgReqJoinCompetitionRoom req) { return Request<message.DbgResJoinCompetitionRoom>(req); }
-		public static UniRx.IObservable<message.DbgResTerminateCompetitionMatching> Request(message.DbgReqTerminateCompetitionMatching req) { return Request<message.DbgResTerminateCompetitionMatching>(req); }
-		public static UniRx.IObservable<message.DbgResAggregateCompetition> Request(message.DbgReqAggregateCompetition req) { return Request<message.DbgResAggregateCompetition>(req); }
 	}
 }
