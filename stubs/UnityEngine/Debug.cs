@@ -1,6 +1,5 @@
 // Stand-in for the engine (UnityEngine): Debug (log to the console; lines are not drawn).
 using System;
-using System.Diagnostics;
 
 namespace UnityEngine
 {
@@ -17,25 +16,11 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(LogType.Log, message, null); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message, context); }
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
-        public static void LogFormat(Object context, string format, params object[] args) { Write(LogType.Log, string.Format(format, args), context); }
         public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, context); }
         public static void LogError(object message) { Write(LogType.Error, message, null); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message, context); }
         public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
-        public static void LogErrorFormat(Object context, string format, params object[] args) { Write(LogType.Error, string.Format(format, args), context); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception, null); }
-        public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception, context); }
 
-        [Conditional("UNITY_ASSERTIONS")]
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", null); }
-        [Conditional("UNITY_ASSERTIONS")]
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message, null); }
-        [Conditional("UNITY_ASSERTIONS")]
-        public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message, null); }
-        [Conditional("UNITY_ASSERTIONS")]
-        public static void Assert(bool condition, object message, Object context) { if (!condition) Write(LogType.Assert, message, context); }
     }
 }

@@ -160,21 +160,16 @@ namespace UnityEngine
 
         T Get<T>(int id, T fallback) { object v; return m_props.TryGetValue(id, out v) && v is T t ? t : fallback; }
 
-        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
         public void SetFloat(int nameID, float value) { m_props[nameID] = value; }
         public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
         public float GetFloat(int nameID) { object v; if (!m_props.TryGetValue(nameID, out v)) return 0f; return v is int i ? i : v is float f ? f : 0f; }
-        public void SetInt(string name, int value) { SetInt(Shader.PropertyToID(name), value); }
         public void SetInt(int nameID, int value) { m_props[nameID] = value; }
-        public int GetInt(string name) { return GetInt(Shader.PropertyToID(name)); }
-        public int GetInt(int nameID) { object v; if (!m_props.TryGetValue(nameID, out v)) return 0; return v is int i ? i : v is float f ? (int)f : 0; }
         public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
         public void SetColor(int nameID, Color value) { m_props[nameID] = value; }
         public Color GetColor(string name) { return GetColor(Shader.PropertyToID(name)); }
         public Color GetColor(int nameID) { return Get(nameID, new Color(0f, 0f, 0f, 0f)); }
         void SetVector(string name, Vector4 value) { m_props[Shader.PropertyToID(name)] = value; }
         Vector4 GetVector(string name) { return Get(Shader.PropertyToID(name), Vector4.zero); }
-        public void SetTexture(string name, Texture value) { SetTexture(Shader.PropertyToID(name), value); }
         public void SetTexture(int nameID, Texture value) { m_props[nameID] = value; }
     }
 

@@ -151,7 +151,6 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance) { return LoadFrom(Root, path, systemTypeInstance, s_cache); }
         public static T Load<T>(string path) where T : Object { return LoadFrom(Root, path, typeof(T), s_cache) as T; }
 
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
             List<Object> l = new List<Object>();
@@ -174,7 +173,6 @@ namespace UnityEngine
             return r;
         }
 
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
         public static ResourceRequest LoadAsync(string path, Type type)
         {
@@ -194,7 +192,6 @@ namespace UnityEngine
 
     public class AssetBundleCreateRequest : AsyncOperation
     {
-        internal AssetBundle m_bundle;
     }
 
     public class AssetBundleRequest : AsyncOperation
@@ -205,37 +202,13 @@ namespace UnityEngine
         public Object[] allAssets { get { return m_all ?? (m_asset != null ? new[] { m_asset } : new Object[0]); } }
     }
 
-    // A bundle whose path is a folder serves the text files in it; other assets are placeholders.
+    // A bundle loaded from memory: an asset is looked up by name in the working folder, else a placeholder.
     public class AssetBundle : Object
     {
-        string m_dir;
         readonly Dictionary<string, Object> m_cache = new Dictionary<string, Object>();
 
         AssetBundle() { }
 
-        public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
-        public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0ul); }
-        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
-        {
-            if (string.IsNullOrEmpty(path) || (!File.Exists(path) && !Directory.Exists(path)))
-            {
-                Debug.LogError("Unable to open archive file: " + path);
-                return null;
-            }
-            AssetBundle b = new AssetBundle();
-            b.name = Path.GetFileName(path);
-            b.m_dir = Directory.Exists(path) ? path : null;
-            return b;
-        }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return LoadFromFileAsync(path, 0u, 0ul); }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) { return LoadFromFileAsync(path, crc, 0ul); }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset)
-        {
-            AssetBundleCreateRequest r = new AssetBundleCreateRequest();
-            r.m_bundle = LoadFromFile(path, crc, offset);
-            r.Complete();
-            return r;
-        }
         public static AssetBundle LoadFromMemory(byte[] binary) { return LoadFromMemory(binary, 0u); }
         public static AssetBundle LoadFromMemory(byte[] binary, uint crc)
         {
@@ -243,22 +216,11 @@ namespace UnityEngine
             AssetBundle b = new AssetBundle();
             return b;
         }
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return LoadFromMemoryAsync(binary, 0u); }
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary, uint crc)
-        {
-            AssetBundleCreateRequest r = new AssetBundleCreateRequest();
-            r.m_bundle = LoadFromMemory(binary, crc);
-            r.Complete();
-            return r;
-        }
 
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
         public Object LoadAsset(string name, Type type)
         {
-            return Resources.LoadFrom(m_dir ?? "", Path.GetFileNameWithoutExtension(name ?? ""), type, m_cache);
+            return Resources.LoadFrom("", Path.GetFileNameWithoutExtension(name ?? ""), type, m_cache);
         }
-        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
@@ -267,24 +229,7 @@ namespace UnityEngine
             r.Complete();
             return r;
         }
-        public Object[] LoadAllAssets() { return LoadAllAssets(typeof(Object)); }
-        public T[] LoadAllAssets<T>() where T : Object
-        {
-            Object[] all = LoadAllAssets(typeof(T));
-            T[] r = new T[all.Length];
-            for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
-            return r;
-        }
-        public Object[] LoadAllAssets(Type type)
-        {
-            List<Object> l = new List<Object>();
-            if (m_dir != null && type.IsAssignableFrom(typeof(TextAsset)))
-                foreach (string f in Directory.GetFiles(m_dir))
-                    if (Array.IndexOf(Resources.TextExtensions, Path.GetExtension(f).ToLowerInvariant()) >= 0)
-                        l.Add(LoadAsset(Path.GetFileName(f), typeof(TextAsset)));
-            return l.ToArray();
-        }
-        public AssetBundleRequest LoadAllAssetsAsync() { return LoadAllAssetsAsync(typeof(Object)); }
+        public Object[] LoadAllAssets(Type type) { return new Object[0]; }
         public AssetBundleRequest LoadAllAssetsAsync<T>() where T : Object { return LoadAllAssetsAsync(typeof(T)); }
         public AssetBundleRequest LoadAllAssetsAsync(Type type)
         {

@@ -11,7 +11,6 @@ namespace UnityEngine.SceneManagement
     {
         readonly int m_handle;
         internal Scene(int handle) { m_handle = handle; }
-        internal int handle { get { return m_handle; } }
         Engine.SceneData Data { get { return Engine.GetScene(m_handle); } }
 
         public string name { get { Engine.SceneData d = Data; return d == null ? null : d.name; } }
@@ -29,19 +28,10 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return new Scene(Engine.s_activeScene); }
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { SceneLoader.Queue(sceneName, -1, mode, null); }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { SceneLoader.Queue(null, sceneBuildIndex, mode, null); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             AsyncOperation op = new AsyncOperation();
             return SceneLoader.Queue(sceneName, -1, mode, op) ? op : null;
-        }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            AsyncOperation op = new AsyncOperation();
-            return SceneLoader.Queue(null, sceneBuildIndex, mode, op) ? op : null;
         }
     }
 

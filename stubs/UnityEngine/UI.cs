@@ -111,16 +111,7 @@ namespace UnityEngine.UI
         public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
         public int fontSize { get; set; } = 14;
 
-        // No glyphs are laid out: half an em per character on the longest line, one line height per line.
-        public virtual float preferredWidth
-        {
-            get
-            {
-                int longest = 0;
-                foreach (string line in m_text.Split('\n')) longest = Math.Max(longest, line.Length);
-                return longest * fontSize * 0.5f;
-            }
-        }
+        // No glyphs are laid out: one line height per line.
         public virtual float preferredHeight
         {
             get
@@ -139,13 +130,6 @@ namespace UnityEngine.UI
         public float fillAmount { get { return m_fillAmount; } set { m_fillAmount = Mathf.Clamp01(value); } }
         public bool fillClockwise { get; set; } = true;
 
-        /// <summary>Sizes the rect to the sprite's pixel size.</summary>
-        public virtual void SetNativeSize()
-        {
-            Sprite s = sprite;
-            if (s == null || rectTransform == null) return;
-            rectTransform.sizeDelta = new Vector2(s.rect.width, s.rect.height);
-        }
     }
 
     public class RawImage : MaskableGraphic
