@@ -20,9 +20,7 @@ public class ES2Settings
 	public enum ES2FileMode
 	{
 		Create,
-		Append,
 		Write,
-		Read,
 	}
 
 	public SaveLocation saveLocation = SaveLocation.File;

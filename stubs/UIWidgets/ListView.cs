@@ -18,10 +18,9 @@ namespace UIWidgets
 		float Height { get; set; }
 	}
 
-	/// <summary>A component that can report the height of the entry it shows.</summary>
+	/// <summary>Named by the game's list rows, which give their own Height (a marker only).</summary>
 	public interface IListViewItemHeight
 	{
-		float Height { get; }
 	}
 
 	/// <summary>One shown entry of a list view; a tap selects its entry.</summary>
@@ -54,22 +53,13 @@ namespace UIWidgets
 	public class StandardLayoutBridge : ILayoutBridge
 	{
 		private readonly LayoutGroup m_layout;
-		private float m_top;
-		private float m_bottom;
 
 		public StandardLayoutBridge(LayoutGroup layout)
 		{
 			m_layout = layout;
 		}
 
-		public float TopFiller { get { return m_top; } }
-		public float BottomFiller { get { return m_bottom; } }
-
-		public void SetFiller(float top, float bottom)
-		{
-			m_top = top;
-			m_bottom = bottom;
-		}
+		public void SetFiller(float top, float bottom) { }
 
 		public void UpdateLayout()
 		{

@@ -22,11 +22,6 @@ namespace UIWidgets
 			m_items = new List<T>();
 		}
 
-		public ObservableList(IEnumerable<T> items)
-		{
-			m_items = new List<T>(items);
-		}
-
 		public int Count { get { return m_items.Count; } }
 		public bool IsReadOnly { get { return false; } }
 

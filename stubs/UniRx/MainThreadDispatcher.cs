@@ -287,7 +287,6 @@ namespace UniRx
 	public interface IScheduler
 	{
 		IDisposable Schedule(Action action);
-		IDisposable Schedule(TimeSpan dueTime, Action action);
 	}
 
 	public static class Scheduler
@@ -302,7 +301,6 @@ namespace UniRx
 		sealed class MainThreadScheduler : IScheduler
 		{
 			public IDisposable Schedule(Action action) { return MainThreadDispatcher.Post(action); }
-			public IDisposable Schedule(TimeSpan dueTime, Action action) { return MainThreadDispatcher.ScheduleAfter(dueTime, action); }
 		}
 	}
 }

@@ -27,14 +27,12 @@ namespace uTools
 		public static class LoopStyle
 		{
 			public const uTools.LoopStyle Once = uTools.LoopStyle.Once;
-			public const uTools.LoopStyle PingPong = uTools.LoopStyle.PingPong;
 		}
 
 		/// <summary>The loop styles under their other name (uTweener.Style.Once).</summary>
 		public static class Style
 		{
 			public const uTools.LoopStyle Once = uTools.LoopStyle.Once;
-			public const uTools.LoopStyle PingPong = uTools.LoopStyle.PingPong;
 		}
 
 		public EaseType easeType = EaseType.linear;
