@@ -94,8 +94,6 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	public int WinnerGroupId { get { return m_winnerGroupId; } }
 	public int FirstLandCaptureGroupId { get { return m_firstLandCaptureGroupId; } }
 	public string RoomId { get { return m_BattleId; } }
-	public structure.PlayMode PlayMode { get { return m_playMode; } }
-	public AcBattleHeroControl Player { get { return m_player; } }
 	public int killCountMyTeam() { return m_killCountMyTeam; }
 	public int killCountOtherTeam() { return m_killCountOtherTeam; }
 

@@ -42,19 +42,12 @@ public class AcMasterDataCardRecord
 	public float timer_skill_min;
 	public float timer_skill_max;
 
-	public void Clear()
-	{
-	}
 
 	public string Name()
 	{
 		return AcMasterDataText.GetText(TEXT_GROUP_INDEX.CARD, text_name);
 	}
 
-	public string Info()
-	{
-		return AcMasterDataText.GetText(TEXT_GROUP_INDEX.CARD, text_info);
-	}
 
 	/// <summary>Deck image: for file F, CardUI/Deck00/ui_game_deck_F (the dummy is card9999).</summary>
 	public string DeckImage()
@@ -85,9 +78,6 @@ public class AcMasterDataCardList : ScriptableObject
 {
 	public List<AcMasterDataCardRecord> recordList = new List<AcMasterDataCardRecord>();
 
-	public void Clear()
-	{
-	}
 
 	/// <summary>The first record with the id, or null.</summary>
 	public AcMasterDataCardRecord GetRecordById(int aId)

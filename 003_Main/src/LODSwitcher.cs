@@ -18,7 +18,6 @@ public class LODSwitcher : MonoBehaviour
 	private int m_level = -1;
 	private int m_fixedLevel = -1;
 
-	public int Level { get { return m_level; } }
 
 	public void SetFixedLODLevel(int aLevel)
 	{

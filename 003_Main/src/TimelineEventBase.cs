@@ -57,10 +57,6 @@ public class TimelineEvent
 		return (aFlags & (uint)aFlag) == (uint)aFlag;
 	}
 
-	public TimelineEvent Clone()
-	{
-		return (TimelineEvent)MemberwiseClone();
-	}
 }
 
 /// <summary>Base of the components that play timeline events on their object.</summary>

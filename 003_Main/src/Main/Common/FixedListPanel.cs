@@ -68,10 +68,6 @@ namespace Main.Common
 			get { return scrollRect; }
 		}
 
-		public List<TComponent> Components
-		{
-			get { return components; }
-		}
 
 		protected virtual void Awake()
 		{

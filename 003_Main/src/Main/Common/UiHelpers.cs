@@ -88,11 +88,6 @@ namespace Main.Common
 		private bool pressing = false;
 		private float elapsed = 0f;
 
-		/// <summary>0 to 1: how far the hold has come.</summary>
-		public float Progress
-		{
-			get { return (pressTime > 0f) ? Mathf.Clamp01(elapsed / pressTime) : 1f; }
-		}
 
 		public void OnPointerDown(PointerEventData eventData)
 		{

@@ -45,11 +45,6 @@ namespace Main.Common
 	/// <summary>A list of text lines.</summary>
 	public class StringListPanel : NomalListPanel<StringListPanelComponent, string>
 	{
-		public void SetData(List<string> aLines)
-		{
-			DataSource = new List<string>(aLines);
-			UpdateItems();
-		}
 	}
 }
 
