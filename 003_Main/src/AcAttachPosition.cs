@@ -5,12 +5,10 @@ using UnityEngine;
 [Flags]
 public enum FollowFlag
 {
-	None = 0,
 	X = 1 << 0,
 	Y = 1 << 1,
 	Z = 1 << 2,
 	XZ = X | Z,
-	XYZ = X | Y | Z,
 }
 
 /// <summary>How AcAttachPosition follows a second transform (e.g. a bone) over the attach point.</summary>

@@ -100,15 +100,12 @@ public static class V_PLAY_TARGET
 /// <summary>AcMasterDataHeroRecord.AttackRangeType; 30 has no height limit.</summary>
 public enum AttackRangeType
 {
-	SHORT = 10,
 	LONG = 20,
-	UNLIMITED_HEIGHT = 30,
 }
 
 /// <summary>The first value of a hero action's attack parameters: the hit reaction.</summary>
 public enum SkillResultType
 {
-	NONE = 0,
 	HIT_EFFECT_FLY_UP = 1,
 }
 

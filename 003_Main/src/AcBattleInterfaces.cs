@@ -57,8 +57,6 @@ public static class AcBattle
 		/// <summary>Teams as the protocol numbers groups; a land nobody holds is NONE (EGroupId.Free).</summary>
 		public enum TEAM
 		{
-			BLUE = EGroupId.Blue,
-			RED = EGroupId.Red,
 			NONE = EGroupId.Free,
 		}
 	}

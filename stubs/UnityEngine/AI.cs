@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+    public enum NavMeshPathStatus { PathComplete = 0, PathInvalid = 2 }
 
-    public enum NavMeshObstacleShape { Capsule = 0, Box = 1 }
+    public enum NavMeshObstacleShape { Box = 1 }
 
     public sealed class NavMeshPath
     {

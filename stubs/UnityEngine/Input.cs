@@ -63,7 +63,7 @@ namespace UnityEngine
         public static int touchCount { get { return s_touchCount; } }
     }
 
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3 }
 
     /// <summary>A 1280x720 landscape screen unless the game sets another resolution.</summary>
     public static class Screen

@@ -4,23 +4,23 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
 {
-    public enum ReflectionProbeUsage { Off = 0, BlendProbes = 1, BlendProbesAndSkybox = 2, Simple = 3 }
-    public enum LightProbeUsage { Off = 0, BlendProbes = 1, UseProxyVolume = 2 }
-    public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
-    public enum DefaultReflectionMode { Skybox = 0, Custom = 1 }
+    public enum ReflectionProbeUsage { Off = 0, BlendProbes = 1 }
+    public enum LightProbeUsage { Off = 0, BlendProbes = 1 }
+    public enum AmbientMode { }
+    public enum DefaultReflectionMode { }
 }
 
 namespace UnityEngine
 {
     using UnityEngine.Rendering;
 
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Shadowmap = 3, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7, ARGB2101010 = 8, DefaultHDR = 9, ARGBFloat = 11, RGFloat = 12, RGHalf = 13, RFloat = 14, RHalf = 15, R8 = 16 }
-    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
-    public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
-    public enum LightmapsMode { NonDirectional = 0, CombinedDirectional = 1 }
+    public enum CameraClearFlags { Skybox = 1, Depth = 3 }
+    public enum TextureWrapMode { }
+    public enum FilterMode { Bilinear = 1 }
+    public enum RenderTextureFormat { ARGBHalf = 2, Default = 7, DefaultHDR = 9, ARGBFloat = 11 }
+    public enum LightType { Directional = 1, Point = 2 }
+    public enum FogMode { ExponentialSquared = 3 }
+    public enum LightmapsMode { NonDirectional = 0 }
     public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
 
     /// <summary>

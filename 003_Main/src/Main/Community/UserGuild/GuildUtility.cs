@@ -15,8 +15,6 @@ namespace Main.Community.UserGuild
 	{
 		/// <summary>Pick a guild to post to (only guilds the user may post in are listed).</summary>
 		Post,
-		/// <summary>Show the user's guilds.</summary>
-		Belong,
 	}
 
 	/// <summary>Helpers over the user's guild list (ObservableUserData.User.guildList).</summary>
