@@ -49,9 +49,7 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft = 0, UpperCenter = 1, UpperRight = 2,
-        MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5,
-        LowerLeft = 6, LowerCenter = 7, LowerRight = 8
+        MiddleCenter = 4
     }
 
     public static class RectTransformUtility
@@ -111,16 +109,7 @@ namespace UnityEngine.UI
         public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
         public int fontSize { get; set; } = 14;
 
-        // No glyphs are laid out: half an em per character on the longest line, one line height per line.
-        public virtual float preferredWidth
-        {
-            get
-            {
-                int longest = 0;
-                foreach (string line in m_text.Split('\n')) longest = Math.Max(longest, line.Length);
-                return longest * fontSize * 0.5f;
-            }
-        }
+        // No glyphs are laid out: one line height per line.
         public virtual float preferredHeight
         {
             get
@@ -139,13 +128,6 @@ namespace UnityEngine.UI
         public float fillAmount { get { return m_fillAmount; } set { m_fillAmount = Mathf.Clamp01(value); } }
         public bool fillClockwise { get; set; } = true;
 
-        /// <summary>Sizes the rect to the sprite's pixel size.</summary>
-        public virtual void SetNativeSize()
-        {
-            Sprite s = sprite;
-            if (s == null || rectTransform == null) return;
-            rectTransform.sizeDelta = new Vector2(s.rect.width, s.rect.height);
-        }
     }
 
     public class RawImage : MaskableGraphic
