@@ -1,4 +1,4 @@
-// Stand-in for the engine (UnityEngine): UnityEngine.EventSystems — event data, handler interfaces and ExecuteEvents dispatch to the components of a GameObject.
+// Stand-in for the engine (UnityEngine): UnityEngine.EventSystems — event data, handler interfaces and ExecuteEvents dispatch to the components of a GameObject, and the EventTrigger a scene routes presses with.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -57,6 +57,26 @@ namespace UnityEngine.EventSystems
         public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
         {
             return Handlers<T>(go).Count > 0;
+        }
+    }
+
+    public enum EventTriggerType { PointerDown = 2, PointerUp = 3 }
+
+    /// <summary>The UI's event trigger: a scene routes an object's pointer presses and releases to its entries' callbacks.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+    {
+        [System.Serializable] public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+        [System.Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        public void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
+        public void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
+
+        void Execute(EventTriggerType id, BaseEventData eventData)
+        {
+            foreach (Entry entry in triggers.ToArray())
+                if (entry.eventID == id) entry.callback.Invoke(eventData);
         }
     }
 }

@@ -42,8 +42,10 @@ namespace UnityEngine.Events
             foreach (PersistentCall call in persistentCalls.ToArray())
             {
                 if (!call.target) continue;
-                MethodInfo m = Array.Find(call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == call.method && x.GetParameters().Length == args.Length);
-                try { m.Invoke(call.target, args); }
+                // A method of no parameters takes the event without its argument (the editor's "void" call).
+                MethodInfo m = Array.Find(call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == call.method && x.GetParameters().Length == args.Length)
+                    ?? Array.Find(call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == call.method && x.GetParameters().Length == 0);
+                try { m.Invoke(call.target, m.GetParameters().Length == 0 ? new object[0] : args); }
                 catch (TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); }
             }
         }
