@@ -469,6 +469,9 @@ public class AcBattleCompassIcon : MonoBehaviour
 	/// </summary>
 	public void OnClickIcon()
 	{
+		if ( m_callback != null ) {
+			m_callback.OnClickIcon( this );
+		}
 	}
 
 	/// <summary>

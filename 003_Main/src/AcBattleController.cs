@@ -934,6 +934,29 @@ public class AcBattleController : Singleton<AcBattleController>
 		return IsValid && Instance.m_isVisibleMiniMap;
 	}
 
+	/// <summary>
+	/// A new hero's icons on the compass and minimap. The owner's hero is made first, once the stage
+	/// is loaded: the stage's lands come with it, seen from its group.
+	/// </summary>
+	public static void AddHeroIcon(structure.Player aPlayer, AcBattleHeroControl aHero, bool aIsOwner)
+	{
+		AcStageManager stage = StageManager;
+		if (stage == null)
+		{
+			return;
+		}
+		if (Instance.m_compass != null)
+		{
+			if (aIsOwner) { Instance.m_compass.SetupStageIcon(stage, aPlayer.groupId); }
+			Instance.m_compass.AddHeroIcon(aPlayer, aHero);
+		}
+		if (Instance.m_minimap != null)
+		{
+			if (aIsOwner) { Instance.m_minimap.SetupStageIcon(stage, aPlayer.groupId); }
+			Instance.m_minimap.AddHeroIcon(aPlayer, aHero);
+		}
+	}
+
 	//----------------------------
 	// Single challenge GUI
 	//----------------------------
@@ -978,7 +1001,7 @@ public class AcBattleController : Singleton<AcBattleController>
 		}
 		Instance.m_playerCameraOwner = hero;
 		if (StageManager != null) { StageManager.StopCamera(); }
-		cam.SetPlayerCamera(hero.Hero.trans, null, null);
+		cam.SetPlayerCamera(hero.Hero.trans, hero.Hero.trans, null);
 		SetPlayerCameraParam(hero, hero.GetCurrentCameraParam());
 		cam.ResetPos();
 	}
@@ -1006,7 +1029,7 @@ public class AcBattleController : Singleton<AcBattleController>
 			return;
 		}
 		Instance.m_playerCameraOwner = hero;
-		cam.SetPlayerCamera(hero.Hero.trans, null, null);
+		cam.SetPlayerCamera(hero.Hero.trans, hero.Hero.trans, null);
 		SetPlayerCameraParam(hero, hero.GetCurrentCameraParam());
 	}
 

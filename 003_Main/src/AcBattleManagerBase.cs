@@ -503,6 +503,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		{
 			aCallback(ctrl);
 		}
+		AcBattleController.AddHeroIcon(aPlayerInfo, ctrl, aUserType == EUserType.Owner);
 	}
 
 	/// <summary>
