@@ -42,6 +42,33 @@ public class BattleTests
 		// One dummy enemy per land, besides the player.
 		Assert.Equal(1 + AcBattleController.GetAllLandPoint().Count, heroes.Count);
 		Assert.Equal(heroes.Count, AcBattlePlayerManager.BattlePlayerList.Count);
+
+		// The compass and the minimap show the lands and the heroes.
+		Transform compass = GameObject.Find("/Game/AcBattleController/AcBattleCompass/Icons").transform;
+		Transform minimap = GameObject.Find("/Game/AcBattleController/AcBattleMinimap/Map").transform;
+		List<AcBattleCompassIcon> icons = new List<AcBattleCompassIcon>(compass.GetComponentsInChildren<AcBattleCompassIcon>(true));
+		Assert.Equal(AcBattleController.GetAllLandPoint().Count, icons.FindAll(i => i.name == "CompassIconLand(Clone)").Count);
+		Assert.Equal(heroes.Count, icons.FindAll(i => i.name == "CompassIconPlayer(Clone)").Count);
+		Assert.Equal(AcBattleController.GetAllLandPoint().Count, minimap.Find("Lands").childCount);
+		Assert.Equal(heroes.Count, minimap.Find("Heroes").childCount);
+
+		// A tap on the player's own compass icon locks nothing; on an enemy's, the cursor goes to it.
+		GameObject cursor = icons.Find(i => i.name == "CompassIconCursor(Clone)").gameObject;
+		icons.Find(i => i.Target == player.Hero).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.False(cursor.activeSelf);
+		AcBattleCompassIcon enemy = icons.Find(i => i.Target != null && i.Target.Type == battle.TARGET_TYPE.PLAYER && i.Target.GroupId == 2);
+		enemy.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.True(cursor.activeSelf);
+		Assert.Equal(enemy.transform, cursor.transform.parent);
+
+		// A drag on the screen turns the player camera.
+		Transform pivot = GameObject.Find("/Game/AcBattleController/AcCameraManager/AcPlayerCamera/m_Pivot").transform;
+		float yaw = pivot.eulerAngles.y;
+		Play.Run("press AcCameraInputArea 900,300");
+		Play.Run("drag 800,300");
+		Play.Run("step 30");
+		Play.Run("release");
+		Assert.InRange(pivot.eulerAngles.y - yaw, 20f, 30f);
 	}
 
 	[Fact]
