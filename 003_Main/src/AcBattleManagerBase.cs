@@ -501,6 +501,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		{
 			aCallback(ctrl);
 		}
+		AcBattleController.AddHeroIcon(aPlayerInfo, ctrl, aUserType == EUserType.Owner);
 	}
 
 	/// <summary>
