@@ -984,14 +984,14 @@ namespace message
 		[global::ProtoBuf.ProtoContract(Name=@"EventType")]
 		public enum EventType
 		{
-			[global::ProtoBuf.ProtoEnum(Name=@"ADD", Value=0)]
-			ADD = 0,
-			[global::ProtoBuf.ProtoEnum(Name=@"CANCEL_JOIN", Value=1)]
-			CANCEL_JOIN = 1,
+			[global::ProtoBuf.ProtoEnum(Name=@"ADD", Value=4)]
+			ADD = 4,
+			[global::ProtoBuf.ProtoEnum(Name=@"CANCEL_JOIN", Value=5)]
+			CANCEL_JOIN = 5,
 			[global::ProtoBuf.ProtoEnum(Name=@"EVENT_LEAVE", Value=2)]
 			EVENT_LEAVE = 2,
-			[global::ProtoBuf.ProtoEnum(Name=@"EXIT", Value=3)]
-			EXIT = 3,
+			[global::ProtoBuf.ProtoEnum(Name=@"EXIT", Value=5)]
+			EXIT = 5,
 			[global::ProtoBuf.ProtoEnum(Name=@"JOIN", Value=4)]
 			JOIN = 4,
 			[global::ProtoBuf.ProtoEnum(Name=@"LEAVE", Value=5)]
