@@ -360,7 +360,8 @@ namespace GameServer
         public message.ResLeaveArenaRoom LeaveArenaRoom(message.ReqLeaveArenaRoom req, Lobby client)
         {
             var a = Me(client);
-            var r = ArenaRoom(req.roomId);
+            Room r;
+            if (!arenaRooms.TryGetValue(req.roomId, out r)) return new message.ResLeaveArenaRoom();   // gone already: its host left
             if (!r.players.Any(p => p.user.userId == a.user.userId)) throw new ServerError(packet.Result.ERROR);
             LeaveArena(r, a);
             return new message.ResLeaveArenaRoom();
