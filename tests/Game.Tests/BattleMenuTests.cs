@@ -187,12 +187,22 @@ public class BattleMenuTests : IDisposable
 				Run("tap btnSubmit");
 				ViewIs("arenaRoomView");
 				Until(() => Find("/Main/FooterMenu/arenaRoomView/friendDeckListPanel/Container/DefaultItem(Clone)#2/group").activeSelf, "both members in their slots");
+				host.Send(new packet.Rpc { reqLeaveArenaRoom = new message.ReqLeaveArenaRoom { roomId = 1 } });
+				ViewIs("topViewBattle");
+				Until(() => play.Log.Split("ReqLeaveArenaRoom -> ").Length == 3, "the guest's leave of the room its host left");
+				Assert.DoesNotContain("ReqLeaveArenaRoom -> ERROR", play.Log);
+				host.Send(new packet.Rpc { reqCreateArenaRoom = new message.ReqCreateArenaRoom { arenaType = structure.ArenaType.RANKED, heroId = host.User.mainHeroId } });
+				Run("tap btnPrepareRankMatch2");
+				ViewIs("battleRoomIdView");
+				foreach (var key in "0002") Run("tap btnInput" + key);
+				Run("tap btnSubmit");
+				ViewIs("arenaRoomView");
 				Run("tap /Main/FooterMenu/arenaRoomView/btnGame");
 				Run("wait 1");
 				Run("type inputTweet 一緒に対戦しよう");
 				Run("tap /Main/WindowsManager/InviteBattleRoom/btnSubmit");
 				Until(() => play.Log.Contains("ReqInviteArenaRoom -> ResInviteArenaRoom"), "the invitation");
-				host.Send(new packet.Rpc { reqFinishArenaRoom = new message.ReqFinishArenaRoom { roomId = 1 } });
+				host.Send(new packet.Rpc { reqFinishArenaRoom = new message.ReqFinishArenaRoom { roomId = 2 } });
 				ViewIs("waitingRankMatch");
 				Until(() => host.Got(p => p.pshRankMatch != null && p.pshRankMatch.type == message.PshRankMatch.EventType.WAITING_TIMEOUT), "the team's matching time-out");
 			}
@@ -336,11 +346,20 @@ public class BattleMenuTests : IDisposable
 			Run("tap /Main/CompeMenuManager/m_viewCreate/m_btnCreate");
 			Ok(play, "入力エラー: 大会名を入力してください。");
 			Run("type m_inputName Cup");
+			Run("tap m_btnPrize");
+			Run("wait 1");
+			const string prize = "/Main/WindowsManager/CompeSelectPrize/m_prizeList/Container/DefaultItem(Clone)#2/m_tglCheck";
+			Assert.True(Find(prize).GetComponent<UnityEngine.UI.Toggle>().interactable);
+			Run("toggle " + prize + " on");
+			Run("tap /Main/WindowsManager/CompeSelectPrize/m_btnSubmit");
 			Run("tap /Main/CompeMenuManager/m_viewCreate/m_btnCreate");
 			Ok(play, "大会作成: 所持ミッテン");
 			Ok(play, "お知らせ: 大会を作成しました。");
 			ViewIs("m_viewTop");
 			Assert.Equal("Cup", Find("/Main/CompeMenuManager/m_viewTop/m_txtCompeName").GetComponent<UnityEngine.UI.Text>().text);
+			Run("tap m_btnDetail");
+			ViewIs("m_viewDetail");
+			Assert.Equal(2, Count("/Main/CompeMenuManager/m_viewDetail/m_prizeList/Container")); // its title and the prize
 		}
 	}
 
@@ -386,6 +405,9 @@ public class BattleMenuTests : IDisposable
 				Run("type m_inputChat がんばろう");
 				Run("tap m_btnSubmitChat");
 				Until(() => owner.Got(p => p.pshSendChat != null && p.pshSendChat.chatMessageList[0].chatMessage == "がんばろう"), "the chat sent");
+				Run("tap tabMember");
+				member.Send(new packet.Rpc { reqJoinCancelCompetition = new message.ReqJoinCancelCompetition { roomId = room } });
+				Until(() => Count(members) == 2, "the member who cancelled gone");
 			}
 		}
 	}
