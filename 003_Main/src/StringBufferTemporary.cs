@@ -3,7 +3,8 @@ using System.Text;
 /// <summary>
 /// A shared temporary string buffer for building short texts. Sbt is the buffer, cleared on each
 /// use: `Sbt + a + b` and `Sbt.i + a` concatenate, ToString/ToStringBuilder format numbers
-/// (a digit count pads with zeros, -1 leaves the number as it is) or join values.
+/// (a digit count pads with zeros, -1 leaves the number as it is) or join values; they return their own
+/// text and leave the buffer as it is, so `Sbt.i + Sbt.ToStringBuilder(m, 2) + ":"` reads it once.
 /// </summary>
 public class StringBufferTemporary
 {
@@ -43,12 +44,7 @@ public class StringBufferTemporary
 	/// <summary>The values' texts joined together.</summary>
 	public string ToString(params object[] aValues)
 	{
-		m_builder.Length = 0;
-		foreach (object value in aValues)
-		{
-			m_builder.Append(value);
-		}
-		return m_builder.ToString();
+		return string.Concat(aValues);
 	}
 
 	public string ToString(int aValue)
@@ -59,30 +55,17 @@ public class StringBufferTemporary
 	/// <summary>aValue with at least aDigit digits (zero padded); -1 for no padding.</summary>
 	public string ToString(int aValue, int aDigit)
 	{
-		m_builder.Length = 0;
-		if (aDigit > 0)
-		{
-			m_builder.Append(aValue.ToString("D" + aDigit));
-		}
-		else
-		{
-			m_builder.Append(aValue);
-		}
-		return m_builder.ToString();
+		return aDigit > 0 ? aValue.ToString("D" + aDigit) : aValue.ToString();
 	}
 
 	public string ToString(long aValue)
 	{
-		m_builder.Length = 0;
-		m_builder.Append(aValue);
-		return m_builder.ToString();
+		return aValue.ToString();
 	}
 
 	public string ToString(float aValue, string aFormat)
 	{
-		m_builder.Length = 0;
-		m_builder.AppendFormat(aFormat, aValue);
-		return m_builder.ToString();
+		return string.Format(aFormat, aValue);
 	}
 
 	public string ToStringBuilder(int aValue, int aDigit)
