@@ -482,8 +482,8 @@ public class AcBootSceneManager : MonoBehaviour
 		// The single battle reads the hero from the user's cache.
 		Main.CacheData.ObservableUserData.Hero.Put(heroInfo);
 
-		// Single: challenge 1 of the hero, no friends.
-		Singleton<AcGameStatus>.Instance.singleGame = new AcGameStatus.SingleGame(m_heroIdx, m_costumeIdx, 1, m_deck, new List<structure.FriendDeckInfo>());
+		// Single: challenge 12 of the hero (its own support bots), no friends.
+		Singleton<AcGameStatus>.Instance.singleGame = new AcGameStatus.SingleGame(m_heroIdx, m_costumeIdx, 12, m_deck, new List<structure.FriendDeckInfo>());
 
 		// Multi: a room of one, hosted by this user on stage 1 (a ranking battle, the default type).
 		structure.Player player = new structure.Player();

@@ -57,11 +57,12 @@ public class AcMasterDataSingleChallengeRecord
 	/// </summary>
 	public int support_type;
 	/// <summary>
-	/// support_type values (BOT: the challenge's own bots support the player; the value is chosen here).
+	/// support_type values as AcBattleManagerSingle reads them (2: the two chosen friends' decks, BOT: the
+	/// challenge's own bots support the player).
 	/// </summary>
 	public enum SUPPORT_TYPE
 	{
-		BOT = 1,
+		BOT = 3,
 	}
 	/// <summary>
 	/// support_bot_id_1
