@@ -16,20 +16,17 @@ namespace UnityEngine
 
     /// <summary>
     /// Key and pointer state as the host sets it (SetKey,
-    /// SetTouchCount). A press shows in GetKeyDown/GetMouseButtonDown through the first frame in
-    /// which the game asks about it.
+    /// SetTouchCount). A press shows in GetKeyDown/GetMouseButtonDown in the frame after it only.
     /// </summary>
     public static class Input
     {
         sealed class Button
         {
             public bool held;
-            public bool pendingDown;
             public int downFrame = -1;
 
             public bool Down()
             {
-                if (pendingDown) { pendingDown = false; downFrame = Time.frameCount; }
                 return downFrame == Time.frameCount;
             }
         }
@@ -46,7 +43,7 @@ namespace UnityEngine
         {
             if (b.held == down) return;
             b.held = down;
-            if (down) b.pendingDown = true;
+            if (down) b.downFrame = Time.frameCount + 1;
         }
 
         // ---- the host's side ----
