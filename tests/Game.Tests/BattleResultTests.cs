@@ -31,6 +31,13 @@ public class BattleResultTests
 			BattleMenuTests.StartSingleChallenge();
 			Shown("ChallengeStart(Clone)");
 			Run("call ChallengeStart(Clone) AcBattleGuiChallengeStart.Close");
+			// The clock counts the 180 s down; the two chosen friends fight beside the player.
+			Run("wait 5");
+			Assert.Matches(@"text = 02:5\d\r?\n", Run("show /Game/AcBattleGuiGameTimeLimit/m_txtTimeLimit Text"));
+			var me = AcBattleController.GetManualPlayer();
+			var allies = AcBattleController.GetAllPlayer().FindAll(h => h != me && h.Hero.GroupId == me.Hero.GroupId).ConvertAll(h => h.BattlePlayer.PlayerInfoLink.user.name);
+			allies.Sort();
+			Assert.Equal(new[] { "PLAYER03", "PLAYER04" }, allies);
 			// The challenge's 180 s, then its finish request and its result (failed: no lands taken).
 			Until(() => play.Log.Contains("ReqFinishSingleBattle -> ResFinishSingleBattle"), "the finish request", 300);
 			Shown("ChallengeResult(Clone)");

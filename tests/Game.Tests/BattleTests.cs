@@ -12,8 +12,8 @@ using Xunit;
 // The battle scene: Boot's Trial button with Boot's defaults (hero 40, cards 100001/100002/120001/
 // 120002) runs the trial battle in the engine loop, through the Player's scene and prefab builders,
 // until its countdown has ended with the player's hero and the dummies created. Boot's Single and
-// Multi buttons launch Boot's debug battle: challenge 1 of the hero, and a room of one hosted by the
-// boot screen's user that joins through the stand-in server's relay.
+// Multi buttons launch Boot's debug battle: challenge 12 of the hero (its support bots), and a room
+// of one hosted by the boot screen's user that joins through the stand-in server's relay.
 [Collection("Engine")]
 public class BattleTests
 {
@@ -53,7 +53,7 @@ public class BattleTests
 			EngineHost.Step(30);
 			GameObject.Find("/Boot/Single").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 
-			// Stage, the player and the challenge's three enemy bots, then the challenge's start screen.
+			// Stage, the player, the challenge's two support bots and three enemy bots, then the challenge's start screen.
 			GameObject start = null;
 			for (int i = 0; i < 60 * 30 && start == null; i++)
 			{
@@ -68,7 +68,8 @@ public class BattleTests
 			Assert.IsType<AcBattleManagerSingle>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
 			Assert.True(AcBattleController.IsGameRunning);
 			Assert.Equal(40, AcBattleController.GetManualPlayer().BattlePlayer.GetHeroId());
-			Assert.Equal(4, AcBattleController.GetAllPlayer().Count);
+			Assert.Equal(6, AcBattleController.GetAllPlayer().Count);
+			Assert.Equal(3, AcBattleController.GetAllPlayer().FindAll(h => h.Hero.GroupId == 1).Count);
 		}
 		finally
 		{
@@ -197,8 +198,12 @@ public class BattleTests
 		using (var play = new Play())
 		{
 			StartTrial();
+			// A back key pressed with no menu open is gone by the time the menu opens.
+			Play.Run("key Escape");
+			Play.Run("step 30");
 			Play.Run("tap AcBattleGuiMenuButton");
 			Play.Run("step 30");
+			Assert.True(AcConfigMenueWindow.IsOpen());
 			Play.Run("tap btnClose");
 			Play.Run("step 30");
 			Assert.Equal("Game", SceneManager.GetActiveScene().name);
