@@ -114,13 +114,10 @@ public static partial class Scenes
     {
         var chat = Child(game, "AcBattleGuiChat");
         if (chat == null) return;
-        // The phrases' texts.
-        var texts = Child(chat.gameObject, "AcMasterDataTextLoader");
-        Set(texts, "m_loadingTextGroup", TEXT_GROUP_INDEX.EXITEM);
         var window = Blank(chat.gameObject, "StampWindow");
         Set(chat, "m_goStampWindow", window);
         Set(chat, "m_twGroup", Group(window, "TweenStamp"));
-        var elements = Array.CreateInstance(GameAssembly.GetType("AcBattleGuiChatElement"), 4);
+        var elements = Array.CreateInstance(GameAssembly.GetType("AcBattleGuiChatElement"), 8);
         for (int i = 0; i < elements.Length; i++)
         {
             var element = Child(window, "AcBattleGuiChatElement");
@@ -144,6 +141,9 @@ public static partial class Scenes
         Set(chat, "m_chatTrigger", triggers);
 
         var messages = Child(game, "AcBattleGuiNicoChatMessageManager");
+        // The phrases' texts, kept loaded with the messages (the chat itself is off for spectators).
+        var texts = Child(messages.gameObject, "AcMasterDataTextLoader");
+        Set(texts, "m_loadingTextGroup", TEXT_GROUP_INDEX.EXITEM);
         Set(messages, "m_pfbChatMessage", Resources.Load<GameObject>("Scene/ChatMessage"));
         Set(messages, "m_posOffsetYCenterList", new[] { 100f, 0f, -100f });
     }
