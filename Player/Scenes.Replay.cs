@@ -38,8 +38,14 @@ public static partial class Scenes
             Set(watch, "m_goUpperUI", new[] { upper });
             Set(watch, "m_goLowerUI", new[] { lower });
             Set(watch, "m_goOtherUI", new[] { other });
+            // The camera toggles are one group: the one turned on is the camera.
+            var cameraGroup = other.AddComponent<ToggleGroup>();
             foreach (var camera in new[] { "Live", "Hero", "Overhead" })
-                Set(watch, "m_toggle" + camera + "Camera", Child<Toggle>(other, "tgl" + camera + "Camera"));
+            {
+                var toggle = Child<Toggle>(other, "tgl" + camera + "Camera");
+                toggle.group = cameraGroup;
+                Set(watch, "m_toggle" + camera + "Camera", toggle);
+            }
             foreach (var team in new[] { "blue", "red" })
             {
                 var rows = Rows(upper, "AcBattleGuiBattleWatchHeroInfo", team + "Hero", 3, row =>

@@ -1,4 +1,4 @@
-// Stand-in for the engine (UnityEngine): UnityEngine.UI components (Graphic, Text, Image, Button, Toggle, InputField, Dropdown, Slider, ScrollRect, layout) plus Canvas/CanvasGroup — state is kept and events fire; nothing is drawn.
+// Stand-in for the engine (UnityEngine): UnityEngine.UI components (Graphic, Text, Image, Button, Toggle, ToggleGroup, InputField, Dropdown, Slider, ScrollRect, layout) plus Canvas/CanvasGroup — state is kept and events fire; nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -208,17 +208,34 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
 
         bool m_isOn;
+        ToggleGroup m_group;
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        /// <summary>Setting a new value fires onValueChanged.</summary>
+        /// <summary>The group this toggle is one of (one on at a time).</summary>
+        public ToggleGroup group
+        {
+            get { return m_group; }
+            set
+            {
+                if (m_group != null) m_group.m_toggles.Remove(this);
+                m_group = value;
+                if (m_group != null) m_group.m_toggles.Add(this);
+            }
+        }
+
+        /// <summary>Setting a new value fires onValueChanged; in a group, turning one on first turns the
+        /// others off, and the one on stays on.</summary>
         public bool isOn
         {
             get { return m_isOn; }
             set
             {
                 if (m_isOn == value) return;
+                if (!value && m_group != null && !m_group.m_toggles.Exists(t => t != this && t.m_isOn)) return;
                 m_isOn = value;
+                if (value && m_group != null)
+                    foreach (Toggle other in m_group.m_toggles.ToArray()) if (other != this) other.isOn = false;
                 onValueChanged.Invoke(m_isOn);
             }
         }
@@ -229,6 +246,12 @@ namespace UnityEngine.UI
             if (!IsActive() || !IsInteractable()) return;
             isOn = !isOn;
         }
+    }
+
+    /// <summary>Toggles of which one at a time is on (their group set to it).</summary>
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly List<Toggle> m_toggles = new List<Toggle>();
     }
 
     public class InputField : Selectable
