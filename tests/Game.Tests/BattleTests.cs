@@ -230,12 +230,14 @@ public class BattleTests
 			}
 			Play.Until(() => AcBattleController.IsGameRunning, "the battle running", 60);
 
+			// A page's eight phrases: the first and the last.
 			Play.Run("tap ChatTab0");
 			Play.Run("step 30");
 			Assert.Contains("よろしく！", Play.Run("show /Game/AcBattleGuiChat/StampWindow/Phrase0/m_txtComment Text"));
-			Play.Run("tap Phrase0");
+			Assert.Contains("助けて！", Play.Run("show /Game/AcBattleGuiChat/StampWindow/Phrase7/m_txtComment Text"));
+			Play.Run("tap Phrase7");
 			Play.Run("step 5");
-			Assert.Contains("よろしく！", Play.Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtMessage Text"));
+			Assert.Contains("助けて！", Play.Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtMessage Text"));
 			Assert.Contains("PLAYER02", Play.Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtName Text"));
 		}
 	}

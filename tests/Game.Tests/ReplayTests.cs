@@ -51,6 +51,11 @@ public class ReplayTests
 			Assert.Equal(1, AcBattleController.GetAllPlayer().Count);
 			Play.Run("tap AcBattleGuiReplaySpeedButton");
 			Assert.Contains("×2.0", Play.Run("show /Game/AcBattleGuiBattleWatch/Other/AcBattleGuiReplaySpeedButton/Text Text"));
+			// The camera toggles are one group: the one turned on is the camera.
+			Play.Run("toggle tglLiveCamera on");
+			Play.Run("step");
+			Assert.Equal(EBattleCameraMode.Live, AcBattleController.GetCameraMode());
+			Assert.False(Play.Find("tglHeroCamera").GetComponent<UnityEngine.UI.Toggle>().isOn);
 		}
 	}
 
@@ -70,6 +75,11 @@ public class ReplayTests
 			Play.Run("tap /Main/FooterMenu/regulationView/btnStart");
 			ViewIs("customRoomView");
 			Play.Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
+			// A phrase posted in the battle shows in its replay (its text is loaded there too).
+			Play.Until(() => AcBattleController.IsGameRunning, "the battle running", 60);
+			Play.Run("tap ChatTab0");
+			Play.Run("step 30");
+			Play.Run("tap Phrase7");
 			// The battle runs at the frames' pace (the relay answers a lone player each datagram).
 			var clock = System.Diagnostics.Stopwatch.StartNew();
 			while (!play.Log.Contains("ReqFinishBattle -> ResFinishBattle") && clock.Elapsed.TotalSeconds < 120) EngineHost.Step();
@@ -85,6 +95,7 @@ public class ReplayTests
 			Play.Until(() => AcBattleController.IsGameStarted, "the replay started", 60);
 			Assert.Contains("cps_custom_replay_info/custom-1.zip", play.Log);
 			Assert.IsType<AcBattleManagerReplay>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
+			Play.Until(() => Play.Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtMessage Text").Contains("助けて！"), "the phrase replayed", 60);
 		}
 	}
 
