@@ -34,6 +34,13 @@ public class BattleResultTests
 			Assert.Equal(2, Singleton<AcGameStatus>.Instance.singleGame.friendList.Count);
 			Shown("ChallengeStart(Clone)");
 			Run("call ChallengeStart(Clone) AcBattleGuiChallengeStart.Close");
+			// The clock counts the 180 s down; the two chosen friends fight beside the player.
+			Run("wait 5");
+			Assert.Matches(@"text = 02:5\d\r?\n", Run("show /Game/AcBattleGuiGameTimeLimit/m_txtTimeLimit Text"));
+			var me = AcBattleController.GetManualPlayer();
+			var allies = AcBattleController.GetAllPlayer().FindAll(h => h != me && h.Hero.GroupId == me.Hero.GroupId).ConvertAll(h => h.BattlePlayer.PlayerInfoLink.user.name);
+			allies.Sort();
+			Assert.Equal(new[] { "PLAYER03", "PLAYER04" }, allies);
 			// The challenge's 180 s, then its finish request and its result (failed: no lands taken).
 			Until(() => play.Log.Contains("ReqFinishSingleBattle -> ResFinishSingleBattle"), "the finish request", 300);
 			Shown("ChallengeResult(Clone)");
@@ -68,6 +75,11 @@ public class BattleResultTests
 			ViewIs("customRoomView");
 			Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
 			Until(() => SceneManager.GetActiveScene().name == "Game", "the battle scene");
+			// A phrase posted in the battle shows in its replay (its text is loaded there too).
+			Until(() => AcBattleController.IsGameRunning, "the battle running", 60);
+			Run("tap ChatTab0");
+			Run("step 30");
+			Run("tap Phrase7");
 			Until(() => play.Log.Contains("ReqFinishBattle -> ResFinishBattle"), "the finish request", 150);
 			// The result window: scores, then honors (Next), then Next sends them.
 			Until(AcBattleGuiResultInfo.IsOpen, "the result window");
@@ -92,6 +104,7 @@ public class BattleResultTests
 			Until(() => AcBattleController.IsGameStarted, "the replay started", 60);
 			Assert.Contains("cps_custom_replay_info/custom-1.zip", play.Log);
 			Assert.IsType<AcBattleManagerReplay>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
+			Until(() => Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtMessage Text").Contains("助けて！"), "the phrase replayed", 60);
 		}
 	}
 }

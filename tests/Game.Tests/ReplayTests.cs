@@ -43,6 +43,11 @@ public class ReplayTests
 			Assert.IsType<AcBattleManagerReplay>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
 			Assert.Contains("GET /", play.Log);
 			Assert.Equal(1, AcBattleController.GetAllPlayer().Count);
+			// The camera toggles are one group: the one turned on is the camera.
+			Play.Run("toggle tglLiveCamera on");
+			Play.Run("step");
+			Assert.Equal(EBattleCameraMode.Live, AcBattleController.GetCameraMode());
+			Assert.False(Play.Find("tglHeroCamera").GetComponent<UnityEngine.UI.Toggle>().isOn);
 		}
 	}
 
