@@ -77,9 +77,15 @@ public class BattleResultTests
 			Until(() => SceneManager.GetActiveScene().name == "Game", "the battle scene");
 			// A phrase posted in the battle shows in its replay (its text is loaded there too).
 			Until(() => AcBattleController.IsGameRunning, "the battle running", 60);
+			// A page's eight phrases: the first and the last; the last posted shows with the player's name.
 			Run("tap ChatTab0");
 			Run("step 30");
+			Assert.Contains("よろしく！", Run("show /Game/AcBattleGuiChat/StampWindow/Phrase0/m_txtComment Text"));
+			Assert.Contains("助けて！", Run("show /Game/AcBattleGuiChat/StampWindow/Phrase7/m_txtComment Text"));
 			Run("tap Phrase7");
+			Run("step 5");
+			Assert.Contains("助けて！", Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtMessage Text"));
+			Assert.Contains("PLAYER02", Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtName Text"));
 			Until(() => play.Log.Contains("ReqFinishBattle -> ResFinishBattle"), "the finish request", 150);
 			// The result window: scores, then honors (Next), then Next sends them.
 			Until(AcBattleGuiResultInfo.IsOpen, "the result window");

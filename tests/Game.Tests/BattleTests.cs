@@ -1,19 +1,13 @@
-using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 // The battle scene: Boot's Trial button with Boot's defaults (hero 40, cards 100001/100002/120001/
 // 120002) runs the trial battle in the engine loop, through the Player's scene and prefab builders,
-// until its countdown has ended with the player's hero and the dummies created. Boot's Single and
-// Multi buttons launch Boot's debug battle: challenge 12 of the hero (its support bots), and a room
-// of one hosted by the boot screen's user that joins through the stand-in server's relay.
+// until its countdown has ended with the player's hero and the dummies created. Boot's Single
+// button launches Boot's debug battle: challenge 12 of the hero (its support bots). Boot's Multi:
+// ReplayTests; the chat in a logged-in player's battle: BattleResultTests.
 [Collection("Engine")]
 public class BattleTests
 {
@@ -101,49 +95,6 @@ public class BattleTests
 		finally
 		{
 			Main.CacheData.ObservableUserData.Clear();
-		}
-	}
-
-	[Fact]
-	public void MultiFromBootRunsARoomOfOneThroughTheRelay()
-	{
-		int wsPort, udpPort;
-		using (var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0))) udpPort = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		wsPort = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		using (var server = GameServer.Server.Start(wsPort, udpPort))
-		{
-			try
-			{
-				Scenes.Start();
-				Singleton<AcGameStatus>.Instance.GameServerPort = udpPort;
-				EngineHost.Step(30);
-				Commands.Execute("type m_ifServerAddress 127.0.0.1:" + wsPort, TextWriter.Null);
-				GameObject.Find("/Boot/Game").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-
-				// ReqJoinGame until the relay's ResJoinGame, the stage and hero, then the host's team
-				// appearance and countdown (3 s each); the relay answers on its own thread.
-				var clock = Stopwatch.StartNew();
-				while (!AcBattleController.IsGameRunning && clock.Elapsed < TimeSpan.FromSeconds(60))
-				{
-					EngineHost.Step();
-					Thread.Sleep(1);
-				}
-
-				Assert.IsType<AcBattleManager>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
-				Assert.True(AcBattleController.IsGameRunning);
-				Assert.True(AcBattleController.IsHost());
-				Assert.Equal(1, AcBattleController.GetManualPlayer().UserId);
-			}
-			finally
-			{
-				// Leaving the battle scene closes its UDP socket.
-				UnityEngine.SceneManagement.SceneManager.LoadScene("Boot");
-				EngineHost.Step(2);
-				Main.CacheData.ObservableUserData.Clear();
-			}
 		}
 	}
 
@@ -238,34 +189,6 @@ public class BattleTests
 			Play.Run("step 30");
 			Play.Run("tap btnExit");
 			Play.Until(() => SceneManager.GetActiveScene().name == "Boot" && Play.Find("Trial") != null, "the boot screen");
-		}
-	}
-
-	[Fact]
-	public void ChatStampShowsInALoggedInPlayersBattle()
-	{
-		using (var play = new Play("PLAYER02"))
-		{
-			// A custom room of one (the player's phrases are the login's).
-			play.Login("PLAYER02");
-			foreach (var tap in new[] { "btnBattle", "btnCreateCustomRoom", "/Main/FooterMenu/stageListView/StagePanel/Container/DefaultItem(Clone)/btnSelect",
-				"/Main/FooterMenu/regulationView/btnStart", "/Main/FooterMenu/customRoomView/btnStartForce" })
-			{
-				Play.Until(() => Play.Find(tap) != null && Play.Find(tap).activeInHierarchy, tap, 20);
-				Play.Run("wait 1");
-				Play.Run("tap " + tap);
-			}
-			Play.Until(() => AcBattleController.IsGameRunning, "the battle running", 60);
-
-			// A page's eight phrases: the first and the last.
-			Play.Run("tap ChatTab0");
-			Play.Run("step 30");
-			Assert.Contains("よろしく！", Play.Run("show /Game/AcBattleGuiChat/StampWindow/Phrase0/m_txtComment Text"));
-			Assert.Contains("助けて！", Play.Run("show /Game/AcBattleGuiChat/StampWindow/Phrase7/m_txtComment Text"));
-			Play.Run("tap Phrase7");
-			Play.Run("step 5");
-			Assert.Contains("助けて！", Play.Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtMessage Text"));
-			Assert.Contains("PLAYER02", Play.Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtName Text"));
 		}
 	}
 

@@ -20,7 +20,15 @@ public class PlayerTests
 			Run("type m_Sno PLAYER01");
 			Run("tap Main");
 			Until(() => SceneManager.GetActiveScene().name == "Main" && Find("SignUpControl") != null && Find("SignUpControl").activeSelf, "the sign-up screen");
+			// The icon tapped is the one selected, and the new player's.
+			const string rows = "/Main/SignUpControl/profileIconList/Container/DefaultItem(Clone)#";
+			Until(() => Find(rows + "3") != null, "the sign-up's icons");
 			Run("wait 1");
+			Run("tap " + rows + "2/btnSelect");
+			Run("wait 1");
+			Assert.False(Find(rows + "1/imgSelected").activeSelf);
+			Assert.True(Find(rows + "2/imgSelected").activeSelf);
+			int picked = Find(rows + "2").GetComponent<Main.SignUp.ProfileIconComponent>().Item.icon.id;
 			Run("type /Main/SignUpControl/nameField Alice");
 			Run("tap /Main/SignUpControl/btnSignUp10Submit");
 			Run("wait 3");
@@ -30,6 +38,7 @@ public class PlayerTests
 			Assert.Equal(AcGameStatus.EBattleMode.Tutorial, Singleton<AcGameStatus>.Instance.battleMode);
 			Assert.Equal("Alice", Main.CacheData.ObservableUserData.User.name);
 			Assert.Equal("PLAYER01", Main.CacheData.ObservableUserData.User.sno);
+			Assert.Equal(picked, Main.CacheData.ObservableUserData.User.iconNo);
 
 			// The tutorial battle: its first step shows the skip button; the skip ends the battle,
 			// the result flow reports it (ReqFinishTutorialBattle) and its exit leads back to Main.

@@ -32,6 +32,9 @@ public class ReplayTests
 		{
 			UseServer(play);
 			StartMulti();
+			Assert.IsType<AcBattleManager>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
+			Assert.True(AcBattleController.IsHost());
+			Assert.Equal(1, AcBattleController.GetManualPlayer().UserId);
 			Play.Run("wait 3");
 			Play.Run("call AcConfigMenueWindow AcConfigMenueWindow.OnExit");
 			Play.Until(() => SceneManager.GetActiveScene().name == "Main", "back in Main");
