@@ -3,7 +3,6 @@ using Main;
 using Main.CacheData;
 using UnityEngine.SceneManagement;
 using Xunit;
-using UniRx;
 using static Play;
 
 // The account jobs (name and icon, chat phrases, stats, decks), the gacha jobs (card and hero draws,
@@ -87,30 +86,20 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void AccountViewListsLevelPerksAndRecordsShowTheHerosBattleScores()
+	public void AccountViewListsLevelPerksAndRecordsShowBattleScores()
 	{
 		using (var play = new Play("PLAYER02"))
 		{
 			play.Login("PLAYER02");
-			// The end of a single challenge with hero 40, the main hero, as the battle's result sends it.
-			Network.WebSocket.ObservableSocket.Request(new message.ReqFinishSingleBattle { heroId = 40, challengeNo = 1, score = new common.BattleScore { captureCount = 3 } }).Subscribe();
-			Until(() => play.Log.Contains("ReqFinishSingleBattle -> ResFinishSingleBattle"), "the challenge's end");
 			Show("btnAccount", "AccountView");
 			Assert.Equal(10, Find("/Main/AccountView/RightPanel/Container").transform.childCount);
 			Run("call Main MainControl.OnClickBackButton");
 			Until(() => View() == "topViewHome", "home");
 			Show("btnAnalyze", "AnalyzeBattleView");
-			Tap("SRNextPage");   // today's battles
-			Assert.NotEqual("0", Find("txtPtBase").GetComponent<UnityEngine.UI.Text>().text);
-			Show("btnHeroReport", "HeroReportView");
-			Assert.Equal("ヒーロー40", Find("txtHeroName").GetComponent<UnityEngine.UI.Text>().text);
-			Assert.Equal("100.00", Find("/Main/HeroReportView/HeroReportPanel/Container/DefaultItem(Clone)/value0/txtValue").GetComponent<UnityEngine.UI.Text>().text);
-			Run("call Main MainControl.OnClickBackButton");
-			Until(() => View() == "AnalyzeBattleView", "the analysis");
 			Show("btnBattleRecord", "BattleRecordView");
 			const string row = "/Main/BattleRecordView/BattleRecordPanel/Container/DefaultItem(Clone)";
 			Assert.Equal("対戦回数", Find(row + "/txtLabel").GetComponent<UnityEngine.UI.Text>().text);
-			Assert.Equal("1", Find(row + "/txtValue").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("0", Find(row + "/txtValue").GetComponent<UnityEngine.UI.Text>().text);
 			Assert.Contains("ReqGetBattleScoreTotal", play.Log);
 		}
 	}

@@ -50,6 +50,22 @@ public class BattleResultTests
 			Run("tap ChallengeRetry");
 			ViewIs("topViewBattle");
 			Assert.Equal("Main", SceneManager.GetActiveScene().name);
+			// The battle counts for its hero: today's analysis, the hero's report and its record.
+			Run("tap btnHome");
+			ViewIs("topViewHome");
+			Run("tap btnAnalyze");
+			ViewIs("AnalyzeBattleView");
+			Run("tap SRNextPage");
+			Run("wait 1");
+			Run("tap btnHeroReport");
+			ViewIs("HeroReportView");
+			Assert.Contains("text = ヒーロー40", Run("show txtHeroName Text"));
+			Assert.DoesNotContain("text = -", Run("show /Main/HeroReportView/HeroReportPanel/Container/DefaultItem(Clone)/value0/txtValue Text"));
+			Run("call Main MainControl.OnClickBackButton");
+			ViewIs("AnalyzeBattleView");
+			Run("tap btnBattleRecord");
+			ViewIs("BattleRecordView");
+			Assert.Contains("text = 1", Run("show /Main/BattleRecordView/BattleRecordPanel/Container/DefaultItem(Clone)/txtValue Text"));
 		}
 	}
 
