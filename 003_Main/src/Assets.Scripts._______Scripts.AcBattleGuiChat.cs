@@ -449,7 +449,7 @@ public class AcBattleGuiChat : Singleton<AcBattleGuiChat>
         else
         {
             List<int> list2 = Main.CacheData.ObservableUserData.PhraseList.List();
-            // Phrases are paged by tab. With a page size of 4, tab 2 reads indexes 8 to 11, and
+            // Phrases are paged by tab. With a page size of 8, tab 2 reads indexes 16 to 23, and
             // the Min cuts the page short at the end of the list. A tab past the end reads
             // nothing, so every element is cleared.
             int num = aTabId * AcMasterDataUtility.PHRASE_COUNT_PAGE;
