@@ -80,7 +80,8 @@ public static partial class Scenes
 
         // The panel (shown with the watch screen) slides open and closed; the footer fades the other way.
         var panelObject = Blank(watch != null ? watch.gameObject : game, "AcBattleGuiBattleWatchPanel");
-        panelObject.AddComponent<uTools.uTweenAnchoredPosition>();
+        // Its open position lies above where the panel is laid out (closed).
+        panelObject.AddComponent<uTools.uTweenAnchoredPosition>().to = new Vector2(0, 300);
         var panel = Add(panelObject, "AcBattleGuiBattleWatchPanel");
         if (panel != null)
         {

@@ -159,10 +159,10 @@ namespace uTools
 			onFinished.Invoke();
 		}
 
-		/// <summary>Plays the other way from where the tween stands.</summary>
+		/// <summary>Plays back toward the start once it has left it, else forward.</summary>
 		public void Toggle()
 		{
-			Play(m_direction > 0 ? PlayDirection.Reverse : PlayDirection.Forward);
+			Play(m_factor > 0f ? PlayDirection.Reverse : PlayDirection.Forward);
 		}
 
 		/// <summary>Puts the run back to the start of its current direction, with its delay.</summary>
