@@ -5,7 +5,7 @@
 // of a member is passed on unchanged: to header.toId, or to every other member of the room when
 // toId is 0; a player with no other player in its room gets the server's heartbeat in answer, and
 // ReqCheckRoomAlive is answered. A member silent for 10 s leaves the room: the others get
-// PshPlayerTimeOut, and a last one left alone gets PshGameLost; when the server stops, every member
+// PshPlayerTimeOut, and a last one left alone by a player gets PshGameLost; when the server stops, every member
 // gets PshGameLost. Each room's datagrams are recorded as the battle's replay
 // (structure.BattleReplayDataList), which the lobby lists and the HTTP end serves.
 using System;
@@ -189,13 +189,14 @@ namespace GameServer
                     var gone = new List<int>();
                     foreach (var m in room) if ((now - m.Value.seen).TotalSeconds > SilenceSeconds) gone.Add(m.Key);
                     if (gone.Count == 0) continue;
+                    bool playerGone = gone.Exists(id => !room[id].audience);
                     foreach (var id in gone) room.Remove(id);
                     foreach (var m in room)
                     {
                         var h = new datagram.Header { battleId = kv.Key, userId = m.Key };
                         foreach (var id in gone)
                             notices.Add(Tuple.Create(m.Value.endPoint, h, new datagram.Data { protocolId = 20301, pshPlayerTimeOut = new message.PshPlayerTimeOut { userId = id } }));
-                        if (room.Count == 1)
+                        if (room.Count == 1 && playerGone)
                             notices.Add(Tuple.Create(m.Value.endPoint, h, GameLost()));
                     }
                     if (room.Count == 0) rooms.Remove(kv.Key);

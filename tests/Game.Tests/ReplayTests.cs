@@ -51,6 +51,10 @@ public class ReplayTests
 			Play.Run("step");
 			Assert.Equal(EBattleCameraMode.Live, AcBattleController.GetCameraMode());
 			Assert.False(Play.Find("tglHeroCamera").GetComponent<UnityEngine.UI.Toggle>().isOn);
+			// The pull button opens the players' panel.
+			Play.Run("tap ReplayPanelPullButton");
+			Play.Run("wait 2");
+			Assert.Contains("True", Play.Run("call AcBattleGuiBattleWatchPanel AcBattleGuiBattleWatchPanel.isOpen"));
 		}
 	}
 
