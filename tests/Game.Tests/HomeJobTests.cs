@@ -158,6 +158,17 @@ public class HomeJobTests
 			Until(() => Count(play, "ReqGetTweet ->") == 3, "the next page");
 			Until(() => Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>().Length == 22, "22 posts listed");
 			Assert.Equal(new[] { "よろしく", "はじめまして" }, Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>().Skip(20).Select(r => r.Item.content));
+
+			// A reply to a post is sent naming it and shows in the row under it, which now carries the reply button.
+			Run("tap " + list + "/Container/DefaultItem(Clone)#22/reply/btnReply");
+			Opened("TweetInput");
+			Run("type /Main/WindowsManager/TweetInput/inputTweet こちらこそ");
+			Run("tap /Main/WindowsManager/TweetInput/btnTweet");
+			Until(() => Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>().Length == 23, "the reply listed");
+			rows = Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>();
+			Assert.Equal(new[] { "はじめまして", "こちらこそ" }, rows.Skip(21).Select(r => r.Item.content));
+			Assert.True(rows[22].Item.isReply && rows[22].Item.replyButton && rows[22].Item.tweetId == rows[21].Item.tweetId);
+			Assert.False(rows[21].Item.replyButton);
 		}
 	}
 
