@@ -344,6 +344,19 @@ public class BattleMenuTests : IDisposable
 			Run("tap m_btnDetail");
 			ViewIs("m_viewDetail");
 			Assert.Equal(2, Count("/Main/CompeMenuManager/m_viewDetail/m_prizeList/Container")); // its title and the prize
+
+			// Its owner dissolves it: not at a cancelled question; confirmed, it is gone from the list.
+			Run("call Main MainControl.OnClickBackButton");
+			ViewIs("m_viewTop");
+			Run("tap /Main/CompeMenuManager/m_viewTop/m_mainButton/m_btnAction");
+			Until(() => play.Log.Contains("[Dialog] お知らせ: 大会を解散しますか？"), "the question");
+			Run("tap cancelButton");
+			Run("tap /Main/CompeMenuManager/m_viewTop/m_mainButton/m_btnAction");
+			Assert.DoesNotContain("ReqDissolveCompetition", play.Log);
+			Ok(play, "お知らせ: 大会を解散しますか？");
+			Ok(play, "お知らせ: 大会を解散しました。");
+			ViewIs("m_viewList");
+			Assert.Equal(0, Count(Rows));
 		}
 	}
 
@@ -392,6 +405,13 @@ public class BattleMenuTests : IDisposable
 				Run("tap tabMember");
 				member.Send(new packet.Rpc { reqJoinCancelCompetition = new message.ReqJoinCancelCompetition { roomId = room } });
 				Until(() => Count(members) == 2, "the member who cancelled gone");
+				// The owner dissolves it: the top's members leave, and the next request finds it gone and goes back to the list without it.
+				owner.Send(new packet.Rpc { reqDissolveCompetition = new message.ReqDissolveCompetition { roomId = room } });
+				Until(() => Count(members) == 0, "the members gone");
+				Run("tap /Main/CompeMenuManager/m_viewTop/m_mainButton/m_btnAction");
+				Ok(play, "お知らせ: 大会が見つかりません。");
+				ViewIs("m_viewList");
+				Assert.Equal(0, Count(Rows));
 			}
 		}
 	}
