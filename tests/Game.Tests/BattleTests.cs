@@ -5,7 +5,8 @@ using Xunit;
 
 // The battle scene: Boot's Trial button with Boot's defaults (hero 40, cards 100001/100002/120001/
 // 120002) runs the trial battle in the engine loop, through the Player's scene and prefab builders,
-// until its countdown has ended with the player's hero and the dummies created. Boot's Single
+// until its countdown has ended with the player's hero and the dummies created; its menu's exit
+// returns to Boot, whose Tutorial button runs the tutorial battle. Boot's Single
 // button launches Boot's debug battle: challenge 12 of the hero (its support bots). Boot's Multi:
 // ReplayTests; the chat in a logged-in player's battle: BattleResultTests.
 [Collection("Engine")]
@@ -189,6 +190,19 @@ public class BattleTests
 			Play.Run("step 30");
 			Play.Run("tap btnExit");
 			Play.Until(() => SceneManager.GetActiveScene().name == "Boot" && Play.Find("Trial") != null, "the boot screen");
+
+			// Boot's Tutorial: the same defaults, no menu; skipped with no login, its end is not
+			// recorded (no session) and the result still opens.
+			Play.Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
+			Play.Run("tap Tutorial");
+			Play.Until(() => AcBattleController.IsGameRunning, "the tutorial running", 60);
+			Assert.IsType<AcBattleManagerTutorial>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
+			Assert.Equal(-1, Singleton<AcGameStatus>.Instance.tutorialGame.tutorialId);
+			Assert.Equal(40, AcBattleController.GetManualPlayer().BattlePlayer.GetHeroId());
+			Assert.Contains("can't be tapped", Play.Run("tap AcBattleGuiMenuButton"));
+			Play.Run("tap AcBattleGuiTutorialSkipButton");
+			Play.Until(() => AcBattleGuiResultInfo.IsOpen(), "the result window", 30);
+			Assert.Contains("ReqFinishTutorialBattle -> ERROR", play.Log);
 		}
 	}
 
