@@ -889,8 +889,6 @@ public class AcBattleGuiController : Singleton<AcBattleGuiController>
                 },
                     e =>
                     {
-                        // Unrecorded (e.g. no login): the result screens still follow.
-                        this.m_resultRequestState = EResultRequestState.Complete;
                     }
                 );
         }

@@ -192,7 +192,7 @@ public class BattleTests
 			Play.Until(() => SceneManager.GetActiveScene().name == "Boot" && Play.Find("Trial") != null, "the boot screen");
 
 			// Boot's Tutorial: the same defaults, no menu; skipped with no login, its end is not
-			// recorded (no session) and the result still opens.
+			// recorded (no session).
 			Play.Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
 			Play.Run("tap Tutorial");
 			Play.Until(() => AcBattleController.IsGameRunning, "the tutorial running", 60);
@@ -201,8 +201,7 @@ public class BattleTests
 			Assert.Equal(40, AcBattleController.GetManualPlayer().BattlePlayer.GetHeroId());
 			Assert.Contains("can't be tapped", Play.Run("tap AcBattleGuiMenuButton"));
 			Play.Run("tap AcBattleGuiTutorialSkipButton");
-			Play.Until(() => AcBattleGuiResultInfo.IsOpen(), "the result window", 30);
-			Assert.Contains("ReqFinishTutorialBattle -> ERROR", play.Log);
+			Play.Until(() => play.Log.Contains("ReqFinishTutorialBattle -> ERROR"), "the end request refused", 30);
 		}
 	}
 
