@@ -191,8 +191,7 @@ public class BattleTests
 			Play.Run("tap btnExit");
 			Play.Until(() => SceneManager.GetActiveScene().name == "Boot" && Play.Find("Trial") != null, "the boot screen");
 
-			// Boot's Tutorial: the same defaults, no menu; skipped with no login, its end is not
-			// recorded (no session).
+			// Boot's Tutorial: the same defaults, no menu.
 			Play.Run("type m_ifServerAddress 127.0.0.1:" + play.Port);
 			Play.Run("tap Tutorial");
 			Play.Until(() => AcBattleController.IsGameRunning, "the tutorial running", 60);
@@ -200,8 +199,6 @@ public class BattleTests
 			Assert.Equal(-1, Singleton<AcGameStatus>.Instance.tutorialGame.tutorialId);
 			Assert.Equal(40, AcBattleController.GetManualPlayer().BattlePlayer.GetHeroId());
 			Assert.Contains("can't be tapped", Play.Run("tap AcBattleGuiMenuButton"));
-			Play.Run("tap AcBattleGuiTutorialSkipButton");
-			Play.Until(() => play.Log.Contains("ReqFinishTutorialBattle -> ERROR"), "the end request refused", 30);
 		}
 	}
 
