@@ -43,8 +43,9 @@ namespace UnityEngine.Events
             {
                 if (!call.target) continue;
                 // A method of no parameters takes the event without its argument (the editor's "void" call).
-                MethodInfo m = Array.Find(call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == call.method && x.GetParameters().Length == args.Length)
-                    ?? Array.Find(call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == call.method && x.GetParameters().Length == 0);
+                MethodInfo[] methods = call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public);
+                MethodInfo m = Array.Find(methods, x => x.Name == call.method && x.GetParameters().Length == args.Length)
+                    ?? Array.Find(methods, x => x.Name == call.method && x.GetParameters().Length == 0);
                 try { m.Invoke(call.target, m.GetParameters().Length == 0 ? new object[0] : args); }
                 catch (TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); }
             }

@@ -91,7 +91,6 @@ public class BattleResultTests
 			ViewIs("customRoomView");
 			Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
 			Until(() => SceneManager.GetActiveScene().name == "Game", "the battle scene");
-			// A phrase posted in the battle shows in its replay (its text is loaded there too).
 			Until(() => AcBattleController.IsGameRunning, "the battle running", 60);
 			// A page's eight phrases: the first and the last; the last posted shows with the player's name.
 			Run("tap ChatTab0");
@@ -119,7 +118,8 @@ public class BattleResultTests
 			Until(() => SceneManager.GetActiveScene().name == "Main", "Main");
 			ViewIs("topViewBattle");
 			Assert.False(Singleton<AcGameStatus>.Instance.IsRequestRematch());
-			// The battle that ended is listed in the battle menu's replays and plays back.
+			// The battle that ended is listed in the battle menu's replays and plays back, the phrase
+			// posted in it too (its text is loaded there as well).
 			Run("tap btnReplay");
 			ViewIs("replayView");
 			Run("tap /Main/FooterMenu/replayView/latestList/Container/DefaultItem(Clone)/btnReplay");
