@@ -523,12 +523,6 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		// The hero is a battle object (skills find it on that layer); its body moves by the
 		// velocity the hero sets, and the hero applies its own gravity.
 		aHero.layer = LayerMask.NameToLayer("BattleObj");
-		// Its model plays the battle heroes' controller (the model's own is the home screen's).
-		LcLinkModel link = aHero.GetComponent<LcLinkModel>();
-		if (link != null && link.InstancedGameObject != null)
-		{
-			link.InstancedGameObject.GetComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/Hero");
-		}
 		Rigidbody body = aHero.AddComponent<Rigidbody>();
 		body.useGravity = false;
 		body.freezeRotation = true;
