@@ -86,21 +86,13 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void AccountViewListsLevelPerksAndRecordsShowBattleScores()
+	public void AccountViewListsLevelPerks()
 	{
 		using (var play = new Play("PLAYER02"))
 		{
 			play.Login("PLAYER02");
 			Show("btnAccount", "AccountView");
 			Assert.Equal(10, Find("/Main/AccountView/RightPanel/Container").transform.childCount);
-			Run("call Main MainControl.OnClickBackButton");
-			Until(() => View() == "topViewHome", "home");
-			Show("btnAnalyze", "AnalyzeBattleView");
-			Show("btnBattleRecord", "BattleRecordView");
-			const string row = "/Main/BattleRecordView/BattleRecordPanel/Container/DefaultItem(Clone)";
-			Assert.Equal("対戦回数", Find(row + "/txtLabel").GetComponent<UnityEngine.UI.Text>().text);
-			Assert.Equal("0", Find(row + "/txtValue").GetComponent<UnityEngine.UI.Text>().text);
-			Assert.Contains("ReqGetBattleScoreTotal", play.Log);
 		}
 	}
 

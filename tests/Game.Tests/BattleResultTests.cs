@@ -65,6 +65,7 @@ public class BattleResultTests
 			ViewIs("AnalyzeBattleView");
 			Run("tap btnBattleRecord");
 			ViewIs("BattleRecordView");
+			Assert.Contains("text = 対戦回数", Run("show /Main/BattleRecordView/BattleRecordPanel/Container/DefaultItem(Clone)/txtLabel Text"));
 			Assert.Contains("text = 1", Run("show /Main/BattleRecordView/BattleRecordPanel/Container/DefaultItem(Clone)/txtValue Text"));
 		}
 	}
