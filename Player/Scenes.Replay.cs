@@ -60,9 +60,7 @@ public static partial class Scenes
             Set(watch, "m_heroDetailBlue", PlayerInfo(lower, "heroDetailBlue"));
             Set(watch, "m_heroDetailRed", PlayerInfo(lower, "heroDetailRed"));
 
-            var speed = Child(other, "AcBattleGuiReplaySpeedButton");
-            speed.gameObject.AddComponent<Button>().onClick.AddListener(Handler(speed, "OnButton"));
-            Set(speed, "m_txtSpeedRatio", Child<Text>(speed.gameObject, "Text"));
+            Child(other, "AcBattleGuiReplaySpeedButton");
             var cameraButton = Child(other, "AcBattleGuiReplayCameraButton");
             cameraButton.gameObject.AddComponent<Button>().onClick.AddListener(Handler(cameraButton, "changeType"));
             Set(cameraButton, "m_txtCameraType", Child<Text>(cameraButton.gameObject, "Text"));

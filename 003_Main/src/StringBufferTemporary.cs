@@ -58,11 +58,6 @@ public class StringBufferTemporary
 		return aDigit > 0 ? aValue.ToString("D" + aDigit) : aValue.ToString();
 	}
 
-	public string ToString(long aValue)
-	{
-		return aValue.ToString();
-	}
-
 	public string ToString(float aValue, string aFormat)
 	{
 		return string.Format(aFormat, aValue);

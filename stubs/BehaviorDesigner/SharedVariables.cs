@@ -85,12 +85,10 @@ namespace BehaviorDesigner.Runtime
 	[Serializable]
 	public class SharedInt : SharedVariable<int>
 	{
-		public static implicit operator SharedInt(int value) { SharedInt v = new SharedInt(); v.mValue = value; return v; }
 	}
 
 	[Serializable]
 	public class SharedBool : SharedVariable<bool>
 	{
-		public static implicit operator SharedBool(bool value) { SharedBool v = new SharedBool(); v.mValue = value; return v; }
 	}
 }

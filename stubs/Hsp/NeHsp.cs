@@ -15,7 +15,6 @@ namespace NE.Hsp
 
 	public enum HSPIOSMarkets
 	{
-		APPSTORE,
 	}
 
 	public enum MessageCoreSync

@@ -52,13 +52,6 @@ namespace UnityEngine
             if (e.TryGetInt32(out i)) return i;
             return (int)e.GetDouble();
         }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            JsonElement e;
-            if (!Values.TryGetValue(key, out e) || e.ValueKind != JsonValueKind.Number) return defaultValue;
-            return (float)e.GetDouble();
-        }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
         {

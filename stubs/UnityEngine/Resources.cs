@@ -190,10 +190,6 @@ namespace UnityEngine
         }
     }
 
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-    }
-
     public class AssetBundleRequest : AsyncOperation
     {
         internal Object m_asset;

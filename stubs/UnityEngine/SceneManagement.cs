@@ -16,8 +16,6 @@ namespace UnityEngine.SceneManagement
         public string name { get { Engine.SceneData d = Data; return d == null ? null : d.name; } }
         public int buildIndex { get { Engine.SceneData d = Data; return d == null ? -1 : d.buildIndex; } }
 
-        public static bool operator ==(Scene lhs, Scene rhs) { return lhs.m_handle == rhs.m_handle; }
-        public static bool operator !=(Scene lhs, Scene rhs) { return lhs.m_handle != rhs.m_handle; }
         public bool Equals(Scene other) { return m_handle == other.m_handle; }
         public override bool Equals(object other) { return other is Scene s && Equals(s); }
         public override int GetHashCode() { return m_handle; }
