@@ -132,16 +132,10 @@ public class HSPItemDelivery
 {
 	public class HSPItemInfo
 	{
-		private readonly string m_itemId;
-
-		public HSPItemInfo(string itemId)
-		{
-			m_itemId = itemId;
-		}
-
+		/// <summary>Nothing is bought or delivered here, so no item info carries an id.</summary>
 		public string GetItemId()
 		{
-			return m_itemId;
+			return null;
 		}
 	}
 
