@@ -110,6 +110,9 @@ public class AccountTests
 		using (var play = new Play("PLAYER02"))
 		{
 			play.Login("PLAYER02");
+			Show("btnCard", "topViewCard");   // opened first, it loads the cards' texts itself
+			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)#2/btnSelect");
+			Assert.Equal("カード100001", Find(FirstCard + "/m_CardEditWindowPrefab(Clone)/CardParamPanel/txtCardName").GetComponent<UnityEngine.UI.Text>().text);
 			Show("btnGacha", "topViewGacha");
 			int before = ObservableUserData.Card.List().Sum(c => c.count);
 			Tap(CardGacha + "/btnPlay1");   // the card the player lacks
@@ -124,14 +127,25 @@ public class AccountTests
 			Assert.Equal(new[] { 100001, 110001, 120001 }, listed.OrderBy(id => id));   // the ★2 cards hidden
 			Tap("btnFilter");
 			Run("toggle /Main/WindowsManager/CardFilter/tglRare02 on");
+			Run("toggle /Main/WindowsManager/CardFilter/tglAttr01 off");
 			Tap("/Main/WindowsManager/CardFilter/btnSubmit");
+			Assert.Equal(new[] { 110001, 120001, 120002 }, listed.OrderBy(id => id));   // the fire cards hidden
+			Tap("btnFilter");
+			Run("toggle /Main/WindowsManager/CardFilter/tglAttr01 on");
+			Run("toggle /Main/WindowsManager/CardFilter/tglSkillType01 off");
+			Tap("/Main/WindowsManager/CardFilter/btnSubmit");
+			Assert.Empty(listed);   // every card has the one skill, of that type
+			Tap("btnFilter");
+			Run("toggle /Main/WindowsManager/CardFilter/tglSkillType01 on");
+			Tap("/Main/WindowsManager/CardFilter/btnSubmit");
+			Assert.Equal(5, listed.Count());
 			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)/btnSelect");
 			Tap(FirstCard + "/m_CardEditWindowPrefab(Clone)/btnChange");
 			Assert.Contains("can't be tapped now", Run("tap /Main/WindowsManager/ChangeDeckCard/btnSubmit"));
 			Tap("/Main/WindowsManager/ChangeDeckCard/cardList/Container/DefaultItem(Clone)#2/btnSelect");
 			Tap("/Main/WindowsManager/ChangeDeckCard/btnSubmit");
 			Show("btnHome", "topViewHome");
-			Until(() => play.Log.Contains("ReqSetDeckList"), "the decks saved");
+			Until(() => play.Log.Split("ReqSetDeckList ->").Length == 3, "the decks saved");
 			Assert.Equal(110001, ObservableUserData.Deck.Get(0).card2);
 
 			Show("btnCard", "topViewCard");

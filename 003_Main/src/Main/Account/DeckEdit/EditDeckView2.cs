@@ -29,6 +29,7 @@ namespace Main.Account.DeckEdit
 				Observable.WhenAll(
 						ObservableMasterData.Load<AcMasterDataCard>(),
 						ObservableMasterData.Load<AcMasterDataCardExp>(),
+						ObservableMasterData.LoadText(TEXT_GROUP_INDEX.CARD),
 						ObservableUserData.GetCard(),
 						ObservableUserData.GetDeck())
 					.Subscribe(_ =>
