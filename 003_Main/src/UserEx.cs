@@ -203,30 +203,18 @@ public static class CompeMemberProfile_Extensions
 }
 
 /// <summary>
-/// Helpers on timeline posts. A post carries its author's id, its text and the ids of its tags: the
-/// name is the author's as the client knows it (the user, a followed player, or a member of the user's
-/// guilds as their details were loaded), the message the
-/// post's text with banned words masked (the rows add the tags' texts themselves).
+/// Helpers on timeline posts. A post carries its author's id and name, its text and the ids of its
+/// tags: the name and the message with banned words masked (the rows add the tags' texts themselves).
 /// </summary>
 public static class TweetInfo_Extensions
 {
-	internal static string AuthorName(int aUserId)
-	{
-		var user = Main.CacheData.ObservableUserData.User;
-		if (user != null && user.userId == aUserId) return user.Name();
-		var follow = Main.CacheData.ObservableUserData.Follow.Get(aUserId);
-		if (follow != null && follow.profile != null) return follow.profile.Name();
-		var member = (user != null) ? user.guildList.SelectMany(g => g.members).FirstOrDefault(m => m.userId == aUserId) : null;
-		return (member != null) ? member.Name() : string.Empty;
-	}
-
-	public static string Name(this TweetInfo aTweet) { return (aTweet != null) ? AuthorName(aTweet.userId) : string.Empty; }
+	public static string Name(this TweetInfo aTweet) { return (aTweet != null) ? UserEx.NgChecked(aTweet.name) : string.Empty; }
 	public static string Message(this TweetInfo aTweet) { return (aTweet != null) ? UserEx.NgChecked(aTweet.message) : string.Empty; }
-	public static string Name(this TweetInfo.Reply aReply) { return (aReply != null) ? AuthorName(aReply.userId) : string.Empty; }
+	public static string Name(this TweetInfo.Reply aReply) { return (aReply != null) ? UserEx.NgChecked(aReply.name) : string.Empty; }
 	public static string Message(this TweetInfo.Reply aReply) { return (aReply != null) ? UserEx.NgChecked(aReply.message) : string.Empty; }
-	public static string Name(this GuildTweetInfo aTweet) { return (aTweet != null) ? AuthorName(aTweet.userId) : string.Empty; }
+	public static string Name(this GuildTweetInfo aTweet) { return (aTweet != null) ? UserEx.NgChecked(aTweet.name) : string.Empty; }
 	public static string Message(this GuildTweetInfo aTweet) { return (aTweet != null) ? UserEx.NgChecked(aTweet.message) : string.Empty; }
-	public static string Name(this GuildTweetInfo.GuildTweetReply aReply) { return (aReply != null) ? AuthorName(aReply.userId) : string.Empty; }
+	public static string Name(this GuildTweetInfo.GuildTweetReply aReply) { return (aReply != null) ? UserEx.NgChecked(aReply.name) : string.Empty; }
 	public static string Message(this GuildTweetInfo.GuildTweetReply aReply) { return (aReply != null) ? UserEx.NgChecked(aReply.message) : string.Empty; }
 }
 

@@ -481,16 +481,16 @@ namespace GameServer
             {
                 var t = tweets.FirstOrDefault(x => x.id == req.tweetId);
                 if (t == null) throw new ServerError(packet.Result.ERROR);
-                var reply = new structure.TweetInfo.Reply { date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, message = req.message ?? "" };
+                var reply = new structure.TweetInfo.Reply { date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, name = a.user.name, message = req.message ?? "" };
                 reply.hashTag.AddRange(req.hashTag);
                 t.reply.Add(reply);
                 // The answer carries the tweet with the new reply only, as the client adds reply[0].
-                var answer = new structure.TweetInfo { id = t.id, date = t.date, icon = t.icon, userId = t.userId, message = t.message };
+                var answer = new structure.TweetInfo { id = t.id, date = t.date, icon = t.icon, userId = t.userId, name = t.name, message = t.message };
                 answer.hashTag.AddRange(t.hashTag);
                 answer.reply.Add(reply);
                 return new message.ResTweet { tweetInfo = answer };
             }
-            var tw = new structure.TweetInfo { id = nextTweetId++, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, message = req.message ?? "" };
+            var tw = new structure.TweetInfo { id = nextTweetId++, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, name = a.user.name, message = req.message ?? "" };
             tw.hashTag.AddRange(req.hashTag);
             tweets.Add(tw);
             return new message.ResTweet { tweetInfo = tw };

@@ -294,7 +294,7 @@ namespace GameServer
         void Invite(Room r, Account a)
         {
             if (!Members(r).Contains(a.user.userId)) throw new ServerError(packet.Result.ERROR);
-            tweets.Add(new structure.TweetInfo { id = nextTweetId++, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId });
+            tweets.Add(new structure.TweetInfo { id = nextTweetId++, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, name = a.user.name });
         }
 
         public message.ResInviteCustomRoom InviteCustomRoom(message.ReqInviteCustomRoom req, Lobby client)
@@ -856,14 +856,14 @@ namespace GameServer
             {
                 var t = g.tweets.FirstOrDefault(x => x.seq == req.tweetId);
                 if (t == null) throw new ServerError(packet.Result.ERROR);
-                var reply = new structure.GuildTweetInfo.GuildTweetReply { date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, message = req.message };
+                var reply = new structure.GuildTweetInfo.GuildTweetReply { date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, name = a.user.name, message = req.message };
                 t.reply.Add(reply);
                 // The answer carries the post with the new reply only, as the client adds reply[0].
-                var answer = new structure.GuildTweetInfo { seq = t.seq, guildId = t.guildId, date = t.date, icon = t.icon, userId = t.userId, message = t.message };
+                var answer = new structure.GuildTweetInfo { seq = t.seq, guildId = t.guildId, date = t.date, icon = t.icon, userId = t.userId, name = t.name, message = t.message };
                 answer.reply.Add(reply);
                 return new message.ResGuildTweet { tweetInfo = answer };
             }
-            var tw = new structure.GuildTweetInfo { seq = g.tweets.Count + 1, guildId = g.guildId, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, message = req.message };
+            var tw = new structure.GuildTweetInfo { seq = g.tweets.Count + 1, guildId = g.guildId, date = UnixNow(), icon = a.user.iconNo, userId = a.user.userId, name = a.user.name, message = req.message };
             g.tweets.Add(tw);
             return new message.ResGuildTweet { tweetInfo = tw };
         }

@@ -138,11 +138,11 @@ public class CommunityTests
 		}
 	}
 
-	/// <summary>The guild timeline's rows: each row's author name and text.</summary>
+	/// <summary>The guild timeline's rows: each row's author name (a reply's in its own header) and text.</summary>
 	static string[] GuildRows()
 	{
 		return Find(TimeLine + "GuildTimeLinePanel/FollowList/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>()
-			.Select(r => r.transform.Find("textName0").GetComponent<UnityEngine.UI.Text>().text + ":" + r.transform.Find("textComment").GetComponent<UnityEngine.UI.Text>().text).ToArray();
+			.Select(r => r.transform.Find(r.Item.isReply ? "textName1" : "textName0").GetComponent<UnityEngine.UI.Text>().text + ":" + r.transform.Find("textComment").GetComponent<UnityEngine.UI.Text>().text).ToArray();
 	}
 
 	[Fact]
@@ -168,13 +168,14 @@ public class CommunityTests
 			Assert.Equal("PLAYER03:よろしく", GuildRows()[0]);
 			var tweets = As(play, "PLAYER02", (s, l) => s.GetGuildTweet(new message.ReqGetGuildTweet { guildId = 2 }, l)).tweetInfo;
 			Assert.Equal(new[] { "よろしく", "hello ばか" }, tweets.Select(t => t.message));
-			// Back home and to the timeline again reloads the guild's posts: the rows stay.
+			// Back home and to the timeline again reloads the guild's posts: the rows stay, a reply under its post.
+			As(play, "PLAYER02", (s, l) => s.GuildTweet(new message.ReqGuildTweet { guildId = 2, tweetId = 2, message = "はい" }, l));
 			Run("tap btnHome");
 			Run("wait 2");
 			Run("tap btnTimeLine");
 			Until(() => play.Log.Split("ReqGetGuildTweet ->").Length == 3, "the reload");
 			Run("wait 1");
-			Assert.Equal(new[] { "PLAYER03:よろしく", "PLAYER02:hello*" }, GuildRows());
+			Assert.Equal(new[] { "PLAYER03:よろしく", "PLAYER02:はい", "PLAYER02:hello*" }, GuildRows());
 		}
 	}
 

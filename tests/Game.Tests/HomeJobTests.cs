@@ -129,7 +129,7 @@ public class HomeJobTests
 	[Fact]
 	public void PostsAppearOnTheTimelineAndPageInOnScrollAndABlankOneCannotBeSent()
 	{
-		using (var play = new Play("PLAYER02"))
+		using (var play = new Play("PLAYER02", "PLAYER03"))
 		{
 			play.Login("PLAYER02");
 			Run("tap btnTimeLine");
@@ -169,6 +169,20 @@ public class HomeJobTests
 			Assert.Equal(new[] { "はじめまして", "こちらこそ" }, rows.Skip(21).Select(r => r.Item.content));
 			Assert.True(rows[22].Item.isReply && rows[22].Item.replyButton && rows[22].Item.tweetId == rows[21].Item.tweetId);
 			Assert.False(rows[21].Item.replyButton);
+
+			// A stranger's (PLAYER03's: neither followed nor in a guild) post and reply show their author's name.
+			lock (play.Server.State)
+			{
+				var stranger = new GameServer.Lobby { State = play.Server.State, UserId = 2 };
+				play.Server.State.Tweet(new message.ReqTweet { tweetId = rows[0].Item.tweetId, message = "やあ" }, stranger);
+				play.Server.State.Tweet(new message.ReqTweet { message = "どうも" }, stranger);
+			}
+			Run("tap btnHome");
+			Until(() => ViewName() == "topViewHome", "home");
+			Run("tap btnTimeLine");
+			Until(() => Count(play, "ReqGetTweet ->") == 4 && Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>().Length == 21, "the stranger's post and reply");
+			rows = Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>();
+			Assert.Equal(new[] { "PLAYER03:どうも", "PLAYER02:post22", "PLAYER03:やあ" }, rows.Take(3).Select(r => r.Item.name + ":" + r.Item.content));
 		}
 	}
 

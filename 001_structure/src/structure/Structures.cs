@@ -1753,6 +1753,15 @@ namespace structure
 			set { _message = value; }
 		}
 		
+		private string _name = "";
+		[global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		[global::System.ComponentModel.DefaultValue("")]
+		public string name
+		{
+			get { return _name; }
+			set { _name = value; }
+		}
+		
 		[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"GuildTweetReply")]
 		public class GuildTweetReply : global::ProtoBuf.IExtensible
 		{
@@ -1792,6 +1801,15 @@ namespace structure
 			{
 				get { return _message; }
 				set { _message = value; }
+			}
+			
+			private string _name = "";
+			[global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+			[global::System.ComponentModel.DefaultValue("")]
+			public string name
+			{
+				get { return _name; }
+				set { _name = value; }
 			}
 			private global::ProtoBuf.IExtension extensionObject;
 			global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
@@ -3577,6 +3595,15 @@ namespace structure
 			set { _message = value; }
 		}
 		
+		private string _name = "";
+		[global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		[global::System.ComponentModel.DefaultValue("")]
+		public string name
+		{
+			get { return _name; }
+			set { _name = value; }
+		}
+		
 		[global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Reply")]
 		public class Reply : global::ProtoBuf.IExtensible
 		{
@@ -3623,6 +3650,15 @@ namespace structure
 			{
 				get { return _message; }
 				set { _message = value; }
+			}
+			
+			private string _name = "";
+			[global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+			[global::System.ComponentModel.DefaultValue("")]
+			public string name
+			{
+				get { return _name; }
+				set { _name = value; }
 			}
 			private global::ProtoBuf.IExtension extensionObject;
 			global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
