@@ -722,7 +722,6 @@ namespace GameServer
             var a = Me(client);
             var c = CompeOf(req.compeRoomId);
             if (c.entries.RemoveAll(p => p.user.userId == a.user.userId) == 0) throw new ServerError(packet.Result.ERROR);
-            Push(new[] { a.user.userId }, new packet.Rpc { pshCompeBattle = new message.PshCompeBattle { type = message.PshCompeBattle.EventType.ACCEPT } });
             return new message.ResLeaveCompeBattle();
         }
 

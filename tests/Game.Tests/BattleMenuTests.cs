@@ -429,6 +429,13 @@ public class BattleMenuTests : IDisposable
 				OpenTop();
 				Join(play);
 				Until(() => play.Log.Contains("ReqEntryCompeBattle -> ResEntryCompeBattle"), "the player entered for a match at the start", 30);
+				// Stopping the matching (once the entry is answered) shows its one dialog; the button enters again.
+				Run("wait 1");
+				Run("tap /Main/CompeMenuManager/m_viewTop/m_mainButton/m_btnCancelMatching");
+				Ok(play, "お知らせ: マッチングを取り消しました。");
+				Assert.DoesNotContain("マッチングが解除されました。", play.Log);
+				Run("tap /Main/CompeMenuManager/m_viewTop/m_mainButton/m_btnAction");
+				Ok(play, "お知らせ: マッチングを開始しました。");
 				owner.Send(new packet.Rpc { reqEntryCompeBattle = new message.ReqEntryCompeBattle { compeRoomId = room, heroId = owner.User.mainHeroId } });
 				Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game", "the battle scene");
 				Assert.Equal(common.BattleType.COMPETITION, Singleton<AcGameStatus>.Instance.battleRoom.battleType);

@@ -176,16 +176,27 @@ public class BattleTests
 	{
 		using (var play = new Play())
 		{
-			StartTrial();
+			var hero = StartTrial();
 			// A back key pressed with no menu open is gone by the time the menu opens.
 			Play.Run("key Escape");
 			Play.Run("step 30");
 			Play.Run("tap AcBattleGuiMenuButton");
 			Play.Run("step 30");
 			Assert.True(AcConfigMenueWindow.IsOpen());
+			Play.Run("tap /Game/AcConfigMenueWindow/Panel/TopUIOffset/btnSwitch");
+			Play.Run("tap /Game/AcConfigMenueWindow/Panel/BottomUIOffset/btnSwitch");
 			Play.Run("tap btnClose");
 			Play.Run("step 30");
 			Assert.Equal("Game", SceneManager.GetActiveScene().name);
+			// The UI offsets (1 at each level) move the minimap down and the stick up; the stick still walks the hero.
+			Assert.Equal(new Vector2(0, 1), Play.Find("AcBattleStickInput").GetComponent<RectTransform>().anchoredPosition);
+			Assert.Equal(new Vector2(0, -1), Play.Find("AcBattleMinimap").GetComponent<RectTransform>().anchoredPosition);
+			float z = hero.transform.position.z;
+			Play.Run("press AcBattleStickDragArea 300,200");
+			Play.Run("drag 300,300");
+			Play.Run("step 30");
+			Play.Run("release");
+			Assert.True(hero.transform.position.z > z + 3, "walked");
 			Play.Run("tap AcBattleGuiMenuButton");
 			Play.Run("step 30");
 			Play.Run("tap btnExit");
@@ -237,11 +248,10 @@ public class BattleTests
 			Play.Run("step 300");
 			Play.Run("press AcBattleStickDragArea 300,200");
 			Play.Run("drag 244,300");
-			var hero = AcBattleController.GetManualPlayer();
-			Play.Until(() => AcBattleController.GetAllPlayer().Exists(h => h.Hero.GroupId != hero.Hero.GroupId
-				&& Vector3.Distance(h.transform.position, hero.transform.position) < 5), "the enemy reached", 30);
+			Play.Run("step 180"); // README's wait 6
 			Play.Run("release");
-			Assert.Equal("カードを上にドラッグして離すと、スキルが発動します。", Next("TutorialWindowTop", 5));
+			Assert.Equal("敵に近づきました。ここでスキルを使ってみましょう。", Next("TutorialWindowTop"));
+			Assert.Equal("カードを上にドラッグして離すと、スキルが発動します。", Next("TutorialWindowTop", 4));
 			Play.Run("press DeckCard1 100,50");
 			Play.Run("drag 100,120");
 			Play.Run("release");
