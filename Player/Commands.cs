@@ -52,7 +52,10 @@ public static class Commands
                         if (button == null && ExecuteEvents.Execute(go, new PointerEventData(), ExecuteEvents.pointerClickHandler)) return 0;
                         if (button == null) throw new ArgumentException(words[1] + " has no Button");
                         if (!go.activeInHierarchy || !button.interactable) { o.WriteLine(words[1] + " can't be tapped now"); return 0; }
-                        button.onClick.Invoke();
+                        // The click's exception is logged as the event system logs a handler's (ExecuteEvents); the Button is
+                        // clicked also when the game switched it off (the current footer tab, which README taps to leave the news page).
+                        try { button.onClick.Invoke(); }
+                        catch (Exception ex) { Debug.LogException(ex); }
                         return 0;
                     }
                 case "type":

@@ -236,6 +236,7 @@ namespace GameServer
         public message.ResSendErrorReport SendErrorReport(message.ReqSendErrorReport req, Lobby client)
         {
             Console.WriteLine("GameServer: error report from user " + client.UserId);
+            foreach (var e in req.errorReport) Console.WriteLine("GameServer:   " + e.text);
             return new message.ResSendErrorReport();
         }
 

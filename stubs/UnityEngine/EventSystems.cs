@@ -46,11 +46,16 @@ namespace UnityEngine.EventSystems
             return result;
         }
 
-        /// <summary>Calls functor on every active handler of type T on target; true if there was one.</summary>
+        /// <summary>Calls functor on every active handler of type T on target; true if there was one.
+        /// A handler's exception is logged (Debug.LogException), as the engine does, and the next handler goes on.</summary>
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             var handlers = Handlers<T>(target);
-            foreach (var h in handlers) functor(h, eventData);
+            foreach (var h in handlers)
+            {
+                try { functor(h, eventData); }
+                catch (System.Exception ex) { Debug.LogException(ex); }
+            }
             return handlers.Count > 0;
         }
 

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Main.CacheData;
 using Main.Sns;
-using UnityEngine;
 using Xunit;
 using static Play;
 
@@ -66,10 +65,12 @@ public class HomeJobTests
 		using (var play = new Play("PLAYER02"))
 		{
 			lock (play.Server.State) { play.Server.State.GiveLoginStreak(1, 3); play.Server.State.GiveRankingReward(1, 2); }
-			// An exception the engine logged before the login is reported by it.
-			Debug.LogException(new System.InvalidOperationException("before login"));
+			// A tap's exception before the login (an address without a port), logged by the event system, is reported by it.
+			Run("type m_ifServerAddress localhost");
+			Run("tap Main");
 			play.Login("PLAYER02");
 			Until(() => play.Log.Contains("ReqSendErrorReport -> ResSendErrorReport"), "the error report sent after login");
+			Assert.Contains("GameServer:   IndexOutOfRangeException: Index was outside the bounds of the array.", play.Log);
 			Opened("LoginRewardGet");
 			// Today's 100 BM and the ranking's 300 BM came with the login.
 			Assert.Equal("400", HeaderMoney());

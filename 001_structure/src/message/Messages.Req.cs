@@ -3195,6 +3195,13 @@ namespace message
 	public class ReqSendErrorReport : global::ProtoBuf.IExtensible
 	{
 		public ReqSendErrorReport() {}
+		
+		private readonly global::System.Collections.Generic.List<global::structure.ErrorReport> _errorReport = new global::System.Collections.Generic.List<global::structure.ErrorReport>();
+		[global::ProtoBuf.ProtoMember(1, Name=@"errorReport", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		public global::System.Collections.Generic.List<global::structure.ErrorReport> errorReport
+		{
+			get { return _errorReport; }
+		}
 		private global::ProtoBuf.IExtension extensionObject;
 		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -1394,6 +1394,15 @@ namespace structure
 	public class ErrorReport : global::ProtoBuf.IExtensible
 	{
 		public ErrorReport() {}
+		
+		private string _text = "";
+		[global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"text", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		[global::System.ComponentModel.DefaultValue("")]
+		public string text
+		{
+			get { return _text; }
+			set { _text = value; }
+		}
 		private global::ProtoBuf.IExtension extensionObject;
 		global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
 			{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

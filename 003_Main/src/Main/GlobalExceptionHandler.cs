@@ -39,7 +39,7 @@ namespace Main
 			m_cachedErrors.Add(aError);
 		}
 
-		/// <summary>Sends one report when errors are cached; they are dropped once the server has taken it.</summary>
+		/// <summary>Sends the cached errors in one report, an ErrorReport each; they are dropped once the server has taken it.</summary>
 		public void TrySendCachedErrorReport()
 		{
 			if (m_sending || m_cachedErrors.Count == 0)
@@ -48,7 +48,12 @@ namespace Main
 			}
 			m_sending = true;
 			int count = m_cachedErrors.Count;
-			Network.WebSocket.ObservableSocket.Request(new message.ReqSendErrorReport()).Subscribe(_ =>
+			var req = new message.ReqSendErrorReport();
+			foreach (string error in m_cachedErrors)
+			{
+				req.errorReport.Add(new structure.ErrorReport { text = error });
+			}
+			Network.WebSocket.ObservableSocket.Request(req).Subscribe(_ =>
 			{
 				m_cachedErrors.RemoveRange(0, Mathf.Min(count, m_cachedErrors.Count));
 				m_sending = false;
