@@ -48,15 +48,11 @@ public static class Commands
                     {
                         var go = Find(string.Join(" ", words.Skip(1)));   // a button's label may hold spaces
                         var button = go.GetComponent<Button>();
-                        // An object without a Button (a 3D model) takes the tap as a pointer click.
-                        if (button == null && ExecuteEvents.Execute(go, new PointerEventData(), ExecuteEvents.pointerClickHandler)) return 0;
-                        if (button == null) throw new ArgumentException(words[1] + " has no Button");
-                        if (!go.activeInHierarchy || !button.interactable) { o.WriteLine(words[1] + " can't be tapped now"); return 0; }
-                        // The click's exception is logged as the event system logs a handler's (ExecuteEvents); the Button is
-                        // clicked also when the game switched it off (the current footer tab, which README taps to leave the news page).
-                        try { button.onClick.Invoke(); }
-                        catch (Exception ex) { Debug.LogException(ex); }
-                        return 0;
+                        // A Button the event system would not click (inactive, switched off, not interactable) says so.
+                        if (button != null && (!button.IsActive() || !button.IsInteractable())) { o.WriteLine(words[1] + " can't be tapped now"); return 0; }
+                        // The tap is a pointer click (an object without a Button, a 3D model, takes it too); ExecuteEvents logs a handler's exception.
+                        if (ExecuteEvents.Execute(go, new PointerEventData(), ExecuteEvents.pointerClickHandler)) return 0;
+                        throw new ArgumentException(words[1] + " has no Button");
                     }
                 case "type":
                     {

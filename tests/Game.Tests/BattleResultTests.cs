@@ -93,6 +93,10 @@ public class BattleResultTests
 			Until(() => SceneManager.GetActiveScene().name == "Game", "the battle scene");
 			Until(() => AcBattleController.IsGameRunning, "the battle running", 60);
 			// A page's eight phrases: the first and the last; the last posted shows with the player's name.
+			// The chat's tabs show once the battle menu has been opened and closed (AcBattleGuiMenuButton).
+			Run("tap AcBattleGuiMenuButton");
+			Run("tap btnClose");
+			Run("wait 1");
 			Run("tap ChatTab0");
 			Run("step 30");
 			Assert.Contains("よろしく！", Run("show /Game/AcBattleGuiChat/StampWindow/Phrase0/m_txtComment Text"));

@@ -53,7 +53,10 @@ public class CommunityTests
 			Assert.Empty(As(play, "PLAYER02", (s, l) => s.GetFollowList(new message.ReqGetFollowList(), l)).userFollowProfile);
 			// PLAYER03's post on the timeline: its poster's profile reports them.
 			As(play, "PLAYER03", (s, l) => s.Tweet(new message.ReqTweet { message = "hello" }, l));
-			Run("tap btnHome");
+			// Back from the follow list and the search view (the home button is the current tab's, off).
+			Run("key Escape");
+			Run("wait 2");
+			Run("key Escape");
 			Run("wait 2");
 			Run("tap btnTimeLine");
 			Until(() => play.Log.Contains("ReqGetTweet -> ResGetTweet"), "the timeline");
@@ -169,7 +172,7 @@ public class CommunityTests
 			var tweets = As(play, "PLAYER02", (s, l) => s.GetGuildTweet(new message.ReqGetGuildTweet { guildId = 2 }, l)).tweetInfo;
 			Assert.Equal(new[] { "よろしく", "hello ばか" }, tweets.Select(t => t.message));
 			// Back home and to the timeline again reloads the guild's posts: the rows stay.
-			Run("tap btnHome");
+			Run("key Escape");
 			Run("wait 2");
 			Run("tap btnTimeLine");
 			Until(() => play.Log.Split("ReqGetGuildTweet ->").Length == 3, "the reload");

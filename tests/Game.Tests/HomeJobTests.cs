@@ -47,7 +47,6 @@ public class HomeJobTests
 			play.Login("PLAYER02");
 			Assert.Contains("Is jumped = True", play.Log);
 			Assert.Equal("運営チーム", Find("/Main/FooterMenu/highlightView/infoList/Container/DefaultItem(Clone)/m_TextName").GetComponent<UnityEngine.UI.Text>().text);
-			Run("tap btnHome");
 			Until(() => ViewName() == "topViewHome", "home");
 			var hero = Main.MainControl.instance.HeroManager;
 			Until(() => hero.HeroAnimator() != null && hero.Animator().IsStateName("Idle00"), "the home hero idle");
@@ -150,7 +149,7 @@ public class HomeJobTests
 			Assert.Equal(new[] { "post22", "post21" }, rows.Take(2).Select(r => r.Item.content));
 
 			// Opened again, the timeline shows a page of 20; scrolled to its bottom, it pages in the 2 left.
-			Run("tap btnHome");
+			Run("key Escape");
 			Until(() => ViewName() == "topViewHome", "home");
 			Run("tap btnTimeLine");
 			Until(() => Count(play, "ReqGetTweet ->") == 2 && Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>().Length == 20, "the first page");
@@ -194,7 +193,7 @@ public class HomeJobTests
 			// The reward pays for opening the waiting time reward now.
 			Run("tap /Main/WindowsManager/SimpleRewardGet/btnClose");
 			Until(() => !IsOpen("SimpleRewardGet"), "the reward window closed");
-			Run("tap btnHome");
+			Run("key Escape");
 			Until(() => Main.MainControl.instance.CurrentView is SNSHomeView, "the home screen");
 			Run("wait 1");
 			Run("tap btnTimeReward");
