@@ -2,7 +2,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Main.CacheData;
 using Main.Sns;
-using UnityEngine;
 using Xunit;
 using static Play;
 
@@ -48,7 +47,6 @@ public class HomeJobTests
 			play.Login("PLAYER02");
 			Assert.Contains("Is jumped = True", play.Log);
 			Assert.Equal("運営チーム", Find("/Main/FooterMenu/highlightView/infoList/Container/DefaultItem(Clone)/m_TextName").GetComponent<UnityEngine.UI.Text>().text);
-			Run("tap btnHome");
 			Until(() => ViewName() == "topViewHome", "home");
 			var hero = Main.MainControl.instance.HeroManager;
 			Until(() => hero.HeroAnimator() != null && hero.Animator().IsStateName("Idle00"), "the home hero idle");
@@ -66,10 +64,12 @@ public class HomeJobTests
 		using (var play = new Play("PLAYER02"))
 		{
 			lock (play.Server.State) { play.Server.State.GiveLoginStreak(1, 3); play.Server.State.GiveRankingReward(1, 2); }
-			// An exception the engine logged before the login is reported by it.
-			Debug.LogException(new System.InvalidOperationException("before login"));
+			// A tap's exception before the login (an address without a port), logged by the event system, is reported by it.
+			Run("type m_ifServerAddress localhost");
+			Run("tap Main");
 			play.Login("PLAYER02");
 			Until(() => play.Log.Contains("ReqSendErrorReport -> ResSendErrorReport"), "the error report sent after login");
+			Assert.Contains("GameServer:   IndexOutOfRangeException: Index was outside the bounds of the array.", play.Log);
 			Opened("LoginRewardGet");
 			// Today's 100 BM and the ranking's 300 BM came with the login.
 			Assert.Equal("400", HeaderMoney());
@@ -149,7 +149,7 @@ public class HomeJobTests
 			Assert.Equal(new[] { "post22", "post21" }, rows.Take(2).Select(r => r.Item.content));
 
 			// Opened again, the timeline shows a page of 20; scrolled to its bottom, it pages in the 2 left.
-			Run("tap btnHome");
+			Run("key Escape");
 			Until(() => ViewName() == "topViewHome", "home");
 			Run("tap btnTimeLine");
 			Until(() => Count(play, "ReqGetTweet ->") == 2 && Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>().Length == 20, "the first page");
@@ -207,7 +207,7 @@ public class HomeJobTests
 			// The reward pays for opening the waiting time reward now.
 			Run("tap /Main/WindowsManager/SimpleRewardGet/btnClose");
 			Until(() => !IsOpen("SimpleRewardGet"), "the reward window closed");
-			Run("tap btnHome");
+			Run("key Escape");
 			Until(() => Main.MainControl.instance.CurrentView is SNSHomeView, "the home screen");
 			Run("wait 1");
 			Run("tap btnTimeReward");
