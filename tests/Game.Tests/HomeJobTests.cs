@@ -177,7 +177,7 @@ public class HomeJobTests
 				play.Server.State.Tweet(new message.ReqTweet { tweetId = rows[0].Item.tweetId, message = "やあ" }, stranger);
 				play.Server.State.Tweet(new message.ReqTweet { message = "どうも" }, stranger);
 			}
-			Run("tap btnHome");
+			Run("key Escape");
 			Until(() => ViewName() == "topViewHome", "home");
 			Run("tap btnTimeLine");
 			Until(() => Count(play, "ReqGetTweet ->") == 4 && Find(list + "/Container").GetComponentsInChildren<Main.Sns.Follow.SNSTweetComponent>().Length == 21, "the stranger's post and reply");
