@@ -105,6 +105,9 @@ public class AccountTests
 			Show("btnCard", "topViewCard");   // opened first, it loads the cards' texts itself
 			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)#2/btnSelect");
 			Assert.Equal("カード100001", Find(FirstCard + "/m_CardEditWindowPrefab(Clone)/CardParamPanel/txtCardName").GetComponent<UnityEngine.UI.Text>().text);
+			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)#1/btnSelect");   // 110001, not owned yet: shown, not changed
+			Assert.Equal("カード110001", Find(FirstCard + "/m_CardEditWindowPrefab(Clone)/CardParamPanel/txtCardName").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Contains("can't be tapped now", Run("tap " + FirstCard + "/m_CardEditWindowPrefab(Clone)/btnChange"));
 			Show("btnGacha", "topViewGacha");
 			int before = ObservableUserData.Card.List().Sum(c => c.count);
 			Tap(CardGacha + "/btnPlay1");   // the card the player lacks

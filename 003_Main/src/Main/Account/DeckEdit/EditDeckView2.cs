@@ -191,11 +191,11 @@ namespace Main.Account.DeckEdit
 				return;
 			}
 			var info = ObservableUserData.Card.Get(cardId);
-			// Only an owned card goes into a deck.
+			// Only an owned card goes into a deck; a card not owned is shown as StartTrial builds it.
 			btnChange.interactable = info != null && info.count > 0;
-			if (info != null && cardParamPanel.GetOpendCardId() != cardId)
+			if (cardParamPanel.GetOpendCardId() != cardId)
 			{
-				cardParamPanel.Show(info, cardIndex);
+				cardParamPanel.Show(info ?? new structure.CardInfo { cardId = cardId, count = 1 }, cardIndex);
 			}
 		}
 
