@@ -188,9 +188,9 @@ public class BattleTests
 			Play.Run("tap btnClose");
 			Play.Run("step 30");
 			Assert.Equal("Game", SceneManager.GetActiveScene().name);
-			// The UI offsets (1 at each level) move the minimap down and the stick up; the stick still walks the hero.
-			Assert.Equal(new Vector2(0, 1), Play.Find("AcBattleStickInput").GetComponent<RectTransform>().anchoredPosition);
-			Assert.Equal(new Vector2(0, -1), Play.Find("AcBattleMinimap").GetComponent<RectTransform>().anchoredPosition);
+			// The UI offsets (20 at level 1) move the minimap down and the stick up; the stick still walks the hero.
+			Assert.Equal(new Vector2(0, 20), Play.Find("AcBattleStickInput").GetComponent<RectTransform>().anchoredPosition);
+			Assert.Equal(new Vector2(0, -20), Play.Find("AcBattleMinimap").GetComponent<RectTransform>().anchoredPosition);
 			float z = hero.transform.position.z;
 			Play.Run("press AcBattleStickDragArea 300,200");
 			Play.Run("drag 300,300");
