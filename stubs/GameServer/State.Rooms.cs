@@ -27,6 +27,7 @@ namespace GameServer
             public readonly List<common.ChatMessage> chat = new List<common.ChatMessage>();
             public readonly List<common.CompeBattleLog> log = new List<common.CompeBattleLog>();
             public readonly List<structure.Player> entries = new List<structure.Player>();
+            public int battles;                                                         // started by FIGHT, not yet reported
         }
 
         sealed class Waiting
@@ -455,7 +456,7 @@ namespace GameServer
             int end = r.competitionStartTime + r.competitionTermMinutes * 60;
             r.competitionState = now < r.competitionStartTime ? common.CompetitionState.ENTERABLE
                 : r.competitionTermMinutes <= 0 || now < end ? common.CompetitionState.UNDER_WAY
-                : now < ResultTime(r) ? common.CompetitionState.AGGREGATION : common.CompetitionState.FINISHED;
+                : now < ResultTime(c) ? common.CompetitionState.AGGREGATION : common.CompetitionState.FINISHED;
             r.joinedUserNum = c.members.Count;
             r.isJoined = c.members.Any(m => m.userId == a.user.userId);
             r.userStatus = !r.isJoined ? common.CompeUserStatus.NONE
@@ -464,10 +465,14 @@ namespace GameServer
             return r;
         }
 
-        /// <summary>When the results are out: the end of the term and the aggregation time (COMPE_AGGREGATE_TIME, minutes) after it.</summary>
-        static int ResultTime(common.CompetitionRoom r)
+        /// <summary>
+        /// When the results are out: the end of the term and the aggregation time (COMPE_AGGREGATE_TIME, minutes)
+        /// after it, and not before the room's started battles have reported (till then, a second from now).
+        /// </summary>
+        int ResultTime(Compe c)
         {
-            return r.competitionStartTime + (r.competitionTermMinutes + (int)Param1("COMPE_AGGREGATE_TIME")) * 60;
+            var r = c.room;
+            return Math.Max(r.competitionStartTime + (r.competitionTermMinutes + (int)Param1("COMPE_AGGREGATE_TIME")) * 60, c.battles > 0 ? UnixNow() + 1 : 0);
         }
 
         /// <summary>param1 of the AcMasterDataAll row of that name, as the client reads it (0 without the row).</summary>
@@ -638,7 +643,7 @@ namespace GameServer
             int blue = c.log.Sum(l => l.blueTeamLandCount), red = c.log.Sum(l => l.redTeamLandCount);
             var res = new message.ResGetCompetitionResult
             {
-                blueTeamLandCount = blue, redTeamLandCount = red, competitionState = View(c, a).competitionState, roughlyAggregateTime = ResultTime(c.room),
+                blueTeamLandCount = blue, redTeamLandCount = red, competitionState = View(c, a).competitionState, roughlyAggregateTime = ResultTime(c),
                 winTeam = blue > red ? common.CompetitionTeam.BLUE : red > blue ? common.CompetitionTeam.RED : common.CompetitionTeam.NONE,
                 moneyCharge = a.user.moneyCharge, moneyFree = a.user.moneyFree,
             };
@@ -676,6 +681,7 @@ namespace GameServer
                 log.winMember.Add(new common.CompeBattleLog.WinMember { userId = w.userId, mainHeroId = w.mainHeroId, variationNo = w.mainCostumeId, name = accounts.TryGetValue(w.userId, out m) ? m.user.name : "" });
             }
             c.log.Add(log);
+            if (c.battles > 0) c.battles--;
             var psh = new message.PshCompeBattleLogUpdate();
             psh.battleLog.Add(log);
             Push(Viewers(c), new packet.Rpc { pshCompeBattleLogUpdate = psh });
@@ -712,6 +718,7 @@ namespace GameServer
                 psh.team1.AddRange(team1);
                 psh.team2.AddRange(team2);
                 c.entries.RemoveAll(players.Contains);
+                c.battles++;
                 Push(players.Select(p => p.user.userId), new packet.Rpc { pshCompeBattle = psh });
             }
             return res;

@@ -440,6 +440,12 @@ public class BattleMenuTests : IDisposable
 				Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game", "the battle scene");
 				Assert.Equal(common.BattleType.COMPETITION, Singleton<AcGameStatus>.Instance.battleRoom.battleType);
 				Assert.Equal(room, Singleton<AcGameStatus>.Instance.battleRoom.eventId);
+				// Its term ends while the battle runs: the result waits for the battle's report.
+				Earlier(play, 60 * 6);
+				var ask = new packet.Rpc { reqGetCompetitionResult = new message.ReqGetCompetitionResult { roomId = room } };
+				Assert.Equal(common.CompetitionState.AGGREGATION, owner.Send(ask).rpc.resGetCompetitionResult.competitionState);
+				owner.Send(new packet.Rpc { reqFinishBattle = new message.ReqFinishBattle { battleType = common.BattleType.COMPETITION, isHost = true, eventId = room } });
+				Assert.Equal(common.CompetitionState.FINISHED, owner.Send(ask).rpc.resGetCompetitionResult.competitionState);
 			}
 		}
 	}
