@@ -41,8 +41,8 @@ public sealed class Play : IDisposable
 
 	/// <summary>
 	/// Types the server and the SNO on the boot screen, taps Main and waits for home and its first
-	/// popups: a popup window is left open; unread news open the highlight page, and the back key
-	/// goes back home (the home button is the current tab's, switched off).
+	/// popups: a popup window is left open; unread news open the highlight page, and the footer's
+	/// back button goes back home (the home button is the current tab's, switched off).
 	/// </summary>
 	public void Login(string sno)
 	{
@@ -56,7 +56,7 @@ public sealed class Play : IDisposable
 		if (!Log.Contains("Is jumped = True")) return;
 		Until(() => !home(), "the page the home opened");
 		int shown = Count("OnViewComplateProc Finished");
-		Run("key Escape");
+		Run("tap /Main/FooterMenu/closePanel/closePanel01/btnBack");
 		Until(() => home() && Count("OnViewComplateProc Finished") > shown, "the home screen again");
 	}
 
