@@ -217,7 +217,7 @@ namespace Main.Common
 			}
 
 			List<uTweener> tweens = PlayTweens(comeIn ? PlayDirection.Forward : PlayDirection.Reverse);
-			if (tweens.Count == 0 || !gameObject.activeInHierarchy)
+			if (!gameObject.activeInHierarchy)
 			{
 				OnTransitionEnd(comeIn);
 			}
@@ -250,10 +250,13 @@ namespace Main.Common
 
 		private IEnumerator WaitTweens(List<uTweener> tweens, bool comeIn)
 		{
-			while (tweens.Exists(tw => tw.enabled))
+			// A transition ends a frame later at the earliest, even with no tweens: a view opened
+			// from another's OnViewComplate then comes after it.
+			do
 			{
 				yield return null;
 			}
+			while (tweens.Exists(tw => tw.enabled));
 			tweenCoroutine = null;
 			OnTransitionEnd(comeIn);
 		}
