@@ -310,19 +310,24 @@ namespace GameServer
             AddScore(a, req.score, req.heroId);
             var board = a.singleBoards.FirstOrDefault(b => b.heroId == req.heroId);
             if (board == null) a.singleBoards.Add(board = new structure.SingleBoard { heroId = req.heroId });
-            // The board lists the hero's challenges in order (challenge n at index n-1) up to the one after
-            // this one, which a success opens.
+            // The board lists the hero's challenges in order (challenge n at index n, 0-15 as the board's
+            // cells) up to the one played, which playing opens.
             while (board.challengeList.Count <= req.challengeNo)
-                board.challengeList.Add(new structure.SingleChallenge { challengeNo = board.challengeList.Count + 1, state = structure.SingleChallenge.State.LOCK });
-            var ch = board.challengeList[Math.Max(req.challengeNo, 1) - 1];
+                board.challengeList.Add(new structure.SingleChallenge { challengeNo = board.challengeList.Count, state = structure.SingleChallenge.State.LOCK });
+            var ch = board.challengeList[req.challengeNo];
             if (ch.state == structure.SingleChallenge.State.LOCK) ch.state = structure.SingleChallenge.State.OPEN;
-            if (req.isChallengeSuccess)
+            var res = new message.ResFinishSingleBattle { user = a.user };
+            // Cleared by a won battle that met the challenge's condition (a rule 1 challenge reports its
+            // condition met whatever the result; the result screen reads both). The client takes a new
+            // clear from the answer's board, the challenge still OPEN there, and marks it CLEAR itself
+            // (AcBattleGuiController): the answer is the board as played on, none when nothing is cleared.
+            if (req.result == common.BattleResult.Win && req.isChallengeSuccess && ch.state == structure.SingleChallenge.State.OPEN)
             {
+                res.newSingleBoard = new structure.SingleBoard { heroId = board.heroId };
+                res.newSingleBoard.challengeList.AddRange(board.challengeList.Select(c => new structure.SingleChallenge { challengeNo = c.challengeNo, state = c.state }));
                 ch.state = structure.SingleChallenge.State.CLEAR;
-                var next = board.challengeList[req.challengeNo];
-                if (next.state == structure.SingleChallenge.State.LOCK) next.state = structure.SingleChallenge.State.OPEN;
             }
-            return new message.ResFinishSingleBattle { newSingleBoard = board, user = a.user };
+            return res;
         }
 
         /// <summary>Records the tutorial ids (100 and 1000) and gives the first time reward.</summary>
@@ -336,12 +341,24 @@ namespace GameServer
             return res;
         }
 
+        /// <summary>
+        /// The board shown reports its cells cleared since (CLEAR): they become COMPLETE, and the answer
+        /// names the lines they complete (0-3 the rows, cells no*4+i; 4-7 the columns, cells no-4+i*4).
+        /// </summary>
         public message.ResFinishHeroChallenge FinishHeroChallenge(message.ReqFinishHeroChallenge req, Lobby client)
         {
-            var a = Me(client);
-            foreach (var no in req.challengeNo) if (!a.completedChallenges.Contains(no)) a.completedChallenges.Add(no);
             var res = new message.ResFinishHeroChallenge();
-            res.challengeLineNo.AddRange(a.completedChallenges);
+            var board = Me(client).singleBoards.FirstOrDefault(b => b.heroId == req.heroId);
+            if (board == null) return res;
+            var reported = board.challengeList.Where(c => req.challengeNo.Contains(c.challengeNo) && c.state == structure.SingleChallenge.State.CLEAR).ToList();
+            reported.ForEach(c => c.state = structure.SingleChallenge.State.COMPLETE);
+            for (int no = 0; no < 8; no++)
+            {
+                var cells = Enumerable.Range(0, 4).Select(i => no <= 3 ? no * 4 + i : no - 4 + i * 4).ToList();
+                if (reported.Any(c => cells.Contains(c.challengeNo))
+                    && board.challengeList.Count(c => cells.Contains(c.challengeNo) && c.state == structure.SingleChallenge.State.COMPLETE) == 4)
+                    res.challengeLineNo.Add(no);
+            }
             return res;
         }
 

@@ -36,7 +36,6 @@ namespace GameServer
             public List<structure.UserMedalInfo> userMedals = new List<structure.UserMedalInfo>();
             public List<structure.RewardLoginStraight> loginRewards = new List<structure.RewardLoginStraight>();
             public List<structure.RewardLoginStraight> loginRewardsToday = new List<structure.RewardLoginStraight>();
-            public List<int> completedChallenges = new List<int>();
             public int good, bad;
             public Lobby client;
         }

@@ -259,7 +259,7 @@ public class BattleMenuTests : IDisposable
 		ViewIs("singleMenuView");
 		Run("tap /Main/FooterMenu/singleMenuView/HeroListPanel/Container/DefaultItem(Clone)#4/selectButton");
 		ViewIs("singleBattleView");
-		Assert.Equal(16, Count("/Main/FooterMenu/singleBattleView/ChallengeList/Container"));
+		Assert.Equal(24, Count("/Main/FooterMenu/singleBattleView/ChallengeList/Container"));
 		Run("tap /Main/FooterMenu/singleBattleView/ChallengeList/Container/DefaultItem(Clone)#1/btnSubmit");
 		ViewIs("friendDeckListView");
 		Until(() => Count("/Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container") == 2, "the two friends' decks");

@@ -45,11 +45,44 @@ public class BattleResultTests
 			Until(() => play.Log.Contains("ReqFinishSingleBattle -> ResFinishSingleBattle"), "the finish request", 300);
 			Shown("ChallengeResult(Clone)");
 			Assert.True(Find("ChallengeResult(Clone)").transform.Find("m_goFail").gameObject.activeSelf);
-			// Close, then Retry too late: the first choice wins, back on the battle menu.
+			// Close, then Retry too late: the first choice wins, back on the challenge board, where the
+			// failed challenge cleared no cell (none reported) and input is free.
 			Run("tap ChallengeClose");
 			Run("tap ChallengeRetry");
-			ViewIs("topViewBattle");
+			ViewIs("singleBattleView");
 			Assert.Equal("Main", SceneManager.GetActiveScene().name);
+			Assert.DoesNotContain("ReqFinishHeroChallenge", play.Log);
+			Assert.False(MainControl.instance.IsBlocking());
+			// Won challenges on row 1 (cells 4, 6, 7 shown before; cell 5 marked as a win's answer has the
+			// client do): the board flashes cell 5 and opens row 1's reward, once only.
+			lock (play.Server.State)
+			{
+				var lobby = new GameServer.Lobby { State = play.Server.State, UserId = play.Server.State.Auth(new message.ReqAuth { sno = "PLAYER02" }, null).userId };
+				foreach (var no in new[] { 4, 5, 6, 7 })
+					play.Server.State.FinishSingleBattle(new message.ReqFinishSingleBattle { heroId = 40, challengeNo = no, result = common.BattleResult.Win, isChallengeSuccess = true }, lobby);
+				play.Server.State.FinishHeroChallenge(new message.ReqFinishHeroChallenge { heroId = 40, challengeNo = { 4, 6, 7 } }, lobby);
+			}
+			Main.CacheData.ObservableUserData.SetClearedSingleBattle(40, 5);
+			Run("tap /Main/FooterMenu/closePanel/closePanel01/btnBack");
+			ViewIs("topViewBattle");
+			Run("tap btnSelectSingleHero");
+			ViewIs("singleMenuView");
+			for (int shown = 1; shown <= 2; shown++)
+			{
+				Run("tap /Main/FooterMenu/singleMenuView/HeroListPanel/Container/DefaultItem(Clone)#4/selectButton");
+				ViewIs("singleBattleView");
+				Run("wait 3");
+				Assert.Equal(2, play.Log.Split("ReqFinishHeroChallenge").Length);
+				Assert.Equal(shown == 1, Find("/Main/WindowsManager/SimpleRewardGet").activeSelf);
+				Assert.False(MainControl.instance.IsBlocking());
+				if (shown == 1)
+				{
+					Assert.Equal("100 BM", Find("/Main/WindowsManager/SimpleRewardGet/txtRewardName").GetComponent<UnityEngine.UI.Text>().text);
+					Run("tap /Main/WindowsManager/SimpleRewardGet/btnClose");
+				}
+				Run("key Escape");
+				ViewIs("singleMenuView");
+			}
 			// The battle counts for its hero: today's analysis, the hero's report and its record.
 			Run("tap btnHome");
 			ViewIs("topViewHome");

@@ -317,6 +317,9 @@ namespace Main.Battle.Single
 							// flash.
 							if (!item.rightEnd && !item.bottomEnd && (item.state == structure.SingleChallenge.State.CLEAR)) {
 								challengeNoFlash.Add(item.challengeNo);
+								// The server made the reported cell COMPLETE: so does the cache (not
+								// fetched again), or every display would report and flash it again.
+								Main.CacheData.ObservableUserData.SingleBoard.Get(singleHeroId).challengeList.Find(c => c.challengeNo == item.challengeNo).state = structure.SingleChallenge.State.COMPLETE;
 							}
 						});
 
