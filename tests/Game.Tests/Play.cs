@@ -55,6 +55,7 @@ public sealed class Play : IDisposable
 		Until(() => Log.Contains("OnViewComplateProc Finished") || Main.Windows.WindowsManager.Instance.IsActiveWindow(), "the home's popups");
 		if (!Log.Contains("Is jumped = True")) return;
 		Until(() => !home(), "the page the home opened");
+		Run("wait 1");
 		int shown = Count("OnViewComplateProc Finished");
 		Run("tap /Main/FooterMenu/closePanel/closePanel01/btnBack");
 		Until(() => home() && Count("OnViewComplateProc Finished") > shown, "the home screen again");

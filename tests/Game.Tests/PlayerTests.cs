@@ -66,6 +66,7 @@ public class PlayerTests
 			Run("tap btnBattle");
 			var battle = Commands.Find("topViewBattle").GetComponent<Main.Common.MainContentView>();
 			Until(() => Main.MainControl.instance.CurrentView == battle && battle.gameObject.activeSelf, "the Battle tab's view");
+			Run("wait 1");
 			Assert.False(home.gameObject.activeSelf);
 		}
 	}
