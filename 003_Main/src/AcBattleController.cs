@@ -44,7 +44,8 @@ public class AcBattleController : Singleton<AcBattleController>
 
 	/// <summary>
 	/// Starts the battle input: the stick reports to OnInputStick in the player camera's frame, and
-	/// the compass and minimap turn with that camera around it.
+	/// the compass and minimap turn with that camera around it; a compass icon's target goes to
+	/// OnClickCompassIcon.
 	/// </summary>
 	private void Start()
 	{
@@ -57,6 +58,7 @@ public class AcBattleController : Singleton<AcBattleController>
 		if (m_compass != null)
 		{
 			m_compass.SetPivotTransform(pivot, pivot);
+			m_compass.SetIconClickCallback(OnClickCompassIcon);
 		}
 		if (m_minimap != null)
 		{
@@ -76,6 +78,22 @@ public class AcBattleController : Singleton<AcBattleController>
 		{
 			m_cameraManager.OnInputStick(ref aDir, aIsDash, aDirId);
 		}
+	}
+
+	/// <summary>
+	/// A compass icon tapped or selected (null: cancelled): its target becomes the manual player's
+	/// target, dashing to it on a dash input. The compass also calls this every frame while the
+	/// hero's target AI is on: a hero under AI keeps the target its AI chose.
+	/// </summary>
+	private void OnClickCompassIcon(AcBattleCompassIcon aIcon, bool aIsDash)
+	{
+		AcBattleHeroControl hero = GetManualPlayer();
+		if (hero == null || hero.BattlePlayer == null || hero.IsEnableAI())
+		{
+			return;
+		}
+		AcBattleObject target = aIcon != null ? aIcon.Target : null;
+		hero.BattlePlayer.SetTargetBattleObject(target != null ? target.trans.position : hero.Hero.trans.position, target, aIsDash);
 	}
 
 	//----------------------------
