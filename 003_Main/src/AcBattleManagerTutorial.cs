@@ -141,6 +141,11 @@ public class AcBattleManagerTutorial : AcBattleManagerBase
 			aPlayerInfo.playerIndex = m_nextPlayerIndex;
 		}
 		m_nextPlayerIndex = Mathf.Max(m_nextPlayerIndex, aPlayerInfo.playerIndex) + 1;
+		if (aPlayerInfo.groupIndex == 0)
+		{
+			// The next respawn point of its group (the bots are made one at a time): a dead bot respawns there.
+			aPlayerInfo.groupIndex = m_allPlayerList.FindAll(h => h.Hero.GroupId == aPlayerInfo.groupId).Count + 1;
+		}
 		if (aPlayerInfo.user == null)
 		{
 			aPlayerInfo.user = new structure.User();

@@ -91,9 +91,9 @@ namespace UnityEngine
 
     /// <summary>
     /// Without a controller asset the animator has the one base layer and knows the states it was
-    /// told to play. Parameters are kept by name hash; Play/CrossFade* switch the current state at once
-    /// (no transition) and its normalizedTime runs with game time (Time.time) times speed over a 1 s
-    /// length. There are no clips.
+    /// told to play. Parameters are kept by name hash; Play switches the current state at once,
+    /// CrossFadeInFixedTime at the controller's next update (at once without one), with no transition;
+    /// its normalizedTime runs with game time (Time.time) times speed over a 1 s length. There are no clips.
     /// </summary>
     public class Animator : Behaviour
     {
@@ -110,6 +110,8 @@ namespace UnityEngine
         int m_state;            // hash the state was played by (short name or full path)
         float m_stateTime0;     // normalized time at m_stateClock0
         float m_stateClock0;    // game time of the last (re)base
+        int m_crossFade;        // the state a cross-fade goes to (0: none asked) and its start in seconds
+        float m_crossFadeOffset;
 
         public Animator() { m_stateClock0 = Time.time; }
 
@@ -148,6 +150,11 @@ namespace UnityEngine
 
         void Evaluate()
         {
+            if (m_crossFade != 0)
+            {
+                BeginCrossFade();
+                return;
+            }
             RuntimeAnimatorController.State current = m_controller.Find(m_state);
             float time = CurrentNormalizedTime();
             foreach (bool any in new[] { true, false })
@@ -249,9 +256,18 @@ namespace UnityEngine
         public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f)
         {
             if (layer > 0) return;
-            m_state = stateHashName;
-            m_knownStates.Add(stateHashName);
-            m_stateTime0 = fixedTimeOffset / StateLength();
+            m_crossFade = stateHashName;
+            m_crossFadeOffset = fixedTimeOffset;
+            // With a controller the cross-fade begins at the animator's update, after the scripts' Update.
+            if (m_controller == null) BeginCrossFade();
+        }
+
+        void BeginCrossFade()
+        {
+            m_state = m_crossFade;
+            m_crossFade = 0;
+            m_knownStates.Add(m_state);
+            m_stateTime0 = m_crossFadeOffset / StateLength();
             m_stateClock0 = Now;
         }
 
