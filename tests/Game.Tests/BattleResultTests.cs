@@ -41,10 +41,12 @@ public class BattleResultTests
 			var allies = AcBattleController.GetAllPlayer().FindAll(h => h != me && h.Hero.GroupId == me.Hero.GroupId).ConvertAll(h => h.BattlePlayer.PlayerInfoLink.user.name);
 			allies.Sort();
 			Assert.Equal(new[] { "PLAYER03", "PLAYER04" }, allies);
-			// The challenge's 180 s, then its finish request and its result (failed: no lands taken).
+			// At most the challenge's 180 s (the bots fight; a side holding all three lands wins at once), then its
+			// finish request and its result: won or failed.
 			Until(() => play.Log.Contains("ReqFinishSingleBattle -> ResFinishSingleBattle"), "the finish request", 300);
 			Shown("ChallengeResult(Clone)");
-			Assert.True(Find("ChallengeResult(Clone)").transform.Find("m_goFail").gameObject.activeSelf);
+			var result = Find("ChallengeResult(Clone)").transform;
+			Assert.NotEqual(result.Find("m_goSuccess").gameObject.activeSelf, result.Find("m_goFail").gameObject.activeSelf);
 			// Close, then Retry too late: the first choice wins, back on the battle menu.
 			Run("tap ChallengeClose");
 			Run("tap ChallengeRetry");

@@ -64,6 +64,18 @@ public class BattleTests
 		Play.Run("step 30");
 		Play.Run("release");
 		Assert.InRange(pivot.eulerAngles.y - yaw, 20f, 30f);
+
+		// Walked up to the dummy on the middle land, its icon tapped: the hero locks on and its normal hits take its HP.
+		Play.Run("press AcBattleStickDragArea 300,200");
+		Play.Run("drag 300,300");
+		Play.Run("step 150");
+		Play.Run("release");
+		AcBattleHeroControl dummy = heroes.Find(h => h != player && Vector3.Distance(h.transform.position, player.transform.position) < 6);
+		icons.Find(i => i.Target == dummy.Hero).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.Equal(dummy.Hero, player.TargetObj);
+		int hp = dummy.Hero.Hp;
+		Play.Run("step 60");
+		Assert.True(dummy.Hero.Hp < hp, "the locked-on neighbour took normal hits");
 	}
 
 	[Fact]
@@ -243,11 +255,11 @@ public class BattleTests
 			Play.Run("tap /Main/SignUpControl/btnLogin00Submit");
 			Play.Until(() => UnityEngine.Object.FindObjectOfType<AcBattleSkillTutorial>() != null && !UnityEngine.Object.FindObjectOfType<AcBattleStickInput>().IsIgnoreInput, "the tutorial's first step", 60);
 
-			// The skill: once the bots stand on the lands, walk up to the enemy on the left one and stop,
-			// then drag the first card up (the others are blocked, the held window stays on a tap).
+			// The skill: once the bots are at the lands, walk up to the enemy on the right one (the walk stops
+			// there), then drag the first card up (the others are blocked, the held window stays on a tap).
 			Play.Run("step 300");
 			Play.Run("press AcBattleStickDragArea 300,200");
-			Play.Run("drag 244,300");
+			Play.Run("drag 355,300");
 			Play.Run("step 180"); // README's wait 6
 			Play.Run("release");
 			Assert.Equal("敵に近づきました。ここでスキルを使ってみましょう。", Next("TutorialWindowTop"));
@@ -264,7 +276,8 @@ public class BattleTests
 			Assert.Equal("スキルが発動しました！", Next("TutorialWindowTop"));
 			Next("TutorialWindowTop", 4);
 
-			// The special: hold the middle land, then drag the hero's card up once its gauge is full.
+			// The special: once the team holds a land (the friend bots take one; README's drag), drag the hero's
+			// card up once its gauge is full.
 			Play.Run("press AcBattleStickDragArea 300,200");
 			Play.Run("drag 397,224");
 			Play.Run("step 90");
