@@ -41,17 +41,22 @@ public class BattleResultTests
 			var allies = AcBattleController.GetAllPlayer().FindAll(h => h != me && h.Hero.GroupId == me.Hero.GroupId).ConvertAll(h => h.BattlePlayer.PlayerInfoLink.user.name);
 			allies.Sort();
 			Assert.Equal(new[] { "PLAYER03", "PLAYER04" }, allies);
-			// The challenge's 180 s, then its finish request and its result (failed: no lands taken).
+			// At most the challenge's 180 s (the bots fight; a side holding all three lands wins at once), then its
+			// finish request and its result: won or failed.
 			Until(() => play.Log.Contains("ReqFinishSingleBattle -> ResFinishSingleBattle"), "the finish request", 300);
 			Shown("ChallengeResult(Clone)");
-			Assert.True(Find("ChallengeResult(Clone)").transform.Find("m_goFail").gameObject.activeSelf);
-			// Close, then Retry too late: the first choice wins, back on the challenge board, where the
-			// failed challenge cleared no cell (none reported) and input is free.
+			var result = Find("ChallengeResult(Clone)").transform;
+			bool won = result.Find("m_goSuccess").gameObject.activeSelf;
+			Assert.NotEqual(won, result.Find("m_goFail").gameObject.activeSelf);
+			// Close, then Retry too late: the first choice wins, back on the challenge board, where a won
+			// challenge's cell is reported (and flashes), a failed one clears none; then input is free.
 			Run("tap ChallengeClose");
 			Run("tap ChallengeRetry");
 			ViewIs("singleBattleView");
 			Assert.Equal("Main", SceneManager.GetActiveScene().name);
-			Assert.DoesNotContain("ReqFinishHeroChallenge", play.Log);
+			Run("wait 3");
+			int reports = play.Log.Split("ReqFinishHeroChallenge").Length - 1;
+			Assert.Equal(won ? 1 : 0, reports);
 			Assert.False(MainControl.instance.IsBlocking());
 			// Won challenges on row 1 (cells 4, 6, 7 shown before; cell 5 marked as a win's answer has the
 			// client do): the board flashes cell 5 and opens row 1's reward, once only.
@@ -72,7 +77,7 @@ public class BattleResultTests
 				Run("tap /Main/FooterMenu/singleMenuView/HeroListPanel/Container/DefaultItem(Clone)#4/selectButton");
 				ViewIs("singleBattleView");
 				Run("wait 3");
-				Assert.Equal(2, play.Log.Split("ReqFinishHeroChallenge").Length);
+				Assert.Equal(reports + 2, play.Log.Split("ReqFinishHeroChallenge").Length);
 				Assert.Equal(shown == 1, Find("/Main/WindowsManager/SimpleRewardGet").activeSelf);
 				Assert.False(MainControl.instance.IsBlocking());
 				if (shown == 1)
