@@ -160,11 +160,21 @@ public class BattleTests
 			Play.Run("step 30");
 			Assert.Contains("text = \n", Play.Run(cooldown).Replace("\r", ""));
 
+			// A card fired while a skill runs is queued (its stock effect shown) and fires after it.
+			var exceptions = new List<string>();
+			Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text + trace); };
 			Play.Run("press DeckCard0 100,50");
 			Play.Run("drag 100,120");
 			Play.Run("release");
-			Play.Run("step 30");
+			Play.Run("step 3");
+			Play.Run("press DeckCard1 100,50");
+			Play.Run("drag 100,120");
+			Play.Run("release");
+			Play.Run("step 27");
 			Assert.Contains("text = 8.9", Play.Run(cooldown));
+			Play.Run("step 120");
+			Assert.Matches("text = [0-9]", Play.Run("show /Game/AcBattleDeckCardManager/DeckCard1/m_txtCdTime Text"));
+			Assert.Empty(exceptions);
 		}
 	}
 

@@ -51,7 +51,9 @@ public sealed class Play : IDisposable
 		Run("tap Main");
 		Func<bool> home = () => SceneManager.GetActiveScene().name == "Main" && Main.MainControl.instance != null
 			&& Main.MainControl.instance.CurrentView is Main.Sns.SNSHomeView;
-		Until(home, "the home screen", 30);
+		// The home may open a page in the frame it completes in: its completion counts as reached.
+		try { Until(() => home() || Log.Contains("SNSHomeView OnViewComplateProc Finished"), "the home screen", 30); }
+		catch (Xunit.Sdk.TrueException) { var l = Log; Assert.Fail("the home screen; the log ends: " + l.Substring(Math.Max(0, l.Length - 3000))); }
 		Until(() => Log.Contains("OnViewComplateProc Finished") || Main.Windows.WindowsManager.Instance.IsActiveWindow(), "the home's popups");
 		if (!Log.Contains("Is jumped = True")) return;
 		Until(() => !home(), "the page the home opened");
