@@ -104,6 +104,9 @@ public class AccountTests
 			play.Login("PLAYER02");
 			Show("btnCard", "topViewCard");   // opened first, it loads the cards' texts itself
 			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)#2/btnSelect");
+			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)#2/btnSelect");   // the first card opened in the row folds when tapped again
+			Assert.Equal(0f, Find(FirstCard + "/m_CardEditWindowPrefab(Clone)/CardParamPanel").GetComponent<UnityEngine.UI.LayoutElement>().preferredHeight);
+			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)#2/btnSelect");   // and opens again
 			Assert.Equal("カード100001", Find(FirstCard + "/m_CardEditWindowPrefab(Clone)/CardParamPanel/txtCardName").GetComponent<UnityEngine.UI.Text>().text);
 			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)#1/btnSelect");   // 110001, not owned yet: shown, not changed
 			Assert.Equal("カード110001", Find(FirstCard + "/m_CardEditWindowPrefab(Clone)/CardParamPanel/txtCardName").GetComponent<UnityEngine.UI.Text>().text);

@@ -199,14 +199,15 @@ namespace Main.Account.DeckEdit
 			}
 		}
 
+		/// <summary>Closes the window; its panel folds when a card was open (the panel's Start, a frame after the first Show, cleared the panel's own id).</summary>
 		public void Close()
 		{
-			cardId = 0;
-			cardIndex = -1;
-			if (cardParamPanel.IsOpen())
+			if (cardId != 0)
 			{
 				cardParamPanel.Close();
 			}
+			cardId = 0;
+			cardIndex = -1;
 		}
 	}
 }
