@@ -92,7 +92,8 @@ namespace UnityEngine
     /// <summary>
     /// Without a controller asset the animator has the one base layer and knows the states it was
     /// told to play. Parameters are kept by name hash; Play switches the current state at once,
-    /// CrossFadeInFixedTime at the controller's next update (at once without one), with no transition;
+    /// CrossFadeInFixedTime at the controller's next update (at once without one); a controller transition
+    /// switches at once and is in transition till the next update;
     /// its normalizedTime runs with game time (Time.time) times speed over a 1 s length. There are no clips.
     /// </summary>
     public class Animator : Behaviour
@@ -112,6 +113,7 @@ namespace UnityEngine
         float m_stateClock0;    // game time of the last (re)base
         int m_crossFade;        // the state a cross-fade goes to (0: none asked) and its start in seconds
         float m_crossFadeOffset;
+        bool m_inTransition;    // a controller transition fired at the last update (it lasts till the next)
 
         public Animator() { m_stateClock0 = Time.time; }
 
@@ -150,6 +152,7 @@ namespace UnityEngine
 
         void Evaluate()
         {
+            m_inTransition = false;
             if (m_crossFade != 0)
             {
                 BeginCrossFade();
@@ -167,6 +170,7 @@ namespace UnityEngine
                     foreach (RuntimeAnimatorController.Condition k in t.conditions)
                         if (k.mode == "If" && IsTrigger(k.param)) ResetTrigger(k.param);
                     Play(t.to, 0, 0f);
+                    m_inTransition = true;
                     return;
                 }
         }
@@ -243,6 +247,7 @@ namespace UnityEngine
             if (layer > 0) return;
             bool same = stateNameHash == m_state;
             m_state = stateNameHash;
+            m_inTransition = false;
             m_knownStates.Add(stateNameHash);
             if (float.IsNegativeInfinity(normalizedTime))
             {
@@ -274,7 +279,7 @@ namespace UnityEngine
         /// <summary>True for a state this animator has played (there is no controller asset to ask).</summary>
         public bool HasState(int layerIndex, int stateID) { return layerIndex == 0 && (m_knownStates.Contains(stateID) || (m_controller != null && m_controller.Find(stateID) != null)); }
 
-        public bool IsInTransition(int layerIndex) { return false; }
+        public bool IsInTransition(int layerIndex) { return layerIndex == 0 && m_inTransition; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
@@ -297,8 +302,8 @@ namespace UnityEngine
             return info;
         }
 
-        // Nothing is ever in transition: the next state is empty.
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+        // The state a controller transition goes to is current at once: in transition it is the next one too.
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return IsInTransition(layerIndex) ? GetCurrentAnimatorStateInfo(layerIndex) : new AnimatorStateInfo(); }
         public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)

@@ -49,10 +49,14 @@ public class BattleTests
 
 		// A tap on the player's own compass icon locks nothing; on an enemy's, the cursor goes to it.
 		GameObject cursor = icons.Find(i => i.name == "CompassIconCursor(Clone)").gameObject;
-		icons.Find(i => i.Target == player.Hero).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		List<Transform> heroIcons = new List<Transform>();
+		foreach (Transform t in compass) if (t.name == "CompassIconPlayer(Clone)") heroIcons.Add(t);
+		System.Func<AcBattleObject, string> tapIcon = target => Play.Run("tap /Game/AcBattleController/AcBattleCompass/Icons/CompassIconPlayer(Clone)#"
+			+ (heroIcons.FindIndex(t => t.GetComponent<AcBattleCompassIcon>().Target == target) + 1));
+		Assert.Contains("can't be tapped now", tapIcon(player.Hero));
 		Assert.False(cursor.activeSelf);
 		AcBattleCompassIcon enemy = icons.Find(i => i.Target != null && i.Target.Type == battle.TARGET_TYPE.PLAYER && i.Target.GroupId == 2);
-		enemy.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		tapIcon(enemy.Target);
 		Assert.True(cursor.activeSelf);
 		Assert.Equal(enemy.transform, cursor.transform.parent);
 
@@ -71,11 +75,28 @@ public class BattleTests
 		Play.Run("step 150");
 		Play.Run("release");
 		AcBattleHeroControl dummy = heroes.Find(h => h != player && Vector3.Distance(h.transform.position, player.transform.position) < 6);
-		icons.Find(i => i.Target == dummy.Hero).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		tapIcon(dummy.Hero);
 		Assert.Equal(dummy.Hero, player.TargetObj);
 		int hp = dummy.Hero.Hp;
 		Play.Run("step 60");
 		Assert.True(dummy.Hero.Hp < hp, "the locked-on neighbour took normal hits");
+
+		// The stick held away walks the attacking hero off; walked back, it attacks again.
+		Vector3 at = player.transform.position;
+		Play.Run("press AcBattleStickDragArea 300,200");
+		Play.Run("drag 300,100");
+		Play.Run("step 60");
+		Play.Run("release");
+		Play.Run("step 30");
+		Assert.True(Vector3.Distance(at, player.transform.position) > 3, "walked away from the attack");
+		Assert.False(player.Hero.IsAttacking());
+		Play.Run("press AcBattleStickDragArea 300,200");
+		Play.Run("drag 300,300");
+		Play.Run("step 60");
+		Play.Run("release");
+		hp = dummy.Hero.Hp;
+		Play.Run("step 90");
+		Assert.True(dummy.Hero.Hp < hp, "attacked again");
 	}
 
 	[Fact]
@@ -160,9 +181,10 @@ public class BattleTests
 			Play.Run("step 30");
 			Assert.Contains("text = \n", Play.Run(cooldown).Replace("\r", ""));
 
-			// A card fired while a skill runs is queued (its stock effect shown) and fires after it.
+			// A card fired while a skill runs is queued (its stock effect's pop throws nothing) and fires after it.
 			var exceptions = new List<string>();
-			Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text + trace); };
+			Application.LogCallback onLog = (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text + trace); };
+			Application.logMessageReceived += onLog;
 			Play.Run("press DeckCard0 100,50");
 			Play.Run("drag 100,120");
 			Play.Run("release");
@@ -174,6 +196,7 @@ public class BattleTests
 			Assert.Contains("text = 8.9", Play.Run(cooldown));
 			Play.Run("step 120");
 			Assert.Matches("text = [0-9]", Play.Run("show /Game/AcBattleDeckCardManager/DeckCard1/m_txtCdTime Text"));
+			Application.logMessageReceived -= onLog;
 			Assert.Empty(exceptions);
 		}
 	}
