@@ -82,8 +82,8 @@ public class AcBattleController : Singleton<AcBattleController>
 
 	/// <summary>
 	/// A compass icon tapped or selected (null: cancelled): its target becomes the manual player's
-	/// target. The compass also calls this every frame while the
-	/// hero's target AI is on: a hero under AI keeps the target its AI chose.
+	/// target. The compass also calls this every frame while the hero's target AI is on: a hero
+	/// under AI keeps the target its AI chose.
 	/// </summary>
 	private void OnClickCompassIcon(AcBattleCompassIcon aIcon, bool aIsDash)
 	{

@@ -49,10 +49,9 @@ public class BattleTests
 
 		// A tap on the player's own compass icon locks nothing; on an enemy's, the cursor goes to it.
 		GameObject cursor = icons.Find(i => i.name == "CompassIconCursor(Clone)").gameObject;
-		List<Transform> heroIcons = new List<Transform>();
-		foreach (Transform t in compass) if (t.name == "CompassIconPlayer(Clone)") heroIcons.Add(t);
+		List<AcBattleCompassIcon> heroIcons = icons.FindAll(i => i.name == "CompassIconPlayer(Clone)");
 		System.Func<AcBattleObject, string> tapIcon = target => Play.Run("tap /Game/AcBattleController/AcBattleCompass/Icons/CompassIconPlayer(Clone)#"
-			+ (heroIcons.FindIndex(t => t.GetComponent<AcBattleCompassIcon>().Target == target) + 1));
+			+ (heroIcons.FindIndex(i => i.Target == target) + 1));
 		Assert.Contains("can't be tapped now", tapIcon(player.Hero));
 		Assert.False(cursor.activeSelf);
 		AcBattleCompassIcon enemy = icons.Find(i => i.Target != null && i.Target.Type == battle.TARGET_TYPE.PLAYER && i.Target.GroupId == 2);
