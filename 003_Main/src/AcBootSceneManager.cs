@@ -84,13 +84,12 @@ public class AcBootSceneManager : MonoBehaviour
 	{
 		_setupServerAddress();
 
-		// Clears the test user that Start stored before Main loads.
-		Main.CacheData.ObservableUserData.User = null;
-
 		// This branch reads the saved preference rather than the toggle. The login result comes
 		// from the callback in ToggleChangeUseHsp.
 		if (PlayerPrefs.GetInt(m_tglUseHspSaveKey) == 1 && isHspLoginSuccess)
 		{
+			// Clears the test user that Start stored before Main loads.
+			Main.CacheData.ObservableUserData.User = null;
 			Singleton<AcSceneManager>.Instance.ChangeSceneWithCloseTransitionWhite("Main");
 		}
 		else if (PlayerPrefs.GetInt(m_tglUseHspSaveKey) == 1 && !isHspLoginSuccess)
@@ -114,6 +113,7 @@ public class AcBootSceneManager : MonoBehaviour
 			settingsSave.saveLocation = ES2Settings.SaveLocation.PlayerPrefs;
 			ES2.Save(m_Sno.text, "USER_SNO", settingsSave);
 
+			Main.CacheData.ObservableUserData.User = null;
 			Singleton<AcSceneManager>.Instance.ChangeSceneWithCloseTransitionWhite("Main");
 		}
 	}

@@ -107,6 +107,7 @@ public class AccountTests
 			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)#2/btnSelect");   // the first card opened in the row folds when tapped again
 			Assert.Equal(0f, Find(FirstCard + "/m_CardEditWindowPrefab(Clone)/CardParamPanel").GetComponent<UnityEngine.UI.LayoutElement>().preferredHeight);
 			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)#2/btnSelect");   // and opens again
+			Assert.NotEqual(0f, Find(FirstCard + "/m_CardEditWindowPrefab(Clone)/CardParamPanel").GetComponent<UnityEngine.UI.LayoutElement>().preferredHeight);
 			Assert.Equal("カード100001", Find(FirstCard + "/m_CardEditWindowPrefab(Clone)/CardParamPanel/txtCardName").GetComponent<UnityEngine.UI.Text>().text);
 			Tap(FirstCard + "/cardListRow/Container/DefaultItem(Clone)#1/btnSelect");   // 110001, not owned yet: shown, not changed
 			Assert.Equal("カード110001", Find(FirstCard + "/m_CardEditWindowPrefab(Clone)/CardParamPanel/txtCardName").GetComponent<UnityEngine.UI.Text>().text);
@@ -228,11 +229,15 @@ public class AccountTests
 		using (var play = new Play())
 		{
 			Run("wait 1");
+			Run("type m_Sno Zed");
+			Tap("Main");
+			Assert.Contains("SNOを英数字7文字以上で入力してください", play.Log);   // refused: Boot's test user stays for the trial
+			Tap("閉じる");
 			Tap("m_heroButton");
 			Run("tap /Boot/m_heroList/Container/DefaultItem(Clone)#2/m_button");
 			Run("tap Trial");
 			Assert.Equal(20, Singleton<AcGameStatus>.Instance.trialGame.heroId);
-			Until(() => Find("Hero_1") != null, "the trial's hero", 30);
+			Until(() => Find("Hero_1") != null && AcBattleController.IsGameRunning, "the trial's hero running", 30);
 			Assert.NotNull(Find("/Hero_1/jt00_00_home(Clone)"));
 		}
 	}
