@@ -177,5 +177,13 @@ public static partial class Scenes
             contents[i].m_TimeRewardComponent = slot;
         }
         Set(timeReward, "m_Contents", contents);
+        // The full-slots windows the battle menu and the timeline open: NoDataSlot asks whether to battle
+        // anyway (btnBattle; btnClose stays), NoDataSlot2 only tells. The member offer's btnPrime sits in a
+        // frame of a group that members don't see.
+        foreach (var window in new[] { "NoDataSlot", "NoDataSlot2" })
+        {
+            var noSlot = Once(windows, "Main.Windows." + window);
+            Set(noSlot, "btnPrime", Child<Button>(Blank(Blank(noSlot.gameObject, "prime"), "frame"), "btnPrime"));
+        }
     }
 }

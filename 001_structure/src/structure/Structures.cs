@@ -3482,8 +3482,8 @@ namespace structure
 			waiting = 1,
 			[global::ProtoBuf.ProtoEnum(Name=@"Working", Value=1)]
 			Working = 1,
-			[global::ProtoBuf.ProtoEnum(Name=@"WAIT_RECEIVE", Value=3)]
-			WAIT_RECEIVE = 3,
+			[global::ProtoBuf.ProtoEnum(Name=@"WAIT_RECEIVE", Value=1)]
+			WAIT_RECEIVE = 1,
 			[global::ProtoBuf.ProtoEnum(Name=@"Open", Value=4)]
 			Open = 4,
 			[global::ProtoBuf.ProtoEnum(Name=@"complete", Value=5)]
@@ -3492,8 +3492,8 @@ namespace structure
 			Completed = 5,
 			[global::ProtoBuf.ProtoEnum(Name=@"Take", Value=7)]
 			Take = 7,
-			[global::ProtoBuf.ProtoEnum(Name=@"RECEIVED", Value=8)]
-			RECEIVED = 8,
+			[global::ProtoBuf.ProtoEnum(Name=@"RECEIVED", Value=5)]
+			RECEIVED = 5,
 		}
 		
 		[global::ProtoBuf.ProtoContract(Name=@"Type")]
