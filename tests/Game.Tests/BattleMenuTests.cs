@@ -170,13 +170,21 @@ public class BattleMenuTests : IDisposable
 		using (var play = new Play("PLAYER02", "PLAYER03"))
 		{
 			play.Server.State.MatchingSeconds = 3;
+			lock (play.Server.State) play.Server.State.GiveDueRewards(1, 3);   // no time-reward slot free
 			play.Login("PLAYER02");
 			using (var host = new Peer(play, "PLAYER03"))
 			{
 				host.Send(new packet.Rpc { reqCreateArenaRoom = new message.ReqCreateArenaRoom { arenaType = structure.ArenaType.RANKED, heroId = host.User.mainHeroId } });
 				Run("tap btnBattle");
 				ViewIs("topViewBattle");
-				Run("tap btnPrepareRankMatch2");
+				Run("tap btnEnjoyMatch");   // a casual match wants a free slot: NoDataSlot2, and no matching
+				Run("wait 1");
+				Assert.True(Find("/Main/WindowsManager/NoDataSlot2").activeInHierarchy);
+				Assert.DoesNotContain("ReqJoinRankMatching", play.Log);
+				Run("tap /Main/WindowsManager/NoDataSlot2/btnClose");
+				Run("tap btnPrepareRankMatch2");   // an arena room asks first
+				Run("wait 1");
+				Run("tap /Main/WindowsManager/NoDataSlot/btnBattle");
 				ViewIs("battleRoomIdView");
 				foreach (var key in "0999") Run("tap btnInput" + key);
 				Run("tap btnSubmit");
@@ -194,6 +202,8 @@ public class BattleMenuTests : IDisposable
 				Assert.DoesNotContain("ReqLeaveArenaRoom -> ERROR", play.Log);
 				host.Send(new packet.Rpc { reqCreateArenaRoom = new message.ReqCreateArenaRoom { arenaType = structure.ArenaType.RANKED, heroId = host.User.mainHeroId } });
 				Run("tap btnPrepareRankMatch2");
+				Run("wait 1");
+				Run("tap /Main/WindowsManager/NoDataSlot/btnBattle");
 				ViewIs("battleRoomIdView");
 				foreach (var key in "0002") Run("tap btnInput" + key);
 				Run("tap btnSubmit");

@@ -101,17 +101,6 @@ public class HomeJobTests
 			// Due rewards fill the three slots a non-member has (slot 3 stays locked and empty); 95 exp is 5 short of level 2.
 			lock (play.Server.State) { play.Server.State.GiveDueRewards(1, 3); play.Server.State.GiveExp(1, 95); }
 			play.Login("PLAYER02");
-			// No slot free: the battle menu's casual match shows NoDataSlot2 and doesn't start.
-			Run("tap btnBattle");
-			Until(() => ViewName() == "topViewBattle", "the battle menu");
-			Run("wait 1");
-			Run("tap btnEnjoyMatch");
-			Opened("NoDataSlot2");
-			Assert.DoesNotContain("ReqJoinRankMatching", play.Log);
-			Run("tap /Main/WindowsManager/NoDataSlot2/btnClose");
-			int visits = Count(play, "OnViewComplateProc Finished");
-			Run("tap btnHome");
-			Until(() => Count(play, "OnViewComplateProc Finished") > visits, "the home screen again");
 			Run("tap btnTimeReward");
 			Opened("TimeRewardWindow");
 			Assert.Equal(structure.TimeReward.State.initial, Find("/Main/WindowsManager/TimeRewardWindow/slot3").GetComponent<TimeRewardComponent>().Item.state);
