@@ -162,6 +162,7 @@ public static partial class Scenes
         if (windows != null)
             foreach (var window in new[] { "Main.Windows.InviteBattleRoom", "Main.Windows.CompeSearch", "Main.Windows.CompeSelectPrize", "Main.Windows.InputPassword", "Main.Windows.InputComment" })
                 Once(windows, window);
+        if (windows != null) BattleRegulationConfirmWindow(windows);
         // The password window's keypad: a key for each digit.
         var password = windows == null ? null : Once(windows, "Main.Windows.InputPassword");
         if (password != null)
@@ -175,6 +176,20 @@ public static partial class Scenes
             if (ranking != null) Child<Button>(menu.gameObject, "btnRanking").onClick.AddListener(Handler(ranking, "Show"));
             if (replays != null) Child<Button>(menu.gameObject, "btnReplay").onClick.AddListener(Handler(replays, "Show"));
         }
+    }
+
+    /// <summary>
+    /// The rules window (a room's, a match's or a competition's rules, read only): its warning mark
+    /// (imgWarning) and a row per rule (on mark, name, value, caution mark; blanks named by their
+    /// fields). The rules shown (time, speed) are plain values: no hero or card-type rows.
+    /// </summary>
+    static void BattleRegulationConfirmWindow(Component windows)
+    {
+        var window = Once(windows, "Main.Windows.BattleRegulationConfirm");
+        var panel = Child(window.gameObject, "Main.Windows.BattleRegulationConfirmPanel");
+        panel.name = "panel";
+        Template(panel, "Main.Windows.BattleRegulationConfirmComponent");
+        Set(window, "panel", panel);
     }
 
     /// <summary>

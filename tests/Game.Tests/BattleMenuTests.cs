@@ -227,6 +227,16 @@ public class BattleMenuTests : IDisposable
 			Run("tap /Main/FooterMenu/regulationView/btnStart");
 			ViewIs("customRoomView");
 			Until(() => play.Log.Contains("ReqCreateCustomRoom -> ResCreateCustomRoom"), "the room");
+			// The rules window lists the room's rules by name with their values; the back key closes it.
+			Until(() => Find("/Main/FooterMenu/customRoomView/btnViewRule").GetComponent<UnityEngine.UI.Button>().interactable, "the rules button");
+			Run("tap /Main/FooterMenu/customRoomView/btnViewRule");
+			const string Rules = "/Main/WindowsManager/BattleRegulationConfirm";
+			Until(() => Find(Rules) != null && Find(Rules).activeSelf, "the rules window");
+			Assert.Equal("ゲームスピード x1.5", Find(Rules + "/panel/Container/DefaultItem(Clone)#2/txtName").GetComponent<UnityEngine.UI.Text>().text
+				+ " " + Find(Rules + "/panel/Container/DefaultItem(Clone)#2/txtValue").GetComponent<UnityEngine.UI.Text>().text);
+			Run("key Escape");
+			Run("wait 1");
+			Assert.False(Find(Rules).activeSelf);
 			using (var player = new Peer(play, "PLAYER03"))
 			using (var audience = new Peer(play, "PLAYER04"))
 			{
