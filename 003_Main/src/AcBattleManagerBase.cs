@@ -729,8 +729,10 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		m_gameRule.bgmId = aRoom.bgmId;
 		AcMasterDataAllRecord timeRecord = AcMasterDataAll.GetById("BATTLE_TIME");
 		m_gameRule.time = timeRecord != null ? timeRecord.param1 : 180f;
-		// A custom room's rule (its regulations) sets the battle time and speed, as its replay does.
-		AcGameStatus.CustomRule customRule = aRoom.battleType == common.BattleType.CUSTOM ? Singleton<AcGameStatus>.Instance.customRule : null;
+		// The rule of the battle's kind (a custom room's, an event's or a competition's) sets the battle time and speed, as its replay does.
+		AcGameStatus.CustomRule customRule = aRoom.battleType == common.BattleType.CUSTOM ? Singleton<AcGameStatus>.Instance.customRule
+			: aRoom.battleType == common.BattleType.EVENT ? Singleton<AcGameStatus>.Instance.eventRule
+			: aRoom.battleType == common.BattleType.COMPETITION ? Singleton<AcGameStatus>.Instance.compeRule : null;
 		if (customRule != null && customRule.battleTime > 0) m_gameRule.time = customRule.battleTime;
 		if (customRule != null && customRule.gameSpeed > 0f) Singleton<AcBattleTimeScaleManager>.Instance.SetCustomRuleSpeedRatio(customRule.gameSpeed);
 		m_syncGame = new structure.SyncGame();

@@ -425,7 +425,10 @@ public class BattleMenuTests : IDisposable
 			using (var owner = new Peer(play, "PLAYER03"))
 			{
 				play.Server.State.CompeStartSeconds = 15; // as --compe-start-seconds 15
-				int room = Compe(owner);
+				// The competition's rule says 60 s (regulation type 2, the battle time): its battle starts at 60, not the default 180.
+				var create = new message.ReqCreateCompetition { room = new common.CompetitionRoom { name = "Cup", capacity = 10, isJoinHost = true, competitionTermMinutes = 5 }, regulationList = new common.BattleRegulationList() };
+				create.regulationList.regulations.Add(new common.BattleRegulation { enabled = true, type = common.BattleRegulation.RegulationType.TURN_LIMIT, valueInt = 60 });
+				int room = owner.Send(new packet.Rpc { reqCreateCompetition = create }).rpc.resCreateCompetition.roomId;
 				OpenTop();
 				Join(play);
 				Until(() => play.Log.Contains("ReqEntryCompeBattle -> ResEntryCompeBattle"), "the player entered for a match at the start", 30);
@@ -440,6 +443,8 @@ public class BattleMenuTests : IDisposable
 				Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game", "the battle scene");
 				Assert.Equal(common.BattleType.COMPETITION, Singleton<AcGameStatus>.Instance.battleRoom.battleType);
 				Assert.Equal(room, Singleton<AcGameStatus>.Instance.battleRoom.eventId);
+				Until(() => AcBattleController.RuleTime > 0, "the battle's rule");
+				Assert.Equal(60f, AcBattleController.RuleTime);
 				// Its term ends while the battle runs: the result waits for the battle's report.
 				Earlier(play, 60 * 6);
 				var ask = new packet.Rpc { reqGetCompetitionResult = new message.ReqGetCompetitionResult { roomId = room } };
