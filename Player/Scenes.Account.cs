@@ -184,11 +184,8 @@ public static partial class Scenes
             Set(cell, marker, prefab);
         }
 
-        var separator = Blank(row.gameObject, "m_SeparaterPrefab");
-        separator.AddComponent<RectTransform>();
-        Child<Text>(separator, "Text");
-        separator.SetActive(false);
-        Set(row, "m_SeparaterPrefab", separator);
+        // The rank header is a prefab the row instantiates and reads its Text from (a clone of an inactive template had none).
+        Set(row, "m_SeparaterPrefab", Resources.Load<GameObject>("Scene/CardSeparator"));
         var window = Blank(row.gameObject, "m_CardEditWindowPrefab");
         window.AddComponent<RectTransform>();
         window.SetActive(false);

@@ -12,7 +12,7 @@ public class AccountTests
 {
 	const string CardGacha = "/Main/FooterMenu/topViewGacha/cardGachaList/Container/DefaultItem(Clone)";
 	const string HeroGacha = "/Main/FooterMenu/topViewGacha/heroGachaList/Container/DefaultItem(Clone)";
-	const string FirstCard = "/Main/FooterMenu/topViewCard/CardList/Container/DefaultItem(Clone)";
+	const string FirstCard = "/Main/FooterMenu/topViewCard/CardList/Container/DefaultItem(Clone)#2";   // the first card row, under its rank header
 
 	/// <summary>Taps, then lets the game run a second (a dialog or window opening, a request answered).</summary>
 	static string Tap(string obj)
