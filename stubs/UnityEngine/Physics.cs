@@ -1,7 +1,8 @@
 // Stand-in for the engine (UnityEngine): colliders, rigidbodies and physics queries. A plain physics world
 // (PhysicsWorld): each fixed step moves the rigidbodies by their velocity and stops them on the top of a
 // solid box collider below (the ground), and sends OnTriggerEnter/Stay/Exit where colliders' bounds
-// overlap; rays hit solid box colliders (axis-aligned); capsule casts and overlaps meet colliders by
+// overlap (two capsules or spheres: their upright circles; on layers the layer collision matrix lets
+// meet); rays hit solid box colliders (axis-aligned); capsule casts and overlaps meet colliders by
 // their bounds. Sphere checks answer "no hit".
 using System;
 using System.Collections.Generic;
@@ -165,6 +166,15 @@ namespace UnityEngine
 
         public static void IgnoreCollision(Collider collider1, Collider collider2) { }
 
+        // The layer collision matrix (the project's physics settings): colliders of an ignored layer pair never pair.
+        internal static readonly uint[] s_ignoredLayers = new uint[32];
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { s_ignoredLayers[layer1] |= 1u << layer2; s_ignoredLayers[layer2] |= 1u << layer1; }
+            else { s_ignoredLayers[layer1] &= ~(1u << layer2); s_ignoredLayers[layer2] &= ~(1u << layer1); }
+        }
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return (s_ignoredLayers[layer1] & (1u << layer2)) != 0; }
+
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { RaycastHit h; return PhysicsWorld.Raycast(origin, direction, out h, maxDistance, layerMask); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return PhysicsWorld.Raycast(origin, direction, out hitInfo, maxDistance, ~0); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return PhysicsWorld.Raycast(origin, direction, out hitInfo, maxDistance, layerMask); }
@@ -195,7 +205,8 @@ namespace UnityEngine
     /// The plain physics world of the stand-in, run by the engine loop once per fixed step: bodies move
     /// by their velocity (plus gravity when they use it) and land on solid boxes below them; trigger
     /// messages go to both objects (and to their bodies' objects) of each overlapping pair in which one
-    /// collider is a trigger and one has a body, as the engine sends them.
+    /// collider is a trigger and one has a body, unless the layer matrix ignores their layers' pair, as
+    /// the engine sends them.
     /// </summary>
     internal static class PhysicsWorld
     {
@@ -204,7 +215,7 @@ namespace UnityEngine
 
         static bool Live(Component c) { return c != null && !c.m_destroyed && c.gameObject.activeInHierarchy && (!(c is Collider) || ((Collider)c).enabled); }
 
-        internal static void Reset() { s_pairs.Clear(); s_pairColliders.Clear(); }
+        internal static void Reset() { s_pairs.Clear(); s_pairColliders.Clear(); Array.Clear(Physics.s_ignoredLayers, 0, 32); }
 
         internal static void Step(float dt)
         {
@@ -232,9 +243,9 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], c = colliders[j];
-                    if (!(a.isTrigger || c.isTrigger) || a.gameObject == c.gameObject) continue;
+                    if (!(a.isTrigger || c.isTrigger) || a.gameObject == c.gameObject || Physics.GetIgnoreLayerCollision(a.gameObject.layer, c.gameObject.layer)) continue;
                     Rigidbody ra = a.attachedRigidbody, rc = c.attachedRigidbody;
-                    if ((ra == null && rc == null) || (ra != null && ra == rc) || !a.bounds.Intersects(c.bounds)) continue;
+                    if ((ra == null && rc == null) || (ra != null && ra == rc) || !a.bounds.Intersects(c.bounds) || !RoundsMeet(a, c)) continue;
                     long key = ((long)a.GetInstanceID() << 32) ^ (uint)c.GetInstanceID();
                     now.Add(key);
                     s_pairColliders[key] = new KeyValuePair<Collider, Collider>(a, c);
@@ -248,6 +259,15 @@ namespace UnityEngine
                     if (Live(p.Key) && Live(p.Value)) Send(p.Key, p.Value, "OnTriggerExit");
                 }
             s_pairs = now;
+        }
+
+        // Capsules and spheres stand upright here: two of them meet where their circles across meet, not where
+        // their boxes' corners do.
+        static bool RoundsMeet(Collider a, Collider c)
+        {
+            if (a is BoxCollider || c is BoxCollider) return true;
+            Bounds p = a.bounds, q = c.bounds;
+            return new Vector2(p.center.x - q.center.x, p.center.z - q.center.z).magnitude <= (p.max.x - p.min.x + q.max.x - q.min.x) * 0.5f;
         }
 
         static void Send(Collider a, Collider c, string message)

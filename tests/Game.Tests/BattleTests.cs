@@ -49,9 +49,9 @@ public class BattleTests
 
 		// A tap on the player's own compass icon locks nothing; on an enemy's, the cursor goes to it.
 		GameObject cursor = icons.Find(i => i.name == "CompassIconCursor(Clone)").gameObject;
-		List<AcBattleCompassIcon> heroIcons = icons.FindAll(i => i.name == "CompassIconPlayer(Clone)");
+		// The compass re-sorts its icons as the heroes move: an icon's place is read when it is tapped.
 		System.Func<AcBattleObject, string> tapIcon = target => Play.Run("tap /Game/AcBattleController/AcBattleCompass/Icons/CompassIconPlayer(Clone)#"
-			+ (heroIcons.FindIndex(i => i.Target == target) + 1));
+			+ (new List<AcBattleCompassIcon>(compass.GetComponentsInChildren<AcBattleCompassIcon>(true)).FindAll(i => i.name == "CompassIconPlayer(Clone)").FindIndex(i => i.Target == target) + 1));
 		Assert.Contains("can't be tapped now", tapIcon(player.Hero));
 		Assert.False(cursor.activeSelf);
 		AcBattleCompassIcon enemy = icons.Find(i => i.Target != null && i.Target.Type == battle.TARGET_TYPE.PLAYER && i.Target.GroupId == 2);
@@ -80,7 +80,9 @@ public class BattleTests
 		Play.Run("step 60");
 		Assert.True(dummy.Hero.Hp < hp, "the locked-on neighbour took normal hits");
 
-		// The stick held away walks the attacking hero off; walked back, it attacks again.
+		// The stick held away walks the attacking hero off; walked round to the dummy's side and stopped
+		// 6-7 units from it, facing it, it takes no target (its search area meets the dummy's body only,
+		// not the dummy's own area); walked on, it attacks again.
 		Vector3 at = player.transform.position;
 		Play.Run("press AcBattleStickDragArea 300,200");
 		Play.Run("drag 300,100");
@@ -89,9 +91,20 @@ public class BattleTests
 		Play.Run("step 30");
 		Assert.True(Vector3.Distance(at, player.transform.position) > 3, "walked away from the attack");
 		Assert.False(player.Hero.IsAttacking());
+		System.Func<float> distance = () => Vector3.Distance(dummy.transform.position, player.transform.position);
 		Play.Run("press AcBattleStickDragArea 300,200");
+		Play.Run("drag 400,200");
+		Play.Until(() => player.transform.position.x > dummy.transform.position.x + 7, "walked right");
 		Play.Run("drag 300,300");
-		Play.Run("step 60");
+		Play.Until(() => player.transform.position.z > dummy.transform.position.z, "walked up beside the dummy");
+		Play.Run("drag 200,200");
+		Play.Until(() => distance() < 7, "turned toward the dummy");
+		Play.Run("release");
+		Play.Run("step 30");
+		Assert.True(distance() >= 6 && player.TargetObj == null, "no target from " + distance() + " units: " + player.TargetObj);
+		Play.Run("press AcBattleStickDragArea 300,200");
+		Play.Run("drag 200,200");
+		Play.Run("step 15");
 		Play.Run("release");
 		hp = dummy.Hero.Hp;
 		Play.Run("step 90");
