@@ -156,6 +156,16 @@ public static partial class Scenes
         var lvUp = Once(windows, "Main.Windows.LvUpRewardGet");
         foreach (var reward in new[] { "Nomal", "Prime" })
             Set(lvUp, "txtReward" + reward, Child<Text>(Blank(lvUp.gameObject, "reward" + reward), "txtReward" + reward));
+        // The rank-up window: the art and rarity of up to five cards the new rank unlocks, in their frame.
+        var rankUp = Once(windows, "Main.Windows.BattleRankUp");
+        var unlock = Blank(rankUp.gameObject, "objUnlockCard");
+        Set(rankUp, "objUnlockCard", unlock);
+        foreach (var list in new[] { "imgCard", "imgCardRank" })
+        {
+            var images = new Image[5];
+            for (int i = 0; i < images.Length; i++) images[i] = Child<Image>(unlock, list + i);
+            Set(rankUp, list, images);
+        }
         // The login-streak choice: each option's text sits in the option's frame, hidden when empty.
         var change = Once(windows, "Main.Windows.LoginRewardChange");
         for (int i = 0; i < 3; i++)
