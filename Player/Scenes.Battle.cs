@@ -105,18 +105,13 @@ public static partial class Scenes
         Child(game, "AcBattleGuiGameCallManager");
 
         // The damage and heal numbers a hit emits (AcBattlePlayer.OnDamage): a pool of the damage prefab on a
-        // screen rect, with the heal and damage colours; and the battle's texts (the numbers' heal and weak
-        // labels, the trial dummies' names, the kill info), first in the scene: loaded (a few frames) before the
-        // trial names its dummies.
+        // screen rect, with the heal and damage colours (their labels' texts are loaded at Boot).
         var damage = Blank(game, "AcBattleGuiPlayerDamageManager");
         damage.AddComponent<RectTransform>();
         var damages = Add(damage, "AcBattleGuiPlayerDamageManager");
         Set(damages, "m_pfbDamage", Resources.Load<GameObject>("Scene/PlayerDamage"));
         Set(damages, "m_colHeal", Color.green);
         Set(damages, "m_colDamage", Color.red);
-        var texts = Child(game, "AcMasterDataTextLoader");
-        Set(texts, "m_loadingTextGroup", TEXT_GROUP_INDEX.BATTLE);
-        texts.transform.SetAsFirstSibling();
     }
 
     /// <summary>
