@@ -100,11 +100,11 @@ public class BattleMenuTests : IDisposable
 	}
 
 	/// <summary>A competition the peer makes (it joins it), with the basic prize: its room id.</summary>
-	static int Compe(Peer owner, string password = "", int startAfter = 5)
+	static int Compe(Peer owner, string password = "", int startAfter = 5, common.BattleRegulationList rules = null)
 	{
 		var room = new common.CompetitionRoom { name = "Cup", password = password, isNeedPassword = password != "", capacity = 10, isJoinHost = true, competitionTermMinutes = 5 };
 		room.rewardList.Add(new common.CompetitionReward { id = 1 });
-		return owner.Send(new packet.Rpc { reqCreateCompetition = new message.ReqCreateCompetition { room = room, startAfterMinutes = startAfter } }).rpc.resCreateCompetition.roomId;
+		return owner.Send(new packet.Rpc { reqCreateCompetition = new message.ReqCreateCompetition { room = room, startAfterMinutes = startAfter, regulationList = rules } }).rpc.resCreateCompetition.roomId;
 	}
 
 	const string Rows = "/Main/CompeMenuManager/m_viewList/m_compeInfoList/Container";
@@ -446,9 +446,9 @@ public class BattleMenuTests : IDisposable
 			{
 				play.Server.State.CompeStartSeconds = 15; // as --compe-start-seconds 15
 				// The competition's rule says 60 s (regulation type 2, the battle time): its battle starts at 60, not the default 180.
-				var create = new message.ReqCreateCompetition { room = new common.CompetitionRoom { name = "Cup", capacity = 10, isJoinHost = true, competitionTermMinutes = 5 }, regulationList = new common.BattleRegulationList() };
-				create.regulationList.regulations.Add(new common.BattleRegulation { enabled = true, type = common.BattleRegulation.RegulationType.TURN_LIMIT, valueInt = 60 });
-				int room = owner.Send(new packet.Rpc { reqCreateCompetition = create }).rpc.resCreateCompetition.roomId;
+				var rules = new common.BattleRegulationList();
+				rules.regulations.Add(new common.BattleRegulation { enabled = true, type = common.BattleRegulation.RegulationType.TURN_LIMIT, valueInt = 60 });
+				int room = Compe(owner, rules: rules);
 				OpenTop();
 				Join(play);
 				Until(() => play.Log.Contains("ReqEntryCompeBattle -> ResEntryCompeBattle"), "the player entered for a match at the start", 30);
