@@ -58,6 +58,33 @@ public static partial class Scenes
         home.m_Home = new SNSHomeView.Home { m_TimeRewardStart = new SNSHomeView.Home.TimeRewardStart { m_Root = Blank(home.gameObject, "timeRewardStart"), m_EffectPrefab = effect } };
 
         HomeWindows(windows);
+        if (control != null) Set(control, "simpleHtmlWindow", WebPageWindow(windows));
+    }
+
+    /// <summary>
+    /// The web page window the home's pages open (MainControl.SimpleHtmlWindow): its pages by index, each
+    /// an address on the web view server (8 inquiry, 11 card gacha and 12 hero gacha with the gacha and
+    /// pattern the code fills in, 14 card list; 13 purchase and 15 banner take the opener's address), and
+    /// its open/close tween, whose end lifts the input block that opening and closing set.
+    /// </summary>
+    static Component WebPageWindow(Component windows)
+    {
+        var window = Once(windows, "Main.Windows.SimpleHtmlWindow");
+        window.gameObject.AddComponent<uTools.uTweenAlpha>();
+        var urls = new string[16];
+        urls[8] = "{WEBVIEW_URL}inquiry";
+        urls[11] = "{WEBVIEW_URL}cardgacha?g={GACHA_ID}&p={PATTERN}";
+        urls[12] = "{WEBVIEW_URL}herogacha?g={GACHA_ID}&p={PATTERN}";
+        urls[14] = "{WEBVIEW_URL}cardlist";
+        var type = window.GetType().GetNestedType("UrlInfo", System.Reflection.BindingFlags.NonPublic);
+        var pages = Array.CreateInstance(type, urls.Length);
+        for (int i = 0; i < urls.Length; i++)
+        {
+            pages.SetValue(Activator.CreateInstance(type, true), i);
+            if (urls[i] != null) Set(pages.GetValue(i), "url", urls[i]);
+        }
+        Set(window, "urlInfo", pages);
+        return window;
     }
 
     /// <summary>

@@ -32,6 +32,7 @@ namespace GameServer
                 free.Stop();
             }
             HttpPort = httpPort;
+            State.WebViewUrl = "http://127.0.0.1:" + httpPort + "/";
             http.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
         }
 

@@ -90,11 +90,14 @@ namespace GameServer
 
         // ---- login sequence ----
 
+        /// <summary>The web view server that ResAuth names: the stand-in's own HTTP end.</summary>
+        public string WebViewUrl = "";
+
         public message.ResAuth Auth(message.ReqAuth req, Lobby client)
         {
             int userId = 0;
             bool known = !string.IsNullOrEmpty(req.sno) && userIdBySno.TryGetValue(req.sno, out userId);
-            return new message.ResAuth { isRegisterd = known, userId = userId, serverRevision = 0, webViewUrl = "", assetBundleServerUrl = "" };
+            return new message.ResAuth { isRegisterd = known, userId = userId, serverRevision = 0, webViewUrl = WebViewUrl, assetBundleServerUrl = "" };
         }
 
         public message.ResCreateUser CreateUser(message.ReqCreateUser req, Lobby client)

@@ -238,4 +238,23 @@ public class HomeJobTests
 			Assert.Contains("ReqSetReviewFlg -> ResSetReviewFlg", play.Log);
 		}
 	}
+
+	[Fact]
+	public void ACardGachasDetailOpensTheWebPageWindowAtThatGachasAddress()
+	{
+		using (var play = new Play("PLAYER02"))
+		{
+			play.Login("PLAYER02");
+			Run("tap btnGacha");
+			Until(() => ViewName() == "topViewGacha", "the Gacha tab");
+			Run("wait 1");
+			Run("tap /Main/FooterMenu/topViewGacha/cardGachaList/Container/DefaultItem(Clone)#2/btnBanner");
+			Opened("SimpleHtmlWindow");
+			Assert.Equal("お知らせ", Find("/Main/WindowsManager/SimpleHtmlWindow/txtTitle").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.Equal("http://127.0.0.1:" + play.Server.HttpPort + "/cardgacha?g=2&p=1", Find("/Main/WindowsManager/SimpleHtmlWindow/webView").GetComponent<AcWebViewBase>().Url);
+			Run("key Escape");
+			Run("wait 2");
+			Assert.False(IsOpen("SimpleHtmlWindow"));
+		}
+	}
 }
