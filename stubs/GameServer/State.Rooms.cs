@@ -212,7 +212,8 @@ namespace GameServer
         public message.ResLeaveCustomRoom LeaveCustomRoom(message.ReqLeaveCustomRoom req, Lobby client)
         {
             var a = Me(client);
-            var r = CustomRoom(req.roomId);
+            Room r;
+            if (!customRooms.TryGetValue(req.roomId, out r)) return new message.ResLeaveCustomRoom();   // gone already: its host left
             if (!r.players.Any(p => p.user.userId == a.user.userId)) throw new ServerError(packet.Result.ERROR);
             LeaveCustom(r, a);
             return new message.ResLeaveCustomRoom();
@@ -221,7 +222,8 @@ namespace GameServer
         public message.ResLeaveCustomRoomAsAudience LeaveCustomRoomAsAudience(message.ReqLeaveCustomRoomAsAudience req, Lobby client)
         {
             var a = Me(client);
-            var r = CustomRoom(req.roomId);
+            Room r;
+            if (!customRooms.TryGetValue(req.roomId, out r)) return new message.ResLeaveCustomRoomAsAudience();   // gone already: its host left
             if (!r.audiences.Any(p => p.userId == a.user.userId)) throw new ServerError(packet.Result.ERROR);
             LeaveCustom(r, a);
             return new message.ResLeaveCustomRoomAsAudience();

@@ -184,6 +184,7 @@ public class BattleMenuTests : IDisposable
 				Run("tap /Main/WindowsManager/NoDataSlot2/btnClose");
 				Run("tap btnPrepareRankMatch2");   // an arena room asks first
 				Run("wait 1");
+				Assert.True(Find("/Main/WindowsManager/NoDataSlot").activeInHierarchy);
 				Run("tap /Main/WindowsManager/NoDataSlot/btnBattle");
 				ViewIs("battleRoomIdView");
 				foreach (var key in "0999") Run("tap btnInput" + key);
@@ -203,6 +204,7 @@ public class BattleMenuTests : IDisposable
 				host.Send(new packet.Rpc { reqCreateArenaRoom = new message.ReqCreateArenaRoom { arenaType = structure.ArenaType.RANKED, heroId = host.User.mainHeroId } });
 				Run("tap btnPrepareRankMatch2");
 				Run("wait 1");
+				Assert.True(Find("/Main/WindowsManager/NoDataSlot").activeInHierarchy);
 				Run("tap /Main/WindowsManager/NoDataSlot/btnBattle");
 				ViewIs("battleRoomIdView");
 				foreach (var key in "0002") Run("tap btnInput" + key);
@@ -228,6 +230,21 @@ public class BattleMenuTests : IDisposable
 			play.Login("PLAYER02");
 			Run("tap btnBattle");
 			ViewIs("topViewBattle");
+			// A guest of a room its host leaves: its own leave of the room gone is answered, with no error dialog.
+			using (var host = new Peer(play, "PLAYER03"))
+			{
+				host.Send(new packet.Rpc { reqCreateCustomRoom = new message.ReqCreateCustomRoom { stageId = 1, heroId = host.User.mainHeroId } });
+				Run("tap btnJoinCustomRoom");
+				ViewIs("battleRoomIdView");
+				foreach (var key in "0001") Run("tap btnInput" + key);
+				Run("tap btnSubmit");
+				ViewIs("customRoomView");
+				host.Send(new packet.Rpc { reqLeaveCustomRoom = new message.ReqLeaveCustomRoom { roomId = 1 } });
+				ViewIs("topViewBattle");
+				Until(() => play.Log.Split("ReqLeaveCustomRoom -> ").Length == 3, "the guest's leave of the room its host left");
+				Run("wait 1");
+				Assert.DoesNotContain("[Dialog] お知らせ: 処理できませんでした。", play.Log);
+			}
 			Run("tap btnCreateCustomRoom");
 			ViewIs("stageListView");
 			Run("tap /Main/FooterMenu/stageListView/StagePanel/Container/DefaultItem(Clone)/btnSelect");
@@ -250,13 +267,13 @@ public class BattleMenuTests : IDisposable
 			using (var player = new Peer(play, "PLAYER03"))
 			using (var audience = new Peer(play, "PLAYER04"))
 			{
-				player.Send(new packet.Rpc { reqJoinCustomRoom = new message.ReqJoinCustomRoom { roomId = 1, heroId = player.User.mainHeroId } });
-				audience.Send(new packet.Rpc { reqJoinCustomRoomAsAudience = new message.ReqJoinCustomRoomAsAudience { roomId = 1 } });
+				player.Send(new packet.Rpc { reqJoinCustomRoom = new message.ReqJoinCustomRoom { roomId = 2, heroId = player.User.mainHeroId } });
+				audience.Send(new packet.Rpc { reqJoinCustomRoomAsAudience = new message.ReqJoinCustomRoomAsAudience { roomId = 2 } });
 				Until(() => Find("/Main/FooterMenu/customRoomView/txtAudienceNum").GetComponent<UnityEngine.UI.Text>().text == "1", "the spectator counted");
 				Assert.Equal("10", Find("/Main/FooterMenu/customRoomView/txtMaxAudienceNum").GetComponent<UnityEngine.UI.Text>().text);
 				Run("tap /Main/FooterMenu/customRoomView/btnChangeTeamReq");
 				Until(() => player.Got(p => p.pshCustomRoom != null && p.pshCustomRoom.type == message.PshCustomRoom.EventType.CHANGE_TEAM_REQUEST), "the host asking to change teams");
-				player.Send(new packet.Rpc { reqChangeCustomUserState = new message.ReqChangeCustomUserState { roomId = 1, changeTeam = true } });
+				player.Send(new packet.Rpc { reqChangeCustomUserState = new message.ReqChangeCustomUserState { roomId = 2, changeTeam = true } });
 				Until(() => Find("/Main/FooterMenu/customRoomView/friendDeckListPanel2/Container/DefaultItem(Clone)#1/group").activeSelf
 					&& Find("/Main/FooterMenu/customRoomView/friendDeckListPanel2/Container/DefaultItem(Clone)#1/txtUserName").GetComponent<UnityEngine.UI.Text>().text == "PLAYER02", "the host shown on the other team");
 				Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
