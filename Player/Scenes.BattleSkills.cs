@@ -1,6 +1,6 @@
 // The battle scene's skill parts (Game): the skill info window a held card or special shows, a card's
-// attribute change badge and its flight to the owner's name plate, and the buff and debuff managers
-// with their effects and popups.
+// attribute change badge and its flight to the owner's name plate, and the buff and debuff effects
+// on each hero.
 using UnityEngine;
 using UnityEngine.UI;
 
