@@ -79,6 +79,11 @@ public class BattleTests
 		int hp = dummy.Hero.Hp;
 		Play.Run("step 60");
 		Assert.True(dummy.Hero.Hp < hp, "the locked-on neighbour took normal hits");
+		// Its name plate reads its name, and its HP gauge has fallen with its HP.
+		Transform plate = GameObject.Find("/Game/AcBattleGuiPlayerNameManager/PlayerName(Clone)" + dummy.BattlePlayer.Id)?.transform;
+		Assert.True(plate != null, "the dummy's name plate");
+		Assert.Matches("^ダミー[2-4]$", plate.Find("Contents/Name").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.InRange(plate.Find("Contents/Live/Hp").GetComponent<UnityEngine.UI.Image>().fillAmount, dummy.Hero.GetRatioHp() - 0.02f, 0.99f);
 
 		// The stick held away walks the attacking hero off; walked round to the dummy's side and stopped
 		// 6-7 units from it, facing it, it takes no target (its search area meets the dummy's body only,

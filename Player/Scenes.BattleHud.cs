@@ -1,0 +1,61 @@
+// The battle scene's heads-up parts (Game): each hero's name plate (made per hero from its prefab,
+// kept in depth order by the name sorter), the top and bottom bars that slide in and out, the stage
+// and song panel, the battle tips, and the allies' HP panel.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    static partial void GameHud(GameObject game)
+    {
+        // The name plates: a plate per registered hero on a screen rect, placed over its hero through the main camera.
+        var names = Blank(game, "AcBattleGuiPlayerNameManager");
+        names.AddComponent<RectTransform>();
+        var plates = Add(names, "AcBattleGuiPlayerNameManager");
+        Set(plates, "m_pfbPlayerName", Resources.Load<GameObject>("Scene/PlayerName"));
+        var cameras = game.GetComponentInChildren(GameAssembly.GetType("AcCameraManager"), true);
+        Set(plates, "m_gameCamera", Field(Field(cameras, "m_PlayerCamera"), "m_Camera"));
+        Child(game, "AcBattleGuiNameSorter");
+
+        // The top and bottom bars: tween group 0 slides each in from off screen (forward) and out (reverse).
+        SlideBar(game, "AcBattleGuiHeader", 100f);
+        SlideBar(game, "AcBattleGuiFooter", -100f);
+
+        // The stage and song panel; the players-preparing count shows only in an online rank battle.
+        var stage = Child(game, "AcBattleGuiStageAndSong");
+        var prepare = Blank(stage.gameObject, "PrepareWait");
+        prepare.SetActive(false);
+        Set(stage, "m_goPrepareWait", prepare);
+
+        // The battle tips: a window that opens (fade) with one tip at a time, and the tips' texts.
+        var advice = Child(game, "AcBattleGuiAdvice");
+        var window = Blank(advice.gameObject, "Window");
+        Set(advice, "m_txtAnnounce", Child<Text>(window, "Announce"));
+        Set(advice, "m_twOpenCloseList", Tweens(window, "TweenOpen"));
+        Set(advice, "m_twCloseList", Tweens(window, "TweenClose"));
+        Set(Child(advice.gameObject, "AcMasterDataTextLoader"), "m_loadingTextGroup", TEXT_GROUP_INDEX.BATTLE_TIPS);
+
+        // The allies' panel: an HP gauge slot for each of the two team mates (blank art).
+        Child(game, "AcBattleGuiAllyHeroManager");
+    }
+
+    /// <summary>A sliding bar's script with its bar (a screen rect) and the one slide tween as its tween group 0.</summary>
+    static void SlideBar(GameObject game, string script, float offY)
+    {
+        var part = Child(game, script);
+        var bar = Blank(part.gameObject, "Bar");
+        bar.AddComponent<RectTransform>();
+        var slide = bar.AddComponent<uTools.uTweenAnchoredPosition>();
+        slide.from = new Vector2(0, offY);
+        slide.duration = 0.3f;
+        slide.enabled = false;
+        var group = Add(bar, "AcUguiTweenGroup");
+        Set(group, "TweenList", new uTools.uTweener[] { slide });
+        var list = Add(part.gameObject, "AcUguiTweenGroupList");
+        var groups = Array.CreateInstance(group.GetType(), 1);
+        groups.SetValue(group, 0);
+        Set(list, "TweenGroupList", groups);
+        Set(part, "m_twGroupList", list);
+    }
+}
