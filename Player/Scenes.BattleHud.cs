@@ -22,7 +22,7 @@ public static partial class Scenes
         SlideBar(game, "AcBattleGuiHeader", 100f);
         SlideBar(game, "AcBattleGuiFooter", -100f);
 
-        // The stage and song panel; the players-preparing count shows only in an online rank battle.
+        // The stage and song panel; the players-preparing count shows only in an online matched battle (no custom room).
         var stage = Child(game, "AcBattleGuiStageAndSong");
         var prepare = Blank(stage.gameObject, "PrepareWait");
         prepare.SetActive(false);
