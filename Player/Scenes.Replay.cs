@@ -1,7 +1,7 @@
 // The Game scene's replay and spectate parts: the watch screen (team rows, camera toggles, UI
 // button, hero details) with its panel of every player's info, the replay's speed and camera
-// buttons, the result window's next-replay button, the main camera, and the word table the replay
-// checks its players' names with.
+// buttons, the result window's next-replay button, and the word table the replay checks its
+// players' names with.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,18 +13,6 @@ public static partial class Scenes
         var tables = GameObject.Find("AcStaticSystem");
         if (tables != null && tables.transform.Find("MasterData") != null && Object.FindObjectOfType(GameAssembly.GetType("AcMasterDataNgword")) == null)
             Add(tables.transform.Find("MasterData").gameObject, "AcMasterDataNgword");
-
-        // The player camera's camera is the scene's main camera: a replay shows the damage near it.
-        var cameras = game.GetComponentInChildren(GameAssembly.GetType("AcCameraManager"), true);
-        if (cameras != null && Field(cameras, "m_PlayerCamera") == null)
-            Set(cameras, "m_PlayerCamera", Child(cameras.gameObject, "AcPlayerCamera"));
-        var playerCamera = cameras != null ? (Component)Field(cameras, "m_PlayerCamera") : null;
-        if (playerCamera != null && Field(playerCamera, "m_Camera") == null)
-        {
-            var camera = Child<Camera>(playerCamera.gameObject, "Camera");
-            camera.tag = "MainCamera";
-            Set(playerCamera, "m_Camera", camera);
-        }
 
         var watch = Child(game, "AcBattleGuiBattleWatch");
         if (watch != null)

@@ -37,6 +37,10 @@ public class BattleTests
 		// One dummy enemy per land, besides the player.
 		Assert.Equal(1 + AcBattleController.GetAllLandPoint().Count, heroes.Count);
 		Assert.Equal(heroes.Count, AcBattlePlayerManager.BattlePlayerList.Count);
+		// The main camera rides with the hero, at the camera's offset from it.
+		Transform camera = Camera.main.transform;
+		Vector3 cameraFrom = camera.position;
+		float offset = Vector3.Distance(camera.position, player.transform.position);
 
 		// The compass and the minimap show the lands and the heroes.
 		Transform compass = GameObject.Find("/Game/AcBattleController/AcBattleCompass/Icons").transform;
@@ -60,19 +64,26 @@ public class BattleTests
 		Assert.Equal(enemy.transform, cursor.transform.parent);
 
 		// A drag on the screen turns the player camera.
-		Transform pivot = GameObject.Find("/Game/AcBattleController/AcCameraManager/AcPlayerCamera/m_Pivot").transform;
+		Transform pivot = GameObject.Find("/Game/AcBattleController/AcCameraManager/m_PlayerCameraPivotTrans/AcPlayerCamera").transform;
 		float yaw = pivot.eulerAngles.y;
 		Play.Run("press AcCameraInputArea 900,300");
 		Play.Run("drag 800,300");
 		Play.Run("step 30");
 		Play.Run("release");
 		Assert.InRange(pivot.eulerAngles.y - yaw, 20f, 30f);
+		// The stick walks in the camera's frame: turned back, its "up" is up the stage again.
+		Play.Run("press AcCameraInputArea 900,300");
+		Play.Run("drag 1000,300");
+		Play.Run("step 30");
+		Play.Run("release");
 
 		// Walked up to the dummy on the middle land, its icon tapped: the hero locks on and its normal hits take its HP.
 		Play.Run("press AcBattleStickDragArea 300,200");
 		Play.Run("drag 300,300");
 		Play.Run("step 150");
 		Play.Run("release");
+		Assert.True(Vector3.Distance(camera.position, cameraFrom) > 20 && Mathf.Abs(Vector3.Distance(camera.position, player.transform.position) - offset) < 1,
+			"the main camera follows the hero: " + camera.position);
 		AcBattleHeroControl dummy = heroes.Find(h => h != player && Vector3.Distance(h.transform.position, player.transform.position) < 6);
 		tapIcon(dummy.Hero);
 		Assert.Equal(dummy.Hero, player.TargetObj);
