@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -137,6 +138,31 @@ public class BattleTests
 			Assert.Equal(40, AcBattleController.GetManualPlayer().BattlePlayer.GetHeroId());
 			Assert.Equal(6, AcBattleController.GetAllPlayer().Count);
 			Assert.Equal(3, AcBattleController.GetAllPlayer().FindAll(h => h.Hero.GroupId == 1).Count);
+
+			// The base score, AI on: as lands change hands, each team's score image takes the number
+			// sprite of its count of lands held (AcBattleGuiResourceHolder.GetNum).
+			GameObject.Find("AcBattleGuiAiButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			var images = new[] { "Blue", "Red" }.Select(t => GameObject.Find("/Game/AcBattleGuiBaseDestruction/Score" + t + "/Num").GetComponent<UnityEngine.UI.Image>()).ToArray();
+			System.Func<int[]> counts = () => new[] { 1, 2 }.Select(g => AcBattleController.GetAllLandPoint().Count(l => l.CompleteGroupId == g)).ToArray();
+			var last = counts();
+			int changes = 0;
+			for (int i = 0; i < 120 * 30 && changes < 2 && AcBattleController.IsGameRunning; i++)
+			{
+				EngineHost.Step();
+				var now = counts();
+				if (now.SequenceEqual(last)) continue;
+				var sprites = new Sprite[2];
+				for (int t = 0; t < 2; t++) { int team = t; AcBattleGuiResourceHolder.GetNum(now[t], s => sprites[team] = s); }
+				EngineHost.Step(2);
+				if (!counts().SequenceEqual(now)) continue;
+				Assert.All(sprites, Assert.NotNull);
+				Assert.Same(sprites[0], images[0].sprite);
+				Assert.Same(sprites[1], images[1].sprite);
+				if (now[0] != now[1]) Assert.NotSame(images[0].sprite, images[1].sprite);
+				last = now;
+				changes++;
+			}
+			Assert.Equal(2, changes);
 		}
 		finally
 		{
