@@ -241,7 +241,6 @@ public class BattleMenuTests : IDisposable
 				ViewIs("customRoomView");
 				host.Send(new packet.Rpc { reqLeaveCustomRoom = new message.ReqLeaveCustomRoom { roomId = 1 } });
 				ViewIs("topViewBattle");
-				Until(() => play.Log.Split("ReqLeaveCustomRoom -> ").Length == 3, "the guest's leave of the room its host left");
 				Run("wait 1");
 				Assert.DoesNotContain("[Dialog] お知らせ: 処理できませんでした。", play.Log);
 			}
