@@ -170,21 +170,21 @@ public static partial class Scenes
         return image;
     }
 
-    /// <summary>One short alpha tween on a child of that name, as a tween list.</summary>
-    static uTools.uTweener[] Tweens(GameObject parent, string name)
+    /// <summary>One short alpha tween (0.2 s unless given) on a child of that name, as a tween list.</summary>
+    static uTools.uTweener[] Tweens(GameObject parent, string name, float duration = 0.2f)
     {
         var tween = Child<uTools.uTweenAlpha>(parent, name);
-        tween.duration = 0.2f;
+        tween.duration = duration;
         tween.enabled = false;
         return new uTools.uTweener[] { tween };
     }
 
-    /// <summary>A tween group (AcUguiTweenGroup) of one tween.</summary>
-    static Component Group(GameObject parent, string name)
+    /// <summary>A tween group (AcUguiTweenGroup) of one tween (0.2 s unless given).</summary>
+    static Component Group(GameObject parent, string name, float duration = 0.2f)
     {
         var group = Child(parent, "AcUguiTweenGroup");
         group.name = name;
-        Set(group, "TweenList", Tweens(group.gameObject, "Tween"));
+        Set(group, "TweenList", Tweens(group.gameObject, "Tween", duration));
         return group;
     }
 }

@@ -31,9 +31,7 @@ public static partial class Scenes
         var starTarget = Add(starRoot, "AcTweenTarget");
         Set(starTarget, "m_goTarget", starRoot);
         Set(levelUp, "m_twtgtAwakeStarRoot", starTarget);
-        var open = Group(starRoot, "TweenOpen");
-        Set(levelUp, "m_twgrpAwakeStarOpen", open);
-        ((uTools.uTweener[])Field(open, "TweenList"))[0].duration = 1f;
+        Set(levelUp, "m_twgrpAwakeStarOpen", Group(starRoot, "TweenOpen", 1f));
         var stars = Child(levelUp.gameObject, "AcUguiTweenGroup");
         stars.name = "Stars";
         var starTweens = new uTools.uTweener[10];
@@ -56,17 +54,15 @@ public static partial class Scenes
             var target = Add(arrow.gameObject, "AcTweenTarget");
             Set(target, "m_goTarget", image.gameObject);
             Set(arrow, "m_twTarget", target);
-            var emit = Group(arrow.gameObject, "TweenEmit");
-            var tween = ((uTools.uTweener[])Field(emit, "TweenList"))[0];
-            tween.duration = 1f;
-            tween.onFinished.AddListener(Handler(arrow, "OnTweenEnd"));
+            var emit = Group(arrow.gameObject, "TweenEmit", 1f);
+            ((uTools.uTweener[])Field(emit, "TweenList"))[0].onFinished.AddListener(Handler(arrow, "OnTweenEnd"));
             Set(arrow, "m_twgrpEmitDamage", emit);
             Set(arrow, "m_rect", screen);
             arrows.SetValue(arrow, i);
         }
         Set(directions, "m_damageDirList", arrows);
-        foreach (var camera in game.GetComponentsInChildren<Camera>(true))
-            if (camera.CompareTag("MainCamera")) Set(directions, "m_mainCamera", camera);
+        var cameras = game.GetComponentInChildren(GameAssembly.GetType("AcCameraManager"), true);
+        Set(directions, "m_mainCamera", Field(Field(cameras, "m_PlayerCamera"), "m_Camera"));
 
         // A dead hero's death effect: it keeps each hero's colliders and revives them (no caller emits its Death).
         Child(game, "AcBattleFxHeroDeathVoxel");

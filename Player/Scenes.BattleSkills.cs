@@ -37,9 +37,7 @@ public static partial class Scenes
         Set(badge, "m_twTarget", target);
         Set(badge, "m_imgBg", Child<Image>(shown, "Bg"));
         Set(badge, "m_uguiImgAttribute", Child(shown, "AcUguiImage"));
-        var open = Group(shown, "TweenOpen");
-        open.GetComponentInChildren<uTools.uTweener>(true).duration = 1f;
-        Set(badge, "m_twgrpOpen", open);
+        Set(badge, "m_twgrpOpen", Group(shown, "TweenOpen", 1f));
 
         // ... and its icon's flight from the card to the owner's name plate; the flight's end hides the icon.
         var navi = Child(game, "AcBattleGuiAttributeChangeNaviEffect");
