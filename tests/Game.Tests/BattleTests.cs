@@ -214,9 +214,12 @@ public class BattleTests
 			Play.Run("step 15");
 			Assert.True(hero.IsInputDash);
 			z = hero.transform.position.z;
+			float x = hero.transform.position.x;
 			Play.Run("drag 340,200");
 			Play.Run("step 30");
 			Assert.True(hero.transform.position.z > z + 8, "dashed forward");
+			// The stick to the right turns the dash (the hero's dash turn rate and limit).
+			Assert.True(hero.transform.position.x > x + 2, "the dash turned right: " + hero.transform.position);
 			Play.Run("release");
 		}
 	}
