@@ -157,7 +157,7 @@ public class BattleTests
 
 			// The base score, AI on: as lands change hands, each team's score image takes the number
 			// sprite of its count of lands held (AcBattleGuiResourceHolder.GetNum).
-			GameObject.Find("AcBattleGuiAiButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Play.Run("tap AcBattleGuiAiButton");
 			var images = new[] { "Blue", "Red" }.Select(t => GameObject.Find("/Game/AcBattleGuiBaseDestruction/Score" + t + "/Num").GetComponent<UnityEngine.UI.Image>()).ToArray();
 			System.Func<int[]> counts = () => new[] { 1, 2 }.Select(g => AcBattleController.GetAllLandPoint().Count(l => l.CompleteGroupId == g)).ToArray();
 			var last = counts();
