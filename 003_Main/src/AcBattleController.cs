@@ -193,7 +193,7 @@ public class AcBattleController : Singleton<AcBattleController>
 	public static bool IsReplayOrSpectate() { return IsReplay() || IsSpectate(); }
 	public static bool IsOnline() { return IsMulti() && AcNetworkController.IsOnline(); }
 	public static bool IsServer() { return IsMulti() && AcNetworkController.IsServer(); }
-	public static bool IsClient() { return IsMulti() && AcNetworkController.IsClient(); }
+	public static bool IsClient() { return !IsHost(); }	// takes the host's state: a multi guest, a spectator, a replay
 
 	/// <summary>
 	/// Whether this client runs the match: the room's host user online; the local client in
@@ -286,10 +286,6 @@ public class AcBattleController : Singleton<AcBattleController>
 		}
 		Manager.NotifyGameEnd(aWinnerGroupId);
 		DisableStickInput();
-		if (StageManager != null)
-		{
-			StageManager.StopSyncLand();
-		}
 	}
 
 	/// <summary>The game has started: input on, player camera, GUI waits no more.</summary>

@@ -35,7 +35,10 @@ public class ReplayTests
 			Assert.IsType<AcBattleManager>(Singleton<AcBattleManagerSwitcher>.Instance.battleManager);
 			Assert.True(AcBattleController.IsHost());
 			Assert.Equal(1, AcBattleController.GetManualPlayer().UserId);
-			Play.Run("wait 3");
+			// The host's hero fights by its tree and takes all three lands, which ends the battle.
+			Play.Run("tap AcBattleGuiAiButton");
+			Play.Until(() => AcBattleController.IsGameEnded, "the lands taken", 120);
+			Assert.Equal(3, AcBattleController.GetCapturedLandNum(1));
 			Play.Run("call AcConfigMenueWindow AcConfigMenueWindow.OnExit");
 			Play.Until(() => SceneManager.GetActiveScene().name == "Main", "back in Main");
 
@@ -55,6 +58,8 @@ public class ReplayTests
 			Play.Run("tap ReplayPanelPullButton");
 			Play.Run("wait 2");
 			Assert.Contains("True", Play.Run("call AcBattleGuiBattleWatchPanel AcBattleGuiBattleWatchPanel.isOpen"));
+			// The replay takes the host's lands as they change hands, the last one too.
+			Play.Until(() => AcBattleController.GetCapturedLandNum(1) == 3, "the lands replayed", 120);
 		}
 	}
 
