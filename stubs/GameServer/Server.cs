@@ -1,6 +1,8 @@
 // Stand-in game server: starts the lobby, the relay and the replay files' HTTP end on 127.0.0.1.
 // The HTTP end stands in for the replay CDN (the network text table's replay host): GET
-// /<yyyyMMdd>/<type folder>/<battle id>.zip answers the relay's recording of that battle.
+// /<yyyyMMdd>/<type folder>/<battle id>.zip answers the relay's recording of that battle. It serves
+// the replay files only: the web page addresses on it (news, gacha details, member page, inquiry),
+// which ResAuth's web view server names to the game's web view (it records them), each answer 404.
 using System;
 using System.Linq;
 using System.Net;
