@@ -51,9 +51,10 @@ public static partial class Scenes
         Set(navi, "m_twgrpPlay", Group(icon.gameObject, "TweenPlay"));
 
         // The buff and debuff effects: each hero as it is registered gets the base ring (Fx/fx_buff_base, hidden until
-        // a common buff shows). No skill of the tables gives a buff (skill 0 is a circle attack, the heroes have no passive),
-        // so the buff manager, the other effects and the popup manager are not reached and not built.
+        // a common buff shows); the attack up and defence down effects the cards' skills give (1 and 2) show it.
         var effects = Child(game, "AcBattleBuffDebuffEffectManager");
         Set(effects, "m_effBuffBase", new AcBattleBuffDebuffEffectSetting { EffectName = "fx_buff_base" });
+        Set(effects, "m_effAttackUp", new AcBattleBuffDebuffEffectSetting { EffectName = "fx_buff_attack_up" });
+        Set(effects, "m_effDefenceDown", new AcBattleBuffDebuffEffectSetting { EffectName = "fx_debuff_defence_down" });
     }
 }

@@ -621,6 +621,7 @@ public class AcBattleController : Singleton<AcBattleController>
 
 	public static void NotifyExecCardSkill(AcBattleHeroControl aHero, int aSlotNo)
 	{
+		AcBattleBuffDebuffManager.ExecSkill(aHero, aSlotNo);
 	}
 
 	public static void NotifyChangeEquipCardFromUI(int aSlotNo)

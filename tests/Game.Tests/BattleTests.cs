@@ -154,6 +154,10 @@ public class BattleTests
 			Assert.Equal(40, AcBattleController.GetManualPlayer().BattlePlayer.GetHeroId());
 			Assert.Equal(6, AcBattleController.GetAllPlayer().Count);
 			Assert.Equal(3, AcBattleController.GetAllPlayer().FindAll(h => h.Hero.GroupId == 1).Count);
+			// The buff card (120001: attack up on the team, on while on an enemy land) dragged up puts it on the player's team only.
+			var me = AcBattleController.GetManualPlayer();
+			foreach (var line in new[] { "press DeckCard2 100,50", "drag 100,120", "release", "step 30" }) Play.Run(line);
+			Assert.All(AcBattleController.GetAllPlayer(), h => Assert.Equal(h.Hero.GroupId == 1, h.Hero.GetBuffDebuffList().Exists(b => b.EffectId == 50 && b.UserId == me.UserId)));
 
 			// The base score, AI on: as lands change hands, each team's score image takes the number
 			// sprite of its count of lands held (AcBattleGuiResourceHolder.GetNum).
