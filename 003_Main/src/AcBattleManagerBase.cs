@@ -609,7 +609,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		structure.Player player = new structure.Player();
 		structure.User user = new structure.User();
 		user.userId = -(m_cpuCount + 1) * 100 - aGroupId * 10 - aGroupIndex;
-		user.name = record.name;
+		user.name = record.name();
 		player.user = user;
 		player.isBot = true;
 		player.groupId = aGroupId;
