@@ -1,6 +1,6 @@
 // The battle scene's heads-up parts (Game): each hero's name plate (made per hero from its prefab,
 // kept in depth order by the name sorter), the top and bottom bars that slide in and out, the stage
-// and song panel, the battle tips, and the allies' HP panel.
+// and song panel, the battle tips (a window faded in and out), and the allies' HP panel.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,16 +28,31 @@ public static partial class Scenes
         prepare.SetActive(false);
         Set(stage, "m_goPrepareWait", prepare);
 
-        // The battle tips: a window that opens (fade) with one tip at a time, and the tips' texts.
+        // The battle tips: a window, unseen until it opens with one tip at a time, and the tips' texts. The open list
+        // fades it in and, before the tip's 2 s end, out again (its end marks the window closed); the close list fades it out.
         var advice = Child(game, "AcBattleGuiAdvice");
         var window = Blank(advice.gameObject, "Window");
+        window.AddComponent<CanvasGroup>().alpha = 0f;
         Set(advice, "m_txtAnnounce", Child<Text>(window, "Announce"));
-        Set(advice, "m_twOpenCloseList", Tweens(window, "TweenOpen"));
-        Set(advice, "m_twCloseList", Tweens(window, "TweenClose"));
+        Set(advice, "m_twOpenCloseList", new uTools.uTweener[] { Fade(window, 1f, 1.6f), Fade(window, 0f, 0f) });
+        Set(advice, "m_twCloseList", new uTools.uTweener[] { Fade(window, 1f, 0f) });
         Set(Child(advice.gameObject, "AcMasterDataTextLoader"), "m_loadingTextGroup", TEXT_GROUP_INDEX.BATTLE_TIPS);
 
         // The allies' panel: an HP gauge slot for each of the two team mates (blank art).
         Child(game, "AcBattleGuiAllyHeroManager");
+    }
+
+    /// <summary>A 0.2 s alpha tween on go's CanvasGroup from `from` to the other end (0 or 1), after a delay; played by its owner.</summary>
+    static uTools.uTweener Fade(GameObject go, float from, float delay)
+    {
+        var tween = go.AddComponent<uTools.uTweenAlpha>();
+        tween._canvasGroup = go.GetComponent<CanvasGroup>();
+        tween.from = from;
+        tween.to = 1f - from;
+        tween.delay = delay;
+        tween.duration = 0.2f;
+        tween.enabled = false;
+        return tween;
     }
 
     /// <summary>A sliding bar's script with its bar (a screen rect) and the one slide tween as its tween group 0.</summary>
