@@ -11,8 +11,7 @@ public static partial class Scenes
         var popup = Blank(game, "AcBattleGuiBuffDebuffPopupManager");
         popup.AddComponent<RectTransform>();
         var popups = Add(popup, "AcBattleGuiBuffDebuffPopupManager");
-        var cameras = game.GetComponentInChildren(GameAssembly.GetType("AcCameraManager"), true);
-        Set(popups, "m_mainCamera", Field(Field(cameras, "m_PlayerCamera"), "m_Camera"));
+        Set(popups, "m_mainCamera", MainCamera(game));
         Set(popups, "m_pfbBuff", Resources.Load<GameObject>("Scene/BuffDebuffPopup"));
         Set(popups, "m_pfbDebuff", Resources.Load<GameObject>("Scene/BuffDebuffPopup"));
         Set(popups, "m_colBuffLowLevel", Color.yellow);

@@ -14,8 +14,7 @@ public static partial class Scenes
         names.AddComponent<RectTransform>();
         var plates = Add(names, "AcBattleGuiPlayerNameManager");
         Set(plates, "m_pfbPlayerName", Resources.Load<GameObject>("Scene/PlayerName"));
-        var cameras = game.GetComponentInChildren(GameAssembly.GetType("AcCameraManager"), true);
-        Set(plates, "m_gameCamera", Field(Field(cameras, "m_PlayerCamera"), "m_Camera"));
+        Set(plates, "m_gameCamera", MainCamera(game));
         Child(game, "AcBattleGuiNameSorter");
 
         // The top and bottom bars: tween group 0 slides each in from off screen (forward) and out (reverse).
@@ -34,25 +33,12 @@ public static partial class Scenes
         var window = Blank(advice.gameObject, "Window");
         window.AddComponent<CanvasGroup>().alpha = 0f;
         Set(advice, "m_txtAnnounce", Child<Text>(window, "Announce"));
-        Set(advice, "m_twOpenCloseList", new uTools.uTweener[] { Fade(window, 1f, 1.6f), Fade(window, 0f, 0f) });
-        Set(advice, "m_twCloseList", new uTools.uTweener[] { Fade(window, 1f, 0f) });
+        Set(advice, "m_twOpenCloseList", new uTools.uTweener[] { Prefabs.Fade(window, 1f, 1.6f, 0.2f), Prefabs.Fade(window, 0f, 0f, 0.2f) });
+        Set(advice, "m_twCloseList", new uTools.uTweener[] { Prefabs.Fade(window, 1f, 0f, 0.2f) });
         Set(Child(advice.gameObject, "AcMasterDataTextLoader"), "m_loadingTextGroup", TEXT_GROUP_INDEX.BATTLE_TIPS);
 
         // The allies' panel: an HP gauge slot for each of the two team mates (blank art).
         Child(game, "AcBattleGuiAllyHeroManager");
-    }
-
-    /// <summary>A 0.2 s alpha tween on go's CanvasGroup from `from` to the other end (0 or 1), after a delay; played by its owner.</summary>
-    static uTools.uTweener Fade(GameObject go, float from, float delay)
-    {
-        var tween = go.AddComponent<uTools.uTweenAlpha>();
-        tween._canvasGroup = go.GetComponent<CanvasGroup>();
-        tween.from = from;
-        tween.to = 1f - from;
-        tween.delay = delay;
-        tween.duration = 0.2f;
-        tween.enabled = false;
-        return tween;
     }
 
     /// <summary>A sliding bar's script with its bar (a screen rect) and the one slide tween as its tween group 0.</summary>

@@ -61,8 +61,7 @@ public static partial class Scenes
             arrows.SetValue(arrow, i);
         }
         Set(directions, "m_damageDirList", arrows);
-        var cameras = game.GetComponentInChildren(GameAssembly.GetType("AcCameraManager"), true);
-        Set(directions, "m_mainCamera", Field(Field(cameras, "m_PlayerCamera"), "m_Camera"));
+        Set(directions, "m_mainCamera", MainCamera(game));
 
         // A dead hero's death effect: it keeps each hero's colliders and revives them (no caller emits its Death).
         Child(game, "AcBattleFxHeroDeathVoxel");
