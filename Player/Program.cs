@@ -22,18 +22,21 @@ public static class Program
         Console.WriteLine("Player: scene Boot loaded; type 'help' for the commands.");
 
         var clock = Stopwatch.StartNew();
-        long frames = 0;
+        long frames = 0, waitFrames = 0;
         double waitUntil = 0;
         while (!EngineHost.QuitRequested)
         {
             string line;
-            if (clock.Elapsed.TotalSeconds >= waitUntil && input.TryTake(out line))
+            // A wait of N seconds runs at least N*30 frames (the game's N seconds), however slowly they run.
+            bool waited = clock.Elapsed.TotalSeconds >= waitUntil && frames >= waitFrames;
+            if (waited && input.TryTake(out line))
             {
                 double wait = Commands.Execute(line, Console.Out);
                 waitUntil = clock.Elapsed.TotalSeconds + wait;
+                waitFrames = frames + (long)Math.Ceiling(wait * 30);
                 continue;
             }
-            if (input.IsCompleted && clock.Elapsed.TotalSeconds >= waitUntil) EngineHost.Quit();
+            if (input.IsCompleted && waited) EngineHost.Quit();
             EngineHost.Step();
             frames++;
             var ahead = frames / 30.0 - clock.Elapsed.TotalSeconds;

@@ -71,13 +71,13 @@ public sealed class Play : IDisposable
 		return n;
 	}
 
-	/// <summary>One typed command, then the game runs for the seconds it asks; returns what it printed.</summary>
+	/// <summary>One typed command, then the game runs for the seconds it asks, on the clock and in frames (30 a second); returns what it printed.</summary>
 	public static string Run(string command)
 	{
 		var output = new StringWriter();
 		double wait = Commands.Execute(command, output);
 		var clock = Stopwatch.StartNew();
-		while (clock.Elapsed.TotalSeconds < wait)
+		for (int frames = 0; clock.Elapsed.TotalSeconds < wait || frames < wait * 30; frames++)
 		{
 			EngineHost.Step();
 			Thread.Sleep(10);
@@ -85,11 +85,11 @@ public sealed class Play : IDisposable
 		return output.ToString();
 	}
 
-	/// <summary>Runs frames until the condition holds (at most the seconds given), then asserts it.</summary>
+	/// <summary>Runs frames until the condition holds (at most the seconds given, on the clock and in frames, 30 a second), then asserts it.</summary>
 	public static void Until(Func<bool> condition, string what, double seconds = 15)
 	{
 		var clock = Stopwatch.StartNew();
-		while (!condition() && clock.Elapsed.TotalSeconds < seconds)
+		for (int frames = 0; !condition() && (clock.Elapsed.TotalSeconds < seconds || frames < seconds * 30); frames++)
 		{
 			EngineHost.Step();
 			Thread.Sleep(10);
