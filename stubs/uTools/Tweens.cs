@@ -13,8 +13,8 @@ namespace uTools
 		public float from = 1f;
 		public float to = 1f;
 		public CanvasGroup _canvasGroup;
-		private Graphic m_graphic;
-		private bool m_cached;
+		[NonSerialized] private Graphic m_graphic;
+		[NonSerialized] private bool m_cached;
 
 		/// <summary>The alpha shown now.</summary>
 		public float alpha

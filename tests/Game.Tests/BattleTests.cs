@@ -18,7 +18,7 @@ public class BattleTests
 	{
 		Scenes.Start();
 		EngineHost.Step(30);
-		GameObject.Find("/Boot/Trial").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Play.Run("tap /Boot/Trial");
 
 		// The trial's intro: stage, heroes, stage camera, then two transitions; 30 frames a second.
 		for (int i = 0; i < 60 * 30 && !AcBattleController.IsGameStarted; i++)
@@ -135,7 +135,7 @@ public class BattleTests
 		{
 			Scenes.Start();
 			EngineHost.Step(30);
-			GameObject.Find("/Boot/Single").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Play.Run("tap /Boot/Single");
 
 			// Stage, the player, the challenge's two support bots and three enemy bots, then the challenge's start screen.
 			GameObject start = null;
