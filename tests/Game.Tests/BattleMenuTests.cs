@@ -286,8 +286,8 @@ public class BattleMenuTests : IDisposable
 		}
 	}
 
-	/// <summary>From home, the single challenge board's first cell with the two followed players' decks, started.</summary>
-	internal static void StartSingleChallenge()
+	/// <summary>From home, the single challenge board's cell (its row in the list) with the two followed players' decks, started.</summary>
+	internal static void StartSingleChallenge(int cell)
 	{
 		Run("tap btnBattle");
 		ViewIs("topViewBattle");
@@ -296,7 +296,7 @@ public class BattleMenuTests : IDisposable
 		Run("tap /Main/FooterMenu/singleMenuView/HeroListPanel/Container/DefaultItem(Clone)#4/selectButton");
 		ViewIs("singleBattleView");
 		Assert.Equal(24, Count("/Main/FooterMenu/singleBattleView/ChallengeList/Container"));
-		Run("tap /Main/FooterMenu/singleBattleView/ChallengeList/Container/DefaultItem(Clone)#1/btnSubmit");
+		Run("tap /Main/FooterMenu/singleBattleView/ChallengeList/Container/DefaultItem(Clone)#" + cell + "/btnSubmit");
 		ViewIs("friendDeckListView");
 		Until(() => Count("/Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container") == 2, "the two friends' decks");
 		Run("tap /Main/FooterMenu/friendDeckListView/FriendDeckListPanel/Container/DefaultItem(Clone)#1/btnUse");

@@ -28,12 +28,16 @@ public class BattleResultTests
 		{
 			lock (play.Server.State) play.Server.State.AddFollows("PLAYER02", "PLAYER03", "PLAYER04");
 			play.Login("PLAYER02");
-			BattleMenuTests.StartSingleChallenge();
+			BattleMenuTests.StartSingleChallenge(2);
 			Until(() => SceneManager.GetActiveScene().name == "Game", "the battle scene");
 			Assert.Equal(AcGameStatus.EBattleMode.Single, Singleton<AcGameStatus>.Instance.battleMode);
 			Assert.Equal(2, Singleton<AcGameStatus>.Instance.singleGame.friendList.Count);
 			Shown("ChallengeStart(Clone)");
+			// Cell 2's rule, 10 attacks and a win: its text on the start screen, its in-game text in the condition.
+			Assert.Contains("text = 10回攻撃して勝利する", Run("show /Game/AcBattleGuiController/m_tfChallenge/ChallengeStart(Clone)/m_txtChallenge Text"));
+			Assert.Contains("text = 攻撃回数", Run("show /Game/AcBattleController/AcBattleGuiChallengeCondition/m_txtChallenge Text"));
 			Run("call ChallengeStart(Clone) AcBattleGuiChallengeStart.Close");
+			Run("tap AcBattleGuiAiButton");
 			// The clock counts the 180 s down; the two chosen friends fight beside the player.
 			Run("wait 5");
 			Assert.Matches(@"text = 02:5\d\r?\n", Run("show /Game/AcBattleGuiGameTimeLimit/m_txtTimeLimit Text"));
@@ -41,6 +45,8 @@ public class BattleResultTests
 			var allies = AcBattleController.GetAllPlayer().FindAll(h => h != me && h.Hero.GroupId == me.Hero.GroupId).ConvertAll(h => h.BattlePlayer.PlayerInfoLink.user.name);
 			allies.Sort();
 			Assert.Equal(new[] { "PLAYER03", "PLAYER04" }, allies);
+			// The AI button plays the hero: the condition counts its attacks.
+			Until(() => AcBattleController.GetGuiSingleChallengeProgress() > 0, "the attacks counted", 60);
 			// At most the challenge's 180 s (the bots fight; a side holding all three lands wins at once), then its
 			// finish request and its result: won or failed.
 			Until(() => play.Log.Contains("ReqFinishSingleBattle -> ResFinishSingleBattle"), "the finish request", 300);
