@@ -248,11 +248,12 @@ namespace uTools
 	}
 
 	/// <summary>Counts a number shown in a Text from `from` to `to`.</summary>
+	[RequireComponent(typeof(Text))]
 	public class uTweenText : uTweener
 	{
 		public float from;
 		public float to;
-		private Text m_text;
+		[NonSerialized] private Text m_text;
 
 		/// <summary>The Text on this object that shows the number.</summary>
 		public Text cacheText
