@@ -407,7 +407,8 @@ public class AcBattleController : Singleton<AcBattleController>
 		aTarget.SendAttack(ref aAttackParam);
 		if (aSender != null && IsManualPlayer(aSender) && Manager != null && !aAttackParam.HasAttr(battle.ATK_ATTR.HEAL))
 		{
-			Manager.AddAttackCount(aAttackParam.HasAttr(battle.ATK_ATTR.DASH), false);
+			AcBattlePlayer target = aTarget.Type == battle.TARGET_TYPE.PLAYER ? AcBattlePlayerManager.GetBattlePlayerByUserId(aTarget.Id) : null;
+			Manager.AddAttackCount(aAttackParam.HasAttr(battle.ATK_ATTR.DASH), target != null && AcGameUtility.IsWinAttributeType(AcGameUtility.ConvertAtkAttrToCardAttr(aAttackParam.attr), target.GetCurrentEquipAttribute()));
 		}
 	}
 
