@@ -35,7 +35,7 @@ public class BattleResultTests
 			Shown("ChallengeStart(Clone)");
 			// Cell 2's rule, 10 attacks and a win: its text on the start screen, its in-game text in the condition.
 			Assert.Contains("text = 10回攻撃して勝利する", Run("show /Game/AcBattleGuiController/m_tfChallenge/ChallengeStart(Clone)/m_txtChallenge Text"));
-			Assert.Contains("text = 攻撃回数", Run("show /Game/AcBattleController/AcBattleGuiChallengeCondition/m_txtChallenge Text"));
+			Assert.Contains("text = 攻撃回数", Run("show /Game/AcBattleController/AcBattleGuiChallengeCondition/Challenge Text"));
 			Run("call ChallengeStart(Clone) AcBattleGuiChallengeStart.Close");
 			Run("tap AcBattleGuiAiButton");
 			// The clock counts the 180 s down; the two chosen friends fight beside the player.
