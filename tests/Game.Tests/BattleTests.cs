@@ -183,6 +183,8 @@ public class BattleTests
 				changes++;
 			}
 			Assert.Equal(2, changes);
+			// A land held grows while its animator is On (Animator/Land.asset); that fills its team's special gauge.
+			Play.Until(() => AcBattleController.GetAllLandPoint().Exists(l => l.AreaSize > l.MinAreaSize), "a held land growing", 40);
 		}
 		finally
 		{
