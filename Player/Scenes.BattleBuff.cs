@@ -12,8 +12,9 @@ public static partial class Scenes
         popup.AddComponent<RectTransform>();
         var popups = Add(popup, "AcBattleGuiBuffDebuffPopupManager");
         Set(popups, "m_mainCamera", MainCamera(game));
-        Set(popups, "m_pfbBuff", Resources.Load<GameObject>("Scene/BuffDebuffPopup"));
-        Set(popups, "m_pfbDebuff", Resources.Load<GameObject>("Scene/BuffDebuffPopup"));
+        var prefab = Resources.Load<GameObject>("Scene/BuffDebuffPopup");   // one prefab for both: Emit sets a buff's or a debuff's colour
+        Set(popups, "m_pfbBuff", prefab);
+        Set(popups, "m_pfbDebuff", prefab);
         Set(popups, "m_colBuffLowLevel", Color.yellow);
         Set(popups, "m_colDebuffLowLevel", Color.blue);
     }
