@@ -1,6 +1,6 @@
 // The Game scene's single challenge condition (under the battle controller): the rule's in-game text, and for a
 // counted rule its condition, the progress, a slash and the needed count, and the complete effect's animator
-// (off until the count is met) with the objects it shows.
+// (off until the count is met) with the objects it shows; inactive until a single's setup turns it on.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,8 +18,8 @@ public static partial class Scenes
         Set(condition, "m_txtSlash", slash);
         Set(condition, "m_txtNeed", Child<Text>(rule, "Need"));
         var complete = Child<Animator>(condition.gameObject, "Complete");
-        complete.enabled = false;
         Set(condition, "m_animComp", complete);
         Set(condition, "m_objCompList", Objects(complete.gameObject, "Comp", 1));
+        condition.gameObject.SetActive(false);
     }
 }

@@ -652,6 +652,7 @@ public class AcBattleController : Singleton<AcBattleController>
 	public static void BeginSpecialAttack(AcBattleHeroControl aHero)
 	{
 		if (IsValid) { Instance.m_specialAttacker = aHero; }
+		if (aHero != null) { AcBattleDeckHeroManager.ExecSkill(aHero.BattlePlayer); }
 		if (aHero != null && aHero.BattlePlayer != null && aHero.BattlePlayer.BattleHeroReal.HeroSpecialParamGrowth != null)
 		{
 			aHero.SetSpecialAttackEndTime(aHero.BattlePlayer.BattleHeroReal.HeroSpecialParamGrowth.SkillParamLink.effect_time, 0f);

@@ -185,6 +185,7 @@ public class BattleTests
 			Assert.Equal(2, changes);
 			// A land held grows while its animator is On (Animator/Land.asset); that fills its team's special gauge.
 			Play.Until(() => AcBattleController.GetAllLandPoint().Exists(l => l.AreaSize > l.MinAreaSize), "a held land growing", 40);
+			Play.Until(() => AcBattleController.GetAllPlayer().Exists(h => h.BattlePlayer.BattlePlayerSkillGauge.GetFillRatio() is > 0f and < 1f), "a gauge filling", 20);
 		}
 		finally
 		{
@@ -261,6 +262,16 @@ public class BattleTests
 			Assert.Matches("text = [0-9]", Play.Run("show /Game/AcBattleDeckCardManager/DeckCard1/m_txtCdTime Text"));
 			Application.logMessageReceived -= onLog;
 			Assert.Empty(exceptions);
+
+			// The hero card fires the special on a full gauge, and again once the gauge is full again.
+			var hero = AcBattleController.GetManualPlayer().Hero;
+			var gauge = Play.Find("/Game/AcBattleDeckHeroManager/DeckHero/m_imgPowerGauge").GetComponent<UnityEngine.UI.Image>();
+			for (int n = 0; n < 2; n++)
+			{
+				Play.Until(() => !hero.IsSpecialAttaking() && gauge.fillAmount >= 1f, "a full gauge", 30);
+				foreach (var line in new[] { "press DeckHero 100,50", "drag 100,123", "release", "step 10" }) Play.Run(line);
+				Assert.True(hero.IsSpecialAttaking(), "special " + n);
+			}
 		}
 	}
 
