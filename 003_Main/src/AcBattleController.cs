@@ -511,6 +511,14 @@ public class AcBattleController : Singleton<AcBattleController>
 		else if (!aIsMuteki)
 		{
 			amount = aReceiver.AddDamage(aAttackParam.power);
+			// The hit's skill effects push the hero it lands on, each by its type (CalcPushParam).
+			AcBattleHero receiverHero = aReceiver as AcBattleHero;
+			AcBattleHero ownerHero = aAttackParam.owner as AcBattleHero;
+			AcBattleHeroControl damager = receiverHero != null ? GetPlayerHero(receiverHero.Id) : null;
+			for (int i = 0; damager != null && i < aAttackParam.GetParamNum(); i++)
+			{
+				AcBattleUtility.CalcPushParam(damager, ref aAttackParam, aAttackParam.GetSkillParameter(i), ownerHero != null ? GetPlayerHero(ownerHero.Id) : null, aAttackParam.HasAttr(battle.ATK_ATTR.GUARD_ENABLED));
+			}
 		}
 		AcBattlePlayerManager.OnDamage(aReceiver, aAttackParam, amount, aIsWeak, beforeHp);
 	}

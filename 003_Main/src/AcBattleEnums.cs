@@ -103,10 +103,11 @@ public enum AttackRangeType
 	LONG = 20,
 }
 
-/// <summary>The first value of a hero action's attack parameters: the hit reaction.</summary>
+/// <summary>The first value of a hero action's attack parameters: the hit reaction, a skill type of
+/// AcBattleUtility.CalcPushParam (11: blown away along the attack by param2, the action's force).</summary>
 public enum SkillResultType
 {
-	HIT_EFFECT_FLY_UP = 1,
+	HIT_EFFECT_FLY_UP = 11,
 }
 
 /// <summary>Skill area shapes (AcMasterDataCardSkillRecord.area_shape) with a name.</summary>
