@@ -1,6 +1,7 @@
 // The battle scene's heads-up parts (Game): each hero's name plate (made per hero from its prefab,
 // kept in depth order by the name sorter), the top and bottom bars that slide in and out, the stage
-// and song panel, the battle tips (a window faded in and out), and the allies' HP panel.
+// and song panel, the battle tips (a window faded in and out), the allies' HP panel, and the UI root's
+// dash text (the hero action's text).
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,6 +40,11 @@ public static partial class Scenes
 
         // The allies' panel: an HP gauge slot for each of the two team mates (blank art).
         Child(game, "AcBattleGuiAllyHeroManager");
+
+        // The UI root (found by its tag) with the operation window's dash text, where a hero with a hero action writes the action's text.
+        var uiRoot = Blank(game, "MainUIRoot");
+        uiRoot.tag = "MainUIRoot";
+        Child<Text>(Blank(Blank(Blank(uiRoot, "CanvasCompass"), "Stick"), "OperationWindow"), "TextDash");
     }
 
     /// <summary>A sliding bar's script with its bar (a screen rect) and the one slide tween as its tween group 0.</summary>
