@@ -477,6 +477,11 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		}
 
 		AcBattlePlayer battlePlayer = AcBattlePlayerManager.RegistPlayer(aPlayerInfo, aUserType, ctrl);
+		// The owner's hero is the manual player already while it initialises (its hero action's text goes to the HUD).
+		if (aUserType == EUserType.Owner)
+		{
+			m_player = ctrl;
+		}
 		ctrl.Initialize();
 		// The owner's deck and hero go to the battle GUI's deck.
 		if (aUserType == EUserType.Owner && battlePlayer != null)

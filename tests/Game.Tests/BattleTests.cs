@@ -280,6 +280,10 @@ public class BattleTests
 	{
 		using (var play = new Play())
 		{
+			// Hero 20: its tree presses its hero action on an enemy within 3 and releases it.
+			Play.Run("wait 1");
+			Play.Run("tap m_heroButton");
+			Play.Run("tap /Boot/m_heroList/Container/DefaultItem(Clone)#2/m_button");
 			var hero = StartTrial();
 			var start = hero.transform.position;
 			Play.Run("step 60");
@@ -287,6 +291,11 @@ public class BattleTests
 			Play.Run("tap AcBattleGuiAiButton");
 			Play.Run("step 150");
 			Assert.True(Vector3.Distance(start, hero.transform.position) > 10, "the hero went on its own");
+			// The release's blow (the clip of HeroActionAfter) takes HP from the enemy beside the hero.
+			Play.Until(() => hero.Hero.IsHeroActionAfter(), "a hero action released", 60);
+			var enemy = Play.Find("Hero_5").GetComponent<AcBattleHero>();
+			int hp = enemy.Hp;
+			Play.Until(() => enemy.Hp < hp, "the release hit the enemy", 1);
 		}
 	}
 
