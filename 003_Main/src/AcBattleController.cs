@@ -515,9 +515,10 @@ public class AcBattleController : Singleton<AcBattleController>
 			AcBattleHero receiverHero = aReceiver as AcBattleHero;
 			AcBattleHero ownerHero = aAttackParam.owner as AcBattleHero;
 			AcBattleHeroControl damager = receiverHero != null ? GetPlayerHero(receiverHero.Id) : null;
+			AcBattleHeroControl attacker = ownerHero != null ? GetPlayerHero(ownerHero.Id) : null;
 			for (int i = 0; damager != null && i < aAttackParam.GetParamNum(); i++)
 			{
-				AcBattleUtility.CalcPushParam(damager, ref aAttackParam, aAttackParam.GetSkillParameter(i), ownerHero != null ? GetPlayerHero(ownerHero.Id) : null, aAttackParam.HasAttr(battle.ATK_ATTR.GUARD_ENABLED));
+				AcBattleUtility.CalcPushParam(damager, ref aAttackParam, aAttackParam.GetSkillParameter(i), attacker, aAttackParam.HasAttr(battle.ATK_ATTR.GUARD_ENABLED));
 			}
 		}
 		AcBattlePlayerManager.OnDamage(aReceiver, aAttackParam, amount, aIsWeak, beforeHp);

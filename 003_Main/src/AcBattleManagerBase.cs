@@ -749,7 +749,6 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		PrepareWaitPlayerNum = allPlayers.Count;
 		yield return StartCoroutine(CreateHero(ownerInfo, EUserType.Owner, ctrl =>
 		{
-			m_player = ctrl;
 			m_allPlayerList.Add(ctrl);
 		}));
 		PrepareWaitPlayerNum--;
