@@ -884,6 +884,9 @@ public class AcBattleManagerBase : LcMonoBehaviour
 			case battle.ACTION_ID.RESPAWN_STATE:
 				ctrl.RespawnState();
 				break;
+			case battle.ACTION_ID.END_HERO_ACTION:
+				ctrl.EndHeroAction(to, _param(aData, 0));
+				break;
 		}
 	}
 
@@ -899,6 +902,8 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		atk.owner = atk.sender = ResolveTarget(aData.from_id);
 		atk.power = aData.value;
 		atk.attr = (battle.ATK_ATTR)aData.attr;
+		atk.from_pos = AcProtoHelper.ToUnityStructure(aData.from);
+		atk.to_pos = AcProtoHelper.ToUnityStructure(aData.to);
 		atk.hit_pos = AcProtoHelper.ToUnityStructure(aData.hitPos);
 		atk.param = aData.paramList != null ? new List<float>(aData.paramList) : new List<float>();
 		AcBattleController.NotifyDamageObject(ctrl.Hero, ref atk, aData.isWeak, ctrl.Hero.IsMuteki());
@@ -939,7 +944,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	{
 	}
 
-	/// <summary>The remote heroes' state: position, facing, target, HP and death, and the components' sync.</summary>
+	/// <summary>The remote heroes' state: position, facing, target, HP, death, the hero action's charge, and the components' sync.</summary>
 	protected void OnMltSyncHeroCallback(int aSenderId, MltSyncHero aData)
 	{
 		if (aData == null || aData.heroes == null)
@@ -959,6 +964,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 			ctrl.SetTarget(AcProtoHelper.ToUnityStructure(info.target), ResolveTarget(info.id), info.isDash);
 			ctrl.Hero.SetHp(info.hp);
 			ctrl.SyncDeadState(info.isDead);
+			ctrl.IsHeroActionEnabled = info.isHeroAction;
 			for (int j = 0; j < ctrl.SynchronizableHeroComponents.Count; j++)
 			{
 				if (ctrl.SynchronizableHeroComponents[j] != null)

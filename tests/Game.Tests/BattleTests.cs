@@ -291,11 +291,15 @@ public class BattleTests
 			Play.Run("tap AcBattleGuiAiButton");
 			Play.Run("step 150");
 			Assert.True(Vector3.Distance(start, hero.transform.position) > 10, "the hero went on its own");
-			// The release's blow (the clip of HeroActionAfter) takes HP from the enemy beside the hero.
+			// The release's blow (frame 5 of the HeroActionAfter clip) takes HP from the enemy beside the hero and pushes it away.
 			Play.Until(() => hero.Hero.IsHeroActionAfter(), "a hero action released", 60);
 			var enemy = Play.Find("Hero_5").GetComponent<AcBattleHero>();
 			int hp = enemy.Hp;
-			Play.Until(() => enemy.Hp < hp, "the release hit the enemy", 1);
+			var from = enemy.transform.position;
+			var away = from - hero.transform.position;
+			Play.Run("step 10");
+			Assert.True(enemy.Hp < hp, "the release hit the enemy");
+			Assert.True(Vector3.Dot(enemy.transform.position - from, away) > 0, "the blow pushed the enemy away");
 		}
 	}
 
