@@ -858,11 +858,23 @@ public class AcBattleManagerBase : LcMonoBehaviour
 				ctrl.SetSkillTargetObj(ResolveTarget(aData.target));
 				ctrl.SpecialAttack(_param(aData, 1));
 				break;
+			case battle.ACTION_ID.MID_DAMAGE:
+				ctrl.MidDamage();
+				break;
+			case battle.ACTION_ID.LARGE_DAMAGE:
+				ctrl.LargeDamage();
+				break;
+			case battle.ACTION_ID.DASH_DAMAGE:
+				ctrl.DashDamage();
+				break;
 			case battle.ACTION_ID.EQUIP_CARD:
 				if (ctrl.BattlePlayer != null && ctrl.BattlePlayer.EquipCard(aData.subId))
 				{
 					ctrl.ChangeEquipCard(ctrl.BattlePlayer.GetCardAttribute(aData.subId));
 				}
+				break;
+			case battle.ACTION_ID.TAUNT:
+				ctrl.Taunt();
 				break;
 			case battle.ACTION_ID.BACK_STEP:
 				ctrl.InputBackStep();
