@@ -77,6 +77,9 @@ public static partial class Scenes
             tap.onClick.AddListener(Handler(result, names[1]));
             Set(result, names[0], tap);
         }
+        // The next, like-all, follow-all and exit buttons are the window's button list, hidden until the result opens.
+        Set(result, "m_goResultButtonList", Array.ConvertAll(new[] { "m_btnResultNext", "m_btnResultLikeIt", "m_btnResultFollow", "m_btnResultExit" },
+            name => result.transform.Find(name).gameObject));
         foreach (var row in result.GetComponentsInChildren(GameAssembly.GetType("AcBattleGuiResultInfoPlayer"), true))
         {
             foreach (var honor in new[] { "Follow", "Good", "Bad" })

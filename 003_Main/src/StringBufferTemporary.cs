@@ -58,9 +58,10 @@ public class StringBufferTemporary
 		return aDigit > 0 ? aValue.ToString("D" + aDigit) : aValue.ToString();
 	}
 
+	/// <summary>aValue in aFormat when it holds a format item ("{0:#0.0}"), else aValue followed by that text ("pt": 12pt).</summary>
 	public string ToString(float aValue, string aFormat)
 	{
-		return string.Format(aFormat, aValue);
+		return aFormat.Contains("{") ? string.Format(aFormat, aValue) : aValue + aFormat;
 	}
 
 	public string ToStringBuilder(int aValue, int aDigit)

@@ -278,7 +278,7 @@ namespace GameServer
             FinishReplay(req);
             if (req.isAudience) return res;
             RoomBattleFinished(req, a);
-            AddScore(a, req.score, req.useHeroId);
+            AddScore(a, req.score, req.useHeroId, req.result, req.teamRank);
             if (req.isUpdateMainDeckHero)
             {
                 if (a.heroes.Any(h => h.heroId == req.mainHeroId)) a.user.mainHeroId = req.mainHeroId;
@@ -295,19 +295,20 @@ namespace GameServer
             return res;
         }
 
-        /// <summary>Records a battle's score under the hero that fought it, at the time the battle ends.</summary>
-        void AddScore(Account a, common.BattleScore score, int heroId)
+        /// <summary>Records a battle's score under the hero that fought it, at the time the battle ends, with its result and team rank.</summary>
+        void AddScore(Account a, common.BattleScore score, int heroId, common.BattleResult result, int teamRank)
         {
             if (score == null) return;
             score.heroId = heroId;
             score.timeSeconds = UnixNow();
             a.battleScores.Add(score);
+            a.battleResults[score] = (result, teamRank);
         }
 
         public message.ResFinishSingleBattle FinishSingleBattle(message.ReqFinishSingleBattle req, Lobby client)
         {
             var a = Me(client);
-            AddScore(a, req.score, req.heroId);
+            AddScore(a, req.score, req.heroId, req.result, 0);
             var board = a.singleBoards.FirstOrDefault(b => b.heroId == req.heroId);
             if (board == null) a.singleBoards.Add(board = new structure.SingleBoard { heroId = req.heroId });
             // The board lists the hero's challenges in order (challenge n at index n, 0-15 as the board's
@@ -369,15 +370,21 @@ namespace GameServer
             return res;
         }
 
-        /// <summary>Sums the player's recorded battle scores per hero.</summary>
+        /// <summary>
+        /// Sums the player's recorded battle scores per hero, with the battles won and the won ones of team rank 1
+        /// (the winning team's best score: its MVP).
+        /// </summary>
         public message.ResGetBattleScoreTotal GetBattleScoreTotal(message.ReqGetBattleScoreTotal req, Lobby client)
         {
             var res = new message.ResGetBattleScoreTotal();
-            foreach (var g in Me(client).battleScores.GroupBy(s => s.heroId))
+            var a = Me(client);
+            foreach (var g in a.battleScores.GroupBy(s => s.heroId))
             {
                 res.battleScoreTotals.Add(new structure.BattleScoreTotal
                 {
                     heroId = g.Key, battleCount = g.Count(),
+                    winCount = g.Count(s => a.battleResults[s].result == common.BattleResult.Win),
+                    bestPlayerCount = g.Count(s => a.battleResults[s] == (common.BattleResult.Win, 1)),
                     assistCount = g.Sum(s => s.assistCount), captureCount = g.Sum(s => s.captureCount), cardSkillCount = g.Sum(s => s.cardSkillCount),
                     deathCount = g.Sum(s => s.deathCount), expandingAreaTimeSeconds = g.Sum(s => s.expandingAreaTimeSeconds), heal = g.Sum(s => s.heal),
                     killAssistCount = g.Sum(s => s.killAssistCount), killCount = g.Sum(s => s.killCount), movingDistance = g.Sum(s => s.movingDistance),

@@ -32,6 +32,8 @@ namespace GameServer
             public List<int> icons = new List<int>();
             public List<int> phrases = new List<int>();
             public List<common.BattleScore> battleScores = new List<common.BattleScore>();
+            // Each recorded score's battle result and team rank (0 for a single battle, which has none).
+            public Dictionary<common.BattleScore, (common.BattleResult result, int teamRank)> battleResults = new Dictionary<common.BattleScore, (common.BattleResult result, int teamRank)>();
             public List<structure.SingleBoard> singleBoards = new List<structure.SingleBoard>();
             public List<structure.UserMedalInfo> userMedals = new List<structure.UserMedalInfo>();
             public List<structure.RewardLoginStraight> loginRewards = new List<structure.RewardLoginStraight>();

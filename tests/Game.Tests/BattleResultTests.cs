@@ -137,6 +137,8 @@ public class BattleResultTests
 			Run("tap /Main/FooterMenu/customRoomView/btnStartForce");
 			Until(() => SceneManager.GetActiveScene().name == "Game", "the battle scene");
 			Until(() => AcBattleController.IsGameRunning, "the battle running", 60);
+			// The result's buttons are hidden in the battle and until its window opens.
+			Assert.Contains("m_btnResultNext can't be tapped now", Run("tap m_btnResultNext"));
 			// A page's eight phrases: the first and the last; the last posted shows with the player's name.
 			// The chat's tabs show once the battle menu has been opened and closed (AcBattleGuiMenuButton).
 			Run("tap AcBattleGuiMenuButton");
@@ -151,8 +153,10 @@ public class BattleResultTests
 			Assert.Contains("助けて！", Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtMessage Text"));
 			Assert.Contains("PLAYER02", Run("show /Game/AcBattleGuiNicoChatMessageManager/Tweet_1/m_txtName Text"));
 			Until(() => play.Log.Contains("ReqFinishBattle -> ResFinishBattle"), "the finish request", 150);
-			// The result window: scores, then honors (Next), then Next sends them.
+			Assert.Contains("m_btnResultNext can't be tapped now", Run("tap m_btnResultNext"));
+			// The result window: scores (PLAYER02's row, red's first: a number and its pt), then honors (Next), then Next sends them.
 			Until(AcBattleGuiResultInfo.IsOpen, "the result window");
+			Assert.Matches(@"text = \d+pt\r?\n", Run("show /Game/AcBattleGuiResultInfo/AcBattleGuiResultInfoPlayer#4/m_txtResultPoint Text"));
 			Run("tap m_btnResultNext");
 			Run("wait 1");
 			Run("tap m_btnResultNext");
