@@ -533,11 +533,10 @@ public class AcBattleController : Singleton<AcBattleController>
 		}
 		// The hero is dead until it respawns (its respawn timer runs from now).
 		aDead.Dead();
-		battle.DEATH_REASON reason = AcBattlePlayerManager.OnDeath(aDead.Hero, ref aAttackParam, aIsWeak);
+		AcBattlePlayerManager.OnDeath(aDead.Hero, ref aAttackParam, aIsWeak);
 		AcBattleHero killerHero = aAttackParam.owner as AcBattleHero;
 		AcBattleHeroControl killer = killerHero != null ? GetPlayerHero(killerHero.Id) : null;
 		int killerId = killer != null ? killer.UserId : 0;
-		AcBattlePlayerManager.KillPlayer(killerId, aDead.UserId, reason);
 		if (Manager != null)
 		{
 			Manager.SetLastKillPlayer(aDead.UserId, killerId);
@@ -809,8 +808,8 @@ public class AcBattleController : Singleton<AcBattleController>
 	}
 
 	/// <summary>
-	/// A land was captured (host): it goes to the capturer's group (synced to the clients), and the
-	/// capturing player and the first capture are counted.
+	/// A land was captured (host): it goes to the capturer's group (synced to the clients; its loop
+	/// counts the capturing heroes), and the first capture is counted.
 	/// </summary>
 	public static void NotifyCompleteCapture(AcStageLand aLand, AcBattleHeroControl aCapturer)
 	{
@@ -826,10 +825,6 @@ public class AcBattleController : Singleton<AcBattleController>
 		if (aCapturer != null && IsManualPlayer(aCapturer))
 		{
 			Manager.AddLandCaptureCount();
-		}
-		if (aCapturer != null)
-		{
-			AcBattlePlayerManager.CaptureLand(aCapturer.UserId);
 		}
 	}
 

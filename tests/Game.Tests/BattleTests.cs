@@ -300,6 +300,11 @@ public class BattleTests
 			Play.Run("step 10");
 			Assert.True(enemy.Hp < hp, "the release hit the enemy");
 			Assert.True(Vector3.Dot(enemy.transform.position - from, away) > 0, "the blow pushed the enemy away");
+			// A kill is one kill and one level of the team: the hero's kills are the enemies' deaths.
+			var score = hero.BattlePlayer.BattlePlayerScore;
+			Play.Until(() => score.KillCount > 0, "a kill", 120);
+			Assert.Equal(AcBattlePlayerManager.BattlePlayerList.Where(p => p.GroupId == 2).Sum(p => p.BattlePlayerScore.DeathCount), score.KillCount);
+			Assert.Equal(1 + score.KillCount, hero.BattlePlayer.BattleHeroReal.HeroLevel);
 		}
 	}
 
