@@ -909,12 +909,22 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		AcBattleController.NotifyDamageObject(ctrl.Hero, ref atk, aData.isWeak, ctrl.Hero.IsMuteki());
 	}
 
+	/// <summary>A remote hero died (its owner sent its last damage): it is dead here, and its death is tallied with that damage.</summary>
 	protected void OnMltDeadCallback(int aSenderId, MltDead aData)
 	{
 		AcBattleHeroControl ctrl = GetPlayerHero(aSenderId);
 		if (ctrl != null && !ctrl.IsLocalPlayer)
 		{
 			ctrl.SyncDeadState(true);
+			AttackParam atk = new AttackParam();
+			atk.owner = atk.sender = ResolveTarget(aData.damage.from_id);
+			atk.power = aData.damage.value;
+			atk.attr = (battle.ATK_ATTR)aData.damage.attr;
+			atk.from_pos = AcProtoHelper.ToUnityStructure(aData.damage.from);
+			atk.to_pos = AcProtoHelper.ToUnityStructure(aData.damage.to);
+			atk.hit_pos = AcProtoHelper.ToUnityStructure(aData.damage.hitPos);
+			atk.param = new List<float>(aData.damage.paramList);
+			AcBattlePlayerManager.OnDeath(ctrl.Hero, ref atk, aData.damage.isWeak);
 		}
 		SetLastKillPlayer(aSenderId, aData.attackerId);
 	}
@@ -940,8 +950,14 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	{
 	}
 
+	/// <summary>A remote hero's score (sent by its owner every interval) replaces its score here.</summary>
 	protected void OnMltSyncBattleScoreCallback(int aSenderId, MltSyncBattleScore aData)
 	{
+		AcBattleHeroControl ctrl = GetPlayerHero(aSenderId);
+		if (ctrl != null && !ctrl.IsLocalPlayer && aData.score != null)
+		{
+			ctrl.BattlePlayer.BattlePlayerScore.CopyFromBattleScoreStructure(aData.score);
+		}
 	}
 
 	/// <summary>The remote heroes' state: position, facing, target, HP, death, the hero action's charge, and the components' sync.</summary>
