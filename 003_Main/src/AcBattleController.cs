@@ -808,8 +808,9 @@ public class AcBattleController : Singleton<AcBattleController>
 	}
 
 	/// <summary>
-	/// A land was captured (host): it goes to the capturer's group (synced to the clients; its loop
-	/// counts the capturing heroes), and the first capture is counted.
+	/// A land was captured (host): the others are told (its capturing heroes, before CaptureLand clears
+	/// them), it goes to the capturer's group (its loop counts the capturing heroes), and the first
+	/// capture is counted.
 	/// </summary>
 	public static void NotifyCompleteCapture(AcStageLand aLand, AcBattleHeroControl aCapturer)
 	{
@@ -819,6 +820,7 @@ public class AcBattleController : Singleton<AcBattleController>
 		}
 		if (aCapturer != null)
 		{
+			AcNetworkController.SendCaptureLand(aLand, aCapturer.Hero);
 			aLand.CaptureLand(aCapturer);
 		}
 		Manager.NotifyFirstLandCapture(aLand.GroupId);

@@ -929,9 +929,33 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		SetLastKillPlayer(aSenderId, aData.attackerId);
 	}
 
+	/// <summary>
+	/// A land was captured (sent by the host before its capture): its capturing heroes succeed, are
+	/// counted and healed here as in the host's AcStageLand.CaptureLand, and the first capture is the capturer's group.
+	/// </summary>
 	protected void OnMltCaptureLandCallback(int aSenderId, MltCaptureLand aData)
 	{
-		NotifyFirstLandCapture((int)AcBattlePlayerManager.GetGroupIdByUserId(aSenderId));
+		AcStageLand land = AcBattleController.GetLandPoint(aData.landId);
+		for (int i = 0; land != null && i < aData.entry.Count; i++)
+		{
+			AcBattleHeroControl ctrl = GetPlayerHero(aData.entry[i].id);
+			if (ctrl == null || ctrl.Hero == null)
+			{
+				continue;
+			}
+			ctrl.SuccessCaptureLand(land);
+			int hp = ctrl.Hero.Hp;
+			ctrl.Hero.ResetDamage();
+			AttackParam atk = new AttackParam();
+			atk.attr = battle.ATK_ATTR.HEAL;
+			atk.owner = atk.sender = land;
+			atk.from_pos = land.trans.position;
+			atk.power = ctrl.Hero.MaxHp;
+			atk.to_pos = ctrl.Hero.trans.position;
+			ctrl.BattlePlayer.OnDamage(atk, ctrl.Hero.MaxHp, false, hp);
+		}
+		AcBattleObject capturer = ResolveTarget(aData.from_id);
+		NotifyFirstLandCapture(capturer != null ? capturer.GroupId : 0);
 	}
 
 	protected void OnMltSyncPlayerCallback(int aSenderId, MltSyncPlayer aData)

@@ -183,7 +183,10 @@ public class BattleTests
 				changes++;
 			}
 			Assert.Equal(2, changes);
-			// A land held grows while its animator is On (Animator/Land.asset); that fills its team's special gauge.
+			// A land held grows while its animator is On (Animator/Land.asset) and its team stands on it; that fills
+			// its team's special gauge. The AI off once the hero has taken a land, the hero stays on it.
+			Play.Until(() => AcBattleController.GetAllLandPoint().Exists(l => l.LastCapturedHeroLink == me && l.GroupId == 1), "a land taken by the hero", 60);
+			Play.Run("tap AcBattleGuiAiButton");
 			Play.Until(() => AcBattleController.GetAllLandPoint().Exists(l => l.AreaSize > l.MinAreaSize), "a held land growing", 40);
 			Play.Until(() => AcBattleController.GetAllPlayer().Exists(h => h.BattlePlayer.BattlePlayerSkillGauge.GetFillRatio() is > 0f and < 1f), "a gauge filling", 20);
 		}
