@@ -921,19 +921,53 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		AcBattleController.NotifyDamageObject(ctrl.Hero, ref atk, aData.isWeak, ctrl.Hero.IsMuteki());
 	}
 
+	/// <summary>A remote hero died (its owner sent its last damage): it is dead here, and its death is tallied with that damage.</summary>
 	protected void OnMltDeadCallback(int aSenderId, MltDead aData)
 	{
 		AcBattleHeroControl ctrl = GetPlayerHero(aSenderId);
 		if (ctrl != null && !ctrl.IsLocalPlayer)
 		{
 			ctrl.SyncDeadState(true);
+			AttackParam atk = new AttackParam();
+			atk.owner = atk.sender = ResolveTarget(aData.damage.from_id);
+			atk.power = aData.damage.value;
+			atk.attr = (battle.ATK_ATTR)aData.damage.attr;
+			atk.from_pos = AcProtoHelper.ToUnityStructure(aData.damage.from);
+			atk.to_pos = AcProtoHelper.ToUnityStructure(aData.damage.to);
+			atk.hit_pos = AcProtoHelper.ToUnityStructure(aData.damage.hitPos);
+			atk.param = new List<float>(aData.damage.paramList);
+			AcBattlePlayerManager.OnDeath(ctrl.Hero, ref atk, aData.damage.isWeak);
 		}
 		SetLastKillPlayer(aSenderId, aData.attackerId);
 	}
 
+	/// <summary>
+	/// A land was captured (sent by the host before its capture): its capturing heroes succeed, are
+	/// counted and healed here as in the host's AcStageLand.CaptureLand, and the first capture is the capturer's group.
+	/// </summary>
 	protected void OnMltCaptureLandCallback(int aSenderId, MltCaptureLand aData)
 	{
-		NotifyFirstLandCapture((int)AcBattlePlayerManager.GetGroupIdByUserId(aSenderId));
+		AcStageLand land = AcBattleController.GetLandPoint(aData.landId);
+		for (int i = 0; land != null && i < aData.entry.Count; i++)
+		{
+			AcBattleHeroControl ctrl = GetPlayerHero(aData.entry[i].id);
+			if (ctrl == null || ctrl.Hero == null)
+			{
+				continue;
+			}
+			ctrl.SuccessCaptureLand(land);
+			int hp = ctrl.Hero.Hp;
+			ctrl.Hero.ResetDamage();
+			AttackParam atk = new AttackParam();
+			atk.attr = battle.ATK_ATTR.HEAL;
+			atk.owner = atk.sender = land;
+			atk.from_pos = land.trans.position;
+			atk.power = ctrl.Hero.MaxHp;
+			atk.to_pos = ctrl.Hero.trans.position;
+			ctrl.BattlePlayer.OnDamage(atk, ctrl.Hero.MaxHp, false, hp);
+		}
+		AcBattleObject capturer = ResolveTarget(aData.from_id);
+		NotifyFirstLandCapture(capturer != null ? capturer.GroupId : 0);
 	}
 
 	protected void OnMltSyncPlayerCallback(int aSenderId, MltSyncPlayer aData)
@@ -952,8 +986,14 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	{
 	}
 
+	/// <summary>A remote hero's score (sent by its owner every interval) replaces its score here.</summary>
 	protected void OnMltSyncBattleScoreCallback(int aSenderId, MltSyncBattleScore aData)
 	{
+		AcBattleHeroControl ctrl = GetPlayerHero(aSenderId);
+		if (ctrl != null && !ctrl.IsLocalPlayer && aData.score != null)
+		{
+			ctrl.BattlePlayer.BattlePlayerScore.CopyFromBattleScoreStructure(aData.score);
+		}
 	}
 
 	/// <summary>The remote heroes' state: position, facing, target, HP, death, the hero action's charge, and the components' sync.</summary>
