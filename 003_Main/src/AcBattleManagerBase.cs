@@ -910,6 +910,13 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		{
 			return;
 		}
+		AttackParam atk = _attackParam(aData);
+		AcBattleController.NotifyDamageObject(ctrl.Hero, ref atk, aData.isWeak, ctrl.Hero.IsMuteki());
+	}
+
+	/// <summary>The attack parameter of a damage sent by its owner: attacker, power, attribute, positions and skill parameters.</summary>
+	private AttackParam _attackParam(MltDamage aData)
+	{
 		AttackParam atk = new AttackParam();
 		atk.owner = atk.sender = ResolveTarget(aData.from_id);
 		atk.power = aData.value;
@@ -918,7 +925,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		atk.to_pos = AcProtoHelper.ToUnityStructure(aData.to);
 		atk.hit_pos = AcProtoHelper.ToUnityStructure(aData.hitPos);
 		atk.param = aData.paramList != null ? new List<float>(aData.paramList) : new List<float>();
-		AcBattleController.NotifyDamageObject(ctrl.Hero, ref atk, aData.isWeak, ctrl.Hero.IsMuteki());
+		return atk;
 	}
 
 	/// <summary>A remote hero died (its owner sent its last damage): it is dead here, and its death is tallied with that damage.</summary>
@@ -928,14 +935,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		if (ctrl != null && !ctrl.IsLocalPlayer)
 		{
 			ctrl.SyncDeadState(true);
-			AttackParam atk = new AttackParam();
-			atk.owner = atk.sender = ResolveTarget(aData.damage.from_id);
-			atk.power = aData.damage.value;
-			atk.attr = (battle.ATK_ATTR)aData.damage.attr;
-			atk.from_pos = AcProtoHelper.ToUnityStructure(aData.damage.from);
-			atk.to_pos = AcProtoHelper.ToUnityStructure(aData.damage.to);
-			atk.hit_pos = AcProtoHelper.ToUnityStructure(aData.damage.hitPos);
-			atk.param = new List<float>(aData.damage.paramList);
+			AttackParam atk = _attackParam(aData.damage);
 			AcBattlePlayerManager.OnDeath(ctrl.Hero, ref atk, aData.damage.isWeak);
 		}
 		SetLastKillPlayer(aSenderId, aData.attackerId);
