@@ -42,9 +42,8 @@ namespace GameServer
         public static Server Start(int wsPort, int udpPort, int httpPort = 0)
         {
             var s = new Server(wsPort, udpPort, httpPort);
-            s.lobby.Start();
-            s.relay.Start();
-            s.http.Start();
+            try { s.lobby.Start(); s.relay.Start(); s.http.Start(); }
+            catch { s.Dispose(); throw; }
             new Thread(s.ServeReplays) { IsBackground = true }.Start();
             return s;
         }

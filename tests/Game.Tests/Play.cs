@@ -27,8 +27,10 @@ public sealed class Play : IDisposable
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N")));
 		oldOut = Console.Out;
 		Console.SetOut(TextWriter.Synchronized(new Tee(oldOut, log)));
-		Port = FreePort();
-		Server = GameServer.Server.Start(Port, UdpPort = FreePort());
+		// A port found free may be taken again before the server binds it: then it tries new ones.
+		for (int tries = 1; Server == null; tries++)
+			try { Server = GameServer.Server.Start(Port = FreePort(), UdpPort = FreePort()); }
+			catch (Exception) when (tries < 3) { }
 		lock (Server.State)
 			foreach (var sno in players) Server.State.AddPlayer(sno, sno, 100, 1000, 3000);
 		Scenes.Start();
