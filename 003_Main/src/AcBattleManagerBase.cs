@@ -944,9 +944,11 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	/// <summary>
 	/// A land was captured (sent by the host before its capture): its capturing heroes succeed, are
 	/// counted and healed here as in the host's AcStageLand.CaptureLand, and the first capture is the capturer's group.
+	/// The host ran that loop itself, so it skips the message's copy that comes back to it.
 	/// </summary>
 	protected void OnMltCaptureLandCallback(int aSenderId, MltCaptureLand aData)
 	{
+		if (AcBattleController.IsHost()) { return; }
 		AcStageLand land = AcBattleController.GetLandPoint(aData.landId);
 		for (int i = 0; land != null && i < aData.entry.Count; i++)
 		{

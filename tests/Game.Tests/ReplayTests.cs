@@ -39,6 +39,7 @@ public class ReplayTests
 			Play.Run("tap AcBattleGuiAiButton");
 			Play.Until(() => AcBattleController.IsGameEnded, "the lands taken", 120);
 			Assert.Equal(3, AcBattleController.GetCapturedLandNum(1));
+			Assert.Equal(3, AcBattleController.GetManualPlayer().BattlePlayer.BattlePlayerScore.CaptureCount);
 			Play.Run("call AcConfigMenueWindow AcConfigMenueWindow.OnExit");
 			Play.Until(() => SceneManager.GetActiveScene().name == "Main", "back in Main");
 
