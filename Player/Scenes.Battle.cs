@@ -62,6 +62,28 @@ public static partial class Scenes
         Set(hero, "m_imgTeamColor", new Graphic[0]);
         Set(heroes, "m_deckHero", hero);
 
+        // The kill info (the killer's panel when the player's hero dies): a card per deck slot, each with its
+        // rarity, the attribute it has the advantage over and its ratio text.
+        var killInfo = game.GetComponentInChildren(GameAssembly.GetType("AcBattleGuiKillPlayerInfoManager"), true);
+        var killPanel = Child(killInfo.gameObject, "AcBattleGuiKillPlayerInfo");
+        killPanel.name = "m_killPlayerInfo";
+        Set(killInfo, "m_killPlayerInfo", killPanel);
+        var killCards = new AcUguiImageBgFgPair[AcGameDefine.CARD_SLOT_MAX];
+        var rarities = new Image[killCards.Length];
+        var attributes = new Image[killCards.Length];
+        var ratios = new Text[killCards.Length];
+        for (int i = 0; i < killCards.Length; i++)
+        {
+            killCards[i] = Child<AcUguiImageBgFgPair>(killPanel.gameObject, "Card" + i);
+            rarities[i] = Child<Image>(killCards[i].gameObject, "Rarity");
+            attributes[i] = Child<Image>(killCards[i].gameObject, "Attribute");
+            ratios[i] = Child<Text>(killCards[i].gameObject, "AttributeText");
+        }
+        Set(killPanel, "m_cardList", killCards);
+        Set(killPanel, "m_imgCardRarityList", rarities);
+        Set(killPanel, "m_imgCardAttributeList", attributes);
+        Set(killPanel, "m_txtCardAttributeList", ratios);
+
         // Auto-play: the AI button switches the player's hero to its behaviour tree and back.
         var ai = Child(game, "AcBattleGuiAiButton");
         ai.gameObject.AddComponent<Button>().onClick.AddListener(Handler(ai, "OnButtonAi"));
