@@ -425,7 +425,7 @@ public class AcBattleController : Singleton<AcBattleController>
 		NotifyAttack(aSender, aTarget, ref param, aHitList);
 	}
 
-	/// <summary>A skill hit: aAttackParam goes to every object in aTargets.</summary>
+	/// <summary>A skill hit: aAttackParam goes to the objects in aTargets that the skill's target code keeps (20/50 another group than the sender hero's, 30/60 its own group, other codes all).</summary>
 	public static void NotifySkillAttack(AcBattleHeroControl aSender, ref AttackParam aAttackParam, AcSkillParamGrowth aSkillParam, List<AcBattleObject> aTargets, List<AcBattleObject> aHitList = null)
 	{
 		if (aTargets == null)
@@ -439,6 +439,11 @@ public class AcBattleController : Singleton<AcBattleController>
 		}
 		for (int i = 0; i < aTargets.Count; i++)
 		{
+			int target = aSkillParam.SkillParamLink.target;
+			if (((target == 20 || target == 50) && aTargets[i].GroupId == aSender.Hero.GroupId) || ((target == 30 || target == 60) && aTargets[i].GroupId != aSender.Hero.GroupId))
+			{
+				continue;
+			}
 			AttackParam param = aAttackParam;
 			NotifyAttack(aSender, aTargets[i], ref param);
 		}

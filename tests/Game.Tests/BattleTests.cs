@@ -239,7 +239,7 @@ public class BattleTests
 	{
 		using (var play = new Play())
 		{
-			StartTrial();
+			var player = StartTrial();
 			const string cooldown = "show /Game/AcBattleDeckCardManager/DeckCard0/m_txtCdTime Text";
 			// Not far enough up: nothing fires.
 			Play.Run("press DeckCard0 100,50");
@@ -261,6 +261,7 @@ public class BattleTests
 			Play.Run("release");
 			Play.Run("step 27");
 			Assert.Contains("text = 8.9", Play.Run(cooldown));
+			Assert.Equal(player.Hero.MaxHp, player.Hero.Hp);
 			Play.Run("step 120");
 			Assert.Matches("text = [0-9]", Play.Run("show /Game/AcBattleDeckCardManager/DeckCard1/m_txtCdTime Text"));
 			Application.logMessageReceived -= onLog;
