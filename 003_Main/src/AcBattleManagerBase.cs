@@ -945,15 +945,18 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	/// A land was captured (sent by the host before its capture): its capturing heroes succeed, are
 	/// counted and healed here as in the host's AcStageLand.CaptureLand, and the first capture is the capturer's group.
 	/// The host ran that loop itself, so it skips the message's copy that comes back to it.
+	/// A listed hero whose group is not the capturer's (from_id) is skipped: the list holds both teams.
 	/// </summary>
 	protected void OnMltCaptureLandCallback(int aSenderId, MltCaptureLand aData)
 	{
 		if (AcBattleController.IsHost()) { return; }
 		AcStageLand land = AcBattleController.GetLandPoint(aData.landId);
+		AcBattleObject capturer = ResolveTarget(aData.from_id);
+		int group = capturer != null ? capturer.GroupId : 0;
 		for (int i = 0; land != null && i < aData.entry.Count; i++)
 		{
 			AcBattleHeroControl ctrl = GetPlayerHero(aData.entry[i].id);
-			if (ctrl == null || ctrl.Hero == null)
+			if (ctrl == null || ctrl.Hero == null || ctrl.Hero.GroupId != group)
 			{
 				continue;
 			}
@@ -968,8 +971,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 			atk.to_pos = ctrl.Hero.trans.position;
 			ctrl.BattlePlayer.OnDamage(atk, ctrl.Hero.MaxHp, false, hp);
 		}
-		AcBattleObject capturer = ResolveTarget(aData.from_id);
-		NotifyFirstLandCapture(capturer != null ? capturer.GroupId : 0);
+		NotifyFirstLandCapture(group);
 	}
 
 	protected void OnMltSyncPlayerCallback(int aSenderId, MltSyncPlayer aData)
