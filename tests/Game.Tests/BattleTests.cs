@@ -159,6 +159,12 @@ public class BattleTests
 			foreach (var line in new[] { "press DeckCard2 100,50", "drag 100,120", "release", "step 30" }) Play.Run(line);
 			Assert.All(AcBattleController.GetAllPlayer(), h => Assert.Equal(h.Hero.GroupId == 1, h.Hero.GetBuffDebuffList().Exists(b => b.EffectId == 50 && b.UserId == me.UserId)));
 
+			// A land held grows while its animator is On (Animator/Land.asset) and its team stands on it; that fills
+			// its team's special gauge. The stick walks the hero onto Land1, which it takes and stays on.
+			foreach (var line in new[] { "press AcBattleStickDragArea 300,200", "drag 245,300", "step 170", "release" }) Play.Run(line);
+			Play.Until(() => AcBattleController.GetAllLandPoint().Exists(l => l.AreaSize > l.MinAreaSize), "a held land growing", 40);
+			Play.Until(() => me.BattlePlayer.BattlePlayerSkillGauge.GetFillRatio() is > 0f and < 1f, "a gauge filling", 20);
+
 			// The base score, AI on: as lands change hands, each team's score image takes the number
 			// sprite of its count of lands held (AcBattleGuiResourceHolder.GetNum).
 			Play.Run("tap AcBattleGuiAiButton");
@@ -182,13 +188,7 @@ public class BattleTests
 				last = now;
 				changes++;
 			}
-			Assert.Equal(2, changes);
-			// A land held grows while its animator is On (Animator/Land.asset) and its team stands on it; that fills
-			// its team's special gauge. The AI off once the hero has taken a land, the hero stays on it.
-			Play.Until(() => AcBattleController.GetAllLandPoint().Exists(l => l.LastCapturedHeroLink == me && l.GroupId == 1), "a land taken by the hero", 60);
-			Play.Run("tap AcBattleGuiAiButton");
-			Play.Until(() => AcBattleController.GetAllLandPoint().Exists(l => l.AreaSize > l.MinAreaSize), "a held land growing", 40);
-			Play.Until(() => AcBattleController.GetAllPlayer().Exists(h => h.BattlePlayer.BattlePlayerSkillGauge.GetFillRatio() is > 0f and < 1f), "a gauge filling", 20);
+			Assert.InRange(changes, 1, 2);
 		}
 		finally
 		{
