@@ -437,9 +437,9 @@ public class AcBattleController : Singleton<AcBattleController>
 			}
 			return;
 		}
+		int target = aSkillParam.SkillParamLink.target;
 		for (int i = 0; i < aTargets.Count; i++)
 		{
-			int target = aSkillParam.SkillParamLink.target;
 			if (((target == 20 || target == 50) && aTargets[i].GroupId == aSender.Hero.GroupId) || ((target == 30 || target == 60) && aTargets[i].GroupId != aSender.Hero.GroupId))
 			{
 				continue;
