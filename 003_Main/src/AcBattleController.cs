@@ -499,7 +499,8 @@ public class AcBattleController : Singleton<AcBattleController>
 
 	/// <summary>
 	/// Applies an attack the receiver has accepted: heal or damage (none while invincible),
-	/// then the players' score and death bookkeeping.
+	/// then the players' score and death bookkeeping: a damage done is the receiving player's
+	/// damage taken and the attacking player's damage dealt.
 	/// </summary>
 	public static void NotifyDamageObject(AcBattleObject aReceiver, ref AttackParam aAttackParam, bool aIsWeak, bool aIsMuteki)
 	{
@@ -516,6 +517,10 @@ public class AcBattleController : Singleton<AcBattleController>
 		else if (!aIsMuteki)
 		{
 			amount = aReceiver.AddDamage(aAttackParam.power);
+			AcBattlePlayer receiverPlayer = aReceiver.Type == battle.TARGET_TYPE.PLAYER ? AcBattlePlayerManager.GetBattlePlayerByUserId(aReceiver.Id) : null;
+			AcBattlePlayer ownerPlayer = aAttackParam.owner != null && aAttackParam.owner.Type == battle.TARGET_TYPE.PLAYER ? AcBattlePlayerManager.GetBattlePlayerByUserId(aAttackParam.owner.Id) : null;
+			if (receiverPlayer != null) { receiverPlayer.BattlePlayerScore.AddReceivedDamage(amount); }
+			if (ownerPlayer != null) { ownerPlayer.BattlePlayerScore.AddSentDamage(amount); }
 			// The hit's skill effects push the hero it lands on, each by its type (CalcPushParam).
 			AcBattleHero receiverHero = aReceiver as AcBattleHero;
 			AcBattleHero ownerHero = aAttackParam.owner as AcBattleHero;

@@ -111,6 +111,8 @@ public class BattleResultTests
 			ViewIs("BattleRecordView");
 			Assert.Contains("text = 対戦回数", Run("show /Main/BattleRecordView/BattleRecordPanel/Container/DefaultItem(Clone)/txtLabel Text"));
 			Assert.Contains("text = 1", Run("show /Main/BattleRecordView/BattleRecordPanel/Container/DefaultItem(Clone)/txtValue Text"));
+			// The AI's attacks that the challenge counts hit the bots: damage dealt (与ダメージ) is above 0.
+			Assert.DoesNotMatch(@"text = 0\r?\n", Run("show /Main/BattleRecordView/BattleRecordPanel/Container/DefaultItem(Clone)#10/txtValue Text"));
 		}
 	}
 
