@@ -517,15 +517,13 @@ public class AcBattleController : Singleton<AcBattleController>
 		else if (!aIsMuteki)
 		{
 			amount = aReceiver.AddDamage(aAttackParam.power);
-			AcBattlePlayer receiverPlayer = aReceiver.Type == battle.TARGET_TYPE.PLAYER ? AcBattlePlayerManager.GetBattlePlayerByUserId(aReceiver.Id) : null;
-			AcBattlePlayer ownerPlayer = aAttackParam.owner != null && aAttackParam.owner.Type == battle.TARGET_TYPE.PLAYER ? AcBattlePlayerManager.GetBattlePlayerByUserId(aAttackParam.owner.Id) : null;
-			if (receiverPlayer != null) { receiverPlayer.BattlePlayerScore.AddReceivedDamage(amount); }
-			if (ownerPlayer != null) { ownerPlayer.BattlePlayerScore.AddSentDamage(amount); }
-			// The hit's skill effects push the hero it lands on, each by its type (CalcPushParam).
 			AcBattleHero receiverHero = aReceiver as AcBattleHero;
 			AcBattleHero ownerHero = aAttackParam.owner as AcBattleHero;
 			AcBattleHeroControl damager = receiverHero != null ? GetPlayerHero(receiverHero.Id) : null;
 			AcBattleHeroControl attacker = ownerHero != null ? GetPlayerHero(ownerHero.Id) : null;
+			if (damager != null && damager.BattlePlayer != null) { damager.BattlePlayer.BattlePlayerScore.AddReceivedDamage(amount); }
+			if (attacker != null && attacker.BattlePlayer != null) { attacker.BattlePlayer.BattlePlayerScore.AddSentDamage(amount); }
+			// The hit's skill effects push the hero it lands on, each by its type (CalcPushParam).
 			for (int i = 0; damager != null && i < aAttackParam.GetParamNum(); i++)
 			{
 				AcBattleUtility.CalcPushParam(damager, ref aAttackParam, aAttackParam.GetSkillParameter(i), attacker, aAttackParam.HasAttr(battle.ATK_ATTR.GUARD_ENABLED));
