@@ -733,6 +733,7 @@ public class AcAudioManager : Singleton<AcAudioManager>
 	{
 		if (!IsValid) return;
 
+		Instance.m_apBgmList[Instance.m_currentBgmFlipIndex, (int)EBgmIndex.Intro].Stop();
 		Instance.m_apBgmList[Instance.m_currentBgmFlipIndex, (int)EBgmIndex.Main].Stop();
 	}
 
@@ -874,6 +875,9 @@ public class AcAudioManager : Singleton<AcAudioManager>
 
 		// 重複して読み込まない
 		if (m_isLoadingClips && m_loadingClipsPath == aPath) {
+			while (m_isLoadingClips && m_loadingClipsPath == aPath) {
+				yield return null;
+			}
 			yield break;
 		}
 
@@ -1258,9 +1262,13 @@ public class AcAudioManager : Singleton<AcAudioManager>
 
 	private void _stopSe(string aSeName, double fadeSec)
 	{
-		AcAudioPlayer ap = _findAudioPlayerBySourceName(this.AudioSePlayers, aSeName);
-		if (ap != null) {
-			ap.StopFadeOut(fadeSec);
+		List<AcAudioPlayer> players = this.AudioSePlayers;
+		int length = players.Count;
+		for (int i = 0; i < length; ++i) {
+			AcAudioPlayer ap = players[i];
+			if (ap.Source.isPlaying && ap.Source.clip != null && ap.Source.clip.name == aSeName) {
+				ap.StopFadeOut(fadeSec);
+			}
 		}
 	}
 
