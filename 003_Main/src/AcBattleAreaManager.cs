@@ -246,7 +246,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
             // 左の領域がどこまでか探査（要再帰して数検索してリストに入れる）
             uint border = aMortonOrder;
             int level = 0;
-            while((aMortonOrder << level * 2) % 2 == 0) {
+            while((aMortonOrder >> level * 2) % 2 == 0) {
                 // 置き換え
                 border |= 0x00000001u << (2 * level);
                 level++;
@@ -260,7 +260,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
 
             if(level <= aLevel - 2) {
                 // 寄り目
-                border &= ~(0x00000001u << level);
+                border &= ~(0x00000001u << (2 * level));
 
                 aroundList.Add(border);
                 aroundList.Add(border + 2);
@@ -269,7 +269,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
             // 上の領域がどこまでか探査（要再帰して数検索してリストに入れる）
             border = aMortonOrder;
             level = 0;
-            while((aMortonOrder << level*2) % 4 == 0) {
+            while(((aMortonOrder >> level * 2) & 2) == 0) {
                 // 置き換え
                 border |= 0x00000002u << (2 * level);
                 level++;
@@ -281,7 +281,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
 
             if(level <= aLevel - 2) {
                 // 寄り目
-                border &= ~(0x00000002u << level);
+                border &= ~(0x00000002u << (2 * level));
 
                 aroundList.Add(border);
                 aroundList.Add(border + 1);
@@ -289,7 +289,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
 
                 uint border2 = border;
                 level = 0;
-                while((border << level * 2) % 2 == 0) {
+                while((border >> level * 2) % 2 == 0) {
                     // 置き換え
                     border2 |= 0x00000001u << (2 * level);
                     level++;
@@ -301,7 +301,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
 
                 if(level <= aLevel - 2) {
                     // 寄り目
-                    border2 &= ~(0x00000001u << level);
+                    border2 &= ~(0x00000001u << (2 * level));
 
                     aroundList.Add(border2);
                 }
@@ -314,13 +314,14 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
             // 右の領域がどこまでか探査（要再帰して数検索してリストに入れる）
             uint border = aMortonOrder;
             int level = 0;
-            while((aMortonOrder << level * 2) % 2 == 1) {
+            while((aMortonOrder >> level * 2) % 2 == 1) {
                 // 置き換え
                 level++;
             }
             if(level <= aLevel - 2) {
-                // 0xAAAAAAAA keeps only the z bits, and 0x55555555 keeps only the x bits.
-                border = (uint)((aMortonOrder & 0xAAAAAAAA) | (0x00000001 << (2 * level)));
+                // 0x55555555 keeps only the x bits, so only the x bits below level, the carried ones,
+                // are cleared.
+                border = (uint)((aMortonOrder & ~(0x55555555u & ((1u << (2 * level)) - 1))) | (0x00000001 << (2 * level)));
 
                 aroundList.Add(border);
                 aroundList.Add(border + 2);
@@ -329,7 +330,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
             // 上の領域がどこまでか探査（要再帰して数検索してリストに入れる）
             border = aMortonOrder;
             level = 0;
-            while(((aMortonOrder << level * 2) & 2) == 0) {
+            while(((aMortonOrder >> level * 2) & 2) == 0) {
                 // 置き換え
                 border |= 0x00000002u << (2 * level);
                 level++;
@@ -341,17 +342,17 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
 
             if(level <= aLevel - 2) {
                 // 寄り目
-                border &= ~(0x00000002u << level);
+                border &= ~(0x00000002u << (2 * level));
 
                 aroundList.Add(border);
                 aroundList.Add(border - 1);
 
                 level = 0;
-                while((border << level * 2) % 2 == 1) {
+                while((border >> level * 2) % 2 == 1) {
                     level++;
                 }
                 if(level <= aLevel - 2) {
-                    uint border2 = (uint)((border & 0xAAAAAAAA) | (0x00000001 << (2 * level)));
+                    uint border2 = (uint)((border & ~(0x55555555u & ((1u << (2 * level)) - 1))) | (0x00000001 << (2 * level)));
 
                     aroundList.Add(border2);
                 }
@@ -364,7 +365,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
             // 左の領域がどこまでか探査（要再帰して数検索してリストに入れる）
             uint border = aMortonOrder;
             int level = 0;
-            while((aMortonOrder << level * 2) % 2 == 0) {
+            while((aMortonOrder >> level * 2) % 2 == 0) {
                 // 置き換え
                 border |= 0x00000001u << (2 * level);
                 level++;
@@ -376,7 +377,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
 
             if(level <= aLevel - 2) {
                 // 寄り目
-                border &= ~(0x00000001u << level);
+                border &= ~(0x00000001u << (2 * level));
 
                 aroundList.Add(border);
                 aroundList.Add(border - 2);
@@ -384,21 +385,21 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
 
             // 下の領域がどこまでか探査（要再帰して数検索してリストに入れる）
             level = 0;
-            while(((aMortonOrder << level * 2) & 2) != 0) {
+            while(((aMortonOrder >> level * 2) & 2) != 0) {
                 // 置き換え
                 level++;
             }
             if(level <= aLevel - 2) {
-                uint border2 = (uint)((aMortonOrder & 0x55555555) | (0x00000002 << (2 * level)));
+                uint border2 = (uint)((aMortonOrder & ~(0xAAAAAAAAu & ((1u << (2 * level)) - 1))) | (0x00000002 << (2 * level)));
 
                 aroundList.Add(border2);
                 aroundList.Add(border2 + 1);
 
 
-                uint border3 = aMortonOrder;
+                uint border3 = border2;
                 level = 0;
-                while((border2 << level * 2) % 2 == 0) {
-                    border |= 0x00000001u << (2 * level);
+                while((border2 >> level * 2) % 2 == 0) {
+                    border3 |= 0x00000001u << (2 * level);
                     level++;
 
                     if(level > aLevel - 2) {
@@ -408,7 +409,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
 
                 if(level <= aLevel - 2) {
                     // 寄り目
-                    border3 &= ~(0x00000001u << level);
+                    border3 &= ~(0x00000001u << (2 * level));
 
                     aroundList.Add(border3);
                 }
@@ -421,33 +422,33 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
             // 左の領域がどこまでか探査（要再帰して数検索してリストに入れる）
             uint border = aMortonOrder;
             int level = 0;
-            while((aMortonOrder << level * 2) % 2 == 1) {
+            while((aMortonOrder >> level * 2) % 2 == 1) {
                 // 置き換え
                 level++;
             }
             if(level <= aLevel - 2) {
-                border = (uint)((aMortonOrder & 0xAAAAAAAA) | (0x00000001 << (2 * level)));
+                border = (uint)((aMortonOrder & ~(0x55555555u & ((1u << (2 * level)) - 1))) | (0x00000001 << (2 * level)));
                 aroundList.Add(border);
                 aroundList.Add(border - 2);
             }
 
             // 下の領域がどこまでか探査（要再帰して数検索してリストに入れる）
             level = 0;
-            while(((aMortonOrder << level * 2) & 2) != 0) {
+            while(((aMortonOrder >> level * 2) & 2) != 0) {
                 // 置き換え
                 level++;
             }
             if(level <= aLevel - 2) {
-                border = (uint)((aMortonOrder & 0x55555555) | (0x00000002 << (2 * level)));
+                border = (uint)((aMortonOrder & ~(0xAAAAAAAAu & ((1u << (2 * level)) - 1))) | (0x00000002 << (2 * level)));
                 aroundList.Add(border);
                 aroundList.Add(border - 1);
 
                 level = 0;
-                while((border << level * 2) % 2 == 1) {
+                while((border >> level * 2) % 2 == 1) {
                     level++;
                 }
                 if(level <= aLevel - 2) {
-                    uint border2 = (uint)((border & 0xAAAAAAAA) | (0x00000001 << (2 * level)));
+                    uint border2 = (uint)((border & ~(0x55555555u & ((1u << (2 * level)) - 1))) | (0x00000001 << (2 * level)));
 
                     aroundList.Add(border2);
                 }
@@ -585,7 +586,7 @@ public partial class AcBattleAreaManager : Singleton<AcBattleAreaManager> {
     /// Init runs here, so the cell array and level table exist only from Start on.
     /// </summary>
     private void Start() {
-        this.Init(m_splitLevelKari, m_centerKari, m_areaSizeKari);
+        this.Init(m_splitLevelKari, new Vector2(m_centerKari.x, m_centerKari.z), m_areaSizeKari);
     }
     private void Update() {
         this.UpdateDynamicObject();
