@@ -118,6 +118,10 @@ public class AcBattleBuffDebuffManager : Singleton<AcBattleBuffDebuffManager>
                             // Reset to off every frame. It turns on only when the capsule around
                             // the caster hits a hero with hero id 60 whose Hp is above 0.
                             buffDebuff.IsEnable = false;
+                            if (buffDebuffPlayer == null || buffDebuffPlayer.HeroLink == null)
+                            {
+                                continue;
+                            }
                             int battleObjectLayer = 1 << LAYER_ID_BATTLE_OBJ;     // Layerは1,用はshiftだよ
                             int count = Physics.CapsuleCastNonAlloc(buffDebuffPlayer.HeroLink.trans.position, buffDebuffPlayer.HeroLink.trans.position, buffDebuff.ParamLink.SkillParamLink.area_length_min, Vector3.up, this.raycastHitsCache, buffDebuffPlayer.HeroLink.Height, battleObjectLayer);
                             for (int cnt = 0; cnt < count; cnt++)
@@ -144,6 +148,11 @@ public class AcBattleBuffDebuffManager : Singleton<AcBattleBuffDebuffManager>
                             // SKILL_7030_SEX_BATTLE_BL is not counted once IsHeroActionAfter is
                             // true.
                             buffDebuff.IsEnable = false;
+                            if (buffDebuffPlayer == null || buffDebuffPlayer.HeroLink == null)
+                            {
+                                buffDebuff.Param = 1f;
+                                continue;
+                            }
                             int battleObjectLayer = 1 << LAYER_ID_BATTLE_OBJ;     // Layerは1,用はshiftだよ
                             int count = Physics.CapsuleCastNonAlloc(buffDebuffPlayer.HeroLink.trans.position, buffDebuffPlayer.HeroLink.trans.position, buffDebuff.ParamLink.SkillParamLink.area_length_min, Vector3.up, this.raycastHitsCache, buffDebuffPlayer.HeroLink.Height, battleObjectLayer);
                             // 範囲内の仲間カウント
