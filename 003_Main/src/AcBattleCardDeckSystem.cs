@@ -258,11 +258,16 @@ public class AcBattleCardDeckSystem : LcDisposable
     /// </summary>
     public void ResetCooldDownAll()
     {
-        // Every array entry is visited without an empty check, so each entry must have a
-        // BattleCardSystem.
+        // Every array entry is visited and empty slots are skipped, so each non-empty entry must
+        // have a BattleCardSystem.
         var max = CardRealListLink.Length;
         for (int i = 0; i < max; ++i)
         {
+            if (IsEmpty(i))
+            {
+                continue;
+            }
+
             CardRealListLink[i].BattleCardSystem.ExitCoolDown();
         }
     }
