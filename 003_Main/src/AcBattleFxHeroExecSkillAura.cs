@@ -550,9 +550,10 @@ public class AcBattleFxHeroExecSkillAura : LcMonoBehaviour, AcConfigParam.IEvent
 
     private void _setCurrentHeroColor(int aLevel)
     {
-        // A level equal to m_lastLevel (0 at start) keeps the current set.
-        if (aLevel == m_lastLevel)
+        // A level equal to m_lastLevel keeps the current set once one has been chosen.
+        if (aLevel == m_lastLevel && m_currentHeroColor != null)
             return;
+        m_lastLevel = aLevel;
 
         // Bloom off gives the low set, bloom on without HDR the non-HDR high set, and otherwise
         // the high set. aLevel only serves the early-out above.
