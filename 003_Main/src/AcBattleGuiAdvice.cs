@@ -204,6 +204,10 @@ public class AcBattleGuiAdvice : Singleton<AcBattleGuiAdvice>
 		{
 			// The owner is looked up each frame until one is found.
 			m_battlePlayerOwnerLink = AcBattlePlayerManager.GetBattlePlayerOwner();
+			if (m_battlePlayerOwnerLink == null)
+			{
+				return;
+			}
 		}
 		switch (m_ownerDeathState)
 		{
