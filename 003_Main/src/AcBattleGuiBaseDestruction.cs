@@ -89,6 +89,8 @@ public class AcBattleGuiBaseDestruction : Singleton<AcBattleGuiBaseDestruction> 
   private int m_lastBlueCount = 0;
   private int m_lastRedCount = 0;
   private bool m_isBlockFlash = false;
+  /// <summary> サインとスコアルートの位置を入れ替え済みか.</summary>
+  private bool m_isTeamPosSwapped = false;
 
   // ---------------------------------------------
   // enum
@@ -357,13 +359,16 @@ public class AcBattleGuiBaseDestruction : Singleton<AcBattleGuiBaseDestruction> 
       if (AcBattlePlayerManager.GetBattlePlayerOwnerGroupId() == 1) {
         LcUtility.SetIsGameObjectActive(m_goTeamSignBlue, true);
       } else if (AcBattlePlayerManager.GetBattlePlayerOwnerGroupId() == 2) {
-        var tempPos = m_goTeamSignBlue.transform.position;
-        m_goTeamSignBlue.transform.position = m_goTeamSignRed.transform.position;
-        m_goTeamSignRed.transform.position = tempPos;
+        if (!m_isTeamPosSwapped) {
+          var tempPos = m_goTeamSignBlue.transform.position;
+          m_goTeamSignBlue.transform.position = m_goTeamSignRed.transform.position;
+          m_goTeamSignRed.transform.position = tempPos;
 
-        var tempRtPos = m_tfScoreBlueRoot.anchoredPosition;
-        m_tfScoreBlueRoot.anchoredPosition = m_tfScoreRedRoot.anchoredPosition;
-        m_tfScoreRedRoot.anchoredPosition = tempRtPos;
+          var tempRtPos = m_tfScoreBlueRoot.anchoredPosition;
+          m_tfScoreBlueRoot.anchoredPosition = m_tfScoreRedRoot.anchoredPosition;
+          m_tfScoreRedRoot.anchoredPosition = tempRtPos;
+          m_isTeamPosSwapped = true;
+        }
         LcUtility.SetIsGameObjectActive(m_goTeamSignRed, true);
       }
     }
