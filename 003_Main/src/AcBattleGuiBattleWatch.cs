@@ -182,7 +182,7 @@ public class AcBattleGuiBattleWatch : Singleton<AcBattleGuiBattleWatch>
   /// </summary>
   public static AcBattlePlayer GetSelectedInfo()
   {
-    return Singleton<AcBattleGuiBattleWatch>.Instance._getSelectedInfo().GetPlayer();
+    return Singleton<AcBattleGuiBattleWatch>.Instance._getSelectedPlayer();
   }
 
   /// <summary>
