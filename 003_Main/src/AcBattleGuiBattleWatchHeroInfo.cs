@@ -29,6 +29,8 @@ public class AcBattleGuiBattleWatchHeroInfo : MonoBehaviour
 		// クリア
 		if (aPlayer == null)
 		{
+			m_player = null;
+
 			if (m_tglSelect != null)
 			{
 				m_tglSelect.enabled = false;
