@@ -36,7 +36,7 @@ public class AcBattleGuiBottomMenuOffset : MonoBehaviour
 			Vector3 pos = m_trans.anchoredPosition;
 			pos.y = m_initialPos.y + offset;
 			m_trans.anchoredPosition = pos;
-			m_preBottomUIOffset = AcConfigParam.TopMenuOffsetLevel;
+			m_preBottomUIOffset = AcConfigParam.BottomMenuOffsetLevel;
 		}
 	}
 }
