@@ -62,6 +62,8 @@ public class AcBattleGuiBuffDebuffPopup : LcMonoBehaviour
 
 	private Vector3						m_screenPos = Vector3.zero;
 
+	private Vector3						m_lastRandomHosei = Vector3.zero;
+
 	public bool Emit(Transform aTf,Camera aMainCameraLink,Camera aUiCameraLink,string aText,EBuffOrDebuff aBuffOrDebuff,Color aColorBuffLowLevel,Color aColorDebuffLowLevel)
 	{
 		// A null target is the only rejection. The caller then suspends the popup.
@@ -88,8 +90,9 @@ public class AcBattleGuiBuffDebuffPopup : LcMonoBehaviour
 		// its shape and only its place changes.
 		Vector3 randomHosei = new Vector3(Random.Range(-m_randomEmitPositionRangeX, m_randomEmitPositionRangeX),Random.Range(-m_randomEmitPositionRangeY,m_randomEmitPositionRangeY),0f);
 
-		m_twPos.from += randomHosei;
-		m_twPos.to += randomHosei;
+		m_twPos.from += randomHosei - m_lastRandomHosei;
+		m_twPos.to += randomHosei - m_lastRandomHosei;
+		m_lastRandomHosei = randomHosei;
 		m_twPos.RePlayForward();
 
 		if(AcConfigParam.IsEnableQualityLevel(AcConfigQualityLevelDefine.ENABLE_GUI_DAMAGE_TWEEN_ALPHA) == true)

@@ -46,6 +46,9 @@ public class AcBattleGuiScorePopup : LcMonoBehaviour {
 	/// <summary>位置座標のランダム指定範囲Y.</summary>
 	[SerializeField]
 	private float m_randomEmitPositionRangeY = 30.0f;
+
+	/// <summary>前回の位置座標のランダム補正.</summary>
+	private Vector3 m_lastRandomEmitPosition = Vector3.zero;
 	
 	//
 	// メンバ変数
@@ -92,8 +95,9 @@ public class AcBattleGuiScorePopup : LcMonoBehaviour {
 			UnityEngine.Random.Range( -m_randomEmitPositionRangeY, m_randomEmitPositionRangeY ),
 			0.0f
 			);
-		// The offset is added to the current from value, so offsets from successive emits add up.
-		m_twPos.from += v;
+		// The previous emit's offset is taken back, so offsets from successive emits don't add up.
+		m_twPos.from += v - m_lastRandomEmitPosition;
+		m_lastRandomEmitPosition = v;
 
 		// ターゲットの有効化.
 		m_twTarget.SetIsTargetActive( true );
