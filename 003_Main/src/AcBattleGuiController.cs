@@ -844,6 +844,10 @@ public class AcBattleGuiController : Singleton<AcBattleGuiController>
                                 Singleton<AcSceneManager>.Instance.ChangeSceneWithCloseTransitionBlack("Main");
                             });
                         }
+                        else
+                        {
+                            this.m_resultRequestState = EResultRequestState.Complete;
+                        }
                     }
                 );
         }
@@ -889,6 +893,7 @@ public class AcBattleGuiController : Singleton<AcBattleGuiController>
                 },
                     e =>
                     {
+                        this.m_resultRequestState = EResultRequestState.Complete;
                     }
                 );
         }
@@ -931,6 +936,7 @@ public class AcBattleGuiController : Singleton<AcBattleGuiController>
                 },
                     e =>
                     {
+                        this.m_resultRequestState = EResultRequestState.Complete;
                     }
                 );
             return;
@@ -968,6 +974,7 @@ public class AcBattleGuiController : Singleton<AcBattleGuiController>
                 },
                     e =>
                     {
+                        this.m_resultRequestState = EResultRequestState.Complete;
                     }
                 );
         }
