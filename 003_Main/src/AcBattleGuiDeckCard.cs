@@ -646,7 +646,9 @@ public class AcBattleGuiDeckCard : LcMonoBehaviour, UnityEngine.EventSystems.IPo
         {
             return;
         }
-        if (m_isBlockSkill == true)
+        if (m_isBlockSkill == true
+        && (m_cardOperationState == ECardOperationState.SkillSetup
+         || m_cardOperationState == ECardOperationState.SkillCancel))
         {
             return;
         }
@@ -666,7 +668,8 @@ public class AcBattleGuiDeckCard : LcMonoBehaviour, UnityEngine.EventSystems.IPo
             // A swipe is recognised only once it moves more than 20 units vertically from the
             // press position. The up test is checked first, so a drag that is already above the
             // start never reaches the down branch.
-            if (m_drag.IsDragUpStart(e)
+            if (m_isBlockSkill == false
+            && m_drag.IsDragUpStart(e)
             && m_drag.IsDargUp(e))
             {
                 // スキル使用の予約
