@@ -651,6 +651,7 @@ public class			AcBattleGuiDeckHero
 
 		//バトル中ではないならば何もしない
 		if(!AcBattleUtility.IsBattleRunning()){ return; }
+		if(m_battlePlayerLink == null){ return; }
 
 		//ボタンが選択行動可能ならば
 		if(m_btn.interactable){
@@ -658,6 +659,9 @@ public class			AcBattleGuiDeckHero
 			//! ゲージ更新
 			//-----------------------------------------------------------
 			_updatePowerGauge(dt);
+
+			//! スキル情報更新
+			_updateSkillInfomation(dt);
 		}
 
 		//-----------------------------------------------------------
