@@ -442,7 +442,7 @@ public class AcBattleGuiKillPlayerInfoManager : Singleton<AcBattleGuiKillPlayerI
 			case 6000: return AcMasterDataText.GetText( TEXT_ID_CARD.TX_HERO_P_SKILL0001 ); // 宝箱発見
 			case 6010: return AcMasterDataText.GetText( TEXT_ID_CARD.TX_HERO_P_SKILL0002 ); // 鎧自在
 			case 6020: return AcMasterDataText.GetText( TEXT_ID_CARD.TX_HERO_P_SKILL0003 ); // 挑発を破る
-			case 6030: return AcMasterDataText.GetText( TEXT_ID_CARD.TX_HERO_ACTION0004 ); // ディメンションブレイク
+			case 6030: return AcMasterDataText.GetText( TEXT_ID_CARD.TX_HERO_P_SKILL0004 ); // ディメンションブレイク
 			case 6040: return AcMasterDataText.GetText( TEXT_ID_CARD.TX_HERO_P_SKILL0005 ); // 勇猛果敢
 			case 6050: return AcMasterDataText.GetText( TEXT_ID_CARD.TX_HERO_P_SKILL0006 ); // 討滅の剣聖
 
