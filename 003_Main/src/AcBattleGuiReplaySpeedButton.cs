@@ -28,6 +28,14 @@ public class AcBattleGuiReplaySpeedButton : MonoBehaviour
         _initialize();
     }
 
+    private void OnEnable()
+    {
+        if (m_ratioList == null)
+        {
+            StartCoroutine(SetupSpeedRatio());
+        }
+    }
+
     private void _initialize()
     {
         gameObject.SetActive(false);
