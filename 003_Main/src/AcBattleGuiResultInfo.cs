@@ -312,10 +312,11 @@ public class AcBattleGuiResultInfo : Singleton<AcBattleGuiResultInfo> {
 					m_requestState = ERequestState.Complete;
 				},
 				(System.Exception e)=>{
+					m_requestState = ERequestState.Complete;
 				}
 			);
-			// Only the success handler sets Complete, so this coroutine, and every scene change
-			// waiting on m_requestState, stays pending until a response arrives.
+			// Both handlers set Complete, so this coroutine, and every scene change
+			// waiting on m_requestState, stays pending until the request succeeds or fails.
 			while(m_requestState != ERequestState.Complete){
 				yield return 0;
 			}
