@@ -213,7 +213,7 @@ public class AcBattleGuiSkillRange : LcMonoBehaviour
 		// Start
 		//----------------------------------------
 		LcUtility.SetIsGameObjectActive( m_goRoot, true );
-		// Only normal markers set this; ShowCircle leaves it as it was, and LateUpdate reads it to
+		// ShowCircle sets this to 0, and LateUpdate reads it to
 		// decide whether to aim.
 		m_currentShapeId = area_shape;
 
@@ -236,6 +236,7 @@ public class AcBattleGuiSkillRange : LcMonoBehaviour
 		// The root is reset so that a circle placed in UI coordinates is not turned by an earlier
 		// aim.
 		m_tfRootLink.localRotation = Quaternion.identity;
+		m_currentShapeId = 0;
 
 		_updateTransform( m_transImgRangeCircle );
 		LcUtility.SetMonoBehaviourEnable( m_imgRangeBox, false );
