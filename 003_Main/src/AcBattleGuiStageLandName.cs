@@ -246,7 +246,7 @@ public class AcBattleGuiStageLandName
 		
 		this.m_twgrpEnableBarrier.Initialize();
 		
-		this.m_twgrpEnableBarrier.Initialize();
+		this.m_twgrpEnableCoolDown.Initialize();
 	}
 	
 
@@ -424,6 +424,10 @@ public class AcBattleGuiStageLandName
 		}
 		// Runs every frame even before the owner exists; only the scaling below needs the owner's
 		// hero.
+		if( this.m_stageLandLink == null || this.m_containtsRootTransLink == null )
+		{
+			return;
+		}
 		_updatePos();
 
 		if( m_ownerBattlePlayerLink == null )
