@@ -68,6 +68,10 @@ public class AcBattleGuiStageLandNameManager
 		{
 			return;
 		}
+		if( Singleton<AcBattleGuiStageLandNameManager>.IsValid == false )
+		{
+			return;
+		}
 
 		for (int i = 0; i < Singleton<AcBattleGuiStageLandNameManager>.Instance.m_guiStageLandNameList.Count; i++)
 		{
