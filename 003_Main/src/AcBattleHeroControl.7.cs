@@ -477,12 +477,13 @@ public partial class AcBattleHeroControl
 								continue;
 							}
 						}
+						float healInterval = amount;
 						if (buffDebuff.EffectId == 720)
 						{
 							// 他人の場合はParam3、自分の場合はParam4の値を発動間隔に使用
-							amount = buffDebuff.UserId != UserId ? buffDebuff.Param3 : buffDebuff.Param4;
+							healInterval = buffDebuff.UserId != UserId ? buffDebuff.Param3 : buffDebuff.Param4;
 						}
-						if (AcBattleUtility.IsContinuityBuffDebuffApplyTiming(buffDebuff, amount))
+						if (AcBattleUtility.IsContinuityBuffDebuffApplyTiming(buffDebuff, healInterval))
 						{
 							var senderPlayer = AcBattlePlayerManager.GetBattlePlayerByUserId(buffDebuff.UserId);
 							AttackParam healParam = new AttackParam();
