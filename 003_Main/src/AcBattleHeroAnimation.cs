@@ -425,9 +425,11 @@ public class AcBattleHeroAnimation : LcTimelineEvent
         // デバッグ用のトランスフォーム取得
         Transform[] trans_list = gameObject.GetComponentsInChildren<Transform>();
         for (int i = 0; i < trans_list.Length; ++i) {
-            // Dictionary.Add throws on a repeated child name, so names under this object must be
-            // unique.
-            m_dicTransforms.Add(trans_list[i].name, trans_list[i]);
+            // The first child with a given name is kept; later ones with the same name are
+            // skipped.
+            if (!m_dicTransforms.ContainsKey(trans_list[i].name)) {
+                m_dicTransforms.Add(trans_list[i].name, trans_list[i]);
+            }
 
             // スケールオペレート用のスプリングボーンだけキャッシュ
             SpringBone[] springBones = trans_list[i].GetComponentsInChildren<SpringBone>();

@@ -272,9 +272,12 @@ public class AcBattleHeroCustom : MonoBehaviour
 		int num = componentsInChildren.Length;
 		for (int i = 0; i < num; i++)
 		{
-			// Dictionary.Add throws on a duplicate key, so two child transforms with the same name
-			// stop this loop.
-			m_transDic.Add(componentsInChildren[i].name, componentsInChildren[i]);
+			// The first child transform with a given name is kept; later ones with the same name
+			// are skipped.
+			if (!m_transDic.ContainsKey(componentsInChildren[i].name))
+			{
+				m_transDic.Add(componentsInChildren[i].name, componentsInChildren[i]);
+			}
 		}
 		meshSelector = GetComponentInChildren<AcHeroMeshSelector>();
 		colorChanger = GetComponentInChildren<AcHeroColorChange>();

@@ -710,11 +710,14 @@ public class AcBattleHeroEffect : MonoBehaviour
 
 	private void Start()
 	{
-		// GetComponentsInChildren includes this object. Dictionary.Add throws on a repeated name,
-		// so transform names under the hero must be unique.
+		// GetComponentsInChildren includes this object. The first transform with a given name is
+		// kept; later ones with the same name are skipped.
 		foreach (Transform transform in base.GetComponentsInChildren<Transform>())
 		{
-			this.m_transDic.Add(transform.name, transform);
+			if (!this.m_transDic.ContainsKey(transform.name))
+			{
+				this.m_transDic.Add(transform.name, transform);
+			}
 		}
 		base.StartCoroutine(this.StateWaitInit());
 	}

@@ -65,13 +65,16 @@ public class AcHeroHomeTimelineHandler : MonoBehaviour, AiBattleHeroAnimationEve
     private void CreateBoneCache()
     {
         boneTransformDictionary = new Dictionary<string, Transform>();
-        // Includes this transform; Add throws on a repeated name, so bone names under this object
-        // must be unique.
+        // Includes this transform; the first bone with a given name is kept and later ones with
+        // the same name are skipped.
         var boneList = GetComponentsInChildren<Transform>();
         for (int i = 0; i < boneList.Length; ++i)
         {
             var bone = boneList[i];
-            boneTransformDictionary.Add(bone.name, bone);
+            if (!boneTransformDictionary.ContainsKey(bone.name))
+            {
+                boneTransformDictionary.Add(bone.name, bone);
+            }
         }
     }
 
