@@ -144,7 +144,7 @@ public class AcBattleHeroEffect : MonoBehaviour
 
 	public void PlayAnimationEventEffect(string aName)
 	{
-		Singleton<AcBattleFactory>.Instance.CreateEffect("fx_hero_skill00", this.m_effectEmitterPos.position, this.m_effectEmitterPos.rotation, Vector3.one, 1f, null, false, false);
+		Singleton<AcBattleFactory>.Instance.CreateEffect(aName, this.m_effectEmitterPos.position, this.m_effectEmitterPos.rotation, Vector3.one, 1f, null, false, false);
 	}
 
 	public void SendEffect(Transform aBase, string aName, ref Vector3 aOffset, ref Vector3 aOffrot, ref Vector3 aOffscale, float aParticleScale, bool aIsAttach, HeroAttachType aAttachType, int overrideId)
