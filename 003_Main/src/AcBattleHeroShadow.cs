@@ -77,7 +77,7 @@ public class AcBattleHeroShadow : MonoBehaviour {
 			return;
 		}
 
-		if ( m_parentHero.IsGround() )
+		if ( m_parentHero.IsGround() && m_attachTrans != null )
 		{
 			Vector3 tPos = m_attachTrans.position - m_parentHero.trans.position;
 			// The world z offset becomes local y and the height is dropped.
