@@ -313,7 +313,6 @@ public class AcBattleManagerSingle : AcBattleManagerBase
         {
             // Progress is evaluated here once more so that success reflects the final frame.
             int challengeProgress = _getChallengeProgress(); 
-            m_isChallengeSuccess = _isCompleteChallengeCond(challengeProgress);
             // Set before StateGameResult starts so that UpdateBattle returns early from the next
             // frame on and the end check runs only once.
             m_syncGame.isEnded = true;
@@ -338,6 +337,7 @@ public class AcBattleManagerSingle : AcBattleManagerBase
                     break;
             }
 
+            m_isChallengeSuccess = _isCompleteChallengeCond(challengeProgress);
             StartCoroutine(StateGameResult());
         }
     }
@@ -351,7 +351,7 @@ public class AcBattleManagerSingle : AcBattleManagerBase
         {
             case 1:
                 // ゲーム勝利でクリア
-                return true;
+                return m_syncGame.isEnded && m_syncGame.result == structure.SyncGame.BattleResult.RESULT_WIN;
 
             case 2: // SPアビリティをX回撃つ
             case 3: // ノーマルアビリティをX回撃つ
