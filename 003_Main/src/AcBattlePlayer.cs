@@ -1092,7 +1092,7 @@ public class AcBattlePlayer : LcDisposable
 			}
 
             // バフを付けた人にアシストを付与
-            if (reason != DEATH_REASON.SUICIDE_ATTACK)
+            if (reason != DEATH_REASON.SUICIDE_ATTACK && aAttackerPlayer != null)
             {
                 // Buff and debuff assists are handed out only inside this block, so they need at
                 // least one recorded attacker. Buff assists go to whoever buffed the killer,
@@ -1139,7 +1139,7 @@ public class AcBattlePlayer : LcDisposable
                         continue;
 
                     // 自分が付けた場合は付与しない
-                    if (bdbuff.UserId != aAttackerPlayer.Id)
+                    if (aAttackerPlayer == null || bdbuff.UserId != aAttackerPlayer.Id)
                     {
                         AcBattlePlayer aBattlerPlayer = AcBattlePlayerManager.GetBattlePlayerByUserId(bdbuff.UserId);
                         aBattlerPlayer.BattlePlayerScore.AddAssistCount(1);
