@@ -104,7 +104,7 @@ public static class AcBattleResultExp
 
         // Levels 1 and below need nothing. Above that the need is floor(1.7^level * 10): level 2
         // needs 28 and level 3 needs 49.
-        return (long)Mathf.FloorToInt(Mathf.Pow(1.7f, aCurrentLevel) * 10f);
+        return (long)Math.Floor(Mathf.Pow(1.7f, aCurrentLevel) * 10f);
     }
 
     /// <summary>到達レベル</summary>
@@ -145,7 +145,7 @@ public static class AcBattleResultExp
         }
 
         // Same curve as the hero requirement.
-        return (long)Mathf.FloorToInt(Mathf.Pow(1.7f, aCurrentLevel) * 10f);
+        return (long)Math.Floor(Mathf.Pow(1.7f, aCurrentLevel) * 10f);
     }
 
     /// <summary>到達レベル</summary>
