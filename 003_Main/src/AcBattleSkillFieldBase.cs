@@ -75,10 +75,11 @@ public abstract class AcBattleSkillFieldBase<TObject, TData> : MonoBehaviour
 
         // Marks presence in this physics step; the next FixedUpdate turns it into
         // IsPreviousFrameIn.
+        bool wasCurrentFrameIn = objectWrapper.IsCurrentFrameIn;
         objectWrapper.IsCurrentFrameIn = true;
 
         //　前のフレームでいなかったら新規
-        if (objectWrapper.IsPreviousFrameIn == false)
+        if (objectWrapper.IsPreviousFrameIn == false && wasCurrentFrameIn == false)
         {
             objectWrapper.Time = 0.0f;
             OnObjectEnter(objectWrapper.TargetObject);
