@@ -328,8 +328,8 @@ public class AcBattleSkillFreezingWave : AcBattleSkillFieldBase<AcBattleHeroCont
 
             if (item.Time <= 0)
             {
-                // A queued item's Time is left at zero, so its collider is created on the Update
-                // after it was queued.
+                // A queued item's Time starts at FreezingDelay, so its collider is created once
+                // that delay has passed.
                 CreateCollider(item.Position, item.Scale, LifeTime);
                 invokeItems.RemoveAt(i);
             }
@@ -407,7 +407,8 @@ public class AcBattleSkillFreezingWave : AcBattleSkillFieldBase<AcBattleHeroCont
                     var item = new InvokeItem()
                     {
                         Position = nextColliderPosition,
-                        Scale = scale
+                        Scale = scale,
+                        Time = FreezingDelay
                     };
 
                     invokeItems.Add(item);
