@@ -446,7 +446,7 @@ public class	AcBattleSkillSuperNeet
 			}
 
 			// 一個前のレベルのエフェクトを非表示にする.
-			if( i_preEffect != null )
+			if( i_preEffect != null && i_preEfNum != i_efNum )
 			{
 				this._playTweenScale(
 					i_preEffect,
