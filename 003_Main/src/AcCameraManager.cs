@@ -527,7 +527,7 @@ public class AcCameraManager : MonoBehaviour
 		this.m_PlayerCamera.enabled = false;
 		this.m_OverheadCamera.enabled = false;
 		this.m_FreeCamera.enabled = false;
-		this.m_TutorialCamera.enabled = true;
+		this.m_TutorialCamera.enabled = false;
 		this.m_LiveCamera.SetTarget(aTarget, aSetting, ref aOffset, aIsEnableInter);
 		this.m_LiveCamera.enabled = true;
 		this.m_cameraMode = EBattleCameraMode.Live;
