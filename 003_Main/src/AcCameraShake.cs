@@ -68,6 +68,7 @@ public class AcCameraShake : LcMonoBehaviour
 		{
 			yield break;
 		}
+		this.m_elapsedTime = 0f;
 		while (this.m_elapsedTime < this.m_delay)
 		{
 			this.m_elapsedTime += AcGameTimer.Game.deltaTime;
