@@ -307,6 +307,7 @@ public class AcCardReal : LcDisposable
 		}
 
 		// Matches if any of the three skill type fields equals aSkillType.
+		if( m_mdCardSkillRecordLink == null ){ return false; }
 		return
 			m_mdCardSkillRecordLink.skill_type1 == aSkillType ||
 			m_mdCardSkillRecordLink.skill_type2 == aSkillType ||
@@ -352,7 +353,7 @@ public class AcCardReal : LcDisposable
 			return true;
 		}
 		
-		return ( m_mdCardSkillRecordLink.area_shape == aAreaShapeId ) ? true : false;
+		return ( m_mdCardSkillRecordLink != null && m_mdCardSkillRecordLink.area_shape == aAreaShapeId ) ? true : false;
 	}
 	
 	#endregion 検索/判定
