@@ -80,7 +80,10 @@ public class AcConveyableObject : MonoBehaviour
 
         Vector3 start = transformCache.position;
         // The ray starts at mid height so the floor under the object is not hit.
-        start.y += battleObjectCache.Height * 0.5f;
+        if (battleObjectCache != null)
+        {
+            start.y += battleObjectCache.Height * 0.5f;
+        }
 
         Vector3 dir = vec * Time.fixedDeltaTime;
         float dist = dir.magnitude;
@@ -90,7 +93,7 @@ public class AcConveyableObject : MonoBehaviour
         // The ray reaches dist plus Radius so the body's edge halts at the wall. With radius 0.5,
         // a step of 0.04 and a hit at 0.52, the object moves 0.02. A hit inside the radius cancels
         // the move.
-        if (Physics.Raycast(start, dir, out hit, dist + battleObjectCache.Radius, LAYER_MASK_BG))
+        if (battleObjectCache != null && Physics.Raycast(start, dir, out hit, dist + battleObjectCache.Radius, LAYER_MASK_BG))
         {
             if (hit.distance > battleObjectCache.Radius - Mathf.Epsilon)
             {
