@@ -215,9 +215,9 @@ public class AcFreeCamera : AcLateUpdateCamera
 					continue;
 				}
 				// Removes the move's component into the wall; e.g. move (0,0,-4) against normal
-				// (0,0,1) adds (0,0,4). Each contact uses the original move, so a repeated normal
-				// subtracts again.
-				vec -= normal * Vector3.Dot( move, normal );
+				// (0,0,1) adds (0,0,4). Each contact uses the move left by earlier contacts, so a
+				// repeated normal removes nothing more.
+				move -= normal * Vector3.Dot( move, normal );
 			}
 			move += vec;
 		}
