@@ -375,18 +375,18 @@ public class AcGameStatus : Singleton<AcGameStatus>
 	//指定の解像度へ変更する
 	public static void ChangeResolution( int aWidth, int aHeight )
 	{
-        Singleton<AcGameStatus>.Instance.ScreenHeight = aWidth;
-        Singleton<AcGameStatus>.Instance.ScreenWidth = aHeight;
+        Singleton<AcGameStatus>.Instance.ScreenHeight = aHeight;
+        Singleton<AcGameStatus>.Instance.ScreenWidth = aWidth;
 
-		Singleton<AcGameStatus>.Instance.HeightRate = aHeight / Singleton<AcGameStatus>.Instance.StartScreenHeight;
-		Singleton<AcGameStatus>.Instance.WidthRate = aWidth / Singleton<AcGameStatus>.Instance.StartScreenWidth;
+		Singleton<AcGameStatus>.Instance.HeightRate = (float)aHeight / Singleton<AcGameStatus>.Instance.StartScreenHeight;
+		Singleton<AcGameStatus>.Instance.WidthRate = (float)aWidth / Singleton<AcGameStatus>.Instance.StartScreenWidth;
 
         Screen.SetResolution( Singleton<AcGameStatus>.Instance.ScreenWidth , Singleton<AcGameStatus>.Instance.ScreenHeight , true );
 	}
 
 	public static void ChangeResolution( float ratio )
 	{
-        ChangeResolution( (int)( Singleton<AcGameStatus>.Instance.StartScreenHeight * ratio ) ,  (int)( Singleton<AcGameStatus>.Instance.StartScreenWidth * ratio ) );
+        ChangeResolution( (int)( Singleton<AcGameStatus>.Instance.StartScreenWidth * ratio ) ,  (int)( Singleton<AcGameStatus>.Instance.StartScreenHeight * ratio ) );
 	}
 
     /// <summary>
