@@ -249,19 +249,26 @@ public static class AcGameUtility
         }
 
         // The callback goes on the tween that ends last, judged by delay + duration. Ties keep the
-        // earliest index, and if every total is 0 it falls back to index 0.
+        // earliest index, and if every total is 0 it falls back to the first non-null entry.
         float totalTime = 0f;
         int maxIdx = 0;
 
         for (int i = 0; i < aTwList.Length; i++)
         {
+            if (aTwList[i] == null) continue;
+
             float nowTime = aTwList[i].delay + aTwList[i].duration;
 
-            if (totalTime < nowTime)
+            if (totalTime < nowTime || aTwList[maxIdx] == null)
             {
                 totalTime = nowTime;
                 maxIdx = i;
             }
+        }
+
+        if (aTwList[maxIdx] == null)
+        {
+            return false;
         }
 
         // AddListener appends, so registering twice fires the callback twice.
@@ -306,7 +313,7 @@ public static class AcGameUtility
         return Sprite.Create(
             aTex,
             new Rect(0f, 0f, aTex.width, aTex.height),
-            new Vector2(aTex.width / 2f, aTex.height / 2f));
+            new Vector2(0.5f, 0.5f));
     }
 
     /// <summary>
