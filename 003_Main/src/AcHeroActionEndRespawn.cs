@@ -29,6 +29,8 @@ public class AcHeroActionEndRespawn : AcHeroAction
 
 	protected override void StartInternal()
 	{
+		currentChargeTime = 0f;
+		isCharged = false;
 	}
 	
 	protected override void UpdateInternal(float elapsedTime)
