@@ -136,7 +136,7 @@ public class AcHeroActionEndRangeFreezingAttack : AcHeroAction
 			invokeItem.Time -= elapsedTime;
 			if (invokeItem.Time <= 0f)
 			{
-				Invoke(invokeItem.Position, invokeItem.Attribute);
+				Invoke(invokeItem.Position, invokeItem.AttackRate, invokeItem.Attribute);
 				this.invokeList.RemoveAt(i);
 			}
 			else
@@ -209,7 +209,7 @@ public class AcHeroActionEndRangeFreezingAttack : AcHeroAction
 		Singleton<AcBattleFactory>.Instance.CreateEffect("fx_ig00_action_01", to, this.heroControl.transform.rotation, new Vector3(effectScale, effectScale, effectScale), 1.0f, null, false, false);
 
 		// The damage lands area_active later, counted down in Update.
-		this.invokeList.Add(new InvokeItem(){ Position = to, Time = this.heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink.area_active, Attribute = attribute });
+		this.invokeList.Add(new InvokeItem(){ Position = to, Time = this.heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink.area_active, AttackRate = attackRate, Attribute = attribute });
 	}
 	
 	private readonly float OverwrapHeightBelowThresholdRatio = 0.5f;
@@ -217,11 +217,11 @@ public class AcHeroActionEndRangeFreezingAttack : AcHeroAction
 	private readonly float RaycastHeightBelowThresholdRatio = 5.0f;
 	private Collider[] colliderBuffer = new Collider[32];
 
-	private void Invoke(Vector3 to, int attribute)
+	private void Invoke(Vector3 to, float attackRate, int attribute)
 	{
 		this.dummyFloatList.Clear();
 
-		float skillPower = AcBattleUtility.CalcSkillPower(this.heroControl.BattlePlayer, this.heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink, this.heroControl.HeroReal.HeroActionParamGrowth, 1f, ref this.dummyFloatList, attribute);
+		float skillPower = AcBattleUtility.CalcSkillPower(this.heroControl.BattlePlayer, this.heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink, this.heroControl.HeroReal.HeroActionParamGrowth, attackRate, ref this.dummyFloatList, attribute);
 
 		// 攻撃カウント
 		if (AcBattleController.IsManualPlayer(this.heroControl))
@@ -353,6 +353,7 @@ public class AcHeroActionEndRangeFreezingAttack : AcHeroAction
 	{
 		public Vector3 Position;
 		public float Time;
+		public float AttackRate;
 		public int Attribute;
 	}
 }

@@ -47,6 +47,7 @@ public class AcHeroActionEndRangeUpperAttack : AcHeroAction
 	{
 		public Vector3 Position;
 		public float Time;
+		public float AttackRate;
 		public int Attribute;
 	}
 
@@ -153,7 +154,7 @@ public class AcHeroActionEndRangeUpperAttack : AcHeroAction
 			item.Time -= elapsedTime;
 			if (item.Time <= 0f)
 			{
-				Invoke(item.Position, item.Attribute);
+				Invoke(item.Position, item.AttackRate, item.Attribute);
 				invokeList.RemoveAt(i);
 			}
 			else
@@ -237,12 +238,13 @@ public class AcHeroActionEndRangeUpperAttack : AcHeroAction
 			{
 				Position = to,
 				Time = delay,
+				AttackRate = attackRate,
 				Attribute = attribute,
 			});
 		}
 		else
 		{
-			Invoke(to, attribute);
+			Invoke(to, attackRate, attribute);
 		}
 	}
 
@@ -251,10 +253,10 @@ public class AcHeroActionEndRangeUpperAttack : AcHeroAction
 	/// Resolves the hit once per landing. All players in the height window and within range on the
 	/// flat take the same power.
 	/// </summary>
-	private void Invoke(Vector3 to, int attribute)
+	private void Invoke(Vector3 to, float attackRate, int attribute)
 	{
 		dummyFloatList.Clear();
-		var power = AcBattleUtility.CalcSkillPower(heroControl.BattlePlayer, heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink, heroControl.HeroReal.HeroActionParamGrowth, 1f, ref dummyFloatList, attribute);
+		var power = AcBattleUtility.CalcSkillPower(heroControl.BattlePlayer, heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink, heroControl.HeroReal.HeroActionParamGrowth, attackRate, ref dummyFloatList, attribute);
 
 		if (AcBattleController.IsManualPlayer(heroControl))
 		{

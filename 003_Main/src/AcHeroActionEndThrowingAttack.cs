@@ -140,7 +140,7 @@ public class AcHeroActionEndThrowingAttack : AcHeroAction
 		base.SendSkillForSync(position, to, attackRate, attribute, targetId, targetType);
 
 		dummyFloatList.Clear();
-		var power = AcBattleUtility.CalcSkillPower(heroControl.BattlePlayer, heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink, heroControl.HeroReal.HeroActionParamGrowth, 1f, ref dummyFloatList, attribute);
+		var power = AcBattleUtility.CalcSkillPower(heroControl.BattlePlayer, heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink, heroControl.HeroReal.HeroActionParamGrowth, attackRate, ref dummyFloatList, attribute);
 		AcHeroActionMissileObject.Create("fx_fg00_action_02", position, to, heroControl, power, attribute, range, force, 0.1f, heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink.id, "fx_fg00_action_01");
 
 		// Counted once per throw and only for the manual player.
