@@ -176,7 +176,7 @@ public class AcHeroHomeTimelineHandler : MonoBehaviour, AiBattleHeroAnimationEve
             {
                 var particle = particleSystems[i];
                 var main = particle.main;
-                main.startSize = main.startSize.Scaled(aScale.x);
+                main.startSize = main.startSize.Scaled(aParticleScale);
             }
         }
         return go;
