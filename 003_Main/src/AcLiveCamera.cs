@@ -152,8 +152,8 @@ public class AcLiveCamera : AcLateUpdateCamera
 		Vector3		now_euler = Target.eulerAngles;
 		// Yaw and pitch are limited relative to the setting's own orientation; roll from
 		// LookRotation stays zero.
-		target_euler.x -= now_euler.x;
-		target_euler.y -= now_euler.y;
+		target_euler.x = Mathf.DeltaAngle( now_euler.x, target_euler.x );
+		target_euler.y = Mathf.DeltaAngle( now_euler.y, target_euler.y );
 		LiveCameraSetting		settings = m_setting.setting;	// 構造体がコピーになる予防
 		target_euler.x = Mathf.Clamp( target_euler.x, -settings.limitRotX, settings.limitRotX );
 		target_euler.y = Mathf.Clamp( target_euler.y, -settings.limitRotY, settings.limitRotY );
