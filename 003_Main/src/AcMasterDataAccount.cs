@@ -162,7 +162,7 @@ public class AcMasterDataAccount : AcMasterDataBase<AcMasterDataAccount>
 	{
 		if (UserEx.IsPrime(user))
 		{
-			return 10 + this.GetRecordByExp(user.exp).tm_slot;
+			return 10 + this.GetRecordByExp(user.exp).follow;
 		}
 		return 10;
 	}
