@@ -225,6 +225,7 @@ public class AcMasterDataAll : AcMasterDataBase<AcMasterDataAll>
 		int limitBreak = 0;
 		int before = 0;
 		List<int> limitBreakNumList = GetLimitBreakNumList(rarity);
+		limitBreak = Mathf.Min(limitBreakNumList.Count, limitBreakMax);
 		// Entries are cumulative card counts per break and must ascend. With [2,5,10], cardNum 1
 		// gives 0 and cardNum 3 gives 1, because 2 <= 3 < 5.
 		for (int i = 0; i < limitBreakNumList.Count; i++)
@@ -251,12 +252,13 @@ public class AcMasterDataAll : AcMasterDataBase<AcMasterDataAll>
 	/// <returns></returns>
 	public int GetLimitBreakNum(int rarity, int limitBreak)
 	{
-		// Break 0 needs no cards. Breaks 1..5 read entries 0..4 of the rarity's list.
+		// Break 0 needs no cards. Breaks 1..5 read entries 0..4 of the rarity's list; a higher
+		// break reads the last entry.
 		if (limitBreak == 0)
 		{
 			return 0;
 		}
-		return rarity_lb[rarity - 1][limitBreak - 1];
+		return rarity_lb[rarity - 1][Mathf.Min(limitBreak, rarity_lb[rarity - 1].Count) - 1];
 	}
 
 	/// <summary>
@@ -315,7 +317,7 @@ public class AcMasterDataAll : AcMasterDataBase<AcMasterDataAll>
 		{
 			return 1;
 		}
-		return rarity_lb[rarity - 1][limitBreak - 1];
+		return rarity_lb[rarity - 1][Mathf.Min(limitBreak, rarity_lb[rarity - 1].Count) - 1];
 	}
 
 	// ---------------------------------------
