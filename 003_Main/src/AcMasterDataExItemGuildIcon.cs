@@ -162,14 +162,14 @@ public class AcMasterDataExItemGuildIconList : ScriptableObject
 				ope = "baseColor";
 				if( iDict.Contains( "baseColor" ) )
 				{
-                    // ARGB packed into one integer, e.g. 0x80FF4020 gives a=128, r=255, g=64,
-                    // b=32. pictColor and frameColor are unpacked the same way.
+                    // ARGB packed into one integer, each byte scaled to 0..1, e.g. 0x80FF4020 gives
+                    // a=128/255, r=1, g=64/255, b=32/255. pictColor and frameColor are unpacked the same way.
                     var txtColor = (long)iDict["baseColor"];
                     record.base_color = new Color();
-                    record.base_color.a = ((txtColor & 0xff000000) >> 24);
-                    record.base_color.r = ((txtColor & 0x00ff0000) >> 16);
-                    record.base_color.g = ((txtColor & 0x0000ff00) >> 8);
-                    record.base_color.b = ((txtColor & 0x000000ff));
+                    record.base_color.a = ((txtColor & 0xff000000) >> 24) / 255f;
+                    record.base_color.r = ((txtColor & 0x00ff0000) >> 16) / 255f;
+                    record.base_color.g = ((txtColor & 0x0000ff00) >> 8) / 255f;
+                    record.base_color.b = ((txtColor & 0x000000ff)) / 255f;
                 }
 				else
 				{
@@ -192,10 +192,10 @@ public class AcMasterDataExItemGuildIconList : ScriptableObject
 				{
                     var txtColor = (long)iDict["pictColor"];
                     record.pict_color = new Color();
-                    record.pict_color.a = ((txtColor & 0xff000000) >> 24);
-                    record.pict_color.r = ((txtColor & 0x00ff0000) >> 16);
-                    record.pict_color.g = ((txtColor & 0x0000ff00) >> 8);
-                    record.pict_color.b = ((txtColor & 0x000000ff));
+                    record.pict_color.a = ((txtColor & 0xff000000) >> 24) / 255f;
+                    record.pict_color.r = ((txtColor & 0x00ff0000) >> 16) / 255f;
+                    record.pict_color.g = ((txtColor & 0x0000ff00) >> 8) / 255f;
+                    record.pict_color.b = ((txtColor & 0x000000ff)) / 255f;
                 }
 				else
 				{
@@ -217,10 +217,10 @@ public class AcMasterDataExItemGuildIconList : ScriptableObject
 				{
                     var txtColor = (long)iDict["frameColor"];
                     record.frame_color = new Color();
-                    record.frame_color.a = ((txtColor & 0xff000000) >> 24);
-                    record.frame_color.r = ((txtColor & 0x00ff0000) >> 16);
-                    record.frame_color.g = ((txtColor & 0x0000ff00) >> 8);
-                    record.frame_color.b = ((txtColor & 0x000000ff));
+                    record.frame_color.a = ((txtColor & 0xff000000) >> 24) / 255f;
+                    record.frame_color.r = ((txtColor & 0x00ff0000) >> 16) / 255f;
+                    record.frame_color.g = ((txtColor & 0x0000ff00) >> 8) / 255f;
+                    record.frame_color.b = ((txtColor & 0x000000ff)) / 255f;
                 }
 				else
 				{
