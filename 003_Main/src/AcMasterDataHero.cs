@@ -39,6 +39,7 @@ public class AcMasterDataHero : AcMasterDataBase<AcMasterDataHero>
 	{
 		// Lists only records with at least one variation. The result is a new list, so changing it
 		// leaves the master data as it is.
+		if(!Singleton<AcMasterDataHero>.IsValid || !Singleton<AcMasterDataHero>.Instance.IsReady())	{ return new List<AcMasterDataHeroRecord>(); }
 		return Singleton<AcMasterDataHero>.Instance.m_masterData.recordList.Where(i => i.VariationList.Any()).ToList();
 	}
 
@@ -57,6 +58,7 @@ public class AcMasterDataHero : AcMasterDataBase<AcMasterDataHero>
 	public static AcMasterDataHeroRecord GetByBgmId(int aId)
 	{
 		if(!Singleton<AcMasterDataHero>.IsValid)	{ return null; }
+		if(!Singleton<AcMasterDataHero>.Instance.IsReady())	{ return null; }
 		int r,l;
 		// Linear scan in file order. If several heroes share a bgm_id, the first one wins.
 		for(r = Singleton<AcMasterDataHero>.Instance.m_masterData.recordList.Count, l = 0;l < r;++l)
