@@ -188,6 +188,7 @@ public class AcMasterDataHeroCamera : AcMasterDataBase<AcMasterDataHeroCamera>
 	static public AcMasterDataHeroCameraRecord GetById(int aId)
 	{
 		if(!Singleton<AcMasterDataHeroCamera>.IsValid)	{ return null; }	// 有効Singletonなし
+		if(Singleton<AcMasterDataHeroCamera>.Instance.m_masterData == null)	{ return null; }
 		// Linear scan in file order. If ids repeat, the first match wins; null is returned when no
 		// row matches.
 		List<AcMasterDataHeroCameraRecord> tmpList = Singleton<AcMasterDataHeroCamera>.Instance.m_masterData.recordList;
