@@ -224,10 +224,10 @@ public class AcMasterDataInfomationList : ScriptableObject
 					var color = (Int64)rec[colName];
 					r.color = new Color()
 					{
-						a = (color & 0xFF000000) >> 24,
-						r = (color & 0x00FF0000) >> 16,
-						g = (color & 0x0000FF00) >> 8,
-						b = (color & 0x000000FF),
+						a = ((color & 0xFF000000) >> 24) / 255f,
+						r = ((color & 0x00FF0000) >> 16) / 255f,
+						g = ((color & 0x0000FF00) >> 8) / 255f,
+						b = (color & 0x000000FF) / 255f,
 					};
 				}
 				else
@@ -301,9 +301,9 @@ public class AcMasterDataInfomationList : ScriptableObject
 				colName = "limitType";
 				if (rec.Contains("limitType"))
 				{
-					// This needs a number with a decimal point. MiniJSON returns a bare 1 as
-					// Int64, and the double cast then throws.
-					r.limit_type = (float)(double)rec[colName];
+					// MiniJSON returns a bare 1 as Int64 and a number with a decimal point as
+					// double, and both are accepted.
+					r.limit_type = Convert.ToSingle(rec[colName]);
 				}
 				else
 				{
@@ -373,7 +373,7 @@ public class AcMasterDataInfomationList : ScriptableObject
 				colName = "priority";
 				if (rec.Contains("priority"))
 				{
-					r.priority = (float)(double)rec[colName];
+					r.priority = Convert.ToSingle(rec[colName]);
 				}
 				else
 				{
