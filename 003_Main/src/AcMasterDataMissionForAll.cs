@@ -251,14 +251,14 @@ public class AcMasterDataMissionForAllList : ScriptableObject
 					r.mission_type = 0;
 				}
 
-				colName = "textTitle";
-				if (rec.Contains("textTitle"))
+				colName = "title_id";
+				if (rec.Contains("title_id"))
 				{
-					r.text_title = (string)rec[colName];
+					r.title_id = (int)(Int64)rec[colName];
 				}
 				else
 				{
-					r.text_title = string.Empty;
+					r.title_id = 0;
 				}
 
 				colName = "textTitle";
@@ -269,6 +269,16 @@ public class AcMasterDataMissionForAllList : ScriptableObject
 				else
 				{
 					r.text_title = string.Empty;
+				}
+
+				colName = "info_id";
+				if (rec.Contains("info_id"))
+				{
+					r.info_id = (int)(Int64)rec[colName];
+				}
+				else
+				{
+					r.info_id = 0;
 				}
 
 				colName = "textInfo";
