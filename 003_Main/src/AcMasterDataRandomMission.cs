@@ -18,7 +18,8 @@ public class AcMasterDataRandomMission : AcMasterDataBase<AcMasterDataRandomMiss
 	public AcMasterDataRandomMissionRecord GetRecordById(int aId)
 	{
 		// Linear scan; the first matching id wins. Returns null on an empty table.
-		if (m_masterData.recordList == null ||
+		if (m_masterData == null ||
+			m_masterData.recordList == null ||
 			m_masterData.recordList.Count <= 0)
 		{
 			return null;
