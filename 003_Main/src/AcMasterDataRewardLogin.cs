@@ -25,7 +25,7 @@ public class AcMasterDataRewardLogin : AcMasterDataBase<AcMasterDataRewardLogin>
 	public AcMasterDataRewardLoginRecord GetRecordById(int aId)
 	{
         // idから。
-        if (this.m_masterData.recordList == null || this.m_masterData.recordList.Count <= 0)
+        if (this.m_masterData == null || this.m_masterData.recordList == null || this.m_masterData.recordList.Count <= 0)
         {
             return null;
         }
@@ -61,14 +61,14 @@ public class AcMasterDataRewardLogin : AcMasterDataBase<AcMasterDataRewardLogin>
 	{
         // A fresh list for every parse. Loading runs on the thread pool, and the result is
         // observed on the main thread.
-        m_masterData = ScriptableObject.CreateInstance<AcMasterDataRewardLoginList>();
+        var list = ScriptableObject.CreateInstance<AcMasterDataRewardLoginList>();
 
 		// パース処理.
 		return Observable.Create<Unit>(obs =>
 		{
 			try
 			{
-				m_masterData.LoadFromJson(aJsonTxt);
+				list.LoadFromJson(aJsonTxt);
 			}
 			catch (Exception e)
 			{
@@ -77,7 +77,7 @@ public class AcMasterDataRewardLogin : AcMasterDataBase<AcMasterDataRewardLogin>
 			obs.OnNext(Unit.Default);
 			obs.OnCompleted();
 			return Disposable.Empty;
-		}).SubscribeOn(Scheduler.ThreadPool).ObserveOnMainThread();
+		}).SubscribeOn(Scheduler.ThreadPool).ObserveOnMainThread().Do(_ => m_masterData = list);
 	}
 
 	public void Dump()
