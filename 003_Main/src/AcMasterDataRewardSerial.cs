@@ -25,7 +25,7 @@ public class AcMasterDataRewardSerial : AcMasterDataBase<AcMasterDataRewardSeria
     public AcMasterDataRewardSerialRecord GetRecordById(int aId)
 	{
         // idから。
-        if (this.m_masterData.recordList == null || this.m_masterData.recordList.Count <= 0)
+        if (this.m_masterData == null || this.m_masterData.recordList == null || this.m_masterData.recordList.Count <= 0)
         {
             return null;
         }
