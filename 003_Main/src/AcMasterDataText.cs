@@ -270,6 +270,10 @@ public class AcMasterDataText : AcMasterDataBase<AcMasterDataText>
 							m_loadingTextGroupId = TEXT_GROUP_INDEX.MAX;
 							obs.OnNext(Unit.Default);
 							obs.OnCompleted();
+						}, ex =>
+						{
+							m_loadingTextGroupId = TEXT_GROUP_INDEX.MAX;
+							obs.OnError(ex);
 						} );
 
 					});
@@ -434,6 +438,7 @@ public class AcMasterDataText : AcMasterDataBase<AcMasterDataText>
 	        catch(System.Exception e)
 	        {
 	            obs.OnError(e);
+	            return Disposable.Empty;
 	        }
 	            
 	        // The slot index is read on the worker thread, so m_loadingTextGroupId must not change
