@@ -37,7 +37,7 @@ public class AcMasterDataTicket : AcMasterDataBase<AcMasterDataTicket>
 	{
 		// Linear scan: the first record with a matching id wins, and an empty list or an unknown
 		// id gives null.
-		if ( this.m_masterData.recordList == null || this.m_masterData.recordList.Count <= 0 ) return null;
+		if ( this.m_masterData == null || this.m_masterData.recordList == null || this.m_masterData.recordList.Count <= 0 ) return null;
 
 		for( int i = 0; i < this.m_masterData.recordList.Count; ++i )
 		{
