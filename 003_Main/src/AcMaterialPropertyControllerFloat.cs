@@ -37,9 +37,9 @@ public class AcMaterialPropertyControllerFloat : LcDisposable
         // materialへのアクセスで破棄予定のコピーマテリアルが生成される
         if (aIsCopyMaterial)
         {
-            var mat = new Material(aRenderer.material);
+            var mat = aRenderer.material;
 
-            if (!this.SetMaterial(aRenderer.material, aIsCopyMaterial: true, aTargetPropertyName: aTargetPropertyName))
+            if (!this.SetMaterial(mat, aIsCopyMaterial: true, aTargetPropertyName: aTargetPropertyName))
             {
                 Object.DestroyImmediate(mat);
                 return false;
