@@ -452,7 +452,7 @@ public class AcMiniGameArchCastle : AcMiniGameBase
         }
         float baseSize = m_gridSize * createValue;
         cretePos += baseSize;
-        m_lastCreateWallPos += baseSize;
+        m_lastCreateWallPos += baseSize * m_StageRootTrans.lossyScale.x;
       }
     }
   }
