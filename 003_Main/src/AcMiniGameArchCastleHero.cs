@@ -63,6 +63,7 @@ public class AcMiniGameArchCastleHero : MonoBehaviour
 		m_isPressJump			= false;
 		m_isIgnorePressJump		= false;
 		m_jumpUpCount			= 0;
+		m_jumpCount				= 0;
 		m_isGround				= true;
 
 		m_state					= State.Run;
