@@ -36,7 +36,7 @@ public class AcMiniGameBody : MonoBehaviour
 	public void LoadCassette(string aName)
 	{
 		m_requestedAssetName = aName;
-		StartCoroutine("StateLoadCassette", aName);
+		StartCoroutine("StateLoadCassette");
 	}
 
 	public bool IsKeyOnTrig(BTN_FLG flg)	{ return IsKeyOnTrig( (uint)flg ); }
