@@ -553,7 +553,8 @@ public class AcNetworkManager : MonoBehaviour
 	public int GetUserPacketCount(int aUserId)
 	{
 		int count = 0;
-		this.m_receivedPacketIndexList.TryGetValue(aUserId, out count);
+		lock (m_receiveLockObj)
+			this.m_receivedPacketIndexList.TryGetValue(aUserId, out count);
 		return count;
 	}
 
@@ -564,12 +565,15 @@ public class AcNetworkManager : MonoBehaviour
 	/// <returns></returns>
 	public int GetUserGuaranteePacketCount(int aUserId)
 	{
-		ReceivedPacketIdCache cache = null;
-		if (this.m_receivedGuaranteePacketList.TryGetValue(aUserId, out cache))
+		lock (m_receiveLockObj)
 		{
-			// Returns the id added most recently, which is not always the highest.
-			return cache.GetLatestPacketId();
-		}		
+			ReceivedPacketIdCache cache = null;
+			if (this.m_receivedGuaranteePacketList.TryGetValue(aUserId, out cache))
+			{
+				// Returns the id added most recently, which is not always the highest.
+				return cache.GetLatestPacketId();
+			}
+		}
 		return 0;
 	}
 
@@ -864,10 +868,10 @@ public class AcNetworkManager : MonoBehaviour
 				m_reloginClient = null;
 			}
 			m_receivedPacketList.Clear();
+			m_receivedPacketIndexList.Clear();
+			this.m_receivedPacketIndexListForProtocol.Clear();
+			this.m_receivedGuaranteePacketList.Clear();
 		}
-		m_receivedPacketIndexList.Clear();
-		this.m_receivedPacketIndexListForProtocol.Clear();
-		this.m_receivedGuaranteePacketList.Clear();
 		
 		m_suspendCount = 0;
 		m_audienceInfo = null;
@@ -1207,9 +1211,16 @@ public class AcNetworkManager : MonoBehaviour
 		
 		//通信データ取得
 		GameData gameData = null;
-		using (MemoryStream stream = new MemoryStream(LcAes.DecryptWithIV(rcvBytes)))
+		try
 		{
-			gameData = m_serializer.Deserialize(stream, null, typeof(GameData)) as GameData;
+			using (MemoryStream stream = new MemoryStream(LcAes.DecryptWithIV(rcvBytes)))
+			{
+				gameData = m_serializer.Deserialize(stream, null, typeof(GameData)) as GameData;
+			}
+		}
+		catch (Exception)
+		{
+			gameData = null;
 		}
 		
 		ReceiveGameData(gameData, remoteEP);
@@ -1242,10 +1253,12 @@ public class AcNetworkManager : MonoBehaviour
 			else
 			{
 				if (gd.header.isGuarantee) // 送信Ack必要パケットの場合
-					isReceived = this._checkReceivedGuaranteePacket(senderId, gd.header.packetId, gd.header.toId, remoteEP);
+					lock (m_receiveLockObj)
+						isReceived = this._checkReceivedGuaranteePacket(senderId, gd.header.packetId, gd.header.toId, remoteEP);
 				else // 送信Ack不要パケットの場合
 				{
-					isReceived = this._checkReceivedPacket(senderId, gd.header.packetId, gd.data.protocolId);
+					lock (m_receiveLockObj)
+						isReceived = this._checkReceivedPacket(senderId, gd.header.packetId, gd.data.protocolId);
 
 					if (gd.data.mltCheckArrivalTime != null)
 					{
@@ -1475,7 +1488,7 @@ public class AcNetworkManager : MonoBehaviour
 			//再送対象の場合はキャッシュする
 			if (aIsGuarantee)
 			{
-				AddSendPacketCache(aPacket, packet.header.packetId, packet.header.senderId, aToId);
+				AddSendPacketCache(aPacket, packet.header.packetId, packet.header.userId, aToId);
 			}
 			
 			using (MemoryStream stream = new MemoryStream())
@@ -2166,8 +2179,8 @@ public class AcNetworkManager : MonoBehaviour
 				}
 				if(m_reloginClient == null)
 				{
-					// No address family is passed, so the relogin socket is IPv4.
-					m_reloginClient = CreateUdpClient();
+					// The relogin socket uses the server address's family.
+					m_reloginClient = CreateUdpClient(m_HostPoint.AddressFamily);
 					m_reloginClient.BeginReceive(ReceiveCallback, m_reloginClient);
 				}
 	
