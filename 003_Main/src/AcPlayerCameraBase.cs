@@ -169,7 +169,10 @@ public class AcPlayerCameraBase : AcLateUpdateCamera
             ResetPos();
         }
 
-        m_mode = ConvertCameraResetToMode(m_cameraParam.reset);
+        if (m_cameraParam != null)
+        {
+            m_mode = ConvertCameraResetToMode(m_cameraParam.reset);
+        }
 
         // The last-position flag survives only while the mode stays Animation.
         if (m_mode != Mode.Animation)
