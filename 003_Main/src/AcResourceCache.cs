@@ -31,7 +31,7 @@ public class AcResourceCache : LcDisposable
         {
             for (int i = 0; i < this.CallbackList.Count; i++)
             {
-                this.CallbackList[i].Invoke(aObj);
+                if (this.CallbackList[i] != null) this.CallbackList[i].Invoke(aObj);
             }
         }
     }
