@@ -113,11 +113,14 @@ public class AcSceneManager : Singleton<AcSceneManager>
         // close starts.
         m_requestNextSceneName = sceneName;
 
-        // If the screen is already covered or covering, the scene loads at once instead of waiting
-        // for another close.
+        // If the screen is already covered, the scene loads at once; while covering, it loads when
+        // that close ends.
         if (m_state == EState.CLOSE || m_state == EState.CLOSING)
         {
-            OnTransitionComplete();
+            if (m_state == EState.CLOSE)
+            {
+                OnTransitionComplete();
+            }
             return;
         }
 
@@ -132,7 +135,10 @@ public class AcSceneManager : Singleton<AcSceneManager>
 
         if (m_state == EState.CLOSE || m_state == EState.CLOSING)
         {
-            OnTransitionComplete();
+            if (m_state == EState.CLOSE)
+            {
+                OnTransitionComplete();
+            }
             return;
         }
 
@@ -149,7 +155,10 @@ public class AcSceneManager : Singleton<AcSceneManager>
 
         if (m_state == EState.CLOSE || m_state == EState.CLOSING)
         {
-            OnTransitionComplete();
+            if (m_state == EState.CLOSE)
+            {
+                OnTransitionComplete();
+            }
             return;
         }
 
