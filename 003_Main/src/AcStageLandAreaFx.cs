@@ -175,7 +175,7 @@ public class AcStageLandAreaFx : MonoBehaviour {
         }
         else
         {
-            LcUtility.SetIsGameObjectActive(m_renderer.gameObject, true);
+            LcUtility.SetIsGameObjectActive(m_renderer.gameObject, AcConfigParam.IsEnableQualityLevel(AcConfigQualityLevelDefine.ENABLE_LAND_AREA));
             // Example: AreaSize 3 over 5.94 gives 0.505, which is kept. AreaSize 0 is clamped to
             // 0.01, then lowered to -0.04 below.
             float fValue = Mathf.Clamp((m_landLink.AreaSize / m_maxAreaSize), 0.01f, 0.99f);
@@ -189,6 +189,10 @@ public class AcStageLandAreaFx : MonoBehaviour {
         // Group 11 is the fallback when no land is linked.
         EGroupId groupId = (EGroupId)((m_landLink != null) ? m_landLink.GroupId : 11);
 
+        if (m_matLandArea == null)
+        {
+            return;
+        }
         if (m_matLandArea.HasProperty(m_shaderPropID_Color))
         {
             m_matLandArea.SetColor(m_shaderPropID_Color, m_circleColorParamControl.GetMainColor(groupId));
