@@ -16,9 +16,9 @@ public class AcStageLandEventReceiver : LcMonoBehaviour, AiBattleHeroAnimationEv
     private float m_delayKeyBreak;
     private GameObject m_goFlag;
     /// <summary>
-    /// Key-break steps: 0 waits out the delay and hides the flag. 1 emits and tints the effect. 2
-    /// waits out the duration, then re-enables the animator and shows the flag. 3 ends the
-    /// sequence.
+    /// Key-break steps: 0 waits out the delay and, with a positive duration, hides the flag. 1
+    /// emits and tints the effect. 2 waits out the duration, then re-enables the animator and shows
+    /// the flag. 3 ends the sequence.
     /// </summary>
     private int m_keyBreakStep;
     // ==================================================================
@@ -82,7 +82,10 @@ public class AcStageLandEventReceiver : LcMonoBehaviour, AiBattleHeroAnimationEv
                 m_delayKeyBreak -= AcTimer.GetTimer(TIMER.GAME).deltaTime;
                 if (m_delayKeyBreak <= 0.0f)
                 {
-                    LcUtility.SetIsGameObjectActive(m_goFlag, false);
+                    if (0.0f < m_elapsedTimeKeyBreak)
+                    {
+                        LcUtility.SetIsGameObjectActive(m_goFlag, false);
+                    }
                     m_keyBreakStep++;
                 }
                 break;
