@@ -267,7 +267,7 @@ public class AcStageLandFxBarrier : LcMonoBehaviour, AcConfigParam.IEventReceive
 
             // Capture effects only change while the capturing side differs from the completed
             // owner.
-            if (m_lastCaptureGroupId != (EGroupId)m_stageLandLink.CompleteGroupId)
+            if ((EGroupId)m_stageLandLink.CapturingGroupId != (EGroupId)m_stageLandLink.CompleteGroupId)
             {
                 // Retints and shows the warning only on the first frame of a new capturing group.
                 // Later frames keep that state.
