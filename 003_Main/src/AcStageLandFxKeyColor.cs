@@ -16,9 +16,9 @@ public class AcStageLandFxKeyColor : MonoBehaviour, AcConfigParam.IEventReceiver
     {
         m_stageLandLink = aStageLand;
         m_KeyColorMaterials = keyColorMaterials;
-        // No material is applied here. The first swap happens on a group change or a quality
-        // event.
+        // The initial material is applied here for the current group and quality level.
         m_lastGroupId = aStageLand.GroupId;
+        OnQualityLevelChanged(AcConfigParam.QualityLevel);
     }
 
     public void UpdateColor() {
