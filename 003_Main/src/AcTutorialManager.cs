@@ -247,6 +247,11 @@ public partial class AcTutorialManager : MonoBehaviour
 		from _4 in window4.OnCloseAsObservable()
 		from window5 in Observable.Defer(() => this.ShowWindowAsObservable(TutorialWindowType.Top, headerString + "(5/5)", AcMasterDataText.GetText(TEXT_ID_TUTORIAL.TX_TUTORIAL_DASHATTACK_MESSAGE05), null, true))
 		from _5 in window5.OnCloseAsObservable()
-		select _5;
+		from _6 in Observable.Defer(delegate
+		{
+			AcTimer.ResumeTime();
+			return Observable.Return(Unit.Default);
+		})
+		select _6;
 	}
 }
