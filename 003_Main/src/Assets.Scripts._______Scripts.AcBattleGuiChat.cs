@@ -555,6 +555,7 @@ public class AcBattleGuiChatElement : LcMonoBehaviour
             }
             this.m_imgIcon.sprite = aSp;
             this.m_imgIcon.color = aOperationColor;
+            LcUtility.SetIsGameObjectActive(this.m_imgIcon.gameObject, true);
         });
         this.m_recordLink = acMasterDataExItemMessageRecord;
     }
@@ -710,6 +711,10 @@ public class AcBattleGuiChatTrigger : MonoBehaviour, IPointerDownHandler, IPoint
     }
     private void _setCooldown()
     {
+        if (this.m_widgetState != EWidgetState.Open)
+        {
+            return;
+        }
         if (this.m_btn != null)
         {
             this.m_btn.enabled = false;
