@@ -25,10 +25,10 @@ public class BtCndLevelDiffUnder : Conditional
 		int diff = AcBattleAiBtCommonParam.TeamLevelBlue - AcBattleAiBtCommonParam.TeamLevelRed;
 		diff = GroupId.Value == (int)EGroupId.Blue ? diff : -diff;
 
-		if (diff <= 0)
+		if (diff >= 0)
 		{
 			return TaskStatus.Failure;
 		}
-		return diff > Diff.Value ? TaskStatus.Failure : TaskStatus.Success;
+		return -diff < Diff.Value ? TaskStatus.Failure : TaskStatus.Success;
 	}
 }
