@@ -28,6 +28,6 @@ public class BtCndScoreLoseDiff : Conditional
 		{
 			return TaskStatus.Failure;
 		}
-		return diff > Diff.Value ? TaskStatus.Failure : TaskStatus.Success;
+		return -diff < Diff.Value ? TaskStatus.Failure : TaskStatus.Success;
 	}
 }
