@@ -182,7 +182,7 @@ public class CardGachaSequence : GachaSequence
 		if (MainControl.IsValid)
 		{
 			// Later steps read GetLinkModel without a null check, so the model has to be loaded
-			// first. An error also clears isLoading, so the coroutine continues.
+			// first. An error also clears isLoading, and the sequence stops if no model is linked.
 			if (Singleton<HeroManager>.Instance.GetLinkModel() == null)
 			{
 				int heroId = Main.CacheData.ObservableUserData.User.mainHeroId;
@@ -197,6 +197,13 @@ public class CardGachaSequence : GachaSequence
 				while (isLoading == true)
 				{
 					yield return null;
+				}
+
+				if (Singleton<HeroManager>.Instance.GetLinkModel() == null)
+				{
+					Singleton<HomeTransitionEffect>.Instance.HideEffect(TransitionFlashDuration);
+					isIdleSequenceStarted = false;
+					yield break;
 				}
 			}
 
