@@ -33,6 +33,6 @@ public static class LoginPopupInfo_Extensions
 
         DateTime pastLastDate = startDate.AddDays(ret * cycle);
 
-        return !(pastLastDate.Day == lastReadDate.Day);
+        return !(pastLastDate.Date == lastReadDate.Date);
     }
 }
