@@ -95,12 +95,11 @@ namespace Main.Account.Analyze {
         // The hero type icons must be loaded before InitHeroDropDown, because the options read
         // typeSpriteMap.
         var load = Observable.WhenAll(
-          Main.CacheData.ObservableMasterData.Load<AcMasterDataHero>(),
           Main.CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.HERO),
           Main.CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.MAIN),
           Main.CacheData.ObservableUserData.GetHero(true), 
           Main.CacheData.ObservableUserData.GetBattleScore(true),
-          LoadHeroTypeIcon()
+          Main.CacheData.ObservableMasterData.Load<AcMasterDataHero>().SelectMany(_ => LoadHeroTypeIcon())
         );
         load.Subscribe(_ => {
           InitHeroDropDown();

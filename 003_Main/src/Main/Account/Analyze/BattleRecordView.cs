@@ -54,12 +54,11 @@ namespace Main.Account.Analyze
 					// false instead of erroring, so the caller always gets one value and then
 					// completion.
 					Observable.WhenAll(
-						ObservableMasterData.Load<AcMasterDataHero>(),
 						ObservableMasterData.LoadText(TEXT_GROUP_INDEX.HERO),
 						ObservableMasterData.LoadText(TEXT_GROUP_INDEX.MAIN),
 						ObservableUserData.GetHero(true),
 						Main.CacheData.ObservableUserData.GetBattleScoreTotal(true),
-						LoadHeroTypeIcon()
+						ObservableMasterData.Load<AcMasterDataHero>().SelectMany(_ => LoadHeroTypeIcon())
 					).Subscribe(
 						_ => {
 							var heroId = Singleton<MainControl>.Instance.Args().ConfirmHeroId;
