@@ -78,8 +78,8 @@ namespace Main.Account.Analyze
                         // changes. The direct SortRecords call covers a dropdown that already
                         // shows 0.
                         this.drdReportType.value = this.currentReportType;
-                        this.SortRecords(this.currentReportType);
                     }
+                    this.SortRecords(this.drdReportType.value);
 
 
                     obs.OnNext(true);
