@@ -59,11 +59,9 @@ namespace Main.Account.Phrase
 					ObservableUserData.PhraseList.List().ForEach( id => { orgPhraseList.Add(id); });
 					// 種別タブの初期化 
 					// 初期化した際は[タブ]で設定されているタブを優先し更新処理を行う
-					if (tabButtonPanel.Init(0))
-					{
-						// 設定更新
-						SetChatData();
-					}
+					tabButtonPanel.Init(0);
+					// 設定更新
+					SetChatData();
 
 					obs.OnNext(true);
 					obs.OnCompleted();
