@@ -147,11 +147,11 @@ namespace Main.Account.Profile
 				return;
 			}
 
-			// An empty name does not count as a change, but a changed icon alone still enables the
-			// button.
+			// An empty name does not count as a change, and it keeps the button off even when the
+			// icon has changed.
 			var nameValid = tmpName.Length > 0 && !ObservableUserData.User.name.Equals(tmpName);
 			var iconValid = ObservableUserData.User.iconNo != tmpIconNo;
-			btnSubmit.interactable = (nameValid || iconValid);
+			btnSubmit.interactable = tmpName.Length > 0 && (nameValid || iconValid);
 		}
 	}
 }
