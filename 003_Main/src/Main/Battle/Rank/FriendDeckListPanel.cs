@@ -69,7 +69,7 @@ namespace Main.Battle.Rank
         {
             foreach (FriendDeckListComponent component in components)
             {
-                if (component.Item.frendDeck.user.userId == userId)
+                if (component.Item.frendDeck.user != null && component.Item.frendDeck.user.userId == userId)
                 {
                     component.Item.frendDeck.user = null;
                     component.Item.frendDeck.heroInfo = null;
