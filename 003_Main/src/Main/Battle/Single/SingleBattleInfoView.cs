@@ -48,12 +48,13 @@ namespace Main.Battle.Single
 		{
 			return Observable.Create<bool>(obs => {
 
-				// SetData reads the hero, card and bot masters and the user's cards, decks and
+				// SetData reads the hero, card, bot and challenge masters and the user's cards, decks and
 				// board, so all of them must be loaded first.
 				var masters = Observable.WhenAll(
 					Main.CacheData.ObservableMasterData.Load<AcMasterDataHero>(),
 					Main.CacheData.ObservableMasterData.Load<AcMasterDataCard>(),
 					Main.CacheData.ObservableMasterData.Load<AcMasterDataSingleBot>(),
+					Main.CacheData.ObservableMasterData.Load<AcMasterDataSingleChallenge>(),
 					Main.CacheData.ObservableUserData.GetCard(),
 					Main.CacheData.ObservableUserData.GetDeck(),
 					Main.CacheData.ObservableUserData.GetSingleBoard()
