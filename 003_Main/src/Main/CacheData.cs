@@ -140,7 +140,6 @@ namespace Main
                 // duplicates and follows dictionary order.
                 V before = Get(keySelector(data));
                 HashMap.Put(map, keySelector(data), data);
-                list.Clear();
                 list = map.Values.ToList();
                 return before;
             }
@@ -152,7 +151,6 @@ namespace Main
             {
                 // Needs keySelector. As in Put, the list is rebuilt from the map afterward.
                 V deleteData = HashMap.Rm(map, key);
-                list.Clear();
                 list = map.Values.ToList();
                 return deleteData;
             }
