@@ -202,6 +202,25 @@ namespace UniRx
 		/// retried in a loop, not by recursion.</summary>
 		public static IObservable<T> Retry<T>(this IObservable<T> source)
 		{
+			return RetryOn(source, e => true);
+		}
+
+		/// <summary>Retry that first hands each error of type TException to onError; another error
+		/// ends the stream.</summary>
+		public static IObservable<T> OnErrorRetry<T, TException>(this IObservable<T> source, Action<TException> onError)
+			where TException : Exception
+		{
+			return RetryOn(source, e =>
+			{
+				var error = e as TException;
+				if (error == null) return false;
+				onError(error);
+				return true;
+			});
+		}
+
+		static IObservable<T> RetryOn<T>(IObservable<T> source, Func<Exception, bool> retries)
+		{
 			return Create<T>(o =>
 			{
 				var serial = new SerialDisposable();
@@ -218,7 +237,8 @@ namespace UniRx
 						serial.Disposable = current;
 						current.Disposable = source.Subscribe(new AnonymousObserver<T>(o.OnNext, e =>
 						{
-							if (!serial.IsDisposed) subscribe();
+							if (!retries(e)) o.OnError(e);
+							else if (!serial.IsDisposed) subscribe();
 						}, o.OnCompleted));
 					} while (again && !serial.IsDisposed);
 					running = false;

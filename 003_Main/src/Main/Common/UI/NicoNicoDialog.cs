@@ -59,6 +59,7 @@ namespace Main.Common.UI
 					Singleton<Main.MainControl>.Instance.SetBlocking(true);
 					return CacheData.ObservableMasterData.LoadText(TEXT_GROUP_INDEX.NETWORK);
 				})
+				.OnErrorRetry((Exception e) => Singleton<Main.MainControl>.Instance.SetBlocking(false))
 				.Subscribe(
 					_ =>
 					{
@@ -92,6 +93,7 @@ namespace Main.Common.UI
 						CacheData.ObservableMasterData.Load<AcMasterDataNiconico>()
 					);
 				})
+				.OnErrorRetry((Exception e) => Singleton<Main.MainControl>.Instance.SetBlocking(false))
 				.Subscribe(
 					_ =>
 					{
