@@ -215,10 +215,10 @@ namespace Main.Competition
 
             // Each filter scans the full list on its own. A reward matching no category is left
             // out, and one matching several is listed under each.
-            var walfare = added.Where(x => x.CompeReward.IsBasicPrize()).ToList();
-            var top = added.Where(x => x.CompeReward.IsTopPrize()).ToList();
-            var personal = added.Where(x => x.CompeReward.IsPersonalPrize()).ToList();
-            var special = added.Where(x => x.CompeReward.IsSpecialPrize()).ToList();
+            var walfare = added.Where(x => x.CompeReward != null && x.CompeReward.IsBasicPrize()).ToList();
+            var top = added.Where(x => x.CompeReward != null && x.CompeReward.IsTopPrize()).ToList();
+            var personal = added.Where(x => x.CompeReward != null && x.CompeReward.IsPersonalPrize()).ToList();
+            var special = added.Where(x => x.CompeReward != null && x.CompeReward.IsSpecialPrize()).ToList();
 
             var prizeItemList = new List<CompePrizeItem>();
             // A header is added only for a non-empty category. The order is always basic, top,
