@@ -112,7 +112,7 @@ namespace Main.Competition
             }
             else
             {
-                strTime = StringBufferTemporary.Sbt.i + StringBufferTemporary.Sbt.ToString(leftTime.Hours, 2) + ":"
+                strTime = StringBufferTemporary.Sbt.i + StringBufferTemporary.Sbt.ToString((int)leftTime.TotalHours, 2) + ":"
                     + StringBufferTemporary.Sbt.ToString(leftTime.Minutes, 2) + ":"
                     + StringBufferTemporary.Sbt.ToString(leftTime.Seconds, 2);
             }
