@@ -84,7 +84,9 @@ namespace Main.Competition {
 			DataSource.BeginUpdate();
 
 			DataSource.Clear();
-			DataSource.AddRange(itemList);
+			if (itemList != null) {
+				DataSource.AddRange(itemList);
+			}
 
 			DataSource.EndUpdate();
 		}
