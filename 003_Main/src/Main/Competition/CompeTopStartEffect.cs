@@ -32,9 +32,9 @@ namespace Main.Competition
 			// 初期化
 			for (int i = 0; i < m_joinMemberEffect.Length; i++)
 			{
-				// Every member effect is hidden at the start of each play, and none is turned back
-				// on in this method.
-				m_joinMemberEffect[i].SetActive(false);
+				// Every member effect is shown at the start of each play only when joining the
+				// battle, and hidden otherwise.
+				m_joinMemberEffect[i].SetActive(aIsJoinBattle);
 			}
 
 			gameObject.SetActive(true);
