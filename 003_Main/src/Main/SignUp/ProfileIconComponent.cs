@@ -25,6 +25,8 @@ namespace Main.SignUp
         [SerializeField] SignUpControl control = null;
         #endregion SerializeField
 
+        IDisposable iconLoad = null;
+
         /// <summary>
         /// Rows can be reused, so both branches of the selection mark are set every time. The
         /// sprite is assigned later, when its asset load completes.
@@ -33,7 +35,9 @@ namespace Main.SignUp
         {
             Item = item;
 
-            LcAssetBundleLoaderEx.LoadAssetAsObservable<Sprite>(item.icon.Path()).Subscribe(obj =>
+            if(iconLoad != null)
+                iconLoad.Dispose();
+            iconLoad = LcAssetBundleLoaderEx.LoadAssetAsObservable<Sprite>(item.icon.Path()).Subscribe(obj =>
             {
                 imgIcon.sprite = obj;
             });

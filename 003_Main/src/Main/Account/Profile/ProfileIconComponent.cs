@@ -33,13 +33,17 @@ namespace Main.Account.Profile
 		[SerializeField]
 		private ProfileView profileView;
 
+		IDisposable iconLoad = null;
+
 		public override void SetData(ProfileIconItem item)
 		{
 			Item = item;
 
 			// The sprite is set only when loading finishes; until then the image keeps whatever it
 			// showed before.
-			item.icon.Path()
+			if(iconLoad != null)
+				iconLoad.Dispose();
+			iconLoad = item.icon.Path()
 				.LoadAssetAsObservable<Sprite>(true)
 				.Subscribe(obj =>
 				{
