@@ -271,7 +271,7 @@ namespace Main.Util
                 MainCameraAnimationBlend(animation);
                 return;
             }
-            MainCameraAnimationLoadAndBlendAsObservable(animation);
+            MainCameraAnimationLoadAndBlendAsObservable(animation).Subscribe();
         }
 
         #endregion
