@@ -56,7 +56,7 @@ namespace Main.Windows
                     // Rules are matched by numeric type. A type missing from the context keeps its
                     // default value and stays unavailable.
                     var regulation = context.regulations.regulations.FirstOrDefault(r => (int)r.type == item.type);
-                    var ng = context.ngTypes.Any(t => (int)t == item.type);
+                    var ng = context.ngTypes != null && context.ngTypes.Any(t => (int)t == item.type);
                     if (regulation != null)
                     {
                         item.available = regulation.enabled;
