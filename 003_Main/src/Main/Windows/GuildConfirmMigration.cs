@@ -84,6 +84,7 @@ namespace Main.Windows
 							// local member list before the window closes.
 							m_targetGuild.members.Remove(m_targetProfile);
 							Close();
+							Singleton<MainControl>.Instance.OnClickBackButton();
 						});
 				});
 			});
@@ -93,10 +94,6 @@ namespace Main.Windows
 				{
 					Close();
 				});
-
-			// Every close also runs back navigation, whether it comes from cancel, success or
-			// failure.
-			OnClose.AddListener(() => { Singleton<MainControl>.Instance.OnClickBackButton(); });
 
 			gameObject.SetActive(false);
 		}
