@@ -72,8 +72,8 @@ namespace Main.Windows
 				rewardLoginStraightId = rls.rewardLoginStraightId;
 				AcMasterDataRewardLoginStraightRecord rlsmdr = AcMasterDataRewardLoginStraight.Instance.GetRecordById(rewardLoginStraightId);
 
-				// If reserveRewardId matches none of the three slots, tmpIndex and the toggles
-				// keep their earlier values, and tmpIndex starts at 0.
+				// If reserveRewardId matches none of the three slots, tmpIndex is -1 and no
+				// toggle is on.
 				if (rls.reserveRewardId == rlsmdr.reward_id00)
 				{
 					this.tmpIndex = 0;
@@ -94,6 +94,13 @@ namespace Main.Windows
 					tglSelect0.isOn = false;
 					tglSelect1.isOn = false;
 					tglSelect2.isOn = true;
+				}
+				else
+				{
+					this.tmpIndex = -1;
+					tglSelect0.isOn = false;
+					tglSelect1.isOn = false;
+					tglSelect2.isOn = false;
 				}
 
 				UpdateRewardView2();
