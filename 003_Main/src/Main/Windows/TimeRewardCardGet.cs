@@ -118,8 +118,9 @@ namespace Main.Windows
                         }
                       );
 
-            if (prevCnt == afterCnt)
+            if (prevCnt == 0)
             {
+              isNew.gameObject.SetActive(true);
               isNew.Play();
             }
             else
