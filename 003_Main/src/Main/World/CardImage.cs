@@ -102,9 +102,9 @@ namespace Main.World {
 				}
 			}
 			for (var i = 0; i < count; i ++) {
-				// Only groups 0 and 1 are waited on, group 2 never. Looping tweens are skipped
+				// Only the groups played above are waited on. Looping tweens are skipped
 				// because they never disable themselves.
-				if ((cardRare < 4 && m_tweens[i].tweenGroup == 1) || (cardRare >= 4 && m_tweens[i].tweenGroup == 1) || m_tweens[i].tweenGroup == 0) {
+				if ((cardRare < 4 && m_tweens[i].tweenGroup == 1) || (cardRare >= 4 && m_tweens[i].tweenGroup == 2) || m_tweens[i].tweenGroup == 0) {
 					while (m_tweens[i].loopStyle == AnimationOrTween.Loop.None && m_tweens[i].enabled) {
 						yield return null;
 					}
