@@ -632,6 +632,10 @@ namespace Main.Zalvaza
 							obs.OnNext(false);
 							obs.OnCompleted();
 						});
+					},
+					e => {
+						obs.OnNext(false);
+						obs.OnCompleted();
 					});
 				},
 				e => {
