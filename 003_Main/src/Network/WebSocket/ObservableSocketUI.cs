@@ -29,7 +29,7 @@ namespace Network.WebSocket
 			ObservableSocket.Connecting.Subscribe(b =>
 			{
 				if (!b) loading.SetActive (false);
-			});
+			}).AddTo(this);
 		}
 
 		/// <summary>
