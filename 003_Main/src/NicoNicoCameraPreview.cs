@@ -79,6 +79,7 @@ public class NicoNicoCameraPreview : MonoBehaviour
 		{
 			boundingBoxTransform.localPosition = lastPosition;
 			boundingBoxTransform.sizeDelta = lastSize;
+			MoveHandleToBottomRightBoundingBox();
 		}
 		UpdateNicoNicoCameraPreview();
 	}
