@@ -267,6 +267,13 @@ public class BattleTests
 			Application.logMessageReceived -= onLog;
 			Assert.Empty(exceptions);
 
+			// The hero card held without a drag shows its skill's info window; the release closes it.
+			Play.Run("press DeckHero 100,50");
+			Play.Run("step 30");
+			Assert.True(AcBattleGuiSkillInfoWindow.IsOpen(), "the hero skill's info window");
+			Play.Run("release");
+			Assert.False(AcBattleGuiSkillInfoWindow.IsOpen());
+
 			// The hero card fires the special on a full gauge, and again once the gauge is full again.
 			var hero = AcBattleController.GetManualPlayer().Hero;
 			var gauge = Play.Find("/Game/AcBattleDeckHeroManager/DeckHero/m_imgPowerGauge").GetComponent<UnityEngine.UI.Image>();
