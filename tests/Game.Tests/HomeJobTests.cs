@@ -47,6 +47,8 @@ public class HomeJobTests
 			play.Login("PLAYER02");
 			Assert.Contains("Is jumped = True", play.Log);
 			Assert.Equal("運営チーム", Find("/Main/FooterMenu/highlightView/infoList/Container/DefaultItem(Clone)/m_TextName").GetComponent<UnityEngine.UI.Text>().text);
+			// The news row's colour 0xFFFFFFFF tints its background white.
+			Assert.Equal(UnityEngine.Color.white, Find("/Main/FooterMenu/highlightView/infoList/Container/DefaultItem(Clone)/m_ImageBackground").GetComponent<UnityEngine.UI.Image>().color);
 			Until(() => ViewName() == "topViewHome", "home");
 			var hero = Main.MainControl.instance.HeroManager;
 			Until(() => hero.HeroAnimator() != null && hero.Animator().IsStateName("Idle00"), "the home hero idle");
