@@ -57,6 +57,8 @@ public class AccountTests
 			Show("btnProfile", "ProfileView");
 			Run("type /Main/ProfileView/nameField");
 			Assert.Contains("can't be tapped now", Run("tap /Main/ProfileView/btnSubmit"));
+			Tap("/Main/ProfileView/ProfileIconList/Container/DefaultItem(Clone)#2/btnSelect");
+			Assert.Contains("can't be tapped now", Run("tap /Main/ProfileView/btnSubmit"));
 			Run("type /Main/ProfileView/nameField Bob");
 			Tap("/Main/ProfileView/ProfileIconList/Container/DefaultItem(Clone)#2/btnSelect");
 			Run("tap /Main/ProfileView/btnSubmit");
