@@ -257,6 +257,16 @@ public class CommunityTests
 			Run("tap " + Windows + "GuildCommentInput/m_btnSubmit");
 			Until(() => play.Log.Contains("ReqSetGuildUserMessage -> ResSetGuildUserMessage"), "the comment");
 			Confirm(play, "GuildConfirmForceLeave", alpha + "," + alpha + ".members[2] null", "[Dialog] 強制脱退");
+			// Cancelling the transfer only closes it: the view under it stays.
+			Run("tap btnHome");
+			Run("wait 2");
+			Run("tap m_ButtonSearchUser");
+			Run("wait 2");
+			var view = Main.MainControl.instance.CurrentView.name;
+			Open("GuildConfirmMigration", alpha + "," + alpha + ".members[1] null");
+			Run("tap " + Windows + "GuildConfirmMigration/m_btnCancel");
+			Run("wait 1");
+			Assert.Equal(view, Main.MainControl.instance.CurrentView.name);
 			Confirm(play, "GuildConfirmMigration", alpha + "," + alpha + ".members[1] null", "[Dialog] ギルドマスター移譲");
 			// Alpha is PLAYER03's now: its dissolve is refused.
 			Confirm(play, "GuildConfirmDissolve", alpha + " null", "ギルドの管理者ではありません。");
