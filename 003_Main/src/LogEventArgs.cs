@@ -1,6 +1,8 @@
-using UnityEngine;
+using System;
 
 /// <summary>
-/// イベント用のハンドラ
+/// イベント用の引数 (LogTargetHandler)
 /// </summary>
-public delegate void LogTargetHandler(object sender, LogEventArgs args);
+public class LogEventArgs : EventArgs
+{
+}

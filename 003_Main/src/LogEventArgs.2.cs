@@ -1,8 +1,0 @@
-using System;
-
-/// <summary>
-/// イベント用の引数 (LogTargetHandler)
-/// </summary>
-public class LogEventArgs : EventArgs
-{
-}

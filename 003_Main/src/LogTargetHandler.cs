@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// イベント用のハンドラ
+/// </summary>
+public delegate void LogTargetHandler(object sender, LogEventArgs args);
