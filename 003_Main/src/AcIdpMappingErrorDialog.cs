@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// This is a failure-only variant with a single OK button and a single callback. It tracks
 /// m_widgetState only.
 /// </summary>
-public class AcldpMappingErrorDialog: Singleton<AcldpMappingErrorDialog> {
+public class AcIdpMappingErrorDialog: Singleton<AcIdpMappingErrorDialog> {
 	[SerializeField]
 	Button m_btnOk;
 	[SerializeField]
@@ -37,24 +37,24 @@ public class AcldpMappingErrorDialog: Singleton<AcldpMappingErrorDialog> {
 
 	/// @return activated
 	public static bool OpenIdpMappingFail(Action aCb) {
-		if (!Singleton<AcldpMappingErrorDialog>.IsValid) {
+		if (!Singleton<AcIdpMappingErrorDialog>.IsValid) {
 			return (false);
 		}
-		Singleton<AcldpMappingErrorDialog>.Instance._openIdpMappingFail(aCb);
+		Singleton<AcIdpMappingErrorDialog>.Instance._openIdpMappingFail(aCb);
 		return (true);
 	}
 
 	public static bool IsClose() {
-		if(!Singleton<AcldpMappingErrorDialog>.IsValid) {
+		if(!Singleton<AcIdpMappingErrorDialog>.IsValid) {
 			return (false);
 		}
 		// This is true only after the closing tween has ended. It is also false when no instance
 		// exists, so false does not mean the dialog is showing.
-		return (Singleton<AcldpMappingErrorDialog>.Instance.m_widgetState == EWidgetState.Close);
+		return (Singleton<AcIdpMappingErrorDialog>.Instance.m_widgetState == EWidgetState.Close);
 	}
 
 	public static void Close() {
-		Singleton<AcldpMappingErrorDialog>.Instance._close();
+		Singleton<AcIdpMappingErrorDialog>.Instance._close();
 	}
 	
 	//! Base.
