@@ -15,15 +15,15 @@ namespace CpsProtocol
 	}
 }
 
-namespace CpsProtocol.message { internal static class NamespacePlaceholder { } }
-namespace CpsProtocol.battle { internal static class NamespacePlaceholder { } }
-namespace cpsProtocol { internal static class NamespacePlaceholder { } }
-namespace Cps { internal static class NamespacePlaceholder { } }
-namespace CommonCpsProtocol { internal static class NamespacePlaceholder { } }
-namespace sfvm { internal static class NamespacePlaceholder { } }
-namespace dsproto { internal static class NamespacePlaceholder { } }
-namespace cpsnet { internal static class NamespacePlaceholder { } }
-namespace cpsnet.packet { internal static class NamespacePlaceholder { } }
-namespace Common { internal static class NamespacePlaceholder { } }
-namespace Common.Struct { internal static class NamespacePlaceholder { } }
-namespace common.battleInfo { internal static class NamespacePlaceholder { } }
+namespace CpsProtocol.message { internal static class NamespaceMarker { } }
+namespace CpsProtocol.battle { internal static class NamespaceMarker { } }
+namespace cpsProtocol { internal static class NamespaceMarker { } }
+namespace Cps { internal static class NamespaceMarker { } }
+namespace CommonCpsProtocol { internal static class NamespaceMarker { } }
+namespace sfvm { internal static class NamespaceMarker { } }
+namespace dsproto { internal static class NamespaceMarker { } }
+namespace cpsnet { internal static class NamespaceMarker { } }
+namespace cpsnet.packet { internal static class NamespaceMarker { } }
+namespace Common { internal static class NamespaceMarker { } }
+namespace Common.Struct { internal static class NamespaceMarker { } }
+namespace common.battleInfo { internal static class NamespaceMarker { } }

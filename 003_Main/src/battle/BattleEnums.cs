@@ -54,5 +54,5 @@ namespace battle.structure
     }
 }
 
-namespace battle.hero_ai { internal static class NamespacePlaceholder { } }
-namespace battle.hero_ai.execution { internal static class NamespacePlaceholder { } }
+namespace battle.hero_ai { internal static class NamespaceMarker { } }
+namespace battle.hero_ai.execution { internal static class NamespaceMarker { } }
