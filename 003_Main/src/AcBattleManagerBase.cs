@@ -665,7 +665,7 @@ public class AcBattleManagerBase : LcMonoBehaviour
 	}
 
 	//----------------------------
-	// Multi battle start (NETWORK.md 3.2)
+	// Multi battle start
 	//----------------------------
 	/// <summary>
 	/// Joins the room's UDP session (ReqJoinGame until ResJoinGame), then sets up the stage and
@@ -683,8 +683,8 @@ public class AcBattleManagerBase : LcMonoBehaviour
 		m_playMode = structure.PlayMode.Multi;
 		AcBattleSkillRange.initializeObjId();
 
-		// The scene's AcNetworkManager registers itself with AcNetworkController on its Start
-		// (NETWORK.md 3.1): a frame lets every Start of the scene run.
+		// The scene's AcNetworkManager registers itself with AcNetworkController on its Start:
+		// a frame lets every Start of the scene run.
 		yield return null;
 		while (!AcBattleController.IsReadySystem())
 		{

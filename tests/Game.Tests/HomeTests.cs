@@ -9,7 +9,7 @@ using static Play;
 // the missions, the user data the views load) as README's user types them, from the boot screen as
 // PLAYER02 (the server's first player, user id 1).
 [Collection("Engine")]
-public class HomeJobTests
+public class HomeTests
 {
 	static bool IsOpen(string window)
 	{
