@@ -278,7 +278,6 @@ public class AcBattleHeroAIBt :
 	/// <returns></returns>
 	private string _getBtFileName()
 	{
-		string retVal = "bt_" + heroControl.BattlePlayer.BattleHeroReal.HeroRecordLink.NameShortcut + "_" + "cpt";
-		return retVal;
+		return "bt_" + heroControl.BattlePlayer.BattleHeroReal.HeroRecordLink.NameShortcut + "_" + "cpt";
 	}
 }

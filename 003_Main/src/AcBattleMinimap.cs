@@ -179,8 +179,7 @@ public class AcBattleMinimap : MonoBehaviour
 		rectTransform.anchoredPosition = Vector3.zero;
 		rectTransform.localRotation = Quaternion.identity;
 		rectTransform.localScale = Vector3.one;
-		T component = gameObject.GetComponent<T>();
-		return component;
+		return gameObject.GetComponent<T>();
 	}
 
 	private AcBattleMinimapIconHero CreateIconHero(Transform aParent)

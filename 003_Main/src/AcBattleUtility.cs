@@ -79,8 +79,7 @@ public static class AcBattleUtility
                 return totalAttackPower;
             }
             //回復上限ダウンを考慮して
-            int healPower = (int)aAttackParam.sender.GetModifiledHealAmount(totalAttackPower);
-            return healPower;
+            return (int)aAttackParam.sender.GetModifiledHealAmount(totalAttackPower);
 		}
         #endregion
 
@@ -2001,8 +2000,7 @@ public static class AcBattleUtility
             downDist = raycastHit.distance;
         }
 
-        Vector3 ret = lastPos + rayDir * downDist;
-        return ret;
+        return lastPos + rayDir * downDist;
     }
 
     //------------------------------------------------------------

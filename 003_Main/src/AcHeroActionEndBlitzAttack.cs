@@ -38,10 +38,10 @@ public class AcHeroActionEndBlitzAttack : AcHeroAction
 		// Attack type 11, force at index 2 and skill record id last, the same layout as the warp
 		// buffer.
 		paramsBuffer.Add(11f);										// 攻撃種類
-		paramsBuffer.Add((float)0f);								// Attribute
+		paramsBuffer.Add(0f);										// Attribute
 		paramsBuffer.Add(force);                                    // 突進の強さ
-        paramsBuffer.Add((float)0f);								// Attribute
-		paramsBuffer.Add((float)0f);								// Attribute
+        paramsBuffer.Add(0f);										// Attribute
+		paramsBuffer.Add(0f);										// Attribute
 		paramsBuffer.Add(heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink.id);  // スキルレコードID
     }
 

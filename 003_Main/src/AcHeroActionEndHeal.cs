@@ -41,9 +41,9 @@ public class AcHeroActionEndHeal : AcHeroAction
         // index 2. The skill record id is last.
         parameterBuffer.Add(240f);                                  // 攻撃種類
         parameterBuffer.Add(ratio);                                 // 回復率
-        parameterBuffer.Add((float)0f);                             // Attribute
-        parameterBuffer.Add((float)0f);                             // Attribute
-        parameterBuffer.Add((float)0f);                             // Attribute
+        parameterBuffer.Add(0f);                                    // Attribute
+        parameterBuffer.Add(0f);                                    // Attribute
+        parameterBuffer.Add(0f);                                    // Attribute
         parameterBuffer.Add(heroControl.HeroReal.HeroActionParamGrowth.SkillParamLink.id);  // スキルレコードID
     }
 

@@ -23,7 +23,7 @@ public static class AcMasterDataUtility
 	/// </summary>
 	public static int REWARD_ID_DUPLICATION_HERO_VARIATION = 9999;
 	public static int BATTLE_ID_DIGITS = 4;
-	public static int BATTLE_ROOM_MEMBER_NUM = (int)6;
+	public static int BATTLE_ROOM_MEMBER_NUM = 6;
 	/// <summary>
 	/// Each team is half the room: 6 / 2 = 3.
 	/// </summary>

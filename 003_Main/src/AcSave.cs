@@ -44,8 +44,7 @@ public static class AcSave
 		try {
 			if (ES2.Exists (ESaveId.SoundSetting.ToString ())) {
 				var to_read = ES2.Load<string> (ESaveId.SoundSetting.ToString ());
-				var sound = JsonUtility.FromJson<AcConfigParam.SoundSetting> (to_read);
-				return sound;
+				return JsonUtility.FromJson<AcConfigParam.SoundSetting> (to_read);
 			}
 			// With nothing saved, the player gets the default field values of a new SoundSetting.
 			return new AcConfigParam.SoundSetting ();
@@ -759,8 +758,7 @@ public static class AcSave
             if (!ES2.Exists(ESaveId.PerformanceScore.ToString()))
                 return -1f;
 
-            var result = ES2.Load<float>(ESaveId.PerformanceScore.ToString());
-            return result;
+            return ES2.Load<float>(ESaveId.PerformanceScore.ToString());
         }
         catch (Exception)
         {

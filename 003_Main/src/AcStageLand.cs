@@ -868,8 +868,7 @@ public class AcStageLand : AcStageLandBase {
 		if(aHero.Hero.IsFreezeDebuff()) {
 			return 0f;
 		}
-		float result = AcBattleUtility.CalcBuffDebuffParam(aHero.BattlePlayer.BattleHeroReal.TotalCaptureSpeedRatio, aHero.Hero.GetBuffDebuffList(), EBuffDebuffPotencyType.Capture);
-		return result;
+		return AcBattleUtility.CalcBuffDebuffParam(aHero.BattlePlayer.BattleHeroReal.TotalCaptureSpeedRatio, aHero.Hero.GetBuffDebuffList(), EBuffDebuffPotencyType.Capture);
 	}
 
 	/// ふんじゃえふんじゃえの補正値を加味した現在の速度割合を求める

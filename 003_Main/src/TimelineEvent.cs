@@ -47,8 +47,7 @@ public class HeroTrgEvent : TimelineEvent
 
     public new HeroTrgEvent Clone()
     {
-        HeroTrgEvent clone = (HeroTrgEvent)this.MemberwiseClone();
-        return clone;
+        return (HeroTrgEvent)this.MemberwiseClone();
     }
 }
 

@@ -86,7 +86,7 @@ namespace GameServer
         /// <summary>The team with fewer players (1 on a tie), or 0 when the room is full.</summary>
         static int FreeGroup(Room r, int teamSize)
         {
-            int g1 = r.players.Count(p => p.groupId == 1), g2 = r.players.Count(p => p.groupId == 2);
+            int g1 = r.players.Count(p => p.groupId == (int)EGroupId.Blue), g2 = r.players.Count(p => p.groupId == (int)EGroupId.Red);
             if (g1 >= teamSize && g2 >= teamSize) return 0;
             return g1 <= g2 && g1 < teamSize ? 1 : 2;
         }
@@ -703,8 +703,8 @@ namespace GameServer
             if (c.entries.Any(p => p.user.userId == a.user.userId)) throw new ServerError(packet.Result.ALREADY_USER_ERR);
             c.entries.Add(PlayerOf(a, req.heroId, req.deckNo, req.costumeId, m.team == common.CompetitionTeam.BLUE ? 1 : 2, 0));
             var res = new message.ResEntryCompeBattle { regulationList = c.room.regulationList };
-            var team1 = c.entries.Where(p => p.groupId == 1).Take(RoomMembers / 2).ToList();
-            var team2 = c.entries.Where(p => p.groupId == 2).Take(RoomMembers / 2).ToList();
+            var team1 = c.entries.Where(p => p.groupId == (int)EGroupId.Blue).Take(RoomMembers / 2).ToList();
+            var team2 = c.entries.Where(p => p.groupId == (int)EGroupId.Red).Take(RoomMembers / 2).ToList();
             if (team1.Count > 0 && team2.Count > 0)
             {
                 var players = team1.Concat(team2).ToList();

@@ -209,8 +209,7 @@ namespace UnityEngine
         public static AssetBundle LoadFromMemory(byte[] binary, uint crc)
         {
             if (binary == null) return null;
-            AssetBundle b = new AssetBundle();
-            return b;
+            return new AssetBundle();
         }
 
         public Object LoadAsset(string name, Type type)

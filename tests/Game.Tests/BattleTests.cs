@@ -59,7 +59,7 @@ public class BattleTests
 			+ (new List<AcBattleCompassIcon>(compass.GetComponentsInChildren<AcBattleCompassIcon>(true)).FindAll(i => i.name == "CompassIconPlayer(Clone)").FindIndex(i => i.Target == target) + 1));
 		Assert.Contains("can't be tapped now", tapIcon(player.Hero));
 		Assert.False(cursor.activeSelf);
-		AcBattleCompassIcon enemy = icons.Find(i => i.Target != null && i.Target.Type == battle.TARGET_TYPE.PLAYER && i.Target.GroupId == 2);
+		AcBattleCompassIcon enemy = icons.Find(i => i.Target != null && i.Target.Type == battle.TARGET_TYPE.PLAYER && i.Target.GroupId == (int)EGroupId.Red);
 		tapIcon(enemy.Target);
 		Assert.True(cursor.activeSelf);
 		Assert.Equal(enemy.transform, cursor.transform.parent);
@@ -153,11 +153,11 @@ public class BattleTests
 			Assert.True(AcBattleController.IsGameRunning);
 			Assert.Equal(40, AcBattleController.GetManualPlayer().BattlePlayer.GetHeroId());
 			Assert.Equal(6, AcBattleController.GetAllPlayer().Count);
-			Assert.Equal(3, AcBattleController.GetAllPlayer().FindAll(h => h.Hero.GroupId == 1).Count);
+			Assert.Equal(3, AcBattleController.GetAllPlayer().FindAll(h => h.Hero.GroupId == (int)EGroupId.Blue).Count);
 			// The buff card (120001: attack up on the team, on while on an enemy land) dragged up puts it on the player's team only.
 			var me = AcBattleController.GetManualPlayer();
 			foreach (var line in new[] { "press DeckCard2 100,50", "drag 100,120", "release", "step 30" }) Play.Run(line);
-			Assert.All(AcBattleController.GetAllPlayer(), h => Assert.Equal(h.Hero.GroupId == 1, h.Hero.GetBuffDebuffList().Exists(b => b.EffectId == 50 && b.UserId == me.UserId)));
+			Assert.All(AcBattleController.GetAllPlayer(), h => Assert.Equal(h.Hero.GroupId == (int)EGroupId.Blue, h.Hero.GetBuffDebuffList().Exists(b => b.EffectId == 50 && b.UserId == me.UserId)));
 
 			// A land held grows while its animator is On (Animator/Land.asset) and its team stands on it; that fills
 			// its team's special gauge. The stick walks the hero onto Land1, which it takes and stays on.
@@ -314,7 +314,7 @@ public class BattleTests
 			// A kill is one kill and one level of the team: the hero's kills are the enemies' deaths.
 			var score = hero.BattlePlayer.BattlePlayerScore;
 			Play.Until(() => score.KillCount > 0, "a kill", 120);
-			Assert.Equal(AcBattlePlayerManager.BattlePlayerList.Where(p => p.GroupId == 2).Sum(p => p.BattlePlayerScore.DeathCount), score.KillCount);
+			Assert.Equal(AcBattlePlayerManager.BattlePlayerList.Where(p => p.GroupId == (int)EGroupId.Red).Sum(p => p.BattlePlayerScore.DeathCount), score.KillCount);
 			Assert.Equal(1 + score.KillCount, hero.BattlePlayer.BattleHeroReal.HeroLevel);
 		}
 	}

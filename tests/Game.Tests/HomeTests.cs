@@ -229,7 +229,7 @@ public class HomeTests
 		{
 			play.Login("PLAYER02");
 			// What a ranked battle's result leaves behind (AcBattleGuiController): a best rank-up to rank 1.
-			ObservableUserData.User.battleRank = (structure.BattleRank)1;
+			ObservableUserData.User.battleRank = structure.BattleRank.FIRST;
 			Singleton<AcGameStatus>.Instance.rankBattleResult = new AcGameStatus.RankBattleResult(true, false, true, false);
 			Run("tap btnBattle");
 			Until(() => ViewName() == "topViewBattle", "the Battle tab");

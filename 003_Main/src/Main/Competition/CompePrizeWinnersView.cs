@@ -183,8 +183,7 @@ namespace Main.Competition
         /// unstable, so winners with equal order may appear in any relative order.
         /// </summary>
         private int _compareOrderAndDate(CompePrizeWinnerInfo x, CompePrizeWinnerInfo y) {
-            var dif = x.CompeReward.order - y.CompeReward.order;
-            return dif;
+            return x.CompeReward.order - y.CompeReward.order;
         }
         
         //========================================

@@ -109,8 +109,7 @@ public static class ServerDateTime
 	/// <param name="second">Second.</param>
 	public static DateTime FromDateYMDHMS(int year, int month, int day, int hour, int minute, int second)
 	{
-		var dt = new DateTime(year, month, day, hour, minute, second);
-		return dt;
+		return new DateTime(year, month, day, hour, minute, second);
 	}
 
 	/// <summary>
