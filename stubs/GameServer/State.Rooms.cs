@@ -88,7 +88,7 @@ namespace GameServer
         {
             int g1 = r.players.Count(p => p.groupId == (int)EGroupId.Blue), g2 = r.players.Count(p => p.groupId == (int)EGroupId.Red);
             if (g1 >= teamSize && g2 >= teamSize) return 0;
-            return g1 <= g2 && g1 < teamSize ? 1 : 2;
+            return g1 <= g2 && g1 < teamSize ? (int)EGroupId.Blue : (int)EGroupId.Red;
         }
 
         bool InRoom(Account a)
@@ -701,7 +701,7 @@ namespace GameServer
             if (m == null) throw new ServerError(packet.Result.COMPETITION_INTERNAL_WAR_MEMBER_NOT_EXIST);
             if (View(c, a).competitionState != common.CompetitionState.UNDER_WAY) throw new ServerError(packet.Result.ERROR);
             if (c.entries.Any(p => p.user.userId == a.user.userId)) throw new ServerError(packet.Result.ALREADY_USER_ERR);
-            c.entries.Add(PlayerOf(a, req.heroId, req.deckNo, req.costumeId, m.team == common.CompetitionTeam.BLUE ? 1 : 2, 0));
+            c.entries.Add(PlayerOf(a, req.heroId, req.deckNo, req.costumeId, m.team == common.CompetitionTeam.BLUE ? (int)EGroupId.Blue : (int)EGroupId.Red, 0));
             var res = new message.ResEntryCompeBattle { regulationList = c.room.regulationList };
             var team1 = c.entries.Where(p => p.groupId == (int)EGroupId.Blue).Take(RoomMembers / 2).ToList();
             var team2 = c.entries.Where(p => p.groupId == (int)EGroupId.Red).Take(RoomMembers / 2).ToList();

@@ -34,7 +34,7 @@ public class BattleTests
 		AcBattleHeroControl player = AcBattleController.GetManualPlayer();
 		Assert.NotNull(player);
 		Assert.Equal(40, player.BattlePlayer.GetHeroId());
-		Assert.Equal(1, player.Hero.GroupId);
+		Assert.Equal((int)EGroupId.Blue, player.Hero.GroupId);
 		// One dummy enemy per land, besides the player.
 		Assert.Equal(1 + AcBattleController.GetAllLandPoint().Count, heroes.Count);
 		Assert.Equal(heroes.Count, AcBattlePlayerManager.BattlePlayerList.Count);
