@@ -671,7 +671,7 @@ public class AcBattleBuffDebuffEffectManager : Singleton<AcBattleBuffDebuffEffec
 
 	/// <summary>
 	/// An existing entry for the skill type is reused and only shown again. Otherwise one entry is
-	/// created for each setting the type maps to. Entries sharing an EffectId are reached by id
+	/// created for each setting the type maps to whose effect object is made. Entries sharing an EffectId are reached by id
 	/// only through the first match.
 	/// </summary>
 	private void _playEffect(AcBuffDebuffPlayerEffectInfo aPlayerEffectInfo, int aSkillType, int aParam)
@@ -702,10 +702,10 @@ public class AcBattleBuffDebuffEffectManager : Singleton<AcBattleBuffDebuffEffec
 			aPlayerEffectInfo.SetParam(aSkillType, aParam);
 			acEffectInfo.EffectId = aSkillType;
 			acEffectInfo.BuffOrDebuff = _getBuffOrDebuffByEffectId(aSkillType);
-			aPlayerEffectInfo.EffectInfoList.Add(acEffectInfo);
 			GameObject goEffect = _createEffect(aPlayerEffectInfo, acBattleBuffDebuffEffectSetting);
 			if (!(goEffect == null))
 			{
+				aPlayerEffectInfo.EffectInfoList.Add(acEffectInfo);
 				AcBattleUtility.AdaptTeamColor(goEffect, (EGroupId)aPlayerEffectInfo.BattlePlayerLink.GroupId);
 				acEffectInfo.hideType = acBattleBuffDebuffEffectSetting.hideType;
 				acEffectInfo.TwScale = goEffect.GetComponentInChildren<AcTweenScale>(true);
