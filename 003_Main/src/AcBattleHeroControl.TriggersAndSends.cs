@@ -835,52 +835,52 @@ public partial class AcBattleHeroControl : MonoBehaviour, AiBattleHeroAnimationE
 			{
 				return;
 			}
-
-			// Unknown play targets are never played. ONLY_REMOTE_PLAYER is skipped only for
-			// non-manual heroes in the local player's group.
-			switch (aRecord.play_target)
-			{
-				case V_PLAY_TARGET.ALL:
-					break;
-
-				case V_PLAY_TARGET.ONLY_PLAYER:
-					if (!AcBattleController.IsManualPlayer(this))
-					{
-						return;
-					}
-					break;
-				case V_PLAY_TARGET.ONLY_PLAYER_GROUP_BUT_PLAYER:
-					if (AcBattleController.IsManualPlayer(this))
-					{
-						return;
-					}
-
-					if (Hero.GroupId != AcBattleController.GetLocalPlayerGroupId())
-					{
-						return;
-					}
-					break;
-				case V_PLAY_TARGET.ONLY_ENEMY_GROUP:
-					if (Hero.GroupId == AcBattleController.GetLocalPlayerGroupId())
-					{
-						return;
-					}
-					break;
-				case V_PLAY_TARGET.ONLY_REMOTE_PLAYER:
-					if (!AcBattleController.IsManualPlayer(this)
-						&& Hero.GroupId == AcBattleController.GetLocalPlayerGroupId())
-					{
-						return;
-					}
-					break;
-				default:
-					//とりあえず鳴らさない
-					return;
-			}
-
-			m_battlePlayer.HeroFaceTextureController.PlayLipSync(aRecord, 0.0f, (int)HeroFaceTextureController.TAKE_NO.BATTLE);
-			m_effect.SendVoice(aRecord.file);
 		}
+
+		// Unknown play targets are never played. ONLY_REMOTE_PLAYER is skipped only for
+		// non-manual heroes in the local player's group.
+		switch (aRecord.play_target)
+		{
+			case V_PLAY_TARGET.ALL:
+				break;
+
+			case V_PLAY_TARGET.ONLY_PLAYER:
+				if (!AcBattleController.IsManualPlayer(this))
+				{
+					return;
+				}
+				break;
+			case V_PLAY_TARGET.ONLY_PLAYER_GROUP_BUT_PLAYER:
+				if (AcBattleController.IsManualPlayer(this))
+				{
+					return;
+				}
+
+				if (Hero.GroupId != AcBattleController.GetLocalPlayerGroupId())
+				{
+					return;
+				}
+				break;
+			case V_PLAY_TARGET.ONLY_ENEMY_GROUP:
+				if (Hero.GroupId == AcBattleController.GetLocalPlayerGroupId())
+				{
+					return;
+				}
+				break;
+			case V_PLAY_TARGET.ONLY_REMOTE_PLAYER:
+				if (!AcBattleController.IsManualPlayer(this)
+					&& Hero.GroupId == AcBattleController.GetLocalPlayerGroupId())
+				{
+					return;
+				}
+				break;
+			default:
+				//とりあえず鳴らさない
+				return;
+		}
+
+		m_battlePlayer.HeroFaceTextureController.PlayLipSync(aRecord, 0.0f, (int)HeroFaceTextureController.TAKE_NO.BATTLE);
+		m_effect.SendVoice(aRecord.file);
 	}
 
 	public void SendFootStepSE(Transform aBase, ref Vector3 aOffset)
