@@ -427,9 +427,9 @@ public class AcHeroFaceTextureController : LcMonoBehaviour , AiBattleHeroFacialE
             }
             _setLipSyncId(m_lipSyncFaceIdList[0]);
             // Each shape gets an equal share: a 2 s voice with 4 shapes shows each for 0.5 s.
-            // Shape 0 is shown now, so the index starts at 1.
+            // Shape 0 is shown now; each step moves the index on before showing its shape.
             m_lipSyncInterval = voiceLength / m_lipSyncFaceIdList.Count;
-            m_lipSyncIndex = 1;
+            m_lipSyncIndex = 0;
             m_elapsedTimeLipSync = m_lipSyncInterval;
             m_isLipSync = true;
         }
