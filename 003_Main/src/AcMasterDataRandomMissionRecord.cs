@@ -185,6 +185,15 @@ public class AcMasterDataRandomMissionList : ScriptableObject
 						var _value = 0;
 						_param.mission_type = _value;
 					}
+										_column = "title_id";
+					if (_source.Contains("title_id")){
+						var _value = (int)((Int64)_source["title_id"]);
+						_param.title_id = _value;
+					}else{
+						// 存在しない(ので初期値を代入する )
+						var _value = 0;
+						_param.title_id = _value;
+					}
 										_column = "textTitle";
 					if (_source.Contains("textTitle")){
 						var _value = (string)_source["textTitle"];
@@ -193,6 +202,15 @@ public class AcMasterDataRandomMissionList : ScriptableObject
 						// 存在しない(ので初期値を代入する )
 						var _value = string.Empty;
 						_param.text_title = _value;
+					}
+										_column = "info_id";
+					if (_source.Contains("info_id")){
+						var _value = (int)((Int64)_source["info_id"]);
+						_param.info_id = _value;
+					}else{
+						// 存在しない(ので初期値を代入する )
+						var _value = 0;
+						_param.info_id = _value;
 					}
 										_column = "textInfo";
 					if (_source.Contains("textInfo")){
