@@ -21,8 +21,8 @@ public class AcMiniGameBody : MonoBehaviour
 	// ボタン押下状態フラグ.
 	private uint		m_curPressBtn			= 0;
 	/// <summary>
-	/// This is copied at the end of FixedUpdate, so an edge stays visible to every Update until the
-	/// next fixed step.
+	/// This is copied at the end of FixedUpdate, so an edge is seen by one onFixedUpdate only: the
+	/// cartridges read their edges there.
 	/// </summary>
 	private uint		m_prePressBtn			= 0;
 

@@ -33,7 +33,7 @@ public class AcMiniGameCassetteSelect : AcMiniGameBase
 	private int							m_nowCassetteIndex			= 0;
 	private bool						m_isSelected			= false;
 
-	public override void onUpdate (float dt)
+	public override void onFixedUpdate (float dt)
 	{
 		// Select only moves forward, needs more than one cartridge, and is ignored once a
 		// cartridge is started.
