@@ -3,6 +3,7 @@
 // ranking, replays), the waiting screen's mini game, and the competitions' views, effects and windows.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -154,6 +155,15 @@ public static partial class Scenes
         if (compe != null)
         {
             CompeTop(compe);
+            // The competition list: a room's row shows its top prizes' rewards in three slots.
+            var list = Child(compe.gameObject, "Main.Competition.CompeListView");
+            list.gameObject.name = "m_viewList";
+            Set(compe, "m_viewList", list);
+            var rooms = Child(list.gameObject, "Main.Competition.CompeInfoList");
+            rooms.gameObject.name = "m_compeInfoList";
+            Set(list, "m_compeInfoList", rooms);
+            var row = Template(rooms, "Main.Competition.CompeInfoComponent");
+            Set(row, "m_reward", new[] { 0, 1, 2 }.Select(i => Child<Main.Competition.RewardUiSetter>(row.gameObject, "m_reward" + i)).ToArray());
             // Making a competition: its rules are the battle regulations' screen.
             var create = Child(compe.gameObject, "Main.Competition.CompeCreateView");
             create.gameObject.name = "m_viewCreate";
