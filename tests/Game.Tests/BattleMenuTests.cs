@@ -99,11 +99,12 @@ public class BattleMenuTests : IDisposable
 				((common.CompetitionRoom)c.GetType().GetField("room").GetValue(c)).competitionStartTime -= seconds;
 	}
 
-	/// <summary>A competition the peer makes (it joins it), with the basic prize: its room id.</summary>
-	static int Compe(Peer owner, string password = "", int startAfter = 5, common.BattleRegulationList rules = null)
+	/// <summary>A competition the peer makes (it joins it), with the basic prize (and the top prize): its room id.</summary>
+	static int Compe(Peer owner, string password = "", int startAfter = 5, common.BattleRegulationList rules = null, string name = "Cup", bool top = false)
 	{
-		var room = new common.CompetitionRoom { name = "Cup", password = password, isNeedPassword = password != "", capacity = 10, isJoinHost = true, competitionTermMinutes = 5 };
+		var room = new common.CompetitionRoom { name = name, password = password, isNeedPassword = password != "", capacity = 10, isJoinHost = true, competitionTermMinutes = 5 };
 		room.rewardList.Add(new common.CompetitionReward { id = 1 });
+		if (top) room.rewardList.Add(new common.CompetitionReward { id = 2 });
 		return owner.Send(new packet.Rpc { reqCreateCompetition = new message.ReqCreateCompetition { room = room, startAfterMinutes = startAfter, regulationList = rules } }).rpc.resCreateCompetition.roomId;
 	}
 
@@ -334,13 +335,16 @@ public class BattleMenuTests : IDisposable
 				Run("tap btnCompe");
 				ViewIs("m_viewList");
 				Until(() => Count(Rows) == 1, "the competition listed");
-				foreach (var search in new[] { "zzz", "Cup" })
+				// One row shows each room found in turn: its top prize's reward slot only for the room with one.
+				Compe(owner, name: "Top", top: true);
+				foreach (var search in new[] { "zzz", "Top", "Cup" })
 				{
 					Run("tap m_btnSearch");
 					Run("wait 1");
 					Run("type m_inputSearch " + search);
 					Run("tap /Main/WindowsManager/CompeSearch/m_btnSubmit");
-					Until(() => Count(Rows) == (search == "Cup" ? 1 : 0), "the rows found for " + search);
+					Until(() => Count(Rows) == (search == "zzz" ? 0 : 1) && (search == "zzz" || Find(Rows + "/DefaultItem(Clone)/m_txtCompeName").GetComponent<UnityEngine.UI.Text>().text == search), "the rows found for " + search);
+					if (search != "zzz") Assert.Equal(search == "Top", Find(Rows + "/DefaultItem(Clone)/m_reward0").activeSelf);
 				}
 				OpenTop();
 				ViewIs("m_viewTop");

@@ -214,13 +214,14 @@ namespace Main.Competition
                 m_txtNumMemberLimit.text = aItem.CompeRoomInfo.capacity.ToString();
                 m_txtOpenTime.text = StringBufferTemporary.Sbt.i + aItem.CompeRoomInfo.competitionTermMinutes + "分";
 
-                // Fills slots up to the smaller of slot count and top reward count. For example, 3
-                // slots and 2 rewards sets slots 0 and 1.
+                // Fills slots up to the smaller of slot count and top reward count and hides the
+                // rest. For example, 3 slots and 2 rewards sets slots 0 and 1 and hides slot 2.
                 for (int i = 0; i < m_reward.Length; ++i)
                 {
                     if (aItem.TopRewardIdList.Count <= i)
                     {
-                        break;
+                        m_reward[i].gameObject.SetActive(false);
+                        continue;
                     }
                     m_reward[i].SetDataNum(aItem.TopRewardIdList[i]);
                 }
