@@ -503,7 +503,7 @@ public class BattleMenuTests : IDisposable
 			play.Login("PLAYER02");
 			using (var owner = new Peer(play, "PLAYER03"))
 			{
-				int room = Compe(owner, startAfter: 1);
+				int room = Compe(owner, startAfter: 1, top: true);
 				OpenTop();
 				Join(play);
 				Run("tap /Main/CompeMenuManager/m_viewTop/m_btnClose");
@@ -516,6 +516,11 @@ public class BattleMenuTests : IDisposable
 				ViewIs("m_viewPrizeWinners", 60);
 				Assert.Contains("ReqGetCompetitionResult -> ResGetCompetitionResult", play.Log);
 				Assert.True(Play.Find("/Main/CompeMenuManager/m_viewPrizeWinners").GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == "青チーム"));
+				// The top prize goes to the winning team's first member, the owner: their row's button opens the follow window with their deck.
+				const string winner = "/Main/CompeMenuManager/m_viewPrizeWinners/m_prizeWinnerList/Container/DefaultItem(Clone)#4/";
+				Assert.Equal(owner.User.name, Find(winner + "m_txtWinnerName").GetComponent<UnityEngine.UI.Text>().text);
+				Run("tap " + winner + "m_btnTop");
+				Until(() => play.Log.Contains("ReqGetFriendDeck -> ResGetFriendDeck") && Find("/Main/WindowsManager/FollowWindow").activeSelf, "the winner's follow window");
 			}
 		}
 	}

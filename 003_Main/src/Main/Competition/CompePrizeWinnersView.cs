@@ -152,7 +152,7 @@ namespace Main.Competition
                         , winner.SelectedRewardId
                         , winner.WinnerProfile.Name()
                         , winner.WinnerProfile.HeroMenuPath()
-                    ));
+                    ) { Profile = winner.WinnerProfile });
                 }
             }
             
@@ -169,7 +169,7 @@ namespace Main.Competition
                         , winner.SelectedRewardId
                         , winner.WinnerProfile.Name()
                         , winner.WinnerProfile.HeroMenuPath()
-                    ));
+                    ) { Profile = winner.WinnerProfile });
                 }
             }
 
